@@ -1,0 +1,9 @@
+using System.Net;
+
+public class FeedWebException : WebException
+{
+	public FeedWebException()
+	{
+	}
+
+}

@@ -1,0 +1,49 @@
+/// <summary>
+/// Step that sets a named status, resolved from a numeric code.
+/// </summary>
+public class LabelStep : ExtendedNode
+{
+  private string label;
+
+  public override string Status
+  {
+    get
+    {
+      if (base.Status != null)
+        return base.Status;
+      return string.Format(StringTable.a(112216), (object) this.Label, (object) this.fl_, (object) this.fm_);
+    }
+  }
+
+  public string Label
+  {
+    get
+    {
+      return this.label;
+    }
+  }
+
+  protected override void AssignStatus()
+  {
+    this.Status = (string) null;
+  }
+
+  public LabelStep(string name, FileItem item, int code)
+    : base(name, item, name, item.bye)
+  {
+    // The name is resolved once at construction and is used for both the request value and the
+    // status text.
+    this.label = StatusCodes.GetStatusName(code);
+    this.h(AsyncOperation.ax, this.label);
+  }
+
+  public override bool Do()
+  {
+    if (this.bww)
+      return true;
+    if (!base.Do())
+      return false;
+    this.aa(string.Format(StringTable.a(112225), (object) this.fl_, (object) this.fm_));
+    return true;
+  }
+}

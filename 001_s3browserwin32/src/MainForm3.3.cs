@@ -1,0 +1,342 @@
+using System;
+using System.Windows.Forms;
+
+public partial class MainForm3 : LayoutForm
+{
+    private void NavigateTo(string path)
+    {
+        // Messages acts as the navigation history stack; one entry is enough to go back or return
+        // to the root.
+        bool hasHistory = ApiContext.Messages.Count >= 1;
+        bool hasPath = !string.IsNullOrEmpty(path);
+
+        footerPanel.RootEnabled = hasHistory || hasPath;
+        footerPanel.HomeEnabled = hasHistory || hasPath;
+        footerPanel.UpEnabled = hasPath;
+        footerPanel.BackEnabled = hasHistory;
+
+        // The key becomes the second-to-last history entry, the one Back would return to; with
+        // fewer than two entries there is nothing to go back to, so it is null.
+        if (ApiContext.Messages.Count < 2)
+        {
+            ApiContext.SessionKey = null;
+        }
+        else
+        {
+            // Example: with history [a, b, c], the key becomes b.
+            ApiContext.SessionKey = ApiContext.Messages[ApiContext.Messages.Count - 2];
+        }
+
+        ApiContext.PageToken = path;
+    }
+
+    private void OpenDownload(string bucketName, string baseUrl, string nextUrl)
+    {
+        this.StartDownload(bucketName, baseUrl, nextUrl, ApiContext.ApiSuffix);
+    }
+
+    private void StartDownload(string bucketName, string baseUrl, string nextUrl, string selector)
+    {
+        // Any listing still running is cancelled first, so its late page or completion callbacks
+        // cannot target the view about to be cleared.
+        this.CancelDownload();
+
+        footerPanel.ReloadEnabled = false;
+        contentPanel.ClearItems();
+        footerPanel.SummaryText = null;
+        contentPanel.SetPage(0);
+
+        // An empty nextUrl means a fresh listing from the top, so history is reset and root/home
+        // are disabled until NavigateTo runs again.
+        if (string.IsNullOrEmpty(nextUrl))
+        {
+            ApiContext.Messages.Clear();
+            footerPanel.RootEnabled = false;
+            footerPanel.HomeEnabled = false;
+        }
+
+        XmlPageCrawler crawler = new XmlPageCrawler(bucketName, baseUrl, nextUrl, 0, AppSettings.Instance.Encrypted.Value, selector);
+        crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(this.OnTaskUpdated);
+        crawler.Completed += new AsyncOperation.OperationHandler(this.OnTransferCompleted);
+        // clientState always holds the latest crawler so CancelDownload can stop it on the next
+        // navigation.
+        clientState = crawler;
+        // plugins is rebuilt from the finished crawler's pages in OnTransferCompleted, so it is
+        // emptied here to avoid mixing in the previous listing.
+        plugins.Clear();
+        ConnectionManager.TransferHubStore.Instance.Enqueue(crawler);
+    }
+
+    /// <summary>
+    /// Does nothing when no listing has started or the last one has already completed.
+    /// </summary>
+    private void CancelDownload()
+    {
+        if (clientState != null && clientState.State != OperationState.Completed)
+        {
+            clientState.Cancel();
+        }
+    }
+
+    /// <summary>
+    /// Raised once per fetched page, possibly on a worker thread; it re-posts itself to the UI
+    /// thread before touching controls.
+    /// </summary>
+    private void OnTaskUpdated(XmlPageCrawler crawler, ItemRecord record)
+    {
+        if (this.InvokeRequired)
+        {
+            this.BeginInvoke(new XmlPageCrawler.PageFetchedHandler(this.OnTaskUpdated), new object[] { crawler, record });
+            return;
+        }
+
+        ApiContext.ApiKey = record.Path;
+
+        if (AppSettings.Instance.Encrypted.Value)
+        {
+            this.NavigateTo(crawler.nextUrl);
+        }
+
+        contentPanel.AddPage(crawler, record);
+        this.SetViewEnabled(true);
+    }
+
+    /// <summary>
+    /// Runs on completion, failure or cancellation; re-posted to the UI thread like OnTaskUpdated.
+    /// </summary>
+    private void OnTransferCompleted(AsyncOperation operation)
+    {
+        if (this.InvokeRequired)
+        {
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnTransferCompleted), new object[] { operation });
+            return;
+        }
+
+        // Only XmlPageCrawler operations are subscribed to this handler, which is why the cast
+        // result is used without a null check.
+        XmlPageCrawler crawler = operation as XmlPageCrawler;
+
+        footerPanel.ReloadEnabled = true;
+        contentPanel.FinishLoading();
+
+        long fileCount = 0L;
+        long totalSize = 0L;
+        long folderCount = 0L;
+
+        foreach (ItemRecord record in crawler.Pages)
+        {
+            foreach (FileItem item in record.Children)
+            {
+                // Every child goes into plugins, including the entry that names the listed folder
+                // itself.
+                plugins.Add(item);
+
+                // An item whose key equals its page path is the folder's own entry; it is left out
+                // of the counts and size.
+                if (record.Path == item.Key)
+                {
+                    continue;
+                }
+
+                if (item.IsFolder)
+                {
+                    folderCount++;
+                }
+                else
+                {
+                    fileCount++;
+                }
+
+                // Folder sizes count toward the total as well as file sizes.
+                totalSize += item.Size;
+            }
+        }
+
+        Logger.Instance.LogInfo(string.Format(StringTable.Get(13632), fileCount + folderCount, fileCount, folderCount, ByteSizeFormatter.FormatByteSize(totalSize, true)));
+
+        // The footer summary appears only when at least one file was found; a listing with only
+        // folders shows no summary.
+        footerPanel.SummaryText = fileCount > 0L
+            ? string.Format(StringTable.Get(13725), fileCount, fileCount == 1L ? "" : StringTable.Get(13711), ByteSizeFormatter.FormatByteSize(totalSize, false))
+            : null;
+
+        // The retry prompt and error report are only offered when nothing was listed at all;
+        // partial results are kept without a dialog.
+        if (operation.State == OperationState.Failed && crawler.Pages.Length == 0)
+        {
+            // The prompt is shown once per bucket: after the user accepts, the bucket name is
+            // recorded in StringRegistry, so a repeat of this error goes to the error report
+            // instead.
+            if (StringTable.Get(62244) == operation.ErrorCode && !StringRegistry.Contains(operation.BucketName))
+            {
+                string message = StringTable.Get(13705);
+                DialogResult result = MessageBox.Show(message, AppStrings.DetailsText, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (result == DialogResult.Yes)
+                {
+                    StringRegistry.Add(operation.BucketName);
+                    // The retry reuses the failed crawler's bucket, URLs and selector.
+                    this.StartDownload(crawler.BucketName, crawler.baseUrl, crawler.nextUrl, crawler.selector);
+                }
+                // Returns without updating the location or focus, because either a new listing has
+                // just started or the user declined.
+                return;
+            }
+
+            ErrorReporter.ShowErrorReport(operation);
+        }
+
+        statusPanel.SetLocation(ApiContext.ApiKey);
+
+        // Focus moves to the content only when its tab is active and the user has not scrolled, so
+        // the view position is left alone.
+        if (activityTracker == tabControl.SelectedTab && !contentPanel.Scrolled)
+        {
+            activityTracker.FocusContent();
+        }
+
+        this.SetViewEnabled(true);
+    }
+
+    private void SetMenuItemsEnabled(bool enabled)
+    {
+        alertPresenter.SetMenuEnabled(enabled);
+        ContextCopyItem.Enabled = enabled;
+        ContextSelectAllItem.Enabled = enabled;
+        accountsEditItem.Enabled = enabled;
+        accountsRemoveItem.Enabled = enabled;
+    }
+
+    private void SetToolsEnabled(bool enabled)
+    {
+        // Some items also need the selected account to have ExtendedBucketFeatures; with no
+        // account selected they stay disabled.
+        bool extended = AccountManager.HasSelectedAccount && AccountManager.SelectedAccount.ExtendedBucketFeatures;
+
+        alertPresenter.SetToolsEnabled(enabled);
+        ContextDeleteItem.Enabled = enabled;
+        ContextFindItem.Enabled = enabled;
+        ContextSaveItem.Enabled = enabled;
+        ContextPrintItem.Enabled = enabled;
+        ContextReplaceItem.Enabled = enabled;
+        ContextSourceItem.Enabled = enabled;
+        ContextZoomInItem.Enabled = enabled;
+        ContextBookmarksMenu.Enabled = enabled;
+        ContextNavigateMenu.Enabled = enabled;
+        ContextZoomOutItem.Enabled = enabled;
+        ContextResetZoomItem.Enabled = enabled;
+        ContextPasteItem.Enabled = enabled;
+        ContextRotateItem.Enabled = enabled;
+        ContextInspectItem.Enabled = enabled;
+        ContextReloadItem.Enabled = enabled;
+        ContextStopItem.Enabled = enabled;
+        ContextHomeItem.Enabled = enabled;
+        ContextLinkMenu.Enabled = enabled && extended;
+
+        bucketsNewItem.Enabled = enabled;
+        bucketsDeleteItem.Enabled = enabled;
+        bucketsRefreshItem.Enabled = enabled;
+        bucketsPropertiesItem.Enabled = enabled;
+        bucketsLoggingItem.Enabled = enabled;
+        bucketsVersioningItem.Enabled = enabled;
+        bucketsCorsItem.Enabled = enabled;
+        bucketsPolicyItem.Enabled = enabled;
+        bucketsLifecycleItem.Enabled = enabled;
+        bucketsWebsiteItem.Enabled = enabled;
+        bucketsTaggingItem.Enabled = enabled;
+        bucketsNotificationsItem.Enabled = enabled;
+        bucketsEncryptionItem.Enabled = enabled;
+        bucketsReplicationItem.Enabled = enabled;
+        bucketsAclItem.Enabled = enabled;
+        bucketsCopyUrlItem.Enabled = enabled;
+        bucketsEditHostItem.Enabled = enabled;
+        bucketsInventoryItem.Enabled = enabled && extended;
+        bucketsAnalyticsItem.Enabled = enabled && extended;
+        bucketsAccelerationItem.Enabled = enabled && extended;
+        ContextPropertiesItem.Enabled = enabled && extended;
+    }
+
+    private void SetViewEnabled(bool enabled)
+    {
+        footerPanel.SetViewEnabled(enabled);
+        filesUploadItem.Enabled = enabled;
+        filesUploadFolderItem.Enabled = enabled;
+        filesDownloadItem.Enabled = enabled;
+        filesRefreshItem.Enabled = enabled;
+        filesNewFolderItem.Enabled = enabled;
+        toolbarUploadItem.Enabled = enabled;
+        toolbarDownloadItem.Enabled = enabled;
+        viewRefreshItem.Enabled = enabled;
+        viewFilterItem.Enabled = enabled;
+        viewColumnsItem.Enabled = enabled;
+
+        // These depend on the listing having items, not on the enabled argument.
+        bool hasItems = contentPanel.Items.Count > 0;
+        filesSelectAllItem.Enabled = hasItems;
+        viewExportItem.Enabled = hasItems;
+    }
+
+    private void SetEditItemsEnabled(bool enabled)
+    {
+        bool extended = AccountManager.HasSelectedAccount && AccountManager.SelectedAccount.ExtendedBucketFeatures;
+
+        footerPanel.SetEditEnabled(enabled);
+        filesDeleteItem.Enabled = enabled;
+        filesRenameItem.Enabled = enabled;
+        filesCopyItem.Enabled = enabled;
+        filesMoveItem.Enabled = enabled;
+        filesPropertiesItem.Enabled = enabled;
+        filesPermissionsItem.Enabled = enabled;
+        filesHeadersItem.Enabled = enabled;
+        filesCopyUrlItem.Enabled = enabled;
+        filesGenerateUrlItem.Enabled = enabled;
+        // Editing handles one item at a time, so it is disabled while several items are selected.
+        filesEditItem.Enabled = enabled && !ApiContext.HasMultipleSelections;
+        filesOpenItem.Enabled = enabled;
+        filesPreviewItem.Enabled = enabled;
+        filesRestoreItem.Enabled = enabled;
+        helpMenu.Enabled = enabled && extended;
+
+        toolbarDeleteItem.Enabled = enabled;
+        toolbarRenameItem.Enabled = enabled;
+        toolbarCopyItem.Enabled = enabled;
+        toolbarMoveItem.Enabled = enabled;
+        toolbarPropertiesItem.Enabled = enabled;
+        toolbarPermissionsItem.Enabled = enabled;
+        toolbarHeadersItem.Enabled = enabled;
+        toolbarCopyUrlItem.Enabled = enabled;
+        toolbarGenerateUrlItem.Enabled = enabled;
+        toolbarOpenItem.Enabled = enabled;
+        toolbarEditItem.Enabled = enabled && !ApiContext.HasMultipleSelections;
+        toolbarPreviewItem.Enabled = enabled;
+        toolbarRestoreItem.Enabled = enabled;
+        toolbarVersionsItem.Enabled = enabled;
+        viewMenu.Enabled = enabled && extended;
+        toolbarSyncItem.Enabled = enabled;
+
+        this.SetToolsVisible(enabled);
+    }
+
+    /// <summary>
+    /// All menus are disabled first; the feed task is only queued when an account is selected.
+    /// </summary>
+    private void ClearSession()
+    {
+        logView.ClearEntries();
+        contentPanel.ClearItems();
+        ApiContext.recentPaths.Clear();
+
+        this.SetMenuItemsEnabled(false);
+        this.SetViewEnabled(false);
+        this.SetToolsEnabled(false);
+        this.SetEditItemsEnabled(false);
+
+        if (!AccountManager.HasSelectedAccount)
+        {
+            return;
+        }
+
+        FeedDownloadTask task = new FeedDownloadTask();
+        task.Completed += new AsyncOperation.OperationHandler(this.HandleMessage);
+        ConnectionManager.TransferHubStore.Instance.Enqueue(task);
+    }
+}

@@ -1,0 +1,41 @@
+/// <summary>
+/// Background job that sends one bodyless request and discards the reply.
+/// </summary>
+public class ProbeTask : AsyncOperation
+{
+    public ProbeTask(string name)
+    {
+        this.fl_ = name;
+        this.c(StringTable.a(47313));
+        this.AssignStatus();
+    }
+
+    protected override void AssignStatus()
+    {
+        this.Status = string.Format(StringTable.a(103766), (object) this.fl_);
+    }
+
+    public override bool Do()
+    {
+        if (false == base.Do())
+            return false;
+        // A set bww skips the request while Do still reports success.
+        if (false == this.bww)
+        {
+            this.z();
+            System.Net.HttpWebResponse response = this.p(this.GetRequest(StringTable.a(103211)));
+            try
+            {
+                response.Close();
+            }
+            finally
+            {
+                if (response != null)
+                    response.Dispose();
+            }
+            // Reached only if the request did not throw.
+            this.aa(string.Format(StringTable.a(103807), (object) this.fl_));
+        }
+        return true;
+    }
+}

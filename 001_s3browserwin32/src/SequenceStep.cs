@@ -1,0 +1,61 @@
+using System;
+using System.Threading;
+
+/// <summary>
+/// Queue step that gathers the items from a() into the request, runs the base step, and can block
+/// until the asynchronous operation reports completion.
+/// </summary>
+public class SequenceStep : ExtendedNode
+{
+  private bool completed;
+
+  public override string Status
+  {
+    get
+    {
+      if (base.Status != null)
+        return base.Status;
+      return string.Format(StringTable.a(112442), (object) this.cez, (object) this.cfa.bye, (object) this.fl_, (object) this.fm_);
+    }
+  }
+
+  protected override void AssignStatus()
+  {
+    this.Status = (string) null;
+  }
+
+  public SequenceStep(string name, FileItem item, string path, string target)
+    : base(name, item, path, target)
+  {
+  }
+
+  /// <summary>
+  /// Returns true at once when bww is set, so the step does no work and reports success.
+  /// </summary>
+  public override bool Do()
+  {
+    if (this.bww)
+      return true;
+    BucketItem[] items = this.a();
+    foreach (BucketItem item in items)
+      this.j(item);
+    if (!base.Do())
+      return false;
+    if (this.cey)
+    {
+      // The handler is attached only after base.Do() has run; the loop then polls every 100 ms and
+      // has no timeout, so it waits until OnOperationCompleted runs.
+      this.cex = (AsyncOperation.OperationHandler) Delegate.Combine((Delegate) this.cex, (Delegate) new AsyncOperation.OperationHandler(this.OnOperationCompleted));
+      while (!this.completed)
+        Thread.Sleep(100);
+      return true;
+    }
+    this.aa(string.Format(StringTable.a(112449), (object) this.cez, (object) this.cfa.bye, (object) this.fl_, (object) this.fm_));
+    return true;
+  }
+
+  private void OnOperationCompleted(AsyncOperation operation)
+  {
+    this.completed = true;
+  }
+}

@@ -1,0 +1,201 @@
+using System;
+
+using System.Windows.Forms;
+using System.Threading;
+
+using System.Security.Cryptography;
+
+using Ionic.Zip;
+using System.ComponentModel;
+
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+
+/// <summary>
+/// Runs on a worker thread and blocks in Do until the listing and every queued bulk upload have
+/// reported back through CompleteOne.
+/// </summary>
+public class VersionTask : AsyncOperation
+{
+private bool finished;
+private bool succeeded;
+private bool listingDone;
+protected override void AssignStatus() {Status = string.Format((StringTable.a(105500)) , fl_);}
+public override bool Do()
+{
+	if (base.Do() == false) return false;
+if (bww)
+return true;
+
+this.z();
+// If the header is present, removing it is the whole job and nothing else runs.
+if (ft_.ContainsHeader(fl_))
+{
+ft_.RemoveHeader(fl_);
+aa(string.Format((StringTable.a(105480)) , fl_));
+return true;
+}
+
+bool flag = false;
+// The ping runs only when the mode reads as zero and CheckValues reports d.
+if (this.ReadCurrentMode(ref flag))
+{if (this.CheckValues())
+{
+this.RunPing();
+};
+this.ApplyMode(flag);
+}
+
+this.StartListing();
+// Polls until CompleteOne sets finished, which happens only after listingDone is set and the
+// shared counter drops to zero.
+while (finished == false)
+System.Threading.Thread.Sleep(500);
+
+aa(string.Format((StringTable.a(105555)) , fl_));
+return succeeded;
+}
+private bool ReadCurrentMode(ref bool flag)
+{
+DownloadTask le=new DownloadTask(fl_);
+le.ft_=ft_;
+// A failed read only throws when the account lacks versioning support; otherwise the result from
+// le is still used.
+if (WorkerPool.ProcessWithRetry(le) == false && global::AccountManager.SelectedAccount.VersioningSupported == false)
+{
+fv_=le.fv_;
+fw_=le.fw_;
+throw new Exception(string.Format((StringTable.a(35983)) , fv_, fw_));
+}
+flag=le.Result.Flag;
+return le.Result.IsModeZero;
+}
+private void ApplyMode(bool flag)
+{
+ModeSetting mode=new ModeSetting(1, false);
+UploadTask2 le=new UploadTask2(fl_, mode, flag);
+le.ft_=ft_;
+if (WorkerPool.ProcessWithRetry(le) == false)
+{
+fv_=le.fv_;
+fw_=le.fw_;
+throw new Exception(string.Format((StringTable.a(35983)) , le.fv_, le.fw_));
+}
+}
+private bool CheckValues()
+{
+ValueSetFetchTask le=new ValueSetFetchTask(fl_);
+le.ft_=ft_;
+if (WorkerPool.ProcessWithRetry(le) == false)
+{
+fw_=le.fw_;
+fv_=le.fv_;
+throw new Exception(string.Format((StringTable.a(35983)) , le.fv_, le.fw_));
+}
+return le.Values.d;
+}
+private void RunPing()
+{
+PingTask2 le=new PingTask2(fl_);
+le.ft_=ft_;
+if (WorkerPool.ProcessWithRetry(le) == false)
+{
+fw_=le.fw_;
+fv_=le.fv_;
+throw new Exception(string.Format((StringTable.a(35983)) , le.fv_, le.fw_));
+}
+}
+private void StartListing()
+{
+Continuation continuation=new Continuation();
+continuation.owner=this;
+continuation.work=new ListFetchTask(fl_, null, null);
+continuation.work.ft_=ft_;
+continuation.work.ResultReceived+=new OperationHandler(continuation.RunWork);
+((AsyncOperation)continuation.work).a+=new OperationHandler(continuation.FinishWork);
+ConnectionManager.TransferHubStore.Backup.Enqueue(continuation.work);
+}
+private void QueueBulkUploads(ListFetchTask list)
+{
+if(list.Result.gr_)
+{
+BulkUploadTask le=new BulkUploadTask
+(fl_, (BaseRecord[])list.Result.gq_);
+le.ft_=ft_;
+this.EnqueueBulkUpload(le);
+}
+
+if(list.Result.d)
+{
+BulkUploadTask le=new BulkUploadTask
+(fl_, (BaseRecord[])list.Result.gs_);
+le.ft_=ft_;
+this.EnqueueBulkUpload(le);
+}
+}
+private void EnqueueBulkUpload(BulkUploadTask upload)
+{
+upload.ft_=ft_;
+// Context.b guards Context.a, which both enqueueing and completion callbacks change on different
+// threads.
+lock(Context.b)
+{
+Context.a++;
+}
+((AsyncOperation)upload).a+=new OperationHandler(this.OnBulkUploadFinished);
+ConnectionManager.TransferHubStore.Backup.Enqueue(upload);
+}
+private void CompleteOne()
+{
+
+lock(Context.b)
+{
+// Every decrement is paired with an increment made before the work was queued, so the counter
+// cannot reach zero while an upload is still pending.
+Context.a--;
+if (listingDone == false)
+return;
+if (Context.a > 0)
+return;
+HeadRequestTask le=new HeadRequestTask(fl_, null);
+le.ft_=ft_;
+if (WorkerPool.ProcessWithRetry(le) == false)
+{
+fw_=le.fw_;
+fv_=le.fv_;
+// Nothing in this class ever sets succeeded to true, so Do returns false even when this request
+// works.
+succeeded = false;
+}
+Flusher.c();
+finished = true;
+}
+}
+private void OnBulkUploadFinished(AsyncOperation sender)
+{
+this.CompleteOne();
+}
+sealed class Continuation
+{
+public ListFetchTask work;
+public VersionTask owner;
+public void RunWork(AsyncOperation sender)
+{
+owner.QueueBulkUploads(work);
+}
+public void FinishWork(AsyncOperation sender)
+{
+owner.listingDone = true;
+// With nothing listed no upload will ever call back, so a synthetic increment plus CompleteOne
+// lets the wait loop end.
+if(work.Items.Length == 0 && work.Entries.Length == 0)
+{
+lock(owner.Context.b)
+{
+owner.Context.a++;
+}
+owner.CompleteOne();
+}
+}
+}
+}

@@ -1,0 +1,264 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Threading;
+
+
+public partial class WorkerPool {
+	public int maxWorkers;
+	private int activeCount;
+
+	public delegate void TaskCallback(AsyncOperation task); public event TaskCallback? ItemStarted = null; private static void Raise(TaskCallback? handler, AsyncOperation task) { if (handler != null) handler(task); } public event TaskCallback? ItemQueued = null;
+
+	private Queue<AsyncOperation> queue = new Queue<AsyncOperation>();
+	private List<Thread> workers = new List<Thread>();
+
+	public delegate void IdleCallback(); public event IdleCallback? Idle = null
+		;
+
+	public long QueuedCount { get { lock (queue) { return queue.Count; } } }
+
+	public int WorkerLimit {
+		get {
+			return maxWorkers;
+		}
+		set {
+			maxWorkers = value;
+
+			EnsureWorkers();
+		}
+	}
+
+	public WorkerPool(int workerLimit)
+	{
+		maxWorkers = workerLimit;
+	}
+
+	public void EnsureWorkers()
+	{
+		lock (workers)
+		{
+			// Workers are only added, never removed, so lowering the limit does not stop running
+			// threads.
+			if (workers.Count >= maxWorkers) return;
+
+			var missing = maxWorkers - workers.Count;
+
+			for (var index = 0; index < missing; index++)
+			{
+				var thread = new Thread(RunWorker);
+				workers.Add(thread);
+				thread.IsBackground = true;
+				thread.Start();
+			}
+		}
+	}
+
+
+	public bool IsIdle { get { return (activeCount <= 0); } }
+
+
+	public static bool ProcessWithRetry(AsyncOperation operation)
+	{
+		bool succeeded = false;
+		// Attempt starts at zero, so up to MaxAttempts + 1 tries run; a cancelled operation stops
+		// before its next try.
+		while ((operation.Attempt <= operation.MaxAttempts) && !succeeded && !operation.IsCancelled)
+		{
+			// Every try after the first waits RetryDelaySeconds first.
+			if (operation.Attempt > 0)
+				Thread.Sleep(AppSettings.Instance.Format.RetryDelaySeconds * 1000);
+
+			try
+			{
+
+				operation.State = 2;
+
+
+				// A false result from Do is a failure without an exception; it still counts as an
+				// attempt.
+				if (!(operation.Do())) { StopRetries(operation); operation.Attempt++; continue; }
+
+			}
+			catch (WebException ex)
+			{
+				operation.ErrorType = ex.GetType().ToString();
+				operation.ErrorMessage = ex.Message;
+				operation.ParseWebException(ex);
+
+				if (operation.ErrorType == StringTable.Get(19606))
+					operation.ErrorMessage = operation.ErrorMessage.Replace(StringTable.Get(120066), StringTable.Get(120110));
+
+				if (StringTable.Get(62244) == operation.ErrorType)
+				{
+					// This error type gets one free retry: continue skips the Attempt increment,
+					// and RetryOncePending is cleared so it cannot repeat.
+					if (operation.RetryOnceEnabled && operation.RetryOncePending)
+					{
+						operation.RetryOncePending = false;
+						continue;
+					}
+				}
+
+				// A retryable error is reported to the user only when this was the next-to-last
+				// attempt; other failures are just logged.
+				if (IsRetryableError(operation.ErrorType) && (operation.Attempt + 1 == operation.MaxAttempts))
+				{
+					Logger.Instance.LogWarning(operation.ErrorType + StringTable.Get(54876) + operation.ErrorMessage + StringTable.Get(29350) + operation.Description);
+					operation.ReportFailure(operation.ErrorType);
+				}
+				else
+				{
+					Logger.Instance.LogInfo(operation.ErrorType + StringTable.Get(54876) + operation.ErrorMessage + StringTable.Get(29350) + operation.Description);
+				}
+
+				StopRetries(operation);
+
+				if (IsRetryableError(operation.ErrorType) && !operation.IsCancelled)
+				{ operation.State = 6; }
+
+				operation.Attempt++;
+				continue;
+			}
+			catch (ThreadAbortException)
+			{
+				operation.Attempt++;
+				continue;
+			}
+			catch (Exception ex)
+			{
+				operation.ErrorType = ex.GetType().ToString();
+				operation.ErrorMessage = ex.Message;
+
+				Logger.Instance.LogWarning(ex + StringTable.Get(29350) + operation.Description);
+
+				operation.Attempt++;
+				continue;
+			}
+
+			succeeded = true;
+		}
+
+		// Only an operation still in state 2 gets its final state here; a state set during the
+		// run, such as 6 above, is kept.
+		if (2 == operation.State)
+		{
+			operation.State = succeeded ? 7 : 6;
+		}
+
+		operation.Finally();
+		return succeeded;
+	}
+
+
+	private static void StopRetries(AsyncOperation operation)
+	{
+		var errorType = operation.ErrorType;
+		if (errorType == null) return;
+
+		if (errorType == StringTable.Get(19609) ||
+			errorType == StringTable.Get(62244) ||
+			errorType == StringTable.Get(120131) ||
+			errorType == StringTable.Get(54862) ||
+			errorType == StringTable.Get(120188) ||
+			errorType == StringTable.Get(19564) ||
+			errorType == StringTable.Get(19606) ||
+			errorType == StringTable.Get(120160) ||
+			errorType == StringTable.Get(21767) ||
+			errorType == StringTable.Get(120215) ||
+			errorType == StringTable.Get(120195) ||
+			errorType == StringTable.Get(120252))
+		{
+			// Pushing Attempt to int.MaxValue - 1 ends the loop after the increment that follows,
+			// without reaching overflow.
+			operation.Attempt = int.MaxValue - 1;
+		}
+	}
+
+
+	public static bool IsRetryableError(string errorType)
+	{
+		// Any error type not in this list counts as retryable, including an unknown one.
+		if (StringTable.Get(120233) != errorType)
+			if (StringTable.Get(19606) != errorType)
+				if (StringTable.Get(19564) != errorType)
+					if (StringTable.Get(21767) != errorType)
+						if (StringTable.Get(100764) != errorType)
+							if (StringTable.Get(54862) != errorType)
+								if (StringTable.Get(102531) != errorType)
+									if (StringTable.Get(100463) != errorType)
+										if (StringTable.Get(7595) != errorType)
+											if (StringTable.Get(103961) != errorType) return true;
+		return false;
+	}
+
+
+	public void StopAll()
+	{
+		lock (queue)
+		{
+			queue.Clear();
+		}
+		lock (workers)
+		{
+			foreach (var worker in workers)
+			{
+				// Each worker gets 100 ms to finish before it is aborted; the queue is cleared
+				// first so none picks up new work.
+				if (!(worker.Join(100)))
+				{
+					worker.Abort();
+				}
+			}
+
+			workers.Clear();
+		}
+		Logger.Instance.Reserved(StringTable.Get(120283));
+	}
+
+
+	public void Enqueue(AsyncOperation task)
+	{
+		lock (queue)
+		{
+			queue.Enqueue(task);
+			task.State = 1;
+			task.Pool = (this); Raise(ItemQueued, task);
+		}
+
+		EnsureWorkers();
+	}
+
+	public void PurgeFinished()
+	{
+		lock (queue)
+		{
+			if (queue.Count == 0) return;
+
+			{
+				var remaining = new Queue<AsyncOperation>();
+
+				// The queue is rebuilt without items in state 4 or 5, keeping the order of the
+				// rest.
+				var items = queue.ToArray();
+				for (var index = 0; index < items.Length; index++)
+				{
+					var item = items[index];
+
+					if (5 == item.State)
+					{
+						continue;
+					}
+
+					if (4 == item.State) {
+						continue;
+					}
+
+					remaining.Enqueue(item);
+				}
+				queue = remaining;
+			}
+
+		}
+	}
+}

@@ -1,0 +1,272 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using s3browser_win32.Properties;
+
+public partial class ItemsListForm : BackgroundTaskForm
+{
+    public ItemsListForm(System.Drawing.Size size)
+      : base(size)
+    {
+        InitializeComponent();
+        RestoreSizeAndPosition();
+        BindToGuiEvents();
+        InitGuiControls();
+        // The list loads only once the form is shown, so the window handle exists before any
+        // callback tries to marshal to the UI thread.
+        Shown += delegate { RefreshList(); };
+    }
+
+    private void RefreshList()
+    {
+        itemsListView.Items.Clear();
+        var notification = new ChangeNotification();
+        ((TransferTask) notification).a += OnChangeNotificationFinished;
+        Processor.h(notification);
+    }
+
+    private void OnChangeNotificationFinished(TransferTask task)
+    {
+        if (InvokeRequired)
+        {
+            // Invoke waits, so each fetch is queued and subscribed on the UI thread before this
+            // callback returns.
+            Invoke(new TransferTask.FinishedHandler(OnChangeNotificationFinished), task);
+        }
+        else
+        {
+            int state = task.State;
+            switch (state)
+            {
+                case 7:
+                    var notification = task as ChangeNotification;
+                    {
+                        var values = notification.hd_;
+                        FetchTask fetch = null;
+
+                        for (var i = 0; i < values.Length; i++)
+                        {
+                            var value = values[i];
+                            fetch = new FetchTask(value.a, null);
+                            ((TransferTask) fetch).a += OnFetchFinished;
+
+                            Processor.h(fetch);
+                        }
+
+                        // Only the last fetch started gets this extra handler, added after
+                        // OnFetchFinished, so the empty-list check comes once, late in the batch.
+                        // If there are no values, fetch stays null and no message is shown.
+                        if (fetch != null)
+                        {
+                            ((TransferTask) fetch).a += OnLastFetchFinished;
+                        }
+
+                        break;
+                    }
+                default:
+                    TransferErrorReporter.ShowTransferErrorInLabel(task, statusLabel);
+                    break;
+            }
+        }
+    }
+
+    private void OnFetchFinished(TransferTask task)
+    {
+        if (InvokeRequired)
+            BeginInvoke(new TransferTask.FinishedHandler(OnFetchFinished), new object[]{task});
+        else
+        {
+            int state = task.State;
+            switch (state)
+            {
+                case 7:
+                    var rules = new RuleSet(((FetchTask) task).Result);
+                    AddItem(task.BucketName, rules);
+                    break;
+                default:
+                    TransferErrorReporter.ShowTransferErrorInLabel(task, statusLabel);
+                    break;
+            }
+        }
+    }
+
+    private void OnLastFetchFinished(TransferTask task)
+    {
+        if (InvokeRequired)
+            BeginInvoke(new TransferTask.FinishedHandler(OnLastFetchFinished), new object[]{task});
+        else
+        {
+            // This can be zero even when buckets exist, because AddItem skips buckets whose rules
+            // describe to an empty string.
+            if (itemsListView.Items.Count < 1)
+            {
+                System.Windows.Forms.MessageBox.Show
+                    (StringTable.a(20481), Endpoints.ReportUrl, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+            }
+        }
+    }
+
+    private void DeleteSelected()
+    {
+        int count = itemsListView.SelectedItems.Count;
+
+        // With no selection nothing is uploaded.
+        if (count <= 0)
+        {
+            return;
+        }
+
+        foreach (ListViewItem lvi in itemsListView.SelectedItems)
+        {
+            // Every row gets its Tag in AddItem, so the cast matches for rows this form adds.
+            RuleSet rules = lvi.Tag as RuleSet;
+
+            // Empty groups are removed from the stored rules before they are turned into the
+            // uploaded configuration.
+            rules.RemoveEmptyGroups();
+
+            UploadTask2 upload = new UploadTask2(lvi.Text, null, rules.ToConfig());
+
+            ((TransferTask) upload).a += OnUploadFinished;
+
+            Processor.h(upload);
+        }
+    }
+
+    private void OnUploadFinished(TransferTask task)
+    {
+        if (InvokeRequired)
+            BeginInvoke(new TransferTask.FinishedHandler(OnUploadFinished), new object[]{task});
+        else
+        {
+            int state = task.State;
+
+            switch (state)
+            {
+                case 7:
+                    // The bucket name is looked up in the first column. The row can be missing,
+                    // for example if a refresh cleared the list while the upload ran.
+                    var lvi = BaseForm.h(task.BucketName, itemsListView, 0);
+                    if (lvi == null)
+                    {
+                        Logger.Instance.Error(StringTable.a(20550) + task.BucketName);
+                        return;
+                    }
+
+                    // Deselecting keeps a second delete from uploading this bucket again. Green
+                    // marks it as done, against the coral of rows still pending.
+                    lvi.Selected = false;
+                    lvi.BackColor = System.Drawing.Color.PaleGreen;
+                    break;
+                default:
+                    TransferErrorReporter.ShowTransferErrorInLabel(task, statusLabel);
+                    break;
+            }
+        }
+    }
+
+    protected override void InitGuiControls()
+    {
+        InitContextMenu();
+    }
+
+    protected override void BindToGuiEvents()
+    {
+        itemsListView.SelectedIndexChanged += delegate { deleteButton.Enabled = itemsListView.InfoDismissed; };
+        itemsListView.SizeChanged += delegate
+        {
+            // 20 pixels are held back from the list width before it is split 25/75. For example, a
+            // width of 686 gives 666, so the columns are 166 and 499.
+            int w = itemsListView.Width - 20;
+            itemsListView.Columns[0].Width = (int) (0.25*w);
+            itemsListView.Columns[1].Width = (int) (0.75*w);
+        };
+        refreshButton.Click += delegate { RefreshList(); };
+        deleteButton.Click += delegate { DeleteSelected(); };
+        closeButton.Click += delegate { Close(); };
+        billingInfoLinkLabel.Click += delegate { HelpLauncher.ShowHelp(Endpoints.CdnUrlNamed); };
+    }
+
+    protected override void UpdateStatusBar(string text)
+    {
+        statusLabel.Text = text;
+    }
+
+    protected override void EnableGuiControlsAndShowAnimation(bool animate)
+    {
+        // The list and the refresh button are locked while a task runs, so a refresh cannot clear
+        // rows that pending callbacks still look up.
+        itemsListView.Enabled = !animate;
+        refreshButton.Enabled = !animate;
+        busyAnimation.Visible = animate;
+    }
+
+    private void AddItem(string name, RuleSet rules)
+    {
+        string s = rules.Describe();
+        if (string.IsNullOrEmpty(s))
+            return;
+        var lvi = new ListViewItem(name);
+        // New rows start coral and selected, so a delete right after loading acts on every listed
+        // bucket.
+        lvi.BackColor = System.Drawing.Color.Coral;
+        {
+            itemsListView.Items.Add(lvi);
+            lvi.SubItems.Add(s);
+            lvi.Selected = true;
+            // DeleteSelected reads this RuleSet back from the row's Tag.
+            lvi.Tag = rules;
+        }
+    }
+
+
+    private void InitContextMenu()
+    {
+        contextMenu = new ContextMenuStrip();
+
+        ContextMenuStrip = contextMenu;
+
+        exportMenuItem = new ToolStripMenuItem(StringTable.a(20583));
+
+        exportMenuItem.Image = Resources.@is;
+
+        contextMenu.Items.Add(exportMenuItem);
+
+        exportMenuItem.Click += delegate { ExportToFile(); };
+    }
+
+    private void ExportToFile()
+    {
+        var dialog = new SaveFileDialog();
+        dialog.Filter = StringTable.a(22204);
+
+        if (DialogResult.OK != dialog.ShowDialog())
+            return;
+
+        var text = new StringBuilder();
+        foreach (ListViewItem item in itemsListView.Items)
+        {
+            foreach (ListViewItem.ListViewSubItem subItem in item.SubItems)
+            {
+                // Every cell, including the name, goes through the same format string. Each row
+                // then ends its own line.
+                text.AppendFormat(StringTable.a(22231), subItem.Text);
+            }
+            text.AppendLine();
+        }
+
+        File.WriteAllText(dialog.FileName, text.ToString());
+    }
+
+    /// <summary>
+    /// Clean up any resources being used.
+    /// </summary>
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && components != null)
+            components.Dispose();
+        base.Dispose(disposing);
+    }
+}

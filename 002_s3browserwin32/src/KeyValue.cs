@@ -1,0 +1,50 @@
+using System.Text;
+using System.Xml;
+
+/// <summary>
+/// One name/value pair serialized into the pair-list XML.
+/// </summary>
+public class KeyValue
+{
+	public string Name;
+
+	public string Value;
+
+	public KeyValue(string name, string value)
+	{
+		Name = name;
+		Value = value;
+	}
+
+	/// <summary>
+	/// Name and Value are formatted into the text without escaping.
+	/// </summary>
+	public string Serialize()
+	{
+		StringBuilder stringBuilder = new StringBuilder();
+		stringBuilder.Append(StringTable.a(105573));
+		stringBuilder.AppendFormat(StringTable.a(24593), Name);
+		stringBuilder.AppendFormat(StringTable.a(105552), Value);
+		stringBuilder.Append(StringTable.a(105599));
+		return stringBuilder.ToString();
+	}
+
+	/// <summary>
+	/// Missing child elements leave the empty-string defaults, so a node with no children yields a
+	/// pair with both fields empty.
+	/// </summary>
+	public static KeyValue Parse(XmlNode node)
+	{
+		KeyValue pair = new KeyValue(string.Empty, string.Empty);
+		XmlElement xmlElement = node[StringTable.a(21909)];
+		if (xmlElement != null)
+		{
+			pair.Name = node[StringTable.a(21909)].InnerText;
+		}
+		if (node[StringTable.a(1780)] != null)
+		{
+			pair.Value = node[StringTable.a(1780)].InnerText;
+		}
+		return pair;
+	}
+}

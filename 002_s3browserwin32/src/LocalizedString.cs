@@ -1,0 +1,61 @@
+using System;
+using System.Text;
+using System.Xml;
+
+/// <summary>
+/// A text entry holding its raw value in the base field along with an optional language tag; Text
+/// strips a fixed suffix that the one-argument constructor appends.
+/// </summary>
+public class LocalizedString : SerializableItem
+{
+	public String Language;
+
+	public String Text
+	{
+		get
+		{
+			return base.a.Replace(StringTable.a(57250), "");
+		}
+	}
+
+	public LocalizedString()
+	{
+	}
+
+	public LocalizedString(String text)
+	{
+		base.a = text + StringTable.a(57250);
+	}
+
+	public LocalizedString(XmlNode node)
+	{
+		foreach (XmlNode child in node.ChildNodes)
+		{
+			if (StringTable.a(109896) == child.Name)
+			{
+				base.a = child.InnerText;
+			}
+			else if (StringTable.a(109661) == child.Name)
+			{
+				Language = child.InnerText;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The language element is written only when Language is set, so entries read without one stay
+	/// untagged.
+	/// </summary>
+	public  override String Serialize()
+	{
+		StringBuilder builder = new StringBuilder();
+		builder.Append(StringTable.a(109664));
+		builder.AppendFormat(StringTable.a(109761), base.a);
+		if (Language != null)
+		{
+			builder.AppendFormat(StringTable.a(109693), Language);
+		}
+		builder.Append(StringTable.a(119724));
+		return builder.ToString();
+	}
+}

@@ -1,0 +1,53 @@
+using System.IO;
+using System.Net;
+
+/// <summary>
+/// Downloads the bucket's name/value pair list; Pairs stays empty if nothing is fetched.
+/// </summary>
+public class PairsDownloadTask : TransferTask
+{
+	private KeyValueList pairs = new KeyValueList();
+
+	public KeyValueList Pairs => pairs;
+
+	protected override void AssignStatus()
+	{
+		Status = string.Format(StringTable.a(99233), BucketName);
+	}
+
+	public PairsDownloadTask(string bucketName)
+	{
+		BucketName = bucketName;
+		AssignStatus();
+		this.AddEmptyParameter(StringTable.a(25146));
+	}
+
+	public override bool Execute()
+	{
+		if (!base.Execute())
+		{
+			return false;
+		}
+		if (isCancelled)
+		{
+			return true;
+		}
+		// When base.Execute leaves this error code, the request is skipped and a count of zero is
+		// reported.
+		if (StringTable.a(99277) != ErrorCode)
+		{
+			LogStatus();
+			using (HttpWebResponse httpWebResponse = ProcessResponse(GetRequest(StringTable.a(39714))))
+			{
+				using (Stream stream = httpWebResponse.GetResponseStream())
+				{
+					pairs = KeyValueList.Load(stream);
+				}
+				httpWebResponse.Close();
+			}
+		}
+		// The count comes from a locked copy of the items.
+		SetStatusAndLogInfo(string.Format(StringTable.a(99288), pairs.Items.Length, BucketName));
+		return true;
+	}
+}

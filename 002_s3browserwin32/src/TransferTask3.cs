@@ -1,0 +1,218 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using System.Net;
+using System.Security.Cryptography;
+
+/// <summary>
+/// Base for jobs that rewrite an object by copying it onto itself. Objects up to 5 GiB take one
+/// request; larger ones are split into ranged part jobs that are queued separately.
+/// </summary>
+public abstract class TransferTask3 : TransferTask2
+{
+    protected TransferTask.FinishedHandler Completed2;
+    protected bool Split = false;
+    protected string JobId;
+    protected DocumentEntry Spec;
+
+    public string Id
+    {
+        get
+        {
+            return JobId;
+        }
+    }
+
+    public DocumentEntry Config
+    {
+        get
+        {
+            return Spec;
+        }
+    }
+
+    public TransferTask3(string a, DocumentEntry on, string or, string tp) : base()
+    {
+        JobId = a;
+        // TimeoutTicks holds the object size in bytes. Execute and WriteHeader use it to choose
+        // single or split copy and to size the parts.
+        TimeoutTicks = on.Size;
+        Spec = on;
+        BucketName = or;
+        ObjectKey = tp;
+        AddHeaderIfAllowed(ExpiresHeader, StringTable.a(114265));
+        // A Kind of 2 sends no SecurityTokenHeader; any other Kind sends its mode name.
+        if (2 != Spec.Kind)
+        {
+            AddHeaderIfAllowed(SecurityTokenHeader, ModeConverter.ToModeName(Spec.Kind));
+        }
+        RemoveParameter(Spec.Name);
+    }
+
+    public override bool Execute()
+    {
+        if (false == base.Execute()) return false;
+        if (isCancelled)
+        {
+            return true;
+        }
+
+        this.LogStatus();
+
+        // Setting skipAclInherit before FetchAcl lets processing continue. When ShouldProcess is
+        // false the job is marked cancelled, logged and counted as successful.
+        if (ShouldProcess)
+        {
+            skipAclInherit = true;
+        }
+        else
+        {
+            isCancelled = true;
+            this.LogInfo(string.Format(StringTable.a(111145), BucketName, ObjectKey));
+            return true;
+        }
+
+        this.FetchAcl();
+
+        // 5368709120 is 5 GiB. At or below it a single request does the copy; above it the work
+        // moves to part jobs and Split is set.
+        if (TimeoutTicks <= 5368709120L)
+        {
+            this.ResetCounters();
+            return true;
+        }
+
+        this.WriteHeader();
+        Split = true;
+        return true;
+    }
+
+    protected override void ObtainParentACLIfNecessary()
+    {
+        if (!ShouldITryToInheritACL) return;
+        // The parent ACL is fetched at most once per job. On failure the fetch task's error is
+        // copied and parentAcl stays null.
+        if (parentAcl != null) return;
+
+        var fetchTask = new FetchTask(JobId, Spec);
+        fetchTask.ClientConfig = ClientConfig;
+        if (!AccountController.d(fetchTask))
+        {
+            ErrorMessage = fetchTask.ErrorMessage;
+            ErrorCode = fetchTask.ErrorCode;
+            return;
+        }
+
+        parentAcl = fetchTask.Result;
+    }
+
+    protected override bool ShouldITryToInheritACL
+    {
+        get
+        {
+            return true;
+        }
+    }
+
+    protected NamedItem[] UpdateAverageSpeed()
+    {
+        HeaderFetchTask headerTask = new HeaderFetchTask(Id, Config);
+        headerTask.ClientConfig = ClientConfig;
+        if (false == AccountController.d(headerTask))
+        {
+            ErrorCode = headerTask.ErrorCode;
+            ErrorMessage = headerTask.ErrorMessage;
+            // On failure this returns an empty array, and ErrorCode and ErrorMessage carry the
+            // cause.
+            return new NamedItem[0];
+        }
+        List<NamedItem> grantList = new List<NamedItem>();
+        NamedItem[] array = headerTask.Headers2;
+        for (int i = 0; i < array.Length; i++)
+        {
+            NamedItem grant = array[i];
+            // Only items not flagged IsKnown are returned, so they can be re-sent on the copy.
+            if (!grant.IsKnown) grantList.Add(grant);
+        }
+        return grantList.ToArray();
+
+    }
+
+    public void ResetCounters()
+    {
+        string text = LinkHelper.UrlEncode(string.Format(StringTable.a(114268), Id, Config.Name));
+        if (!string.IsNullOrEmpty(Config.Description))
+        {
+            text = text + StringTable.a(114283) + Config.Description;
+        }
+        AddHeaderIfAllowed(TokenHeader, text);
+
+        using (HttpWebResponse httpWebResponse = ProcessResponse(GetRequest(StringTable.a(104210))))
+        {
+            httpWebResponse.Close();
+        }
+    }
+
+    public void WriteHeader()
+    {
+        // This is the ceiling of size over part size. For example, 12 GiB in 5 GiB parts gives 3
+        // parts, and the last covers 2 GiB.
+        long num = FileOperations.br(TimeoutTicks);
+        long num2 = TimeoutTicks / num;
+        if (TimeoutTicks % num > 0L) num2++;
+
+        List<ResultQueryJob> list = new List<ResultQueryJob>();
+        TransferTask.FinishedHandler processedHandler = null;
+        TransferTask.FinishedHandler uploadedHandler = null;
+
+        for (int part = 1; part <= num2; part++)
+        {
+            // Ranges are inclusive and zero-based. Part n starts at (n-1)*num and the last part
+            // takes the remainder.
+            long startByte = (part - 1) * num;
+            long byteCount = part == num2
+                ? TimeoutTicks - ((part - 1) * num)
+                : num;
+
+            ResultQueryJob job = new ResultQueryJob(Id, Config.Name, startByte, startByte + byteCount - 1, part, num2, BucketName, ObjectKey, HeaderStore);
+            job.parentAcl = parentAcl;
+            job.ClientConfig = ClientConfig;
+            job.Context = Context;
+
+            // One delegate of each kind is created and shared by every part.
+            if (processedHandler == null) processedHandler = new TransferTask.FinishedHandler(OnPartProcessed);
+            job.ProcessCompleted += processedHandler;
+
+            if (uploadedHandler == null) uploadedHandler = new TransferTask.FinishedHandler(OnPartUploaded);
+            job.UploadCompleted += uploadedHandler;
+            list.Add(job);
+        }
+
+        ResultQueryJob[] array = list.ToArray();
+        // All parts share one UploadSession so they carry a common SessionId. It must be assigned
+        // to every part before any part is queued.
+        UploadSession session = new UploadSession(array, TimeoutTicks);
+        session.SessionId = base.Items.SessionId;
+
+        foreach (ResultQueryJob item in list)
+        {
+            item.Items = session;
+        }
+
+        foreach (ResultQueryJob item2 in list)
+        {
+            ItemRegistry.Instance.PrimaryItem.h(item2);
+        }
+    }
+
+    void OnPartProcessed(TransferTask a)
+    {
+        // The part's session id is copied back so this job reflects the id the part produced.
+        base.Items.SessionId = (a as ResultQueryJob).Items.SessionId;
+    }
+
+    void OnPartUploaded(TransferTask a)
+    {
+        // Completed2 is raised from each part's UploadCompleted.
+        if (this.Completed2 != null) this.Completed2.Invoke(this);
+    }
+}
