@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using s3browser_win32;
+using Properties = s3browser_win32.Properties;
 public class AboutForm : LayoutForm
 {
     private System.ComponentModel.IContainer components;

@@ -7,7 +7,7 @@ using System.Security;
 using System.Text;
 using System.Windows.Forms;
 using s3browser_win32;
-using s3browser_crypto;
+
 
 /// <summary>
 /// Owns the in-memory account list and accounts.xml. The DefaultAccountName attribute on the root

@@ -49,7 +49,7 @@ public class ActivationForm : BaseTaskForm
         // null instead.
         LicenseActivator operation = new LicenseActivator(1, apiKey);
         operation.Completed += OnRegistrationCompleted;
-        TaskProcessor.Init(operation);
+        TaskProcessor.Enqueue(operation);
         UpdateStatusBar(ProgressText);
     }
 
@@ -67,7 +67,7 @@ public class ActivationForm : BaseTaskForm
         }
         // Any status other than 7 goes to the detailed error report, and SaveAndVerify is never
         // called.
-        if (e.Status != 7)
+        if (e.State != 7)
         {
             this.ShowOperationError(e);
             return;
@@ -108,7 +108,7 @@ public class ActivationForm : BaseTaskForm
     {
         LicenseActivator operation = new LicenseActivator(2, null);
         operation.Completed += OnLicenseRequestCompleted;
-        TaskProcessor.Init(operation);
+        TaskProcessor.Enqueue(operation);
         UpdateStatusBar(ProgressText);
     }
 
@@ -121,7 +121,7 @@ public class ActivationForm : BaseTaskForm
             BeginInvoke(new AsyncOperation.OperationHandler(OnLicenseRequestCompleted), new object[] { e });
             return;
         }
-        if (e.Status != 7)
+        if (e.State != 7)
         {
             this.ShowOperationError(e);
             return;

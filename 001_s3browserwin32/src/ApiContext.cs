@@ -122,7 +122,7 @@ public sealed class ApiContext
             }
             else
             {
-                result = ApiContext.FirstSelected.bye;
+                result = ApiContext.FirstSelected.Name;
             }
             return result;
         }
@@ -189,8 +189,8 @@ public sealed class ApiContext
         bool hasUpperCase = bucketName.ToLower() != bucketName;
         bool usePathStyle = hasUpperCase || bucketName.Contains(StringTable.a(32880));
         // The Compressed setting chooses https; when it is off, links use plain http.
-        string scheme = (!AppSettings.Instance.Compressed.hb_) ? System.Uri.UriSchemeHttp : System.Uri.UriSchemeHttps;
-        string key = (null == item) ? null : item.bye;
+        string scheme = (!AppSettings.Instance.Compressed.BoolValue) ? System.Uri.UriSchemeHttp : System.Uri.UriSchemeHttps;
+        string key = (null == item) ? null : item.Name;
         // A null item gives a null key, which formats as empty, so the result is a link to the
         // bucket itself.
         key = ApiContext.UrlEncodeSegment(key);
@@ -208,9 +208,9 @@ public sealed class ApiContext
             key
         });
         // When the item has a non-empty g value, it is appended after the formatted link.
-        if (null != item && !string.IsNullOrEmpty(item.g))
+        if (null != item && !string.IsNullOrEmpty(item.Description))
         {
-            text += string.Format(StringTable.a(26912), item.g);
+            text += string.Format(StringTable.a(26912), item.Description);
         }
         return text;
     }

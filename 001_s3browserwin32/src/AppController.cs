@@ -94,15 +94,15 @@ public static class AppController
 			return;
 		}
 		StatusReader reader = new StatusReader();
-		((AsyncOperation)reader).a += new AsyncOperation.OperationHandler(AppController.OnStatusRead);
+		((AsyncOperation)reader).Completed += new AsyncOperation.OperationHandler(AppController.OnStatusRead);
 		AppSettings.Instance.RetryCount.IntValue = DateTime.Now.Day;
-		ConnectionManager.TransferHubStore.Backup.h(reader);
+		ConnectionManager.TransferHubStore.Backup.Enqueue(reader);
 	}
 
 	private static void OnStatusRead(AsyncOperation operation)
 	{
 		// Only a state-7 result is examined; any other outcome is ignored silently.
-		if (7 != operation.fj_)
+		if (7 != operation.State)
 		{
 			return;
 		}
@@ -150,10 +150,10 @@ public static class AppController
 	public static void BrowseFolder()
 	{
 		FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
-		folderBrowserDialog.SelectedPath = AppSettings.Instance.Language.a;
+		folderBrowserDialog.SelectedPath = AppSettings.Instance.Language.Value;
 		if (DialogResult.OK == folderBrowserDialog.ShowDialog())
 		{
-			AppSettings.Instance.Language.a = folderBrowserDialog.SelectedPath;
+			AppSettings.Instance.Language.Value = folderBrowserDialog.SelectedPath;
 			AppController.QueueDeleteItems(ApiContext.Config, ApiContext.SelectedServers, folderBrowserDialog.SelectedPath);
 		}
 	}
@@ -180,12 +180,12 @@ public static class AppController
 	public static void BrowseAndSaveFolder()
 	{
 		FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
-		folderBrowserDialog.SelectedPath = AppSettings.Instance.Theme.a;
+		folderBrowserDialog.SelectedPath = AppSettings.Instance.Theme.Value;
 		if (DialogResult.OK != folderBrowserDialog.ShowDialog())
 		{
 			return;
 		}
-		AppSettings.Instance.Theme.a = folderBrowserDialog.SelectedPath;
+		AppSettings.Instance.Theme.Value = folderBrowserDialog.SelectedPath;
 		string[] array = new string[1];
 		array[0] = folderBrowserDialog.SelectedPath;
 		AppController.StartCopyItems(ApiContext.EndpointUrl, ApiContext.ApiKey, array);
@@ -197,7 +197,7 @@ public static class AppController
 		string text;
 		if (items.Length == 1)
 		{
-			text = string.Format(StringTable.a(24773), items[0].bye);
+			text = string.Format(StringTable.a(24773), items[0].Name);
 		}
 		else
 		{
@@ -249,7 +249,7 @@ public static class AppController
 		for (int i = 0; i < items.Length; i++)
 		{
 			FileItem item = items[i];
-			stringBuilder.Append(item.b());
+			stringBuilder.Append(item.FormatFull());
 		}
 		stringBuilder.Append(StringTable.a(25516));
 		File.WriteAllText(_file_name, stringBuilder.ToString());
@@ -264,13 +264,13 @@ public static class AppController
 			FileItem item = items[i];
 			stringBuilder.AppendFormat(StringTable.a(25107), new object[]
 			{
-				item.bye,
-				item.byf,
-				item.byg,
-				item.byh,
-				StatusCodes.GetStatusName(item.byj),
-				(item.byi == null) ? null : item.byi.f,
-				(item.byi == null) ? null : item.byi.gt_
+				item.Name,
+				item.Modified,
+				item.Code,
+				item.Size,
+				StatusCodes.GetStatusName(item.Kind),
+				(item.Detail == null) ? null : item.Detail.XsiType,
+				(item.Detail == null) ? null : item.Detail.Identifier
 			});
 		}
 		File.WriteAllText(_file_name, stringBuilder.ToString());
@@ -285,13 +285,13 @@ public static class AppController
 			FileItem item = items[i];
 			stringBuilder.AppendFormat(StringTable.a(25200), new object[]
 			{
-				item.bye,
-				item.byf,
-				item.byg,
-				item.byh,
-				StatusCodes.GetStatusName(item.byj),
-				(item.byi == null) ? null : item.byi.f,
-				(item.byi == null) ? null : item.byi.gt_
+				item.Name,
+				item.Modified,
+				item.Code,
+				item.Size,
+				StatusCodes.GetStatusName(item.Kind),
+				(item.Detail == null) ? null : item.Detail.XsiType,
+				(item.Detail == null) ? null : item.Detail.Identifier
 			});
 		}
 		File.WriteAllText(_file_name, stringBuilder.ToString());
@@ -309,7 +309,7 @@ public static class AppController
 		// The summary value is the single item's name, or the item count when several are chosen.
 		if (1 == items.Length)
 		{
-			context.c = items[0].bye;
+			context.c = items[0].Name;
 		}
 		else
 		{
@@ -319,19 +319,19 @@ public static class AppController
 		{
 			AppController.QueuePolicyUpdate(bucket, item, policy, null, context);
 			// Folder contents are crawled only for folders and only when the setting is on.
-			if (!item.gm_ || !AppSettings.Instance.Hidden.BoolValue)
+			if (!item.HasSuffix || !AppSettings.Instance.Hidden.BoolValue)
 			{
 				continue;
 			}
-			XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.bye, null, 0, 0, null);
+			XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.Name, null, 0, 0, null);
 			crawler.Context = context;
-			crawler.fp_ = policy;
-			crawler.Pages += new XmlPageCrawler.PageFetchedHandler(AppController.ApplyPolicyToPage);
-			((AsyncOperation)crawler).a += operation => Flusher.c();
-			ConnectionManager.TransferHubStore.Backup.h(crawler);
+			crawler.UserState = policy;
+			crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.ApplyPolicyToPage);
+			((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
+			ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 		}
 		// Flushes once after all top-level jobs are queued.
-		Flusher.c();
+		Flusher.RefreshTasks();
 	}
 
 	private static void ApplyPolicyToBucket(string bucket, AccessControlPolicy policy, FilterContext context)
@@ -343,10 +343,10 @@ public static class AppController
 		}
 		XmlPageCrawler crawler = new XmlPageCrawler(bucket, null, null, 0, 0, null);
 		crawler.Context = context;
-		crawler.fp_ = policy;
-		crawler.Pages += new XmlPageCrawler.PageFetchedHandler(AppController.ApplyPolicyToPage);
-		((AsyncOperation)crawler).a += operation => Flusher.c();
-		ConnectionManager.TransferHubStore.Backup.h(crawler);
+		crawler.UserState = policy;
+		crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.ApplyPolicyToPage);
+		((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
+		ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 	}
 
 	private static void ApplyPolicyToPage(XmlPageCrawler crawler, ItemRecord record)
@@ -354,14 +354,14 @@ public static class AppController
 		FileItem[] children = record.Children;
 		for (int i = 0; i < children.Length; i++)
 		{
-			AppController.QueuePolicyUpdate(crawler.fl_, children[i], crawler.fp_ as AccessControlPolicy, crawler.ft_, crawler.Context);
+			AppController.QueuePolicyUpdate(crawler.BucketName, children[i], crawler.UserState as AccessControlPolicy, crawler.ClientConfig, crawler.Context);
 		}
 	}
 
 	private static void QueuePolicyUpdate(string bucket, FileItem item, AccessControlPolicy policy, StorageProvider provider, FilterContext context)
 	{
 		ResultUploadTask task = new ResultUploadTask(bucket, item, policy);
-		task.ft_ = provider;
+		task.ClientConfig = provider;
 		task.Context = context;
 		if (task.Context != null)
 		{
@@ -369,9 +369,9 @@ public static class AppController
 			{
 				task.Context.a++;
 			}
-			((AsyncOperation)task).a += new AsyncOperation.OperationHandler(AppController.OnQueueItemFinished);
+			((AsyncOperation)task).Completed += new AsyncOperation.OperationHandler(AppController.OnQueueItemFinished);
 		}
-		ConnectionManager.TransferHubStore.Backup.h(task);
+		ConnectionManager.TransferHubStore.Backup.Enqueue(task);
 	}
 
 	/// <summary>
@@ -385,7 +385,7 @@ public static class AppController
 		{
 			// A state-6 result clears the summary value, so the final event gets null instead of
 			// the item name or count.
-			if (6 == operation.fj_)
+			if (6 == operation.State)
 			{
 				operation.Context.c = null;
 			}
@@ -399,7 +399,7 @@ public static class AppController
 			{
 				return;
 			}
-			Flusher.c();
+			Flusher.RefreshTasks();
 			if (AppController.FilesChosen != null)
 			{
 				AppController.FilesChosen(operation.Context.c);
@@ -431,18 +431,18 @@ public static class AppController
 		foreach (FileItem item in items)
 		{
 			AppController.QueueItemToggle(bucket, item, enabled, null, context);
-			if (!item.gm_)
+			if (!item.HasSuffix)
 			{
 				continue;
 			}
-			XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.bye, null, 0, 0, null);
+			XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.Name, null, 0, 0, null);
 			crawler.Context = context;
-			crawler.fp_ = (object)enabled;
-			crawler.Pages += new XmlPageCrawler.PageFetchedHandler(AppController.ToggleItemsOnPage);
-			((AsyncOperation)crawler).a += operation => Flusher.c();
-			ConnectionManager.TransferHubStore.Backup.h(crawler);
+			crawler.UserState = (object)enabled;
+			crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.ToggleItemsOnPage);
+			((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
+			ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 		}
-		Flusher.c();
+		Flusher.RefreshTasks();
 	}
 
 	private static void QueueBucketToggle(string bucket, bool enabled, FilterContext context)
@@ -451,10 +451,10 @@ public static class AppController
 		SecondaryStore.SecondaryInstance.UpdateEntry(bucket, enabled);
 		XmlPageCrawler crawler = new XmlPageCrawler(bucket, null, null, 0, 0, null);
 		crawler.Context = context;
-		crawler.fp_ = (object)enabled;
-		crawler.Pages += new XmlPageCrawler.PageFetchedHandler(AppController.ToggleItemsOnPage);
-		((AsyncOperation)crawler).a += operation => Flusher.c();
-		ConnectionManager.TransferHubStore.Backup.h(crawler);
+		crawler.UserState = (object)enabled;
+		crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.ToggleItemsOnPage);
+		((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
+		ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 	}
 
 	private static void ToggleItemsOnPage(XmlPageCrawler crawler, ItemRecord record)
@@ -462,14 +462,14 @@ public static class AppController
 		FileItem[] children = record.Children;
 		for (int i = 0; i < children.Length; i++)
 		{
-			AppController.QueueItemToggle(crawler.fl_, children[i], (bool)crawler.fp_, crawler.ft_, crawler.Context as FileFilter2);
+			AppController.QueueItemToggle(crawler.BucketName, children[i], (bool)crawler.UserState, crawler.ClientConfig, crawler.Context as FileFilter2);
 		}
 	}
 
 	private static void QueueItemToggle(string bucket, FileItem item, bool enabled, StorageProvider provider, FileFilter2 context)
 	{
 		ToggleStep step = new ToggleStep(bucket, item, enabled);
-		step.ft_ = provider;
+		step.ClientConfig = provider;
 		step.Context = context;
 		if (step.Context != null)
 		{
@@ -477,9 +477,9 @@ public static class AppController
 			{
 				step.Context.a++;
 			}
-			((AsyncOperation)step).a += new AsyncOperation.OperationHandler(AppController.OnCopyItemFinished);
+			((AsyncOperation)step).Completed += new AsyncOperation.OperationHandler(AppController.OnCopyItemFinished);
 		}
-		ConnectionManager.TransferHubStore.Backup.h(step);
+		ConnectionManager.TransferHubStore.Backup.Enqueue(step);
 	}
 
 	public static void OnCopyItemFinished(AsyncOperation operation)
@@ -495,7 +495,7 @@ public static class AppController
 			{
 				return;
 			}
-			Flusher.c();
+			Flusher.RefreshTasks();
 		}
 	}
 
@@ -520,18 +520,18 @@ public static class AppController
 		foreach (FileItem item in items)
 		{
 			AppController.QueueItemLabel(bucket, item, label, null, context);
-			if (!item.gm_)
+			if (!item.HasSuffix)
 			{
 				continue;
 			}
-			XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.bye, null, 0, 0, null);
+			XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.Name, null, 0, 0, null);
 			crawler.Context = context;
-			crawler.fp_ = (object)label;
-			crawler.Pages += new XmlPageCrawler.PageFetchedHandler(AppController.LabelItemsOnPage);
-			((AsyncOperation)crawler).a += operation => Flusher.c();
-			ConnectionManager.TransferHubStore.Backup.h(crawler);
+			crawler.UserState = (object)label;
+			crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.LabelItemsOnPage);
+			((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
+			ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 		}
-		Flusher.c();
+		Flusher.RefreshTasks();
 	}
 
 	private static void QueueBucketLabel(string bucket, int label, FilterContext context)
@@ -540,10 +540,10 @@ public static class AppController
 		PrimaryStore.PrimaryInstance.UpdateEntry(bucket, 1 == label);
 		XmlPageCrawler crawler = new XmlPageCrawler(bucket, null, null, 0, 0, null);
 		crawler.Context = context;
-		crawler.fp_ = (object)label;
-		crawler.Pages += new XmlPageCrawler.PageFetchedHandler(AppController.LabelItemsOnPage);
-		((AsyncOperation)crawler).a += operation => Flusher.c();
-		ConnectionManager.TransferHubStore.Backup.h(crawler);
+		crawler.UserState = (object)label;
+		crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.LabelItemsOnPage);
+		((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
+		ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 	}
 
 	private static void LabelItemsOnPage(XmlPageCrawler crawler, ItemRecord record)
@@ -551,7 +551,7 @@ public static class AppController
 		FileItem[] children = record.Children;
 		for (int i = 0; i < children.Length; i++)
 		{
-			AppController.QueueItemLabel(crawler.fl_, children[i], (int)crawler.fp_, crawler.ft_, crawler.Context as FileFilter2);
+			AppController.QueueItemLabel(crawler.BucketName, children[i], (int)crawler.UserState, crawler.ClientConfig, crawler.Context as FileFilter2);
 		}
 	}
 
@@ -559,12 +559,12 @@ public static class AppController
 	{
 		// Items that already carry the requested label get no job, so they never raise the
 		// counter.
-		if (item.byj == label)
+		if (item.Kind == label)
 		{
 			return;
 		}
 		LabelStep step = new LabelStep(bucket, item, label);
-		step.ft_ = provider;
+		step.ClientConfig = provider;
 		step.Context = context;
 		if (step.Context != null)
 		{
@@ -572,9 +572,9 @@ public static class AppController
 			{
 				step.Context.a++;
 			}
-			((AsyncOperation)step).a += new AsyncOperation.OperationHandler(AppController.OnMoveItemFinished);
+			((AsyncOperation)step).Completed += new AsyncOperation.OperationHandler(AppController.OnMoveItemFinished);
 		}
-		ConnectionManager.TransferHubStore.Backup.h(step);
+		ConnectionManager.TransferHubStore.Backup.Enqueue(step);
 	}
 
 	public static void OnMoveItemFinished(AsyncOperation operation)
@@ -590,7 +590,7 @@ public static class AppController
 			{
 				return;
 			}
-			Flusher.c();
+			Flusher.RefreshTasks();
 			AppController.ClearMessage();
 		}
 	}
@@ -598,9 +598,9 @@ public static class AppController
 	public static void StartRename(string target, string bucket)
 	{
 		XmlPageCrawler crawler = new XmlPageCrawler(bucket, null, null, 0, 0, null);
-		crawler.fp_ = new ChunkedItemSet(bucket, target);
-		crawler.Pages += new XmlPageCrawler.PageFetchedHandler(AppController.SubmitPageItems);
-		ConnectionManager.TransferHubStore.Backup.h(crawler);
+		crawler.UserState = new ChunkedItemSet(bucket, target);
+		crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.SubmitPageItems);
+		ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 	}
 
 	/// <summary>
@@ -614,20 +614,20 @@ public static class AppController
 		context.c = new ChunkedItemSet(bucket, target);
 		foreach (FileItem item in items)
 		{
-			if (item.gm_)
+			if (item.HasSuffix)
 			{
 				noFolders = false;
-				XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.bye, null, 0, 0, null);
+				XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.Name, null, 0, 0, null);
 				crawler.Context = context;
-				crawler.Pages += new XmlPageCrawler.PageFetchedHandler(AppController.CollectPageItems);
-				((AsyncOperation)crawler).a += new AsyncOperation.OperationHandler(AppController.OnBatchCrawlFinished);
+				crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.CollectPageItems);
+				((AsyncOperation)crawler).Completed += new AsyncOperation.OperationHandler(AppController.OnBatchCrawlFinished);
 				// The counter rises before the crawler is queued so its completion cannot reach
 				// zero early.
 				lock (crawler.Context.b)
 				{
 					crawler.Context.a++;
 				}
-				ConnectionManager.TransferHubStore.Backup.h(crawler);
+				ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 			}
 			else
 			{
@@ -657,7 +657,7 @@ public static class AppController
 			}
 			// Batches go out only after the last folder crawl finishes, so the set holds all
 			// collected items.
-			AppController.SubmitBatches(operation.Context.c as ChunkedItemSet, operation.ft_);
+			AppController.SubmitBatches(operation.Context.c as ChunkedItemSet, operation.ClientConfig);
 		}
 	}
 
@@ -667,8 +667,8 @@ public static class AppController
 		for (int i = 0; i < batches.Length; i++)
 		{
 			BatchSubmitCommand command = new BatchSubmitCommand(itemSet.Tag, batches[i]);
-			command.ft_ = provider;
-			ConnectionManager.TransferHubStore.Backup.h(command);
+			command.ClientConfig = provider;
+			ConnectionManager.TransferHubStore.Backup.Enqueue(command);
 		}
 	}
 
@@ -678,16 +678,16 @@ public static class AppController
 		for (int i = 0; i < items.Length; i++)
 		{
 			FileItem item = items[i];
-			if (item.gm_)
+			if (item.HasSuffix)
 			{
-				AppController.QueueRouteCrawl(item.bye, context, route);
+				AppController.QueueRouteCrawl(item.Name, context, route);
 			}
 			else
 			{
 				AppController.StartTransfer(item, route, null, context);
 			}
 		}
-		Flusher.c();
+		Flusher.RefreshTasks();
 	}
 
 	public static void ConfirmAndRun(string bucket, Credential credential)
@@ -717,11 +717,11 @@ public static class AppController
 		for (int i = 0; i < items.Length; i++)
 		{
 			FileItem item = items[i];
-			if (item.gm_)
+			if (item.HasSuffix)
 			{
 				// For folders the destination prefix is extended with the item's path relative to
 				// the current key.
-				AppController.QueueRouteCrawl(item.bye, context, new HostRoute(ApiContext.EndpointUrl, item.bye, destination.UserName, destination.Password + item.e(ApiContext.ApiKey), option));
+				AppController.QueueRouteCrawl(item.Name, context, new HostRoute(ApiContext.EndpointUrl, item.Name, destination.UserName, destination.Password + item.StripPrefix(ApiContext.ApiKey), option));
 			}
 			else
 			{
@@ -733,26 +733,26 @@ public static class AppController
 	public static void StartSingleTransfer(string bucket, FileItem item, string destination)
 	{
 		FileFilter2 context = new FileFilter2();
-		HostRoute route = new HostRoute(bucket, item.bye, bucket, destination, true);
-		if (item.gm_)
+		HostRoute route = new HostRoute(bucket, item.Name, bucket, destination, true);
+		if (item.HasSuffix)
 		{
-			AppController.QueueRouteCrawl(item.bye, context, route);
+			AppController.QueueRouteCrawl(item.Name, context, route);
 		}
 		else
 		{
 			AppController.StartTransfer(item, route, null, context);
 		}
-		Flusher.c();
+		Flusher.RefreshTasks();
 	}
 
 	private static void QueueRouteCrawl(string prefix, FilterContext context, HostRoute route)
 	{
 		XmlPageCrawler crawler = new XmlPageCrawler(route.Origin, prefix, null, 0, 0, null);
-		crawler.fp_ = route;
+		crawler.UserState = route;
 		crawler.Context = context;
-		crawler.Pages += new XmlPageCrawler.PageFetchedHandler(AppController.TransferPageItems);
-		((AsyncOperation)crawler).a += operation => Flusher.c();
-		ConnectionManager.TransferHubStore.Backup.h(crawler);
+		crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.TransferPageItems);
+		((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
+		ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 	}
 
 	public static void StartTransfer(FileItem item, HostRoute route, StorageProvider provider, FileFilter2 context)
@@ -772,8 +772,8 @@ public static class AppController
 		{
 			node = new SequenceStep(route.Origin, item, route.Target, route.Resolve(item));
 		}
-		node.a += new AsyncOperation.OperationHandler(AppController.OnTransferFinished);
-		node.ft_ = provider;
+		node.Completed += new AsyncOperation.OperationHandler(AppController.OnTransferFinished);
+		node.ClientConfig = provider;
 		node.Context = context;
 		// StartTransfer raises the counter itself, unlike the optional-context helpers, so the
 		// context must not be null.
@@ -781,7 +781,7 @@ public static class AppController
 		{
 			node.Context.a++;
 		}
-		ConnectionManager.TransferHubStore.Backup.h(node);
+		ConnectionManager.TransferHubStore.Backup.Enqueue(node);
 	}
 
 	public static void OnTransferFinished(AsyncOperation operation)
@@ -797,7 +797,7 @@ public static class AppController
 			{
 				return;
 			}
-			Flusher.c();
+			Flusher.RefreshTasks();
 			AppController.ClearMessage();
 		}
 	}
@@ -808,26 +808,26 @@ public static class AppController
 		for (int i = 0; i < items.Length; i++)
 		{
 			// Folders get a crawl for their contents plus a request for the folder item itself.
-			if (!items[i].gm_)
+			if (!items[i].HasSuffix)
 			{
 				continue;
 			}
-			XmlPageCrawler crawler = new XmlPageCrawler(bucket, items[i].bye, null, 0, 0, null);
-			crawler.Pages += (page, record) =>
+			XmlPageCrawler crawler = new XmlPageCrawler(bucket, items[i].Name, null, 0, 0, null);
+			crawler.PageFetched += (page, record) =>
 			{
-				BulkUploadTask bulkTask = new BulkUploadTask(page.fl_, record.Children);
-				bulkTask.ft_ = page.ft_;
+				BulkUploadTask bulkTask = new BulkUploadTask(page.BucketName, record.Children);
+				bulkTask.ClientConfig = page.ClientConfig;
 				AppController.AttachToContext(bulkTask, context);
 			};
-			((AsyncOperation)crawler).a += operation => Flusher.c();
-			ConnectionManager.TransferHubStore.Backup.h(crawler);
+			((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
+			ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 			HeadRequestTask folderTask = new HeadRequestTask(bucket, items[i]);
-			ConnectionManager.TransferHubStore.Backup.h(folderTask);
+			ConnectionManager.TransferHubStore.Backup.Enqueue(folderTask);
 		}
 		List<FileItem> batch = new List<FileItem>();
 		for (int i = 0; i < items.Length; i++)
 		{
-			if (items[i].gm_)
+			if (items[i].HasSuffix)
 			{
 				continue;
 			}
@@ -850,7 +850,7 @@ public static class AppController
 				batch.Clear();
 			}
 		}
-		Flusher.c();
+		Flusher.RefreshTasks();
 	}
 
 	private static void AttachToContext(AsyncOperation operation, FilterContext context)
@@ -860,8 +860,8 @@ public static class AppController
 		{
 			operation.Context.a++;
 		}
-		operation.a += new AsyncOperation.OperationHandler(AppController.OnAttachFinished);
-		ConnectionManager.TransferHubStore.Backup.h(operation);
+		operation.Completed += new AsyncOperation.OperationHandler(AppController.OnAttachFinished);
+		ConnectionManager.TransferHubStore.Backup.Enqueue(operation);
 	}
 
 	public static void OnAttachFinished(AsyncOperation operation)
@@ -877,7 +877,7 @@ public static class AppController
 			{
 				return;
 			}
-			Flusher.c();
+			Flusher.RefreshTasks();
 			AppController.ClearMessage();
 		}
 	}
@@ -889,9 +889,9 @@ public static class AppController
 			return;
 		}
 		VersionTask task = new VersionTask(bucket);
-		task.a += new AsyncOperation.OperationHandler(AppController.OnOpenRequested);
-		ConnectionManager.TransferHubStore.Backup.h(task);
-		Flusher.c();
+		task.Completed += new AsyncOperation.OperationHandler(AppController.OnOpenRequested);
+		ConnectionManager.TransferHubStore.Backup.Enqueue(task);
+		Flusher.RefreshTasks();
 	}
 
 	private static bool ConfirmVersioning(string bucket)
@@ -908,9 +908,9 @@ public static class AppController
 	public static void OnOpenRequested(AsyncOperation operation)
 	{
 		// State 7 means success: refresh and stop.
-		if (7 == operation.fj_)
+		if (7 == operation.State)
 		{
-			Flusher.c();
+			Flusher.RefreshTasks();
 			AppController.RaiseChanged();
 			return;
 		}
@@ -923,10 +923,10 @@ public static class AppController
 		// After a version step, the operation is cancelled and a file-processing job is queued
 		// with this same handler, so its result returns here.
 		operation.Cancel();
-		FileProcessor processor = new FileProcessor(operation.fl_);
-		processor.a += new AsyncOperation.OperationHandler(AppController.OnOpenRequested);
-		ConnectionManager.TransferHubStore.Backup.h(processor);
-		Flusher.c();
+		FileProcessor processor = new FileProcessor(operation.BucketName);
+		processor.Completed += new AsyncOperation.OperationHandler(AppController.OnOpenRequested);
+		ConnectionManager.TransferHubStore.Backup.Enqueue(processor);
+		Flusher.RefreshTasks();
 	}
 
 	public static void QueueDeleteItems(Credential credential, FileItem[] items, string localPath)
@@ -936,24 +936,24 @@ public static class AppController
 		for (int i = 0; i < items.Length; i++)
 		{
 			FileItem item = items[i];
-			if (item.gm_)
+			if (item.HasSuffix)
 			{
-				AppController.QueueFolderDownload(credential, item.bye, localPath, filter, provider);
+				AppController.QueueFolderDownload(credential, item.Name, localPath, filter, provider);
 			}
 			else
 			{
 				// Each object's path relative to the chosen key must stay inside the download
 				// folder; otherwise it is logged and skipped.
-				string relativePath = item.e(credential.Password);
+				string relativePath = item.StripPrefix(credential.Password);
 				if (!AppController.StaysInFolder(relativePath))
 				{
-					Logger.Instance.LogWarning("Skipping object outside the download folder: " + item.bye);
+					Logger.Instance.LogWarning("Skipping object outside the download folder: " + item.Name);
 					continue;
 				}
 				AppController.QueueTransfer(credential.UserName, item, LongPathFileSystem.ResolveRelativePath(localPath, relativePath), filter, AccountManager.SelectedAccount);
 			}
 		}
-		Flusher.c();
+		Flusher.RefreshTasks();
 	}
 
 	public static void ConfirmDeleteItem(Credential credential, string localPath)
@@ -976,20 +976,20 @@ public static class AppController
 	private static void QueueFolderDownload(Credential credential, string prefix, string localPath, CallbackFileFilter filter, StorageProvider provider)
 	{
 		XmlPageCrawler crawler = new XmlPageCrawler(credential.UserName, prefix, null, 0, 0, null);
-		crawler.Pages += (page, record) =>
+		crawler.PageFetched += (page, record) =>
 		{
 			FileItem[] children = record.Children;
 			for (int i = 0; i < children.Length; i++)
 			{
 				FileItem child = children[i];
-				string relativePath = child.e(credential.Password);
+				string relativePath = child.StripPrefix(credential.Password);
 				if (!AppController.StaysInFolder(relativePath))
 				{
-					Logger.Instance.LogWarning("Skipping object outside the download folder: " + child.bye);
+					Logger.Instance.LogWarning("Skipping object outside the download folder: " + child.Name);
 					continue;
 				}
-				string targetPath = LongPathFileSystem.ResolveRelativePath(page.fo_, relativePath);
-				if (child.gm_)
+				string targetPath = LongPathFileSystem.ResolveRelativePath(page.AuxiliaryText, relativePath);
+				if (child.HasSuffix)
 				{
 					// A folder that cannot be created is logged and the crawl goes on with the
 					// rest of the page.
@@ -1004,17 +1004,17 @@ public static class AppController
 				}
 				else
 				{
-					AppController.QueueTransfer(page.fl_, child, targetPath, page.Context as CallbackFileFilter, page.ft_);
+					AppController.QueueTransfer(page.BucketName, child, targetPath, page.Context as CallbackFileFilter, page.ClientConfig);
 				}
 			}
 		};
-		((AsyncOperation)crawler).a += operation => Flusher.c();
+		((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
 		// Crawler fields are set after the page handler is attached but before queueing, as the
 		// handler reads them.
-		crawler.fo_ = localPath;
+		crawler.AuxiliaryText = localPath;
 		crawler.Context = filter;
-		crawler.ft_ = provider;
-		ConnectionManager.TransferHubStore.Backup.h(crawler);
+		crawler.ClientConfig = provider;
+		ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 	}
 
 	private static bool StaysInFolder(string relativePath)
@@ -1048,7 +1048,7 @@ public static class AppController
 		// Ranged download is used only with the setting on and a file larger than the limit.
 		if (AppSettings.Instance.Overwrite.BoolValue)
 		{
-			partial = item.byh > AppSettings.Instance.MaxFileSize.LongValue;
+			partial = item.Size > AppSettings.Instance.MaxFileSize.LongValue;
 		}
 		else
 		{
@@ -1063,7 +1063,7 @@ public static class AppController
 		{
 			operation = new FullFileTransfer(bucket, item, localPath);
 		}
-		operation.ft_ = provider;
+		operation.ClientConfig = provider;
 		operation.Context = context;
 		AppController.QueueDownload(operation);
 	}
@@ -1077,20 +1077,20 @@ public static class AppController
 		PageDownloadTask download = operation as PageDownloadTask;
 		if (download != null)
 		{
-			download.a += new AsyncOperation.OperationHandler(AppController.OnCompletion);
+			download.Completed += new AsyncOperation.OperationHandler(AppController.OnCompletion);
 		}
 		else
 		{
-			operation.a += new AsyncOperation.OperationHandler(AppController.OnCompletion);
+			operation.Completed += new AsyncOperation.OperationHandler(AppController.OnCompletion);
 		}
 		// Downloads go to the Remote hub, unlike other jobs here.
-		ConnectionManager.TransferHubStore.Remote.h(operation);
+		ConnectionManager.TransferHubStore.Remote.Enqueue(operation);
 	}
 
 	public static void OnCompletion(AsyncOperation operation)
 	{
 		// A state-6 result is reported through TaskStarted before the counter is lowered.
-		if (6 == operation.fj_ && AppController.TaskStarted != null)
+		if (6 == operation.State && AppController.TaskStarted != null)
 		{
 			AppController.TaskStarted(operation);
 		}
@@ -1105,7 +1105,7 @@ public static class AppController
 			{
 				return;
 			}
-			Flusher.c();
+			Flusher.RefreshTasks();
 		}
 	}
 
@@ -1115,7 +1115,7 @@ public static class AppController
 		settings.ResultCode = 3;
 		if (1 == items.Length)
 		{
-			settings.c = items[0].bye;
+			settings.c = items[0].Name;
 		}
 		else
 		{
@@ -1127,29 +1127,29 @@ public static class AppController
 			AppController.QueueEntryStep(bucket, item, rules, items.Length > 1, null, settings);
 			// Folder contents are crawled only when the setting is on; those items always use the
 			// multiple-item form.
-			if (!item.gm_ || !AppSettings.Instance.Locked.BoolValue)
+			if (!item.HasSuffix || !AppSettings.Instance.Locked.BoolValue)
 			{
 				continue;
 			}
-			XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.bye, null, 0, 0, null);
-			crawler.Pages += (page, record) =>
+			XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.Name, null, 0, 0, null);
+			crawler.PageFetched += (page, record) =>
 			{
 				FileItem[] children = record.Children;
 				for (int j = 0; j < children.Length; j++)
 				{
-					AppController.QueueEntryStep(page.fl_, children[j], rules, true, page.ft_, settings);
+					AppController.QueueEntryStep(page.BucketName, children[j], rules, true, page.ClientConfig, settings);
 				}
 			};
-			((AsyncOperation)crawler).a += operation => Flusher.c();
-			ConnectionManager.TransferHubStore.Backup.h(crawler);
+			((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
+			ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 		}
-		Flusher.c();
+		Flusher.RefreshTasks();
 	}
 
 	private static void QueueEntryStep(string bucket, FileItem item, BucketItem[] rules, bool multiple, StorageProvider provider, FilterContext context)
 	{
 		EntryStep step = new EntryStep(bucket, item, rules, multiple);
-		step.ft_ = provider;
+		step.ClientConfig = provider;
 		step.Context = context;
 		if (step.Context != null)
 		{
@@ -1157,16 +1157,16 @@ public static class AppController
 			{
 				step.Context.a++;
 			}
-			((AsyncOperation)step).a += new AsyncOperation.OperationHandler(AppController.OnUploadFinished);
+			((AsyncOperation)step).Completed += new AsyncOperation.OperationHandler(AppController.OnUploadFinished);
 		}
-		ConnectionManager.TransferHubStore.Backup.h(step);
+		ConnectionManager.TransferHubStore.Backup.Enqueue(step);
 	}
 
 	public static void OnUploadFinished(AsyncOperation operation)
 	{
 		lock (operation.Context.b)
 		{
-			if (6 == operation.fj_)
+			if (6 == operation.State)
 			{
 				operation.Context.c = null;
 			}
@@ -1179,7 +1179,7 @@ public static class AppController
 			{
 				return;
 			}
-			Flusher.c();
+			Flusher.RefreshTasks();
 			if (AppController.FilesOpened != null)
 			{
 				AppController.FilesOpened(operation.Context.c);
@@ -1193,16 +1193,16 @@ public static class AppController
 		resolver.Context = new FileFilter2();
 		resolver.Target += new AsyncOperation.OperationHandler(AppController.OnFileResolved);
 		resolver.DirectoryFound += new AsyncOperation.OperationHandler(AppController.OnFolderResolved);
-		((AsyncOperation)resolver).a += operation => Flusher.c();
+		((AsyncOperation)resolver).Completed += operation => Flusher.RefreshTasks();
 		// Resolution runs on the Primary hub and reports files and folders through separate
 		// events.
-		ConnectionManager.TransferHubStore.Primary.h(resolver);
+		ConnectionManager.TransferHubStore.Primary.Enqueue(resolver);
 	}
 
 	private static void OnFileResolved(AsyncOperation operation)
 	{
 		PathResolver resolver = (PathResolver)operation;
-		AppController.ProcessFileTransfer(resolver.fl_, resolver.Label, resolver.Item, null, operation.bwi, operation.ft_, operation.Context as FileFilter2, true);
+		AppController.ProcessFileTransfer(resolver.BucketName, resolver.Label, resolver.Item, null, operation.parentAcl, operation.ClientConfig, operation.Context as FileFilter2, true);
 	}
 
 	private static void OnFolderResolved(AsyncOperation operation)
@@ -1215,16 +1215,16 @@ public static class AppController
 			Logger.Instance.LogInfo(StringTable.a(25325) + localPath);
 			return;
 		}
-		SimpleRequestTask task = new SimpleRequestTask(operation.fl_, key);
-		task.bwi = operation.bwi;
-		task.ft_ = operation.ft_;
+		SimpleRequestTask task = new SimpleRequestTask(operation.BucketName, key);
+		task.parentAcl = operation.parentAcl;
+		task.ClientConfig = operation.ClientConfig;
 		task.Context = operation.Context;
 		lock (task.Context.b)
 		{
 			task.Context.a++;
 		}
-		task.a += new AsyncOperation.OperationHandler(AppController.OnChunkFinished);
-		ConnectionManager.TransferHubStore.Primary.h(task);
+		task.Completed += new AsyncOperation.OperationHandler(AppController.OnChunkFinished);
+		ConnectionManager.TransferHubStore.Primary.Enqueue(task);
 	}
 
 	public static void ProcessFileTransfer(string bucket, string key, string localPath, string uploadUrl, AccessControlPolicy policy, StorageProvider provider, FileFilter2 context, bool enqueue)
@@ -1244,10 +1244,10 @@ public static class AppController
 			}
 			// Multipart is used only when the option is on and the file is larger than the
 			// configured part size; a file exactly that size goes as a single job.
-			bool multipart = AppSettings.Instance.cap.BoolValue && LongPathFileSystem.GetFileSize(localPath) > AppSettings.Instance.BufferSize.LongValue;
+			bool multipart = AppSettings.Instance.UseCustomBufferSize.BoolValue && LongPathFileSystem.GetFileSize(localPath) > AppSettings.Instance.BufferSize.LongValue;
 			if (multipart)
 			{
-				if (DriverCollector.f(bucket, key))
+				if (DriverCollector.IsMatch2(bucket, key))
 				{
 					AppController.QueueArchive(bucket, key, localPath, policy, provider, context, enqueue);
 				}
@@ -1258,21 +1258,21 @@ public static class AppController
 				return;
 			}
 			ZipSaveJob job = new ZipSaveJob(bucket, key, localPath);
-			job.bwi = policy;
-			job.ft_ = provider;
+			job.parentAcl = policy;
+			job.ClientConfig = provider;
 			job.Context = context;
-			job.a += new AsyncOperation.OperationHandler(AppController.OnChunkFinished);
+			job.Completed += new AsyncOperation.OperationHandler(AppController.OnChunkFinished);
 			if (enqueue)
 			{
-				ConnectionManager.TransferHubStore.Primary.h(job);
+				ConnectionManager.TransferHubStore.Primary.Enqueue(job);
 			}
 			else
 			{
 				// When not enqueued, the job is marked with state 4 and its hub and passed to
-				// Flusher.o instead of the hub's queue.
-				job.bwl = ConnectionManager.TransferHubStore.Primary;
-				job.fj_ = 4;
-				Flusher.o(job);
+				// Flusher.AddTask instead of the hub's queue.
+				job.taskQueue = ConnectionManager.TransferHubStore.Primary;
+				job.State = 4;
+				Flusher.AddTask(job);
 			}
 		}
 		catch (FileNotFoundException)
@@ -1284,18 +1284,18 @@ public static class AppController
 	private static void QueueArchive(string bucket, string key, string localPath, AccessControlPolicy policy, StorageProvider provider, FileFilter2 context, bool enqueue)
 	{
 		ZipArchiveTask task = new ZipArchiveTask(bucket, key, localPath);
-		task.ft_ = provider;
+		task.ClientConfig = provider;
 		task.Context = context;
-		task.bwi = policy;
-		task.a += new AsyncOperation.OperationHandler(AppController.OnArchiveFinished);
+		task.parentAcl = policy;
+		task.Completed += new AsyncOperation.OperationHandler(AppController.OnArchiveFinished);
 		if (enqueue)
 		{
-			ConnectionManager.TransferHubStore.Local.h(task);
+			ConnectionManager.TransferHubStore.Local.Enqueue(task);
 			return;
 		}
-		task.bwl = ConnectionManager.TransferHubStore.Local;
-		task.fj_ = 4;
-		Flusher.o(task);
+		task.taskQueue = ConnectionManager.TransferHubStore.Local;
+		task.State = 4;
+		Flusher.AddTask(task);
 	}
 
 	private static void OnArchiveFinished(AsyncOperation operation)
@@ -1303,11 +1303,11 @@ public static class AppController
 		ZipArchiveTask task = operation as ZipArchiveTask;
 		// Only a state-7 archive result continues to the chunked upload; any other outcome stops
 		// here.
-		if (7 != operation.fj_)
+		if (7 != operation.State)
 		{
 			return;
 		}
-		AppController.QueueChunkedTransfer(operation.fl_, operation.fm_, operation.fo_, operation.bwi, operation.ft_, task.Context as FileFilter2, null, task.NeedsRefresh, task.FilePath, task.SourceName, task.IsEncrypted, task.IsSigned, true);
+		AppController.QueueChunkedTransfer(operation.BucketName, operation.ObjectKey, operation.AuxiliaryText, operation.parentAcl, operation.ClientConfig, task.Context as FileFilter2, null, task.NeedsRefresh, task.FilePath, task.SourceName, task.IsEncrypted, task.IsSigned, true);
 	}
 
 	public static void QueueChunkedTransfer(string bucket, string key, string localPath, AccessControlPolicy policy, StorageProvider provider, FileFilter2 context, string uploadUrl, bool resume, string archivePath, string sourceName, bool isEncrypted, bool isSigned, bool enqueue)
@@ -1339,8 +1339,8 @@ public static class AppController
 				task.IsSigned = isSigned;
 				task.NeedsRefresh = resume;
 			}
-			task.bwi = policy;
-			task.ft_ = provider;
+			task.parentAcl = policy;
+			task.ClientConfig = provider;
 			task.Context = context;
 			task.Completed += new AsyncOperation.OperationHandler(AppController.OnChunkFinished);
 			parts.Add(task);
@@ -1359,16 +1359,16 @@ public static class AppController
 		{
 			foreach (UploadTask task in parts)
 			{
-				ConnectionManager.TransferHubStore.Primary.h(task);
+				ConnectionManager.TransferHubStore.Primary.Enqueue(task);
 			}
 		}
 		else
 		{
 			foreach (UploadTask task in parts)
 			{
-				task.bwl = ConnectionManager.TransferHubStore.Primary;
-				task.fj_ = 4;
-				Flusher.o(task);
+				task.taskQueue = ConnectionManager.TransferHubStore.Primary;
+				task.State = 4;
+				Flusher.AddTask(task);
 			}
 		}
 	}
@@ -1404,7 +1404,7 @@ public static class AppController
 
 	public static void OnChunkFinished(AsyncOperation operation)
 	{
-		if (6 == operation.fj_ && AppController.TaskStarted != null)
+		if (6 == operation.State && AppController.TaskStarted != null)
 		{
 			AppController.TaskStarted(operation);
 		}
@@ -1419,16 +1419,16 @@ public static class AppController
 			{
 				return;
 			}
-			Flusher.c();
+			Flusher.RefreshTasks();
 			AppController.ClearMessage();
 		}
 	}
 
 	private static void SubmitPageItems(XmlPageCrawler crawler, ItemRecord record)
 	{
-		BatchSubmitCommand command = new BatchSubmitCommand((crawler.fp_ as ChunkedItemSet).Tag, record.Children);
-		command.ft_ = crawler.ft_;
-		ConnectionManager.TransferHubStore.Backup.h(command);
+		BatchSubmitCommand command = new BatchSubmitCommand((crawler.UserState as ChunkedItemSet).Tag, record.Children);
+		command.ClientConfig = crawler.ClientConfig;
+		ConnectionManager.TransferHubStore.Backup.Enqueue(command);
 	}
 
 	private static void CollectPageItems(XmlPageCrawler crawler, ItemRecord record)
@@ -1441,7 +1441,7 @@ public static class AppController
 		FileItem[] children = record.Children;
 		for (int i = 0; i < children.Length; i++)
 		{
-			AppController.StartTransfer(children[i], crawler.fp_ as HostRoute, crawler.ft_, crawler.Context as FileFilter2);
+			AppController.StartTransfer(children[i], crawler.UserState as HostRoute, crawler.ClientConfig, crawler.Context as FileFilter2);
 		}
 	}
 

@@ -42,29 +42,29 @@ public class ArchiveForm : LayoutForm
     get
     {
       ArchiveSettings a = new ArchiveSettings();
-      a.se = bucketTextBox.Text;
-      a.c = folderTextBox.Text;
+      a.Pattern = bucketTextBox.Text;
+      a.PathPattern = folderTextBox.Text;
       // Unchecked maps to Level0; checked casts the track bar value 1 to 9 straight to
       // CompressionLevel, so 9 becomes (CompressionLevel)9.
-      a.d = this.compressCheckBox.Checked ? (CompressionLevel) this.compressionTrackBar.Value : CompressionLevel.Level0;
+      a.Level = this.compressCheckBox.Checked ? (CompressionLevel) this.compressionTrackBar.Value : CompressionLevel.Level0;
       // A null password is the only way the settings say "no encryption"; the setter reads null or
       // empty as unchecked.
-      a.e = this.encryptCheckBox.Checked ? this.passwordTextBox.Text : null;
-      a.sd = dismissCheckBox.Checked;
+      a.Folder = this.encryptCheckBox.Checked ? this.passwordTextBox.Text : null;
+      a.Enabled = dismissCheckBox.Checked;
       return a;
     }
     set
     {
-      bucketTextBox.Text = value.se;
-      folderTextBox.Text = value.c;
-      this.compressCheckBox.Checked = value.d > CompressionLevel.Level0;
+      bucketTextBox.Text = value.Pattern;
+      folderTextBox.Text = value.PathPattern;
+      this.compressCheckBox.Checked = value.Level > CompressionLevel.Level0;
       // Only written when compression is on, so a Level0 setting leaves the track bar at its
       // designer value of 6. A checked level must lie in the track bar range 1 to 9, or assigning
       // Value throws.
-      if (this.compressCheckBox.Checked) this.compressionTrackBar.Value = (int) value.d;
-      this.encryptCheckBox.Checked = !System.String.IsNullOrEmpty(value.e);
-      if (this.encryptCheckBox.Checked) this.passwordTextBox.Text = value.e;
-      dismissCheckBox.Checked = value.sd;
+      if (this.compressCheckBox.Checked) this.compressionTrackBar.Value = (int) value.Level;
+      this.encryptCheckBox.Checked = !System.String.IsNullOrEmpty(value.Folder);
+      if (this.encryptCheckBox.Checked) this.passwordTextBox.Text = value.Folder;
+      dismissCheckBox.Checked = value.Enabled;
     }
   }
   public ArchiveForm(ArchiveSettings a)

@@ -42,8 +42,8 @@ public class AuthenticationDialog : BaseTaskForm
     private void fetchContent(string path)
     {
         ContentFetchTask fetchTask = new ContentFetchTask(path);
-        ((AsyncOperation)fetchTask).a += new AsyncOperation.OperationHandler(this.onContentFetchEvent);
-        TaskProcessor.h(fetchTask);
+        ((AsyncOperation)fetchTask).Completed += new AsyncOperation.OperationHandler(this.onContentFetchEvent);
+        TaskProcessor.Enqueue(fetchTask);
     }
 
     private void onContentFetchEvent(AsyncOperation operation)
@@ -60,7 +60,7 @@ public class AuthenticationDialog : BaseTaskForm
         }
         // A status of 7 is the only one handled as success. Any other status leaves the dialog
         // open and shows the error in the status bar.
-        if (operation.fj_ != 7)
+        if (operation.State != 7)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
             return;
@@ -78,8 +78,8 @@ public class AuthenticationDialog : BaseTaskForm
     private void postContent(string path, string content)
     {
         ContentPostTask postTask = new ContentPostTask(path, content);
-        postTask.a += new AsyncOperation.OperationHandler(this.onContentPostEvent);
-        TaskProcessor.h(postTask);
+        postTask.Completed += new AsyncOperation.OperationHandler(this.onContentPostEvent);
+        TaskProcessor.Enqueue(postTask);
     }
 
     private void onContentPostEvent(AsyncOperation operation)
@@ -92,7 +92,7 @@ public class AuthenticationDialog : BaseTaskForm
             BeginInvoke(handler, args);
             return;
         }
-        if (operation.fj_ != 7)
+        if (operation.State != 7)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
             return;
@@ -104,8 +104,8 @@ public class AuthenticationDialog : BaseTaskForm
     private void probeResource(string path)
     {
         ResourceProbeTask probeTask = new ResourceProbeTask(path);
-        probeTask.a += new AsyncOperation.OperationHandler(this.onResourceProbeEvent);
-        TaskProcessor.h(probeTask);
+        probeTask.Completed += new AsyncOperation.OperationHandler(this.onResourceProbeEvent);
+        TaskProcessor.Enqueue(probeTask);
     }
 
     private void onResourceProbeEvent(AsyncOperation operation)
@@ -118,7 +118,7 @@ public class AuthenticationDialog : BaseTaskForm
             BeginInvoke(handler, args);
             return;
         }
-        if (operation.fj_ != 7)
+        if (operation.State != 7)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
             return;

@@ -58,7 +58,7 @@ public class BaseTaskForm : LayoutForm
         }
         // Subscribes per operation, so every started operation reports its later status changes to
         // the status bar.
-        operation.StatusChanged += new AsyncOperation.OperationHandler(this.Operation_OnStatusChanged);
+        operation.Completed += new AsyncOperation.OperationHandler(this.Operation_OnStatusChanged);
         this.UpdateStatusBar(operation.Status);
         // True marks a task as started; TaskProcessor_OnEmpty passes false once the pool has no
         // more work.

@@ -77,7 +77,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	private void LoadSourceLocation()
 	{
 		AsyncOperation task = new PathMessage(folderPath);
-		task.a += SourceLocationLoaded;
+		task.Completed += SourceLocationLoaded;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -93,7 +93,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -103,13 +103,13 @@ public class BookmarkEditorForm : BaseTaskForm
 		// as equal and refuses to upload.
 		sourceLocation = (operation as PathMessage).a;
 		
-		tbProviderUrl.Text = String.Format(StringTable.a(60555), AccountManager.SelectedAccount.f(sourceLocation), sourceLocation);
+		tbProviderUrl.Text = String.Format(StringTable.a(60555), AccountManager.SelectedAccount.GetRegionName(sourceLocation), sourceLocation);
 	}
 	
 	private void LoadTargetLocation(String location)
 	{
 		AsyncOperation task = new PathMessage(location);
-		task.a += TargetLocationLoaded;
+		task.Completed += TargetLocationLoaded;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -121,7 +121,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -129,13 +129,13 @@ public class BookmarkEditorForm : BaseTaskForm
 		
 		targetLocation = (operation as PathMessage).a;
 		
-		tbTargetFolder.Text = String.Format(StringTable.a(60555), AccountManager.SelectedAccount.f(targetLocation), targetLocation);
+		tbTargetFolder.Text = String.Format(StringTable.a(60555), AccountManager.SelectedAccount.GetRegionName(targetLocation), targetLocation);
 	}
 	
 	private void LoadSelection()
 	{
 		AsyncOperation task = new ValueSetFetchTask(folderPath);
-		task.a += SelectionLoaded;
+		task.Completed += SelectionLoaded;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -151,7 +151,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -197,7 +197,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	private void CheckSourceMode()
 	{
 		AsyncOperation task = new DownloadTask(folderPath);
-		task.a += SourceModeLoaded;
+		task.Completed += SourceModeLoaded;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -213,7 +213,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -235,7 +235,7 @@ public class BookmarkEditorForm : BaseTaskForm
 		// This writes ModeSetting(0, false) to the source so the next step sees mode zero. A
 		// failure here stops the chain before the target is touched.
 		AsyncOperation task = new UploadTask2(folderPath, new ModeSetting(0, false), false);
-		task.a += SourceModeReset;
+		task.Completed += SourceModeReset;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -247,7 +247,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -260,7 +260,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	{
 		// The target here is the combo box text at the moment the check runs, not targetLocation.
 		AsyncOperation task = new DownloadTask(cbBucketName.Text);
-		task.a += TargetModeLoaded;
+		task.Completed += TargetModeLoaded;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -272,7 +272,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -292,7 +292,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	private void ResetTargetMode()
 	{
 		AsyncOperation task = new UploadTask2(cbBucketName.Text, new ModeSetting(0, false), false);
-		task.a += TargetModeReset;
+		task.Completed += TargetModeReset;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -304,7 +304,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -332,7 +332,7 @@ public class BookmarkEditorForm : BaseTaskForm
 		var item = new FeedItem(name, StringTable.a(53262), s3browser_win32.Properties.Resources.Text110);
 		
 		AsyncOperation task = new PromptMessage(item);
-		task.a += PromptCompleted;
+		task.Completed += PromptCompleted;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -344,7 +344,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -362,11 +362,11 @@ public class BookmarkEditorForm : BaseTaskForm
 		
 		var info = new RenameInfo(item.title, item.title, text);
 		
-		// The item is stored in fp_ so RenameCompleted can read its kind, which becomes the upload
+		// The item is stored in UserState so RenameCompleted can read its kind, which becomes the upload
 		// location.
 		AsyncOperation task = new RenameMessage(info);
-		task.fp_ = item;
-		task.a += RenameCompleted;
+		task.UserState = item;
+		task.Completed += RenameCompleted;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -378,13 +378,13 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
 		}
 		
-		UploadContent((operation.fp_ as FeedItem).kind);
+		UploadContent((operation.UserState as FeedItem).kind);
 	}
 	
 	/// <summary>
@@ -398,7 +398,7 @@ public class BookmarkEditorForm : BaseTaskForm
 		values.location = location;
 		
 		AsyncOperation task = new ContentUploadTask(folderPath, values);
-		task.a += UploadCompleted;
+		task.Completed += UploadCompleted;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -410,7 +410,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -424,7 +424,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	private void PingSource()
 	{
 		AsyncOperation task = new PingTask2(folderPath);
-		task.a += PingCompleted;
+		task.Completed += PingCompleted;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -440,7 +440,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -468,7 +468,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	private void FetchBatch()
 	{
 		AsyncOperation task = new ItemBatch(selection.LocationName);
-		task.a += BatchFetched;
+		task.Completed += BatchFetched;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -480,7 +480,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -503,7 +503,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	private void Commit()
 	{
 		AsyncOperation task = new CommitMessage(selection.LocationName);
-		task.a += CommitCompleted;
+		task.Completed += CommitCompleted;
 		TaskProcessor.Enqueue(task);
 	}
 	
@@ -515,7 +515,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		if(operation.fj_ != StatusDone)
+		if(operation.State != StatusDone)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
 			return;
@@ -698,7 +698,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	
 	private void DeleteItem()
 	{
-		if(false == lvSelection.Scrolled)
+		if(false == lvSelection.HasSelected)
 			return;
 		
 		foreach (ListViewItem li in lvSelection.SelectedItems)
@@ -710,7 +710,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	
 	private void ModifyItem()
 	{
-		if(false == lvSelection.ItemsChanged )
+		if(false == lvSelection.HasOneSelected )
 			return;
 		
 		var li = lvSelection.SelectedItems[0];
@@ -1116,7 +1116,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	
 	private void lv_Selection_MouseDoubleClick(Object _sender, MouseEventArgs _e)
 	{
-		if(!lvSelection.Scrolled)
+		if(!lvSelection.HasSelected)
 		{
 			return;
 		}
@@ -1279,7 +1279,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			
 			// Modify and Delete are re-enabled each time the menu opens, from the list's current
 			// ItemsChanged and Scrolled values.
-			ItemMenu.Opening += (_, __) => { c3.Enabled = lvSelection.ItemsChanged; c2.Enabled = lvSelection.Scrolled; };
+			ItemMenu.Opening += (_, __) => { c3.Enabled = lvSelection.HasOneSelected; c2.Enabled = lvSelection.HasSelected; };
 		}
 		
 		return ItemMenu;

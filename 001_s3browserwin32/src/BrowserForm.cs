@@ -36,6 +36,22 @@ public class BrowserForm : BaseTaskForm {
     }
   }
 
+  // The flag both lets OK accept a bucket (root) selection and, on Shown, reloads the whole bucket
+  // list; without it only the given bucket is added and expanded.
+  public BrowserForm(Credential selectedPath, bool expandOnSelect) : base(new Size(533, 610)) {
+    InitializeComponent();
+    RestoreSizeAndPosition();
+    this.CurrentS3Item = selectedPath;
+    this.expandOnSelect = expandOnSelect;
+    InitGuiControls();
+    BindToGuiEvents();
+    PendingExpandHandler handler = new PendingExpandHandler();
+    handler.owner = this;
+    handler.selectedPath = selectedPath;
+    handler.expandRequested = expandOnSelect;
+    this.Shown += new EventHandler(handler.HandleEvent);
+  }
+
   protected override void TaskProcessor_OnEmpty() {
     if (InvokeRequired) {
       // Task events can arrive off the UI thread; the call is marshalled back before any control
@@ -66,7 +82,7 @@ public class BrowserForm : BaseTaskForm {
     treeView1.Nodes.Clear();
     treeView1.BeginUpdate();
 
-    if (StatusCompleted == operation.Status) {
+    if (StatusCompleted == operation.State) {
       RequestContext[] items = ((FeedDownloadTask)operation).Items;
       foreach (RequestContext childItem in items) {
         AddBucketNode(childItem.Name);
@@ -75,7 +91,7 @@ public class BrowserForm : BaseTaskForm {
       ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
     }
 
-    Credential[] items2 = AccountManager.SelectedAccount.Bookmarks;
+    Credential[] items2 = AccountManager.SelectedAccount.Headers;
     foreach (Credential bookmark in items2) {
       AddBookmarkNode(bookmark.UserName);
     }
@@ -94,10 +110,10 @@ public class BrowserForm : BaseTaskForm {
   private void AddS3ChildNodes(TreeNode currentNode, XmlPageCrawler crawler) {
     foreach (ItemRecord page in crawler.Pages) {
       foreach (FileItem s3Iteminfo in page.Children) {
-        if (s3Iteminfo.IsDirectory) {
+        if (s3Iteminfo.HasSuffix) {
           // Display names are trimmed of the crawler's first selector character at both ends, and
           // an empty name is skipped.
-          string text = s3Iteminfo.GetDisplayName(crawler.baseUrl).Trim(crawler.selector[0]);
+          string text = s3Iteminfo.StripPrefix(crawler.baseUrl).Trim(crawler.selector[0]);
 
           if (!string.IsNullOrEmpty(text)) {
             AddS3ChildNode(currentNode, text);
@@ -113,13 +129,13 @@ public class BrowserForm : BaseTaskForm {
       return;
     }
 
-    TreeNode currentNode = operation.State as TreeNode;
+    TreeNode currentNode = operation.UserState as TreeNode;
 
     // Clearing first drops the placeholder, so after a failed listing the node has no children and
     // will not be reloaded on a later expand.
     currentNode.Nodes.Clear();
 
-    if (StatusCompleted != operation.Status) {
+    if (StatusCompleted != operation.State) {
       ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
       return;
     }
@@ -144,7 +160,7 @@ public class BrowserForm : BaseTaskForm {
     XmlPageCrawler listObjectTask = new XmlPageCrawler(s3Item.UserName, s3Item.Password, null, 0, 0, ApiContext.ApiSuffix);
     // The node travels with the task as State, and the completion handler reads it back to know
     // where the children go.
-    listObjectTask.State = currentNode;
+    listObjectTask.UserState = currentNode;
     listObjectTask.Completed += new AsyncOperation.OperationHandler(S3ObjectListTask_OnXmlAvailable);
     base.TaskProcessor.Enqueue(listObjectTask);
   }

@@ -27,13 +27,13 @@ public class BulkUploadTask : VersionedResourceTask
 
     public BulkUploadTask(String bucketName, FileItem[] objects)
     {
-        fl_ = bucketName;
+        BucketName = bucketName;
         items.AddRange(objects);
     }
 
     public BulkUploadTask(String bucketName, BaseRecord[] objects)
     {
-        fl_ = bucketName;
+        BucketName = bucketName;
         foreach (BaseRecord obj in objects)
             items.Add(new FileItem(obj.Key, obj.Label));
     }
@@ -48,27 +48,27 @@ public class BulkUploadTask : VersionedResourceTask
         if (!base.Do())
             return false;
 
-        if (bww)
+        if (isCancelled)
             return true;
 
-        this.z();
+        this.LogStatus();
 
         // An empty list finishes with a message and counts as success, so no request is sent.
         if (items.Count == 0)
         {
-            this.aa(StringTable.a(111302));
+            this.SetStatusAndLogInfo(StringTable.a(111302));
             return true;
         }
 
         // A single item goes the one-by-one route even when bulk deletion is supported.
-        if (ft_.BulkDeleteSupported == true && items.Count > 1)
+        if (ClientConfig.BulkDeleteSupported == true && items.Count > 1)
         {
-            this.c(StringTable.a(26838));
+            this.AddEmptyParameter(StringTable.a(26838));
 
             // The body is encoded once so the same bytes feed the hash, the length and the stream;
             // re-encoding could make the signature disagree with what is sent.
             byte[] dataToPost = System.Text.UTF8Encoding.UTF8.GetBytes(BuildRequestXml());
-            this.m(dataToPost);
+            this.SetContentMd5Header(dataToPost);
 
             HttpWebRequest request = this.GetRequest(StringTable.a(113298), SignatureHelper.HexSha256Bytes(dataToPost));
             request.ContentLength = dataToPost.Length;
@@ -79,7 +79,7 @@ public class BulkUploadTask : VersionedResourceTask
                 outStream.Close();
             }
 
-            using (HttpWebResponse response = this.p(request))
+            using (HttpWebResponse response = this.ProcessResponse(request))
             {
                 bool deleted;
 
@@ -88,9 +88,9 @@ public class BulkUploadTask : VersionedResourceTask
                     deleted = this.ParseResponse(respStream);
 
                     if (deleted == false)
-                        this.aa(StringTable.a(111928));
+                        this.SetStatusAndLogInfo(StringTable.a(111928));
                     else
-                        this.aa(StringTable.a(111338));
+                        this.SetStatusAndLogInfo(StringTable.a(111338));
 
                     respStream.Close();
                 }
@@ -102,12 +102,12 @@ public class BulkUploadTask : VersionedResourceTask
         }
         else
         {
-            // Each item runs as its own task with retry and shares this task's ft_; the loop
+            // Each item runs as its own task with retry and shares this task's ClientConfig; the loop
             // returns true whatever the individual outcomes.
             foreach (FileItem obj in items)
             {
-                HeadRequestTask delObj = new HeadRequestTask(fl_, obj);
-                delObj.ft_ = ft_;
+                HeadRequestTask delObj = new HeadRequestTask(BucketName, obj);
+                delObj.ClientConfig = ClientConfig;
                 WorkerPool.ProcessWithRetry(delObj);
             }
 
@@ -128,12 +128,12 @@ public class BulkUploadTask : VersionedResourceTask
 
             // Keys and version ids are escaped so characters like ampersand or angle brackets
             // cannot break the request XML.
-            sb.AppendFormat(StringTable.a(27243), System.Security.SecurityElement.Escape(obj.bye));
+            sb.AppendFormat(StringTable.a(27243), System.Security.SecurityElement.Escape(obj.Name));
 
             // A version element is written only when a version id is present.
-            if (!String.IsNullOrEmpty(obj.g))
+            if (!String.IsNullOrEmpty(obj.Description))
             {
-                sb.AppendFormat(StringTable.a(112018), System.Security.SecurityElement.Escape(obj.g));
+                sb.AppendFormat(StringTable.a(112018), System.Security.SecurityElement.Escape(obj.Description));
             }
 
             sb.Append(StringTable.a(112055));
@@ -159,7 +159,7 @@ public class BulkUploadTask : VersionedResourceTask
         {
             if (StringTable.a(29504) == node.Name)
             {
-                // Messages from every error node are concatenated, so with three failures fw_
+                // Messages from every error node are concatenated, so with three failures ErrorMessage
                 // holds all three and failed is 3.
                 lastError += String.Format(StringTable.a(112035), node[StringTable.a(23742)].InnerText, node[StringTable.a(29528)].InnerText);
                 ++failed;
@@ -169,9 +169,9 @@ public class BulkUploadTask : VersionedResourceTask
 
         if (!result)
         {
-            fw_ = String.Format(StringTable.a(112084), failed, lastError);
+            ErrorMessage = String.Format(StringTable.a(112084), failed, lastError);
 
-            this.ab(fw_);
+            this.SetStatusAndLogError(ErrorMessage);
         }
 
         return result;
@@ -185,11 +185,11 @@ public class BulkUploadTask : VersionedResourceTask
 
         foreach (var obj in items)
         {
-            sb.AppendFormat(StringTable.a(112126), obj.bye);
+            sb.AppendFormat(StringTable.a(112126), obj.Name);
 
-            if (!String.IsNullOrEmpty(obj.g))
+            if (!String.IsNullOrEmpty(obj.Description))
             {
-                sb.AppendFormat(StringTable.a(27998), obj.g);
+                sb.AppendFormat(StringTable.a(27998), obj.Description);
             }
 
             sb.Append(StringTable.a(112108));

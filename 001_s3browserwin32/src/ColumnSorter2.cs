@@ -71,11 +71,11 @@ public class ColumnSorter2 : IComparer
             case 4:
                 return string.Compare(left.SubItems[this.SortColumn].Text, right.SubItems[this.SortColumn].Text, true) * this.SortSign;
             case 1:
-                if (left.Info.TotalSize > right.Info.TotalSize)
+                if (left.Info.TimeoutTicks > right.Info.TimeoutTicks)
                 {
                     return this.SortSign;
                 }
-                else if (left.Info.TotalSize < right.Info.TotalSize)
+                else if (left.Info.TimeoutTicks < right.Info.TimeoutTicks)
                 {
                     return -1 * this.SortSign;
                 }
@@ -90,15 +90,15 @@ public class ColumnSorter2 : IComparer
                     // A zero-size item counts as 0 percent, so it never divides by zero. Example:
                     // 50 of 200 transferred gives 25.
                     float leftProgress = 0;
-                    if (left.Info.TotalSize > 0)
+                    if (left.Info.TimeoutTicks > 0)
                     {
-                        leftProgress = ((float)left.Info.TransferredSize * 100) / ((float)left.Info.TotalSize);
+                        leftProgress = ((float)left.Info.StartTicks * 100) / ((float)left.Info.TimeoutTicks);
                     }
 
                     float rightProgress = 0;
-                    if (right.Info.TotalSize > 0)
+                    if (right.Info.TimeoutTicks > 0)
                     {
-                        rightProgress = ((float)right.Info.TransferredSize * 100) / ((float)right.Info.TotalSize);
+                        rightProgress = ((float)right.Info.StartTicks * 100) / ((float)right.Info.TimeoutTicks);
                     }
 
                     if (leftProgress > rightProgress)
@@ -113,11 +113,11 @@ public class ColumnSorter2 : IComparer
                 }
             case 5:
                 {
-                    if (left.Info.Speed > right.Info.Speed)
+                    if (left.Info.EndTicks > right.Info.EndTicks)
                     {
                         return this.SortSign;
                     }
-                    else if (left.Info.Speed < right.Info.Speed)
+                    else if (left.Info.EndTicks < right.Info.EndTicks)
                     {
                         return -1 * this.SortSign;
                     }

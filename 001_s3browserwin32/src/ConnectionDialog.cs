@@ -55,7 +55,7 @@ public class ConnectionDialog : BaseTaskForm
 
         // Status 7 is taken as success; any other status goes to the status bar and leaves the
         // dialog open so the user can retry or cancel.
-        if (operation.fj_ == 7)
+        if (operation.State == 7)
         {
             DialogResult = DialogResult.OK;
             Close();
@@ -94,7 +94,7 @@ public class ConnectionDialog : BaseTaskForm
             return;
         }
 
-        if (operation.fj_ == 7)
+        if (operation.State == 7)
         {
             UpdateProxyStatusPlaceholder(operation);
         }
@@ -108,16 +108,16 @@ public class ConnectionDialog : BaseTaskForm
     private void DealWithProxyIfNeeded(string account)
     {
         DownloadTask task = new DownloadTask(account);
-        ((AsyncOperation)task).a += new AsyncOperation.OperationHandler(SetStatusBarTextThreadSafe2);
-        TaskProcessor.h(task);
+        ((AsyncOperation)task).Completed += new AsyncOperation.OperationHandler(SetStatusBarTextThreadSafe2);
+        TaskProcessor.Enqueue(task);
     }
 
 
     private void ProceedWithPutThreadSafe(string account, ModeSetting setting)
     {
         UploadTask2 task = new UploadTask2(account, setting, setting.Flag);
-        ((AsyncOperation)task).a += new AsyncOperation.OperationHandler(SetStatusBarTextThreadSafe);
-        TaskProcessor.h(task);
+        ((AsyncOperation)task).Completed += new AsyncOperation.OperationHandler(SetStatusBarTextThreadSafe);
+        TaskProcessor.Enqueue(task);
     }
 
 

@@ -42,23 +42,23 @@ public class ConnectionDialog2 : LayoutForm {
             }
             string v = string.IsNullOrEmpty(secretKeyTextBox.Text) ? StringTable.a(34000) : secretKeyTextBox.Text;
             AuthEntry result = new AuthEntry(v0, v, projectIdTextBox.Text, jsonKeyTextBox.Text);
-            result.si = useHttpProxy.Checked;
+            result.Enabled = useHttpProxy.Checked;
             return result;
         }
         set {
             System.Windows.Forms.TextBox textBox = accessKeyTextBox;
             string text;
-            if (StringTable.a(34000) == value.sj) {
+            if (StringTable.a(34000) == value.Name) {
                 text = "";
             }
             else {
-                text = value.sj;
+                text = value.Name;
             }
             textBox.Text = text;
-            secretKeyTextBox.Text = ((StringTable.a(34000) == value.sk) ? "" : value.sk);
-            projectIdTextBox.Text = value.af_.Key;
-            jsonKeyTextBox.Text = value.af_.Label;
-            useHttpProxy.Checked = value.si;
+            secretKeyTextBox.Text = ((StringTable.a(34000) == value.Label) ? "" : value.Label);
+            projectIdTextBox.Text = value.Address.Name;
+            jsonKeyTextBox.Text = value.Address.Title;
+            useHttpProxy.Checked = value.Enabled;
         }
     }
 
@@ -100,7 +100,7 @@ public class ConnectionDialog2 : LayoutForm {
         jsonKeyTextBox.KeyPress += OnInputKeyPress;
         projectIdTextBox.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.SuggestAppend;
         projectIdTextBox.AutoCompleteSource = System.Windows.Forms.AutoCompleteSource.CustomSource;
-        projectIdTextBox.AutoCompleteCustomSource.AddRange(BucketItem.SpecialKeys.ToArray());
+        projectIdTextBox.AutoCompleteCustomSource.AddRange(BucketItem.ReservedWords.ToArray());
         projectIdTextBox.Leave += OnProjectIdLeave;
         openJsonKeyButton.Click += OnOpenJsonKeyButtonClick;
         openGoogleConsoleButton.Click += OnOpenGoogleConsoleButtonClick;
@@ -504,13 +504,13 @@ public class ConnectionDialog2 : LayoutForm {
             return;
         }
         UpdateValueEditor();
-        if (!BucketItem.ParameterTable.ContainsKey(projectIdTextBox.Text)) {
+        if (!BucketItem.CategoryMap.ContainsKey(projectIdTextBox.Text)) {
             jsonKeyTextBox.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.None;
             return;
         }
         jsonKeyTextBox.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.SuggestAppend;
         jsonKeyTextBox.AutoCompleteSource = System.Windows.Forms.AutoCompleteSource.CustomSource;
-        jsonKeyTextBox.AutoCompleteCustomSource.AddRange(BucketItem.ParameterTable[projectIdTextBox.Text]);
+        jsonKeyTextBox.AutoCompleteCustomSource.AddRange(BucketItem.CategoryMap[projectIdTextBox.Text]);
     }
 
     private void OnOpenJsonKeyButtonClick(object sender, EventArgs e) {

@@ -90,8 +90,8 @@ public class CredentialsDialog : BaseTaskForm
     private void LoadConfiguration(string bucket)
     {
         ObjectFetchTask task = new ObjectFetchTask(bucket);
-        ((AsyncOperation)task).a += OnConfigurationLoaded;
-        TaskProcessor.h(task);
+        ((AsyncOperation)task).Completed += OnConfigurationLoaded;
+        TaskProcessor.Enqueue(task);
     }
 
     private void OnConfigurationLoaded(AsyncOperation operation)
@@ -105,11 +105,11 @@ public class CredentialsDialog : BaseTaskForm
         }
         // Status 7 is treated as success in every callback here; anything else goes to the error
         // path.
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             // One specific failure string is passed over in silence, leaving the dialog in its
             // initial state with no error shown.
-            if (StringTable.a(7595) != operation.fv_)
+            if (StringTable.a(7595) != operation.ErrorCode)
             {
                 ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
             }
@@ -142,8 +142,8 @@ public class CredentialsDialog : BaseTaskForm
     private void LoadEndpoint(string bucket)
     {
         PathMessage message = new PathMessage(bucket);
-        ((AsyncOperation)message).a += OnEndpointLoaded;
-        TaskProcessor.h(message);
+        ((AsyncOperation)message).Completed += OnEndpointLoaded;
+        TaskProcessor.Enqueue(message);
     }
 
     private void OnEndpointLoaded(AsyncOperation operation)
@@ -154,22 +154,22 @@ public class CredentialsDialog : BaseTaskForm
         }
         else
         {
-            if (7 != operation.fj_)
+            if (7 != operation.State)
             {
                 ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
                 return;
             }
             // The public address is built from the operation's value, a fixed separator and an
             // encoded form of the returned path.
-            endpointTextBox.Text = operation.fl_ + StringTable.a(32880) + AccountManager.SearchIndex.h(((object)operation as PathMessage).a);
+            endpointTextBox.Text = operation.BucketName + StringTable.a(32880) + AccountManager.SelectedAccount.GetWebsiteEndpoint(((object)operation as PathMessage).a);
         }
     }
 
     private void StartProbe(string bucket)
     {
         ProbeTask task = new ProbeTask(bucket);
-        task.a += OnProbeCompleted;
-        TaskProcessor.h(task);
+        task.Completed += OnProbeCompleted;
+        TaskProcessor.Enqueue(task);
     }
 
     private void OnProbeCompleted(AsyncOperation operation)
@@ -179,7 +179,7 @@ public class CredentialsDialog : BaseTaskForm
             BeginInvoke(new AsyncOperation.OperationHandler(OnProbeCompleted), operation);
             return;
         }
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
         }
@@ -195,8 +195,8 @@ public class CredentialsDialog : BaseTaskForm
     private void SaveConfiguration(string bucket, ConnectionSettings newSettings)
     {
         UploadObjectTask task = new UploadObjectTask(bucket, newSettings);
-        ((AsyncOperation)task).a += OnConfigurationSaved;
-        TaskProcessor.h(task);
+        ((AsyncOperation)task).Completed += OnConfigurationSaved;
+        TaskProcessor.Enqueue(task);
     }
 
     private void OnConfigurationSaved(AsyncOperation operation)
@@ -206,11 +206,11 @@ public class CredentialsDialog : BaseTaskForm
             BeginInvoke(new AsyncOperation.OperationHandler(OnConfigurationSaved), operation);
             return;
         }
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             // One specific failure gets its own warning box instead of the generic error report,
             // and the dialog stays open.
-            if (StringTable.a(7628) == operation.fv_)
+            if (StringTable.a(7628) == operation.ErrorCode)
             {
                 MessageBox.Show(StringTable.a(7678), AppStrings.DetailsText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }

@@ -41,7 +41,7 @@ public partial class CredentialsDialog3 : LayoutForm
     private void ApplyOriginalConnectionDetails()
     {
         XmlRequest operation = new XmlRequest(new Credentials(this.m_key, this.m_name, (string) null));
-        ((AsyncOperation) operation).a += new AsyncOperation.OperationHandler(this.ApplyOriginalConnectionDetailsCompleted);
+        ((AsyncOperation) operation).Completed += new AsyncOperation.OperationHandler(this.ApplyOriginalConnectionDetailsCompleted);
         this.Workers.Enqueue(operation);
         this.ToggleControlLocks(true);
     }
@@ -59,13 +59,13 @@ public partial class CredentialsDialog3 : LayoutForm
             this.ToggleControlLocks(false);
             // Only status 7 counts as success; any other status shows the formatted error and
             // keeps the defaults in the content box.
-            if (7 == operation.fj_)
+            if (7 == operation.State)
             {
                 this.txt_SourceURLList.Text = ((XmlRequest) operation).Source.c;
             }
             else
             {
-                this.ShowError(string.Format(StringTable.a(35983), (object) operation.fv_, (object) operation.fw_));
+                this.ShowError(string.Format(StringTable.a(35983), (object) operation.ErrorCode, (object) operation.ErrorMessage));
             }
         }
     }
@@ -97,7 +97,7 @@ public partial class CredentialsDialog3 : LayoutForm
     private void ExecuteMergeFormOperation()
     {
         ProfileRequest operation = new ProfileRequest(new Credentials(this.m_key, this.txt_LogName.Text, this.txt_SourceURLList.Text));
-        operation.a += new AsyncOperation.OperationHandler(this.ExecuteMergeFormOperationCompleted);
+        operation.Completed += new AsyncOperation.OperationHandler(this.ExecuteMergeFormOperationCompleted);
         this.Workers.Enqueue(operation);
         this.ToggleControlLocks(true);
     }
@@ -112,14 +112,14 @@ public partial class CredentialsDialog3 : LayoutForm
         {
             // Controls are unlocked first so that after a failure the user can edit and retry.
             this.ToggleControlLocks(false);
-            if (7 == operation.fj_)
+            if (7 == operation.State)
             {
                 base.DialogResult = DialogResult.OK;
                 base.Close();
             }
             else
             {
-                this.ShowError(string.Format(StringTable.a(35983), (object) operation.fv_, (object) operation.fw_));
+                this.ShowError(string.Format(StringTable.a(35983), (object) operation.ErrorCode, (object) operation.ErrorMessage));
             }
         }
     }

@@ -63,7 +63,7 @@ public class CredentialsDialog4 : LayoutForm
 	{
 		AccountCreateRequest request = new AccountCreateRequest(this.nameTextBox.Text, this.keyTextBox.Text);
 		this.SetBusy(true);
-		((AsyncOperation)request).a += new AsyncOperation.OperationHandler(this.OnAccountCreated);
+		((AsyncOperation)request).Completed += new AsyncOperation.OperationHandler(this.OnAccountCreated);
 		this.Workers.Enqueue(request);
 	}
 	private void OnAccountCreated(AsyncOperation operation)
@@ -80,19 +80,19 @@ public class CredentialsDialog4 : LayoutForm
 		}
 		// Busy is left on here because a successful create goes straight into loading the record,
 		// which sets busy again and clears it when it finishes.
-		if (7 == operation.fj_)
+		if (7 == operation.State)
 		{
 			this.LoadRecord(((AccountCreateRequest)operation).a);
 			return;
 		}
 		this.SetBusy(false);
-		this.ShowError(string.Format(na.a(35983), operation.fv_, operation.fw_));
+		this.ShowError(string.Format(StringTable.a(35983), operation.ErrorCode, operation.ErrorMessage));
 	}
 	private void LoadRecord(string name)
 	{
 		RecordLoader loader = new RecordLoader(name);
 		this.SetBusy(true);
-		((AsyncOperation)loader).a += new AsyncOperation.OperationHandler(this.OnRecordLoaded);
+		((AsyncOperation)loader).Completed += new AsyncOperation.OperationHandler(this.OnRecordLoaded);
 		this.Workers.Enqueue(loader);
 	}
 	private void OnRecordLoaded(AsyncOperation operation)
@@ -108,23 +108,23 @@ public class CredentialsDialog4 : LayoutForm
 		this.SetBusy(false);
 		// On success the text boxes are refilled from the loaded record, so they show what was
 		// stored rather than what was typed.
-		if (7 == operation.fj_)
+		if (7 == operation.State)
 		{
 			this.ShowCompleted();
-			this.nameTextBox.Text = ((RecordLoader)operation).Record.b;
-			this.keyTextBox.Text = ((RecordLoader)operation).Record.d;
+			this.nameTextBox.Text = ((RecordLoader)operation).Record.Value;
+			this.keyTextBox.Text = ((RecordLoader)operation).Record.Note;
 			// Confirmed is set only after a create and reload both succeed; an update closes the
 			// dialog with DialogResult.OK instead.
 			this.Confirmed = true;
 			return;
 		}
-		this.ShowError(string.Format(na.a(35983), operation.fv_, operation.fw_));
+		this.ShowError(string.Format(StringTable.a(35983), operation.ErrorCode, operation.ErrorMessage));
 	}
 	private void UpdateAccount()
 	{
 		QueryRequest request = new QueryRequest(this.originalName, this.nameTextBox.Text, this.keyTextBox.Text);
 		this.SetBusy(true);
-		request.a += new AsyncOperation.OperationHandler(this.OnAccountUpdated);
+		request.Completed += new AsyncOperation.OperationHandler(this.OnAccountUpdated);
 		this.Workers.Enqueue(request);
 	}
 	private void OnAccountUpdated(AsyncOperation operation)
@@ -138,23 +138,23 @@ public class CredentialsDialog4 : LayoutForm
 			return;
 		}
 		this.SetBusy(false);
-		if (7 == operation.fj_)
+		if (7 == operation.State)
 		{
 			this.DialogResult = DialogResult.OK;
 			this.Close();
 			return;
 		}
-		this.ShowError(string.Format(na.a(35983), operation.fv_, operation.fw_));
+		this.ShowError(string.Format(StringTable.a(35983), operation.ErrorCode, operation.ErrorMessage));
 	}
 	private void FillDefaults()
 	{
 		if (string.IsNullOrEmpty(this.nameTextBox.Text))
 		{
-			this.nameTextBox.Text = na.a(58686) + IdGenerator.NewShortId();
+			this.nameTextBox.Text = StringTable.a(58686) + IdGenerator.NewShortId();
 		}
 		if (string.IsNullOrEmpty(this.keyTextBox.Text))
 		{
-			this.keyTextBox.Text = na.a(53262);
+			this.keyTextBox.Text = StringTable.a(53262);
 		}
 	}
 	private void SetupMode(bool editMode)
@@ -182,7 +182,7 @@ public class CredentialsDialog4 : LayoutForm
 		this.closeButton.Image = s3browser_win32.Properties.Resources.Image138;
 		this.descriptionLabel.Text = s3browser_win32.Properties.Resources.Text42;
 		this.nameLabel.Text = s3browser_win32.Properties.Resources.Text39;
-		this.closeButton.Text = na.a(55129);
+		this.closeButton.Text = StringTable.a(55129);
 		this.keyLabel.Text = s3browser_win32.Properties.Resources.Text36;
 		this.actionButton.Text = s3browser_win32.Properties.Resources.Text30;
 		// After completion the action button starts a fresh create instead of repeating the last
@@ -252,7 +252,7 @@ public class CredentialsDialog4 : LayoutForm
 		// button only appears after a create has succeeded.
 		this.SetupMode(false);
 		this.closeButton.Image = s3browser_win32.Properties.Resources.Image29;
-		this.closeButton.Text = na.a(54572);
+		this.closeButton.Text = StringTable.a(54572);
 		// Both boxes are cleared first so FillDefaults replaces them with a new generated name and
 		// the default key.
 		this.nameTextBox.Text = (this.keyTextBox.Text = null);
@@ -265,16 +265,16 @@ public class CredentialsDialog4 : LayoutForm
 		// to the clipboard.
 		if (LicenseActivator.IsTrial)
 		{
-			dialogResult = MessageBox.Show(s3browser_win32.Properties.Resources.Text51 + na.a(36193) + s3browser_win32.Properties.Resources.Text44, AppStrings.DetailsText, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
+			dialogResult = MessageBox.Show(s3browser_win32.Properties.Resources.Text51 + StringTable.a(36193) + s3browser_win32.Properties.Resources.Text44, AppStrings.DetailsText, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
 			if (DialogResult.Yes == dialogResult)
 			{
-				HelpLauncher.ShowHelpTopic(AppStrings.BuildLink(na.a(19362)));
+				HelpLauncher.ShowHelpTopic(AppStrings.BuildLink(StringTable.a(19362)));
 				return;
 			}
 		}
 		else
 		{
-			ClipboardHelper.CopyToClipboard(string.Format(na.a(19412), this.nameTextBox.Text, this.keyTextBox.Text));
+			ClipboardHelper.CopyToClipboard(string.Format(StringTable.a(19412), this.nameTextBox.Text, this.keyTextBox.Text));
 		}
 	}
 	protected override void Dispose(bool disposing)
@@ -307,7 +307,7 @@ public class CredentialsDialog4 : LayoutForm
 		base.SuspendLayout();
 		this.iconPictureBox.Location = new Point(16, 15);
 		this.iconPictureBox.Margin = new Padding(4);
-		this.iconPictureBox.Name = na.a(55111);
+		this.iconPictureBox.Name = StringTable.a(55111);
 		this.iconPictureBox.Size = new Size(48, 48);
 		this.iconPictureBox.SizeMode = PictureBoxSizeMode.AutoSize;
 		this.iconPictureBox.TabIndex = 0;
@@ -315,67 +315,67 @@ public class CredentialsDialog4 : LayoutForm
 		this.descriptionLabel.AutoSize = true;
 		this.descriptionLabel.Location = new Point(79, 47);
 		this.descriptionLabel.Margin = new Padding(4, 0, 4, 0);
-		this.descriptionLabel.Name = na.a(55160);
+		this.descriptionLabel.Name = StringTable.a(55160);
 		this.descriptionLabel.Size = new Size(167, 16);
 		this.descriptionLabel.TabIndex = 4;
-		this.descriptionLabel.Text = na.a(19356);
+		this.descriptionLabel.Text = StringTable.a(19356);
 		this.titleLabel.AutoSize = true;
-		this.titleLabel.Font = new Font(na.a(43007), 9.75f, FontStyle.Bold, GraphicsUnit.Point, 204);
+		this.titleLabel.Font = new Font(StringTable.a(43007), 9.75f, FontStyle.Bold, GraphicsUnit.Point, 204);
 		this.titleLabel.Location = new Point(79, 15);
 		this.titleLabel.Margin = new Padding(4, 0, 4, 0);
-		this.titleLabel.Name = na.a(53944);
+		this.titleLabel.Name = StringTable.a(53944);
 		this.titleLabel.Size = new Size(166, 16);
 		this.titleLabel.TabIndex = 14;
-		this.titleLabel.Text = na.a(18650);
+		this.titleLabel.Text = StringTable.a(18650);
 		this.closeButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
 		this.closeButton.Image = s3browser_win32.Properties.Resources.Image29;
 		this.closeButton.Location = new Point(464, 257);
 		this.closeButton.Margin = new Padding(4);
-		this.closeButton.Name = na.a(54150);
+		this.closeButton.Name = StringTable.a(54150);
 		this.closeButton.Size = new Size(100, 36);
 		this.closeButton.TabIndex = 3;
-		this.closeButton.Text = na.a(54572);
+		this.closeButton.Text = StringTable.a(54572);
 		this.closeButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 		this.closeButton.UseVisualStyleBackColor = true;
 		this.closeButton.Click += new EventHandler(this.CloseButton_Click);
 		this.nameLabel.AutoSize = true;
 		this.nameLabel.Location = new Point(13, 97);
 		this.nameLabel.Margin = new Padding(4, 0, 4, 0);
-		this.nameLabel.Name = na.a(21815);
+		this.nameLabel.Name = StringTable.a(21815);
 		this.nameLabel.Size = new Size(161, 16);
 		this.nameLabel.TabIndex = 19;
-		this.nameLabel.Text = na.a(19246);
+		this.nameLabel.Text = StringTable.a(19246);
 		this.keyLabel.AutoSize = true;
 		this.keyLabel.Location = new Point(13, 166);
 		this.keyLabel.Margin = new Padding(4, 0, 4, 0);
-		this.keyLabel.Name = na.a(21792);
+		this.keyLabel.Name = StringTable.a(21792);
 		this.keyLabel.Size = new Size(127, 16);
 		this.keyLabel.TabIndex = 21;
-		this.keyLabel.Text = na.a(18662);
+		this.keyLabel.Text = StringTable.a(18662);
 		this.actionButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
 		this.actionButton.Image = s3browser_win32.Properties.Resources.Image138;
 		this.actionButton.Location = new Point(271, 257);
 		this.actionButton.Margin = new Padding(4);
-		this.actionButton.Name = na.a(1388);
+		this.actionButton.Name = StringTable.a(1388);
 		this.actionButton.Size = new Size(176, 36);
 		this.actionButton.TabIndex = 2;
-		this.actionButton.Text = na.a(19383);
+		this.actionButton.Text = StringTable.a(19383);
 		this.actionButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 		this.actionButton.UseVisualStyleBackColor = true;
 		this.actionButton.Click += new EventHandler(this.ActionButton_Click);
 		this.nameTextBox.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
 		this.nameTextBox.Location = new Point(34, 123);
-		this.nameTextBox.Name = na.a(58380);
+		this.nameTextBox.Name = StringTable.a(58380);
 		this.nameTextBox.Size = new Size(530, 22);
 		this.nameTextBox.TabIndex = 0;
 		this.keyTextBox.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
 		this.keyTextBox.Location = new Point(34, 192);
-		this.keyTextBox.Name = na.a(18967);
+		this.keyTextBox.Name = StringTable.a(18967);
 		this.keyTextBox.Size = new Size(530, 22);
 		this.keyTextBox.TabIndex = 1;
 		this.separator.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
 		this.separator.Location = new Point(16, 81);
-		this.separator.Name = na.a(53958);
+		this.separator.Name = StringTable.a(53958);
 		this.separator.Size = new Size(548, 2);
 		this.separator.TabIndex = 35;
 		this.separator.TabStop = false;
@@ -383,15 +383,15 @@ public class CredentialsDialog4 : LayoutForm
 		this.errorLabel.ForeColor = Color.Red;
 		this.errorLabel.Location = new Point(13, 228);
 		this.errorLabel.Margin = new Padding(4, 0, 4, 0);
-		this.errorLabel.Name = na.a(1410);
+		this.errorLabel.Name = StringTable.a(1410);
 		this.errorLabel.Size = new Size(129, 16);
 		this.errorLabel.TabIndex = 36;
-		this.errorLabel.Text = na.a(19296);
+		this.errorLabel.Text = StringTable.a(19296);
 		this.errorLabel.Visible = false;
 		this.progressPictureBox.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
 		this.progressPictureBox.Image = s3browser_win32.Properties.Resources.Image189;
 		this.progressPictureBox.Location = new Point(239, 261);
-		this.progressPictureBox.Name = na.a(54564);
+		this.progressPictureBox.Name = StringTable.a(54564);
 		this.progressPictureBox.Size = new Size(25, 25);
 		this.progressPictureBox.TabIndex = 39;
 		this.progressPictureBox.TabStop = false;
@@ -400,10 +400,10 @@ public class CredentialsDialog4 : LayoutForm
 		this.detailsButton.Image = s3browser_win32.Properties.Resources.Image64;
 		this.detailsButton.Location = new Point(13, 257);
 		this.detailsButton.Margin = new Padding(4);
-		this.detailsButton.Name = na.a(19449);
+		this.detailsButton.Name = StringTable.a(19449);
 		this.detailsButton.Size = new Size(129, 36);
 		this.detailsButton.TabIndex = 40;
-		this.detailsButton.Text = na.a(19437);
+		this.detailsButton.Text = StringTable.a(19437);
 		this.detailsButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 		this.detailsButton.UseVisualStyleBackColor = true;
 		this.detailsButton.Visible = false;
@@ -411,10 +411,10 @@ public class CredentialsDialog4 : LayoutForm
 		this.infoLabel.AutoSize = true;
 		this.infoLabel.Location = new Point(13, 228);
 		this.infoLabel.Margin = new Padding(4, 0, 4, 0);
-		this.infoLabel.Name = na.a(19057);
+		this.infoLabel.Name = StringTable.a(19057);
 		this.infoLabel.Size = new Size(550, 16);
 		this.infoLabel.TabIndex = 41;
-		this.infoLabel.Text = na.a(18972);
+		this.infoLabel.Text = StringTable.a(18972);
 		this.infoLabel.Visible = false;
 		base.AutoScaleDimensions = new SizeF(8f, 16f);
 		base.AutoScaleMode = AutoScaleMode.Font;
@@ -433,11 +433,11 @@ public class CredentialsDialog4 : LayoutForm
 		base.Controls.Add(this.iconPictureBox);
 		base.Controls.Add(this.infoLabel);
 		base.Controls.Add(this.errorLabel);
-		this.Font = new Font(na.a(43007), 9.75f);
+		this.Font = new Font(StringTable.a(43007), 9.75f);
 		this.Margin = new Padding(4);
-		this.Name = na.a(19067);
+		this.Name = StringTable.a(19067);
 		this.StartPosition = FormStartPosition.Manual;
-		this.Text = na.a(18650);
+		this.Text = StringTable.a(18650);
 		((System.ComponentModel.ISupportInitialize)this.iconPictureBox).EndInit();
 		((System.ComponentModel.ISupportInitialize)this.progressPictureBox).EndInit();
 		this.ResumeLayout(false);

@@ -21,13 +21,13 @@ public class DownloadTask : AsyncOperation
 
     protected override void AssignStatus()
     {
-        Status = string.Format(StringTable.a(111578), fl_);
+        Status = string.Format(StringTable.a(111578), BucketName);
     }
 
     public DownloadTask(string key)
     {
-        fl_ = key;
-        this.c(StringTable.a(27402));
+        BucketName = key;
+        this.AddEmptyParameter(StringTable.a(27402));
         AssignStatus();
     }
 
@@ -36,11 +36,11 @@ public class DownloadTask : AsyncOperation
         if (!base.Do())
             return false;
 
-        if (bww)
+        if (isCancelled)
             return true;
 
-        z();
-        using (HttpWebResponse response = p(GetRequest(StringTable.a(37369))))
+        LogStatus();
+        using (HttpWebResponse response = ProcessResponse(GetRequest(StringTable.a(37369))))
         {
             using (Stream stream = response.GetResponseStream())
             {
@@ -52,8 +52,8 @@ public class DownloadTask : AsyncOperation
             response.Close();
         }
 
-        ObjectMap.Set(fl_, result);
-        aa(string.Format(StringTable.a(111597), fl_, result));
+        ObjectMap.Set(BucketName, result);
+        SetStatusAndLogInfo(string.Format(StringTable.a(111597), BucketName, result));
         return true;
     }
 }

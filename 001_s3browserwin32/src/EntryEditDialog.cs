@@ -62,7 +62,7 @@ public class EntryEditDialog : LayoutForm
 	private void StartLoad()
 	{
 		LabelRequest request = new LabelRequest(entryKey);
-		request.a += new AsyncOperation.OperationHandler(OnLoadCompleted);
+		request.Completed += new AsyncOperation.OperationHandler(OnLoadCompleted);
 		Workers.Enqueue(request);
 		SetBusy(true);
 	}
@@ -83,14 +83,14 @@ public class EntryEditDialog : LayoutForm
 		UpdateSaveButton();
 		// Status 7 marks success; only then is the item treated as existing, so a later save goes
 		// through the update request instead of the edit request.
-		if (operation.fj_ == 7)
+		if (operation.State == 7)
 		{
 			entryExists = true;
 			return;
 		}
 		// A load that fails with this specific result is treated as an empty value rather than an
 		// error, so the status text is cleared and nothing is reported.
-		if (StringTable.a(21767) == operation.fv_)
+		if (StringTable.a(21767) == operation.ErrorCode)
 		{
 			SetStatus(null);
 			return;
@@ -101,7 +101,7 @@ public class EntryEditDialog : LayoutForm
 	private void StartUpdate()
 	{
 		UpdateRequest request = new UpdateRequest(entryKey, valueTextBox.Text);
-		request.a += new AsyncOperation.OperationHandler(OnUpdateCompleted);
+		request.Completed += new AsyncOperation.OperationHandler(OnUpdateCompleted);
 		Workers.Enqueue(request);
 		SetBusy(true);
 	}
@@ -115,7 +115,7 @@ public class EntryEditDialog : LayoutForm
 		}
 		SetStatus(operation.Status);
 		SetBusy(false);
-		if (operation.fj_ == 7)
+		if (operation.State == 7)
 		{
 			DialogResult = System.Windows.Forms.DialogResult.OK;
 			Close();
@@ -130,7 +130,7 @@ public class EntryEditDialog : LayoutForm
 	private void StartEdit()
 	{
 		EditRequest request = new EditRequest(entryKey, valueTextBox.Text);
-		request.a += new AsyncOperation.OperationHandler(OnEditCompleted);
+		request.Completed += new AsyncOperation.OperationHandler(OnEditCompleted);
 		Workers.Enqueue(request);
 		SetBusy(true);
 	}
@@ -144,7 +144,7 @@ public class EntryEditDialog : LayoutForm
 		}
 		SetStatus(operation.Status);
 		SetBusy(false);
-		if (operation.fj_ == 7)
+		if (operation.State == 7)
 		{
 			DialogResult = System.Windows.Forms.DialogResult.OK;
 			Close();

@@ -109,7 +109,7 @@ public class EntryForm : LayoutForm
 
         keyTextBox.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
         keyTextBox.AutoCompleteSource = AutoCompleteSource.CustomSource;
-        keyTextBox.AutoCompleteCustomSource.AddRange(BucketItem.SpecialKeys.ToArray());
+        keyTextBox.AutoCompleteCustomSource.AddRange(BucketItem.ReservedWords.ToArray());
         keyTextBox.Leave += this.OnKeyLeave;
 
         this.datePicker.Leave += this.OnDatePickerLeave;
@@ -129,7 +129,7 @@ public class EntryForm : LayoutForm
         get
         {
             var key = this.keyTextBox.Text;
-            if (!BucketItem.SpecialKeys.Contains(key) && !key.StartsWith(StringTable.a(64074)))
+            if (!BucketItem.ReservedWords.Contains(key) && !key.StartsWith(StringTable.a(64074)))
             {
                 // Keys that are neither special keys nor already prefixed get the prefix, so
                 // typing only the suffix is enough.
@@ -157,8 +157,8 @@ public class EntryForm : LayoutForm
                 return;
             }
 
-            this.keyTextBox.Text = value.Key;
-            this.valueTextBox.Text = value.Label;
+            this.keyTextBox.Text = value.Name;
+            this.valueTextBox.Text = value.Title;
         }
     }
 
@@ -180,7 +180,7 @@ public class EntryForm : LayoutForm
 
         // Known keys not in the parameter table get no suggestions, so stale suggestions from a
         // previous key are not offered.
-        if (!BucketItem.ParameterTable.ContainsKey(this.keyTextBox.Text))
+        if (!BucketItem.CategoryMap.ContainsKey(this.keyTextBox.Text))
         {
             this.valueTextBox.AutoCompleteMode = AutoCompleteMode.None;
             return;
@@ -191,7 +191,7 @@ public class EntryForm : LayoutForm
         // Cleared first because this runs on every key leave; without it suggestions from earlier
         // keys would pile up.
         this.valueTextBox.AutoCompleteCustomSource.Clear();
-        this.valueTextBox.AutoCompleteCustomSource.AddRange(BucketItem.ParameterTable[this.keyTextBox.Text]);
+        this.valueTextBox.AutoCompleteCustomSource.AddRange(BucketItem.CategoryMap[this.keyTextBox.Text]);
     }
 
     private void UpdateValueEditor()

@@ -23,10 +23,10 @@ public class EntryListLoader : SignedApiRequest
 	{
 		if (!base.Do())
 			return false;
-		if (IsCancelled)
+		if (isCancelled)
 			return true;
 		// Start is called only after the base check and the cancel check have passed.
-		Start();
+		LogStatus();
 		bool truncated = false;
 		string continueToken = null;
 		while (true)
@@ -36,7 +36,7 @@ public class EntryListLoader : SignedApiRequest
 			{
 				q += StringTable.Get(108748) + continueToken;
 			}
-			using (HttpWebResponse resp = GetResponse(GetRequest(StringTable.Get(37369), q)))
+			using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
 			{
 				using (Stream s = resp.GetResponseStream())
 				{
@@ -72,12 +72,12 @@ public class EntryListLoader : SignedApiRequest
 			// Stops after the last page, on cancel, or when a truncated page carries no token, so
 			// an empty token cannot loop forever.
 			if (!truncated) { break; }
-			if (IsCancelled) { break; }
+			if (isCancelled) { break; }
 
 			if (String.IsNullOrEmpty(continueToken))
 				break;
 		}
-		Log(String.Format(StringTable.Get(108780), entries.Count));
+		SetStatusAndLogInfo(String.Format(StringTable.Get(108780), entries.Count));
 
 		return true;
 	}

@@ -33,7 +33,7 @@ public class EntryStep : ExtendedNode
     {
       if (base.Status != null)
         return base.Status;
-      return string.Format(StringTable.a(112494), (object) this.fl_, (object) this.fm_);
+      return string.Format(StringTable.a(112494), (object) this.BucketName, (object) this.ObjectKey);
     }
   }
 
@@ -43,7 +43,7 @@ public class EntryStep : ExtendedNode
   }
 
   public EntryStep(string name, FileItem item, BucketItem[] entries, bool recursive)
-    : base(name, item, name, item.bye)
+    : base(name, item, name, item.Name)
   {
     this.entries = entries;
     this.isRecursive = recursive;
@@ -51,24 +51,24 @@ public class EntryStep : ExtendedNode
 
   public override bool Do()
   {
-    if (this.bww)
+    if (this.isCancelled)
       return true;
-    // Sets the AsyncOperation.au field to a fixed value before the entries are added.
-    string old = AsyncOperation.au;
+    // Sets the AsyncOperation.ExpiresHeader field to a fixed value before the entries are added.
+    string old = AsyncOperation.ExpiresHeader;
     string @new = StringTable.a(112520);
-    this.h(old, @new);
+    this.AddHeaderIfAllowed(old, @new);
     if (this.isRecursive)
     {
-      BucketItem[] rArray = base.a();
+      BucketItem[] rArray = base.UpdateAverageSpeed();
       foreach (BucketItem item in rArray)
-        this.j(item);
+        this.AddHeader(item);
     }
     // Recursive entries go in first, then the explicit ones, so duplicates appear twice.
     foreach (BucketItem entry in this.entries)
-      this.j(entry);
+      this.AddHeader(entry);
     if (!base.Do())
       return false;
-    this.aa(string.Format(StringTable.a(112560), (object) this.fl_, (object) this.fm_));
+    this.SetStatusAndLogInfo(string.Format(StringTable.a(112560), (object) this.BucketName, (object) this.ObjectKey));
     return true;
   }
 
@@ -80,7 +80,7 @@ public class EntryStep : ExtendedNode
     StringBuilder stringBuilder = new StringBuilder();
     stringBuilder.Append(StringTable.a(112634));
     foreach (BucketItem r in this.Entries)
-      stringBuilder.AppendFormat(StringTable.a(112582), (object) r.Key, (object) r.Label);
+      stringBuilder.AppendFormat(StringTable.a(112582), (object) r.Name, (object) r.Title);
     stringBuilder.Append(StringTable.a(112609));
     return stringBuilder.ToString();
   }

@@ -72,7 +72,7 @@ public class FavoritesTab : TabPage
         AutoScroll = true;
         InitUi();
         // Overrides the unchecked default set in CreateToolStrip, so InitUi must run first.
-        _linkCheckBox.Checked = AppSettings.Instance.Locked.Value;
+        _linkCheckBox.Checked = AppSettings.Instance.Locked.BoolValue;
         AppController.FilesOpened += new AppController.FilesHandler(OnFilesOpened);
     }
 
@@ -166,7 +166,7 @@ public class FavoritesTab : TabPage
 
         // The pool holds a single worker, so stopping it before enqueuing means only the newest
         // fetch can complete and overwrite the list.
-        if (!Workers.Idle)
+        if (!Workers.IsIdle)
         {
             Workers.StopAll();
         }
@@ -219,19 +219,19 @@ public class FavoritesTab : TabPage
         // silently with no error report.
         if (StringTable.Get(19564) == operation.ErrorCode || StringTable.Get(19606) == operation.ErrorCode)
         {
-            if (!new FileItem(operation.ItemPath).IsFolder)
+            if (!new FileItem(operation.ObjectKey).HasSuffix)
             {
                 return;
             }
 
-            if (!WorkerPool.ProcessWithRetry(new SimpleRequestTask(operation.Url, operation.ItemPath)))
+            if (!WorkerPool.ProcessWithRetry(new SimpleRequestTask(operation.BucketName, operation.ObjectKey)))
             {
                 return;
             }
 
             // The reload goes through LoadEntries, which cancels any running work and disables the
             // controls again, so this does not nest a second completion inside the current one.
-            LoadEntries(operation.Url, new FileItem(operation.ItemPath));
+            LoadEntries(operation.BucketName, new FileItem(operation.ObjectKey));
             return;
         }
 
@@ -406,10 +406,10 @@ public class FavoritesTab : TabPage
 
         // An entry whose key matches an existing one only replaces that entry's label, so keys
         // stay unique in the list.
-        BucketItem match = _entries.Find(new Predicate<BucketItem>(form.Data.HasSameKey));
+        BucketItem match = _entries.Find(new Predicate<BucketItem>(form.Data.NameEquals));
         if (match != null)
         {
-            match.Label = form.Data.Label;
+            match.Title = form.Data.Title;
         }
         else
         {
@@ -421,7 +421,7 @@ public class FavoritesTab : TabPage
 
     private void EditEntry()
     {
-        if (!_listView.ItemsChanged)
+        if (!_listView.HasOneSelected)
         {
             return;
         }
@@ -436,10 +436,10 @@ public class FavoritesTab : TabPage
 
         // Only the label of a matching entry is updated. If the key was changed in the dialog and
         // no longer matches any entry, nothing changes, apart from the list being rebuilt.
-        BucketItem match = _entries.Find(new Predicate<BucketItem>(form.Data.HasSameKey));
+        BucketItem match = _entries.Find(new Predicate<BucketItem>(form.Data.NameEquals));
         if (match != null)
         {
-            match.Label = form.Data.Label;
+            match.Title = form.Data.Title;
         }
 
         PopulateList();
@@ -447,7 +447,7 @@ public class FavoritesTab : TabPage
 
     private void RemoveEntries()
     {
-        if (!_listView.Scrolled)
+        if (!_listView.HasSelected)
         {
             return;
         }
@@ -488,13 +488,13 @@ public class FavoritesTab : TabPage
 
         foreach (BucketItem entry in _entries)
         {
-            listItem = new ListViewItem(entry.Key);
-            listItem.SubItems.Add(entry.Label);
+            listItem = new ListViewItem(entry.Name);
+            listItem.SubItems.Add(entry.Title);
 
             // Reserved entries get a different type text and a greyed background, and
             // UpdateButtons blocks editing and removing them.
-            listItem.SubItems.Add(entry.IsReserved ? StringTable.Get(53286) : StringTable.Get(2405));
-            listItem.BackColor = entry.IsReserved ? SystemColors.Control : SystemColors.Window;
+            listItem.SubItems.Add(entry.IsKnown ? StringTable.Get(53286) : StringTable.Get(2405));
+            listItem.BackColor = entry.IsKnown ? SystemColors.Control : SystemColors.Window;
 
             listItem.Tag = entry;
 
@@ -515,7 +515,7 @@ public class FavoritesTab : TabPage
             FileItem[] serverItems = _logToolStrip.ServerItems;
             for (int index = 0; index < serverItems.Length; index++)
             {
-                if (serverItems[index].IsFolder)
+                if (serverItems[index].HasSuffix)
                 {
                     visible = true;
                     break;
@@ -571,17 +571,17 @@ public class FavoritesTab : TabPage
     /// </summary>
     private void UpdateButtons()
     {
-        _editButton.Enabled = _listView.ItemsChanged;
-        _removeButton.Enabled = _listView.Scrolled;
+        _editButton.Enabled = _listView.HasOneSelected;
+        _removeButton.Enabled = _listView.HasSelected;
 
-        if (!_listView.Scrolled)
+        if (!_listView.HasSelected)
         {
             return;
         }
 
         foreach (ListViewItem listItem in _listView.SelectedItems)
         {
-            if ((listItem.Tag as BucketItem).IsReserved)
+            if ((listItem.Tag as BucketItem).IsKnown)
             {
                 _editButton.Enabled = false;
                 _removeButton.Enabled = false;
@@ -701,7 +701,7 @@ public class FavoritesTab : TabPage
     {
         // The checkbox state is saved straight into the shared setting, and the constructor reads
         // it back on creation.
-        AppSettings.Instance.Locked.Value = _linkCheckBox.Checked;
+        AppSettings.Instance.Locked.BoolValue = _linkCheckBox.Checked;
     }
 
     private void OnSelectedIndexChanged(object sender, EventArgs e)
@@ -757,7 +757,7 @@ public class FavoritesTab : TabPage
     private void OnRightClickMenuOpened(object sender, EventArgs e)
     {
         // Copy is enabled under the same condition that enables remove.
-        _listView.ContextMenuStrip.Items[0].Enabled = _listView.Scrolled;
+        _listView.ContextMenuStrip.Items[0].Enabled = _listView.HasSelected;
     }
     #endregion
 }

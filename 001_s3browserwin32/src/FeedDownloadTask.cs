@@ -30,12 +30,12 @@ public class FeedDownloadTask : AsyncOperation
 		{
 			return false;
 		}
-		if (!bww)
+		if (!isCancelled)
 		{
 			return true;
 		}
-		z();
-		using (HttpWebResponse httpWebResponse = p(GetRequest(StringTable.a(37369))))
+		LogStatus();
+		using (HttpWebResponse httpWebResponse = ProcessResponse(GetRequest(StringTable.a(37369))))
 		{
 			using (System.IO.Stream stream = httpWebResponse.GetResponseStream())
 			{
@@ -69,7 +69,7 @@ public class FeedDownloadTask : AsyncOperation
 			}
 			httpWebResponse.Close();
 		}
-		aa(string.Format(CultureInfo.CurrentCulture, StringTable.a(104973), items.Count));
+		SetStatusAndLogInfo(string.Format(CultureInfo.CurrentCulture, StringTable.a(104973), items.Count));
 		return true;
 	}
 }

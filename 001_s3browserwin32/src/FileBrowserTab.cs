@@ -55,7 +55,7 @@ public class FileBrowserTab : TabPage
 
         this.BuildControls();
 
-        rememberCheckBox.Checked = AppSettings.Instance.Hidden.Value;
+        rememberCheckBox.Checked = AppSettings.Instance.Hidden.BoolValue;
 
         AppController.FilesChosen += new AppController.FilesHandler(this.OnFilesChosen);
     }
@@ -832,7 +832,7 @@ public class FileBrowserTab : TabPage
         {
             foreach (var k in logStrip.ServerItems)
             {
-                if (k.IsFolder)
+                if (k.HasSuffix)
                 {
                     visible = true;
                     break;
@@ -859,7 +859,7 @@ public class FileBrowserTab : TabPage
         this.RemoveCustomRows();
         this.SetControlsEnabled(false);
 
-        if ( !Workers.Idle)
+        if ( !Workers.IsIdle)
             Workers.StopAll();
  
         ResultDownloadTask kk = new ResultDownloadTask(start_path, from);
@@ -886,7 +886,7 @@ public class FileBrowserTab : TabPage
         bool tmp_flag = true;
         this.SetControlsEnabled(tmp_flag);
 
-        int tp = er.Status;
+        int tp = er.State;
 
         // Only status 7 reads the downloaded policy. The manager is replaced and the list is
         // rebuilt from it.
@@ -904,11 +904,11 @@ public class FileBrowserTab : TabPage
         // and the load is repeated if that succeeds. Keys that are not folders end silently here.
         if (StringTable.Get(19564) == er.ErrorCode || StringTable.Get(19606) == er.ErrorCode)
         {
-            if (new FileItem(er.Key).IsFolder)
+            if (new FileItem(er.ObjectKey).HasSuffix)
             {
-                if (WorkerPool.ProcessWithRetry(new SimpleRequestTask(er.BucketName, er.Key)))
+                if (WorkerPool.ProcessWithRetry(new SimpleRequestTask(er.BucketName, er.ObjectKey)))
                 {
-                    this.LoadPolicy(er.BucketName, new FileItem(er.Key));
+                    this.LoadPolicy(er.BucketName, new FileItem(er.ObjectKey));
                 }
             }
             return;
@@ -991,7 +991,7 @@ public class FileBrowserTab : TabPage
 
         AutoCompleteDialog lcfb = new AutoCompleteDialog(new Size(380, 135));
         lcfb.Text = StringTable.Get(16736);
-        lcfb.PromptLabel.Text = StringTable.Get(16460);
+        lcfb.HintLabel.Text = StringTable.Get(16460);
 
         // The dialog is shown again while the typed name equals an existing row caption. When the
         // list is empty the flag stays true and the loop ends after one pass. Cancel leaves
@@ -1169,6 +1169,6 @@ public class FileBrowserTab : TabPage
 
     private void OnRememberClick(object sender, EventArgs e)
     {
-        AppSettings.Instance.Hidden.Value = rememberCheckBox.Checked;
+        AppSettings.Instance.Hidden.BoolValue = rememberCheckBox.Checked;
     }
 }

@@ -97,8 +97,8 @@ internal sealed class FileListView : BufferedListView
 			}
 			// Rows with gm_ set come before all others in either direction, so only rows of the
 			// same kind are ordered by column.
-			bool isFolder = (listViewItem.Tag as FileItem).gm_;
-			bool isFolder2 = (listViewItem2.Tag as FileItem).gm_;
+			bool isFolder = (listViewItem.Tag as FileItem).HasSuffix;
+			bool isFolder2 = (listViewItem2.Tag as FileItem).HasSuffix;
 			if (isFolder && !isFolder2)
 			{
 				return -1;
@@ -121,14 +121,14 @@ internal sealed class FileListView : BufferedListView
 			{
 				// Sizes are compared as numbers, not as formatted text, so "900 KB" does not sort
 				// after "1 MB".
-				decimal num = (decimal)(listViewItem.Tag as FileItem).byh;
-				decimal d2 = (decimal)(listViewItem2.Tag as FileItem).byh;
+				decimal num = (decimal)(listViewItem.Tag as FileItem).Size;
+				decimal d2 = (decimal)(listViewItem2.Tag as FileItem).Size;
 				return decimal.Compare(num, d2) * SortDirection;
 			}
 			case 3:
 			{
-				DateTime byf = (listViewItem.Tag as FileItem).byf;
-				DateTime byf2 = (listViewItem2.Tag as FileItem).byf;
+				DateTime byf = (listViewItem.Tag as FileItem).Modified;
+				DateTime byf2 = (listViewItem2.Tag as FileItem).Modified;
 				return DateTime.Compare(byf, byf2) * SortDirection;
 			}
 			default:
@@ -312,12 +312,12 @@ internal sealed class FileListView : BufferedListView
 		{
 			FileItem fileItem = record.Children[i];
 			// Children for which e returns null or empty get no row.
-			string text2 = fileItem.e(record.Path);
+			string text2 = fileItem.StripPrefix(record.Path);
 			if (!string.IsNullOrEmpty(text2))
 			{
 				ListViewItem listViewItem2 = new ListViewItem(text2);
 				listViewItem2.Tag = fileItem;
-				if (fileItem.gm_)
+				if (fileItem.HasSuffix)
 				{
 					listViewItem2.SubItems.Add(string.Empty);
 					listViewItem2.SubItems.Add(string.Empty);
@@ -327,14 +327,14 @@ internal sealed class FileListView : BufferedListView
 				}
 				else
 				{
-					listViewItem2.SubItems.Add(ByteSizeFormatter.FormatByteSize(fileItem.byh, false));
-					listViewItem2.SubItems.Add(TranslationCache.TranslateCached(text2));
-					listViewItem2.SubItems.Add(fileItem.byf.ToString());
-					listViewItem2.SubItems.Add(StatusCodes.GetStatusName(fileItem.byj));
+					listViewItem2.SubItems.Add(ByteSizeFormatter.FormatByteSize(fileItem.Size, false));
+					listViewItem2.SubItems.Add(TranslationCache.Resolve(text2));
+					listViewItem2.SubItems.Add(fileItem.Modified.ToString());
+					listViewItem2.SubItems.Add(StatusCodes.GetStatusName(fileItem.Kind));
 					listViewItem2.ImageIndex = IconCache.GetIconIndex(text2);
 				}
 				allItems.Add(listViewItem2);
-				if (text == fileItem.bye)
+				if (text == fileItem.Name)
 				{
 					selectionHistory.Pop();
 					listViewItem = listViewItem2;
@@ -429,7 +429,7 @@ internal sealed class FileListView : BufferedListView
 			{
 				// The parent row and gm_ rows always stay visible, so navigation still works under
 				// a filter. The text is checked first because the parent row has no Tag.
-				if (ApiContext.DefaultHost != item.Text && !(item.Tag as FileItem).gm_)
+				if (ApiContext.DefaultHost != item.Text && !(item.Tag as FileItem).HasSuffix)
 				{
 					if (wildcardRegex.IsMatch(item.Text.ToUpper()))
 					{
@@ -488,7 +488,7 @@ internal sealed class FileListView : BufferedListView
 		HideSelection = false;
 		ShowItemToolTips = true;
 		UseCompatibleStateImageBehavior = false;
-		SmallImageList = IconCache.IconList;
+		SmallImageList = IconCache.Icons;
 		View = View.Details;
 		Dock = DockStyle.Fill;
 		FullRowSelect = true;
@@ -501,11 +501,11 @@ internal sealed class FileListView : BufferedListView
 			NavigateUp();
 			return;
 		}
-		if (!(item.Tag as FileItem).gm_)
+		if (!(item.Tag as FileItem).HasSuffix)
 		{
 			return;
 		}
-		selectionHistory.Push((item.Tag as FileItem).bye);
+		selectionHistory.Push((item.Tag as FileItem).Name);
 		if (itemsChanged != null)
 		{
 			// The new path is the current ApiKey with the row text appended.
@@ -533,11 +533,11 @@ internal sealed class FileListView : BufferedListView
 
 	private void UpdateSelection()
 	{
-		if (base.Scrolled)
+		if (base.HasSelected)
 		{
 			if (ApiContext.DefaultHost == base.SelectedItems[0].Text)
 			{
-				base.SelectedItems[0].Selected = base.ItemsChanged;
+				base.SelectedItems[0].Selected = base.HasOneSelected;
 			}
 		}
 		ApiContext.LoadSelectionFromView(this);
@@ -570,7 +570,7 @@ internal sealed class FileListView : BufferedListView
 	protected override void OnKeyDown(KeyEventArgs e)
 	{
 		base.OnKeyDown(e);
-		if (e.KeyCode == Keys.Enter && base.Scrolled)
+		if (e.KeyCode == Keys.Enter && base.HasSelected)
 		{
 			OpenItem(base.SelectedItems[0]);
 		}

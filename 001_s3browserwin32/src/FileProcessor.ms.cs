@@ -14,27 +14,27 @@ using Newtonsoft.Json;
 /// </summary>
 public class FileProcessor : AsyncOperation
 {
-protected override void AssignStatus() {Status= string.Format((StringTable.a(105587)) , fl_);}
+protected override void AssignStatus() {Status= string.Format((StringTable.a(105587)) , BucketName);}
 public FileProcessor (string fileName) 
 {
-fl_ = fileName;
+BucketName = fileName;
 AssignStatus();
 }
 public override bool Do()
 {
 	if (base.Do() == false) return false;
-if (bww)
+if (isCancelled)
 return true;
 
-this.z();
-Status= string.Format((StringTable.a(105626)) , fl_);
-XmlPageCrawler le=new XmlPageCrawler(fl_, null, null, -1, -1, null);
-le.ft_=ft_;
+this.LogStatus();
+Status= string.Format((StringTable.a(105626)) , BucketName);
+XmlPageCrawler le=new XmlPageCrawler(BucketName, null, null, -1, -1, null);
+le.ClientConfig=ClientConfig;
 
 if (WorkerPool.ProcessWithRetry(le) == false)
 {
-fw_=le.fw_;
-fv_=le.fv_;
+ErrorMessage=le.ErrorMessage;
+ErrorCode=le.ErrorCode;
 return false;
 }
 
@@ -45,35 +45,35 @@ foreach(ItemRecord page in pages)
 FileItem[] children=page.Children;
 foreach(FileItem item in children)
 {
-Status= string.Format((StringTable.a(105637)) , fl_, item.bye);
+Status= string.Format((StringTable.a(105637)) , BucketName, item.Name);
 
-HeadRequestTask request=new HeadRequestTask(fl_, item);
-request.ft_=ft_;
+HeadRequestTask request=new HeadRequestTask(BucketName, item);
+request.ClientConfig=ClientConfig;
 
 // Stops at the first item that still fails after retries and keeps that request's error fields.
 if (WorkerPool.ProcessWithRetry(request) == false)
 {
-fw_=request.fw_;
-fv_=request.fv_;
+ErrorMessage=request.ErrorMessage;
+ErrorCode=request.ErrorCode;
 return false;
 }
 
 }
 }
-Status= string.Format((StringTable.a(105684)) , fl_);
-HeadRequestTask finalRequest=new HeadRequestTask(fl_, null);
-finalRequest.ft_=ft_;
+Status= string.Format((StringTable.a(105684)) , BucketName);
+HeadRequestTask finalRequest=new HeadRequestTask(BucketName, null);
+finalRequest.ClientConfig=ClientConfig;
 
 // A failure here keeps the error fields and falls through to return false.
 if (WorkerPool.ProcessWithRetry(finalRequest) == false)
 {
-fw_=finalRequest.fw_;
-fv_=finalRequest.fv_;
+ErrorMessage=finalRequest.ErrorMessage;
+ErrorCode=finalRequest.ErrorCode;
 }
 
 else
 {
-aa(string.Format((StringTable.a(105691)) , fl_));
+SetStatusAndLogInfo(string.Format((StringTable.a(105691)) , BucketName));
 return true;
 }
 return false;

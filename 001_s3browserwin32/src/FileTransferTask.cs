@@ -34,13 +34,13 @@ public abstract class FileTransferTask : AsyncOperation
     {
         get
         {
-            if (!AppSettings.Instance.can.hb_)
+            if (!AppSettings.Instance.UseCustomThreadCount.BoolValue)
             {
                 return 0;
             }
             else
             {
-                return AppSettings.Instance.ThreadCount.gy_ * 1024;
+                return AppSettings.Instance.ThreadCount.IntValue * 1024;
             }
         }
     }
@@ -70,14 +70,14 @@ public abstract class FileTransferTask : AsyncOperation
         // The average speed is total bytes divided by timer ticks. For example, 3000000 bytes
         // after 3 ticks gives 1000000 per second. The counter starts at 1, so the first division
         // is never by zero.
-        fy_ = fx_ / progressCount++;
+        EndTicks = StartTicks / progressCount++;
     }
 
     protected void ResetProgress()
     {
         progressCount = 1;
-        fx_ = 0;
-        fy_ = 0;
+        StartTicks = 0;
+        EndTicks = 0;
     }
 
     protected void CopyStream(Stream inStream, Stream outStream, bool _Speed_Calc_)
@@ -86,7 +86,7 @@ public abstract class FileTransferTask : AsyncOperation
             ResetProgress();
 
         // If the task is already aborted, the copy returns before the timer is started.
-        if (bww)
+        if (isCancelled)
             return;
 
         ProgressTimer.Enabled = true;
@@ -100,7 +100,7 @@ public abstract class FileTransferTask : AsyncOperation
 
         while (true)
         {
-            if (bwd)
+            if (isSuspended)
                 System.Threading.Thread.Sleep(2000);
 
             // Every 2000 ms the throttle limit is read again from settings, so changes take effect
@@ -122,12 +122,12 @@ public abstract class FileTransferTask : AsyncOperation
             outStream.Write(buf, 0, length);
 
             //bytes processed calculation
-            fx_ += length;
+            StartTicks += length;
 
-            // The loop ends only when the running total reaches fz_ or the task is aborted. It
+            // The loop ends only when the running total reaches TimeoutTicks or the task is aborted. It
             // does not check for end of stream, because a read of 0 bytes adds nothing to the
             // total.
-            if (fx_ >= fz_ || bww)
+            if (StartTicks >= TimeoutTicks || isCancelled)
                 break;
         }
 
@@ -164,7 +164,7 @@ public abstract class FileTransferTask : AsyncOperation
                 {
                     // On abort this returns an empty hash instead of throwing. The finally block
                     // still closes the stream.
-                    if (bww)
+                    if (isCancelled)
                         return new byte[0];
 
                     bytesRead = fs.Read(buf, 0, ONE_MB);
@@ -180,7 +180,7 @@ public abstract class FileTransferTask : AsyncOperation
                     _fs_length += bytesRead;
 
                     //bytes processed calculation
-                    fx_ += bytesRead;
+                    StartTicks += bytesRead;
 
                     // The last block closes the hash. For example, a length of 2.5 MB needs three
                     // reads, and the third one finishes the hash.
@@ -224,7 +224,7 @@ public abstract class FileTransferTask : AsyncOperation
 
                 while (_fs_length < length)
                 {
-                    if (bww)
+                    if (isCancelled)
                         return new byte[0];
 
                     bytesRead = fs.Read(buf, 0, ONE_MB);
@@ -237,7 +237,7 @@ public abstract class FileTransferTask : AsyncOperation
 
                     _fs_length += bytesRead;
 
-                    fx_ += bytesRead;
+                    StartTicks += bytesRead;
 
                     if (_fs_length >= length)
                         sha256.TransformFinalBlock(buf, 0, bytesRead);
@@ -268,11 +268,11 @@ public abstract class FileTransferTask : AsyncOperation
             if (Context == null)
                 return true;
 
-            // A non-zero fr_ bypasses the filter, so the file is always processed.
-            if (fr_ != 0u)
+            // A non-zero RetryCount bypasses the filter, so the file is always processed.
+            if (RetryCount != 0u)
                 return true;
 
-            return (Context as FileFilter2).ShouldFileBeProcessed(ft_, fl_, fm_, fo_);
+            return (Context as FileFilter2).ShouldFileBeProcessed(ClientConfig, BucketName, ObjectKey, AuxiliaryText);
         }
     }
 
@@ -284,13 +284,13 @@ public abstract class FileTransferTask : AsyncOperation
 
     protected static void MatchRules(string fileName, string location, ref bool compress, ref bool encrypt, ref CompressionLevel level, ref string password)
     {
-        ArchiveSettings[] rules = DriverCollector.c();
+        ArchiveSettings[] rules = DriverCollector.Load();
 
         for (int i = 0; i < rules.Length; i++)
         {
             ArchiveSettings rule = rules[i];
 
-            if (!rule.sd)
+            if (!rule.Enabled)
                 continue;
 
             // Stops once both compression and encryption are set. Rules are taken in order, and
@@ -299,23 +299,23 @@ public abstract class FileTransferTask : AsyncOperation
                 return;
 
             // An empty pattern matches anything. Matching ignores case.
-            if (!string.IsNullOrEmpty(rule.se) && !new WildcardRegex(rule.se.ToLower()).IsMatch(fileName.ToLower()))
+            if (!string.IsNullOrEmpty(rule.Pattern) && !new WildcardRegex(rule.Pattern.ToLower()).IsMatch(fileName.ToLower()))
                 continue;
 
-            if (!string.IsNullOrEmpty(rule.c) && !new WildcardRegex(rule.c.ToLower()).IsMatch(location.ToLower()))
+            if (!string.IsNullOrEmpty(rule.PathPattern) && !new WildcardRegex(rule.PathPattern.ToLower()).IsMatch(location.ToLower()))
                 continue;
 
             // A rule can turn compression or encryption on, but never turns it off.
-            if (rule.d > CompressionLevel.None)
+            if (rule.Level > CompressionLevel.None)
             {
                 compress = true;
-                level = rule.d;
+                level = rule.Level;
             }
 
-            if (!string.IsNullOrEmpty(rule.e))
+            if (!string.IsNullOrEmpty(rule.Folder))
             {
                 encrypt = true;
-                password = rule.e;
+                password = rule.Folder;
             }
         }
     }

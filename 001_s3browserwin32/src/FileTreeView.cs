@@ -86,7 +86,7 @@ public class FileTreeView : TreeView
 			// selected account nothing is marked.
 			bool marked = AccountManager.HasSelectedAccount && AccountManager.SelectedAccount.ContainsHeader(node.Text);
 			
-			switch (items[0].Kind)
+			switch (items[0].cgo)
 			{
 			case 0:
 				node.ImageIndex = (marked) ? 4 : 2;

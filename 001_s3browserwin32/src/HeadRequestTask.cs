@@ -13,8 +13,8 @@ public class HeadRequestTask : VersionedResourceTask
             if (base.Status != null)
                 return base.Status;
 
-            // Unlike HeaderFetchTask, fn_ is passed as is, with no suffix added.
-            return string.Format(StringTable.a(111211), fl_, fm_, fn_);
+            // Unlike HeaderFetchTask, RegionName is passed as is, with no suffix added.
+            return string.Format(StringTable.a(111211), BucketName, ObjectKey, RegionName);
         }
     }
 
@@ -25,17 +25,17 @@ public class HeadRequestTask : VersionedResourceTask
 
     public HeadRequestTask(string key, FileItem item)
     {
-        fl_ = key;
+        BucketName = key;
 
         if (item != null)
         {
-            fm_ = item.bye;
-            fn_ = item.g;
+            ObjectKey = item.Name;
+            RegionName = item.Description;
         }
         else
         {
-            fm_ = null;
-            fn_ = null;
+            ObjectKey = null;
+            RegionName = null;
         }
     }
 
@@ -44,16 +44,16 @@ public class HeadRequestTask : VersionedResourceTask
         if (!base.Do())
             return false;
 
-        if (bww)
+        if (isCancelled)
             return true;
 
-        z();
-        using (HttpWebResponse response = p(GetRequest(StringTable.a(103211))))
+        LogStatus();
+        using (HttpWebResponse response = ProcessResponse(GetRequest(StringTable.a(103211))))
         {
             response.Close();
         }
 
-        aa(string.Format(StringTable.a(111285), fl_, fm_));
+        SetStatusAndLogInfo(string.Format(StringTable.a(111285), BucketName, ObjectKey));
         return true;
     }
 }

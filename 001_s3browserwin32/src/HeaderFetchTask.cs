@@ -14,9 +14,9 @@ public class HeaderFetchTask : AsyncOperation
             if (base.Status != null)
                 return base.Status;
 
-            // The suffix is added only when fn_ has text; for a null or empty fn_ the placeholder
+            // The suffix is added only when RegionName has text; for a null or empty RegionName the placeholder
             // gets null.
-            return string.Format(StringTable.a(111165), fl_, fm_, string.IsNullOrEmpty(fn_) ? null : StringTable.a(98678) + fn_);
+            return string.Format(StringTable.a(111165), BucketName, ObjectKey, string.IsNullOrEmpty(RegionName) ? null : StringTable.a(98678) + RegionName);
         }
     }
 
@@ -30,17 +30,17 @@ public class HeaderFetchTask : AsyncOperation
 
     public HeaderFetchTask(string key, FileItem item)
     {
-        fl_ = key;
+        BucketName = key;
 
         if (item != null)
         {
-            fm_ = item.bye;
-            fn_ = item.g;
+            ObjectKey = item.Name;
+            RegionName = item.Description;
         }
         else
         {
-            fm_ = null;
-            fn_ = null;
+            ObjectKey = null;
+            RegionName = null;
         }
     }
 
@@ -54,17 +54,17 @@ public class HeaderFetchTask : AsyncOperation
         if (!base.Do())
             return false;
 
-        if (bww)
+        if (isCancelled)
             return true;
 
-        z();
+        LogStatus();
         // A value of -1 means no size was read; it stays that way if the request throws before a
         // response.
-        fz_ = -1;
-        using (HttpWebResponse response = p(GetRequest(StringTable.a(111173))))
+        TimeoutTicks = -1;
+        using (HttpWebResponse response = ProcessResponse(GetRequest(StringTable.a(111173))))
         {
             // ContentLength is -1 when the response has no length header.
-            fz_ = response.ContentLength;
+            TimeoutTicks = response.ContentLength;
 
             if (response.Headers != null)
             {
@@ -79,7 +79,7 @@ public class HeaderFetchTask : AsyncOperation
             response.Close();
         }
 
-        aa(string.Format(StringTable.a(111168), fl_, fm_, string.IsNullOrEmpty(fn_) ? null : StringTable.a(98678) + fn_));
+        SetStatusAndLogInfo(string.Format(StringTable.a(111168), BucketName, ObjectKey, string.IsNullOrEmpty(RegionName) ? null : StringTable.a(98678) + RegionName));
         return true;
     }
 }

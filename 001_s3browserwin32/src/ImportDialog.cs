@@ -66,7 +66,7 @@ public class ImportDialog : LayoutForm
 		{
 			// Progress is subscribed per operation when it starts, so each batch reports its own
 			// status text.
-			operation.a += OnItemProgress;
+			operation.Completed += OnItemProgress;
 			SetStatus(operation.Status);
 			SetBusy(true);
 		}
@@ -109,7 +109,7 @@ public class ImportDialog : LayoutForm
 	private void SubmitItems(string target, FileItem[] items)
 	{
 		BatchSubmitCommand command = new BatchSubmitCommand(target, items);
-		command.a += OnCommandCompleted;
+		command.Completed += OnCommandCompleted;
 		Workers.Enqueue(command);
 	}
 
@@ -119,7 +119,7 @@ public class ImportDialog : LayoutForm
 		{
 			BeginInvoke(new AsyncOperation.OperationHandler(OnCommandCompleted), operation);
 		}
-		else if (7 != operation.fj_)
+		else if (7 != operation.State)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
 		}
@@ -185,7 +185,7 @@ public class ImportDialog : LayoutForm
 		iconPictureBox.Image = s3browser_win32.Properties.Resources.Image41;
 		iconPictureBox.Location = new System.Drawing.Point(16, 15);
 		iconPictureBox.Margin = new System.Windows.Forms.Padding(4);
-		iconPictureBox.Name = na.a(54548);
+		iconPictureBox.Name = StringTable.a(54548);
 		iconPictureBox.Size = new System.Drawing.Size(48, 48);
 		iconPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 		iconPictureBox.TabIndex = 0;
@@ -193,28 +193,28 @@ public class ImportDialog : LayoutForm
 		descriptionLabel.AutoSize = true;
 		descriptionLabel.Location = new System.Drawing.Point(79, 47);
 		descriptionLabel.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-		descriptionLabel.Name = na.a(54269);
+		descriptionLabel.Name = StringTable.a(54269);
 		descriptionLabel.Size = new System.Drawing.Size(272, 16);
 		descriptionLabel.TabIndex = 4;
-		descriptionLabel.Text = na.a(54253);
+		descriptionLabel.Text = StringTable.a(54253);
 		titleLabel.AutoSize = true;
-		titleLabel.Font = new System.Drawing.Font(na.a(43007), 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 204);
+		titleLabel.Font = new System.Drawing.Font(StringTable.a(43007), 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 204);
 		titleLabel.Location = new System.Drawing.Point(79, 15);
 		titleLabel.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-		titleLabel.Name = na.a(53944);
+		titleLabel.Name = StringTable.a(53944);
 		titleLabel.Size = new System.Drawing.Size(188, 16);
 		titleLabel.TabIndex = 14;
-		titleLabel.Text = na.a(53933);
+		titleLabel.Text = StringTable.a(53933);
 		importButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
 		importButton.Enabled = false;
 		importButton.Image = s3browser_win32.Properties.Resources.Image138;
 		importButton.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
 		importButton.Location = new System.Drawing.Point(293, 396);
 		importButton.Margin = new System.Windows.Forms.Padding(4);
-		importButton.Name = na.a(53820);
+		importButton.Name = StringTable.a(53820);
 		importButton.Size = new System.Drawing.Size(131, 36);
 		importButton.TabIndex = 2;
-		importButton.Text = na.a(54579);
+		importButton.Text = StringTable.a(54579);
 		importButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 		importButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
 		importButton.UseVisualStyleBackColor = true;
@@ -223,57 +223,57 @@ public class ImportDialog : LayoutForm
 		cancelButton.Image = s3browser_win32.Properties.Resources.Image29;
 		cancelButton.Location = new System.Drawing.Point(432, 396);
 		cancelButton.Margin = new System.Windows.Forms.Padding(4);
-		cancelButton.Name = na.a(54150);
+		cancelButton.Name = StringTable.a(54150);
 		cancelButton.Size = new System.Drawing.Size(100, 36);
 		cancelButton.TabIndex = 3;
-		cancelButton.Text = na.a(54572);
+		cancelButton.Text = StringTable.a(54572);
 		cancelButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
 		cancelButton.UseVisualStyleBackColor = true;
 		progressPictureBox.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
 		progressPictureBox.Image = s3browser_win32.Properties.Resources.Image189;
 		progressPictureBox.Location = new System.Drawing.Point(261, 401);
-		progressPictureBox.Name = na.a(54564);
+		progressPictureBox.Name = StringTable.a(54564);
 		progressPictureBox.Size = new System.Drawing.Size(25, 25);
 		progressPictureBox.TabIndex = 38;
 		progressPictureBox.TabStop = false;
 		progressPictureBox.Visible = false;
 		statusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[1] { statusLabel });
 		statusStrip.Location = new System.Drawing.Point(0, 441);
-		statusStrip.Name = na.a(54222);
+		statusStrip.Name = StringTable.a(54222);
 		statusStrip.Size = new System.Drawing.Size(544, 22);
 		statusStrip.TabIndex = 41;
-		statusStrip.Text = na.a(54222);
+		statusStrip.Text = StringTable.a(54222);
 		statusLabel.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-		statusLabel.Name = na.a(53890);
+		statusLabel.Name = StringTable.a(53890);
 		statusLabel.Size = new System.Drawing.Size(529, 17);
 		statusLabel.Spring = true;
 		statusLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 		separator.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
 		separator.Location = new System.Drawing.Point(16, 81);
-		separator.Name = na.a(53958);
+		separator.Name = StringTable.a(53958);
 		separator.Size = new System.Drawing.Size(518, 2);
 		separator.TabIndex = 42;
 		separator.TabStop = false;
 		helpLink.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
 		helpLink.AutoSize = true;
 		helpLink.Location = new System.Drawing.Point(464, 9);
-		helpLink.Name = na.a(54206);
+		helpLink.Name = StringTable.a(54206);
 		helpLink.RightToLeft = System.Windows.Forms.RightToLeft.No;
 		helpLink.Size = new System.Drawing.Size(73, 16);
 		helpLink.TabIndex = 43;
 		helpLink.TabStop = true;
-		helpLink.Text = na.a(54552);
+		helpLink.Text = StringTable.a(54552);
 		promptLabel.AutoSize = true;
 		promptLabel.Location = new System.Drawing.Point(13, 97);
 		promptLabel.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-		promptLabel.Name = na.a(54540);
+		promptLabel.Name = StringTable.a(54540);
 		promptLabel.Size = new System.Drawing.Size(320, 16);
 		promptLabel.TabIndex = 46;
-		promptLabel.Text = na.a(53825);
+		promptLabel.Text = StringTable.a(53825);
 		itemsTextBox.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
 		itemsTextBox.Location = new System.Drawing.Point(16, 128);
 		itemsTextBox.Multiline = true;
-		itemsTextBox.Name = na.a(53912);
+		itemsTextBox.Name = StringTable.a(53912);
 		itemsTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 		itemsTextBox.Size = new System.Drawing.Size(516, 250);
 		itemsTextBox.TabIndex = 57;
@@ -281,10 +281,10 @@ public class ImportDialog : LayoutForm
 		hintLabel.AutoSize = true;
 		hintLabel.ForeColor = System.Drawing.SystemColors.ControlDark;
 		hintLabel.Location = new System.Drawing.Point(13, 381);
-		hintLabel.Name = na.a(53442);
+		hintLabel.Name = StringTable.a(53442);
 		hintLabel.Size = new System.Drawing.Size(184, 16);
 		hintLabel.TabIndex = 82;
-		hintLabel.Text = na.a(53804);
+		hintLabel.Text = StringTable.a(53804);
 		base.AutoScaleDimensions = new System.Drawing.SizeF(8f, 16f);
 		base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		base.ClientSize = new System.Drawing.Size(544, 463);
@@ -300,14 +300,14 @@ public class ImportDialog : LayoutForm
 		base.Controls.Add(titleLabel);
 		base.Controls.Add(descriptionLabel);
 		base.Controls.Add(iconPictureBox);
-		base.Font = new System.Drawing.Font(na.a(43007), 9.75f);
+		base.Font = new System.Drawing.Font(StringTable.a(43007), 9.75f);
 		HelpButton = true;
 		base.Margin = new System.Windows.Forms.Padding(4);
 		MaximizeBox = false;
 		MinimizeBox = false;
-		base.Name = na.a(54007);
+		base.Name = StringTable.a(54007);
 		StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-		Text = na.a(53933);
+		Text = StringTable.a(53933);
 		((System.ComponentModel.ISupportInitialize)iconPictureBox).EndInit();
 		((System.ComponentModel.ISupportInitialize)progressPictureBox).EndInit();
 		statusStrip.ResumeLayout(false);

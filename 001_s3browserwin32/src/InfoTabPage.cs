@@ -101,7 +101,7 @@ public class InfoTabPage : TabPage
 			// depends on this.
 			this.SelectedRecord = null;
 			this.logStrip.AddItem(this.SelectedPath, null);
-			if (!this.Pool.Idle)
+			if (!this.Pool.IsIdle)
 			{
 				// Pending loads for the previous view are stopped before new ones are queued, so
 				// their callbacks don't write into the rows being rebuilt.
@@ -163,11 +163,11 @@ public class InfoTabPage : TabPage
 			this.SelectedPath = ApiContext.EndpointUrl;
 			this.SelectedRecord = ApiContext.FirstSelected;
 			this.logStrip.AddItem(this.SelectedPath, this.SelectedRecord);
-			if (!this.Pool.Idle)
+			if (!this.Pool.IsIdle)
 			{
 				this.Pool.StopAll();
 			}
-			if (ApiContext.FirstSelected.IsFolder)
+			if (ApiContext.FirstSelected.HasSuffix)
 			{
 				this.ShowFolderInfo(this.SelectedPath, this.SelectedRecord);
 			}
@@ -192,7 +192,7 @@ public class InfoTabPage : TabPage
 			this.SelectedRecord = record;
 			this.returnTab = self;
 			this.logStrip.AddItem(this.SelectedPath, this.SelectedRecord);
-			if (!this.Pool.Idle)
+			if (!this.Pool.IsIdle)
 			{
 				this.Pool.StopAll();
 			}
@@ -221,24 +221,24 @@ public class InfoTabPage : TabPage
 		for (int i = 0; i < items.Length; i++)
 		{
 			FileItem item = items[i];
-			if (!item.IsFolder)
+			if (!item.HasSuffix)
 			{
 				count += 1L;
 				size += item.Size;
 				// Each list keeps only distinct values, in the order first seen, so several files
 				// with one owner show that owner once.
-				this.AddDistinct(TranslationCache.TranslateCached(item.Key), ref types);
-				if (item.LastModified < maxValue)
+				this.AddDistinct(TranslationCache.Resolve(item.Name), ref types);
+				if (item.Modified < maxValue)
 				{
-					maxValue = item.LastModified;
+					maxValue = item.Modified;
 				}
-				if (item.LastModified > dateTime)
+				if (item.Modified > dateTime)
 				{
-					dateTime = item.LastModified;
+					dateTime = item.Modified;
 				}
-				this.AddDistinct((item.Owner != null) ? item.Owner.Id : StringTable.Get(52088), ref ownerIds);
-				this.AddDistinct((item.Owner != null) ? item.Owner.DisplayName : StringTable.Get(52088), ref ownerNames);
-				this.AddDistinct(StatusCodes.GetStatusName(item.StorageClass), ref classes);
+				this.AddDistinct((item.Detail != null) ? item.Detail.XsiType : StringTable.Get(52088), ref ownerIds);
+				this.AddDistinct((item.Detail != null) ? item.Detail.Identifier : StringTable.Get(52088), ref ownerNames);
+				this.AddDistinct(StatusCodes.GetStatusName(item.Kind), ref classes);
 			}
 		}
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
@@ -288,18 +288,18 @@ public class InfoTabPage : TabPage
 		this.listView.Items.Clear();
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
 		dictionary.Add(StringTable.Get(36022), item.Name);
-		dictionary.Add(StringTable.Get(23742), item.Key);
-		dictionary.Add(StringTable.Get(53090), item.LastModified.ToString());
-		dictionary.Add(StringTable.Get(17112), (item.Owner == null) ? StringTable.Get(52088) : item.Owner.Id);
-		dictionary.Add(StringTable.Get(17070), (item.Owner == null) ? StringTable.Get(52088) : item.Owner.DisplayName);
+		dictionary.Add(StringTable.Get(23742), item.Name);
+		dictionary.Add(StringTable.Get(53090), item.Modified.ToString());
+		dictionary.Add(StringTable.Get(17112), (item.Detail == null) ? StringTable.Get(52088) : item.Detail.XsiType);
+		dictionary.Add(StringTable.Get(17070), (item.Detail == null) ? StringTable.Get(52088) : item.Detail.Identifier);
 		dictionary.Add(StringTable.Get(15837), ByteSizeFormatter.FormatByteSize(item.Size, true));
-		dictionary.Add(StringTable.Get(15803), StatusCodes.GetStatusName(item.StorageClass));
+		dictionary.Add(StringTable.Get(15803), StatusCodes.GetStatusName(item.Kind));
 		dictionary.Add(StringTable.Get(17665), StringTable.Get(61846));
 		dictionary.Add(StringTable.Get(17131), StringTable.Get(61846));
 		dictionary.Add(StringTable.Get(17138), StringTable.Get(61846));
-		if (!string.IsNullOrEmpty(item.ETag))
+		if (!string.IsNullOrEmpty(item.Code))
 		{
-			dictionary.Add(StringTable.Get(17727), item.ETag);
+			dictionary.Add(StringTable.Get(17727), item.Code);
 		}
 		this.listView.Items.Clear();
 		this.UpdateRows(dictionary);
@@ -338,36 +338,36 @@ public class InfoTabPage : TabPage
 			for (int i = 0; i < headers.Length; i++)
 			{
 				BucketItem header = headers[i];
-				if (StringTable.Get(35939) == header.Key)
+				if (StringTable.Get(35939) == header.Name)
 				{
 					text = StringTable.Get(53286);
 				}
-				if (BucketItem.RootPrefix == header.Key)
+				if (BucketItem.DefaultSeparator == header.Name)
 				{
 					// Reads the first and third characters of the label, so this header's label
 					// must be at least three characters long or the index throws.
-					if ('1' == header.Label[0])
+					if ('1' == header.Title[0])
 					{
 						text2 = StringTable.Get(53286);
 					}
-					if ('1' == header.Label[2])
+					if ('1' == header.Title[2])
 					{
 						text3 = StringTable.Get(53286);
 					}
 				}
-				if (StringTable.Get(33066) == header.Key)
+				if (StringTable.Get(33066) == header.Name)
 				{
-					if (!string.IsNullOrEmpty(header.Label))
+					if (!string.IsNullOrEmpty(header.Title))
 					{
-						if (header.Label.StartsWith(StringTable.Get(17696)))
+						if (header.Title.StartsWith(StringTable.Get(17696)))
 						{
 							// When both label prefixes match, this key is added twice and the
 							// second Add throws.
 							dictionary.Add(StringTable.Get(15803), StringTable.Get(17753));
 						}
-						if (header.Label.StartsWith(StringTable.Get(17787)))
+						if (header.Title.StartsWith(StringTable.Get(17787)))
 						{
-							int num = header.Label.IndexOf(StringTable.Get(17811));
+							int num = header.Title.IndexOf(StringTable.Get(17811));
 							if (num >= 0)
 							{
 								// Skips 13 characters past the start of the marker string to reach
@@ -375,10 +375,10 @@ public class InfoTabPage : TabPage
 								// the marker and the closing string must be found or the row is
 								// left out.
 								num += 13;
-								int num2 = header.Label.IndexOf(StringTable.Get(17793), num);
+								int num2 = header.Title.IndexOf(StringTable.Get(17793), num);
 								if (num2 >= 0)
 								{
-									string text4 = header.Label.Substring(num, num2 - num);
+									string text4 = header.Title.Substring(num, num2 - num);
 									dictionary.Add(StringTable.Get(15803), string.Format(StringTable.Get(17795), DateTime.Parse(text4)));
 								}
 							}
@@ -406,13 +406,13 @@ public class InfoTabPage : TabPage
 	{
 		this.listView.Items.Clear();
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		dictionary.Add(StringTable.Get(17895), item.Key);
+		dictionary.Add(StringTable.Get(17895), item.Name);
 		dictionary.Add(StringTable.Get(17905), StringTable.Get(17887));
 		dictionary.Add(StringTable.Get(17869), StringTable.Get(17887));
 		dictionary.Add(StringTable.Get(17833), StringTable.Get(17887));
 		dictionary.Add(StringTable.Get(17899), StringTable.Get(17887));
 		this.UpdateRows(dictionary);
-		XmlPageCrawler crawler = new XmlPageCrawler(path, item.Key, null, 0, 0, null);
+		XmlPageCrawler crawler = new XmlPageCrawler(path, item.Name, null, 0, 0, null);
 		crawler.Completed += new AsyncOperation.OperationHandler(this.OnFolderStatsLoaded);
 		this.Pool.Enqueue(crawler);
 	}
@@ -444,7 +444,7 @@ public class InfoTabPage : TabPage
 		this.primaryLink.Caption = (PrimaryStore.PrimaryInstance.HasEntry(this.SelectedPath) ? StringTable.Get(34607) : StringTable.Get(34596));
 		this.secondaryLink.Caption = (SecondaryStore.SecondaryInstance.HasEntry(this.SelectedPath) ? StringTable.Get(34607) : StringTable.Get(34596));
 		FeedDownloadTask task = new FeedDownloadTask();
-		task.Tag = credential;
+		task.UserState = credential;
 		task.Completed += new AsyncOperation.OperationHandler(this.OnOwnerLoaded);
 		this.Pool.Enqueue(task);
 		// All loads are queued on the one-worker pool, so they run in this order.
@@ -472,7 +472,7 @@ public class InfoTabPage : TabPage
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
 		if (7 == operation.State)
 		{
-			Credential credential = (Credential)operation.Tag;
+			Credential credential = (Credential)operation.UserState;
 			FeedDownloadTask task = operation as FeedDownloadTask;
 			RequestContext[] items = task.Items;
 			for (int i = 0; i < items.Length; i++)
@@ -480,17 +480,17 @@ public class InfoTabPage : TabPage
 				RequestContext context = items[i];
 				if (credential.UserName == context.Name)
 				{
-					dictionary.Add(StringTable.Get(17070), task.Channel.DisplayName);
-					dictionary.Add(StringTable.Get(17112), task.Channel.Id);
+					dictionary.Add(StringTable.Get(17070), task.Channel.Identifier);
+					dictionary.Add(StringTable.Get(17112), task.Channel.XsiType);
 					dictionary.Add(StringTable.Get(39502), context.Name);
 					dictionary.Add(StringTable.Get(17436), context.Timestamp.ToString());
-					// The dictionary is kept after this UpdateRows. If FindAccount below also
+					// The dictionary is kept after this UpdateRows. If ContainsHeader below also
 					// succeeds, adding the same keys again throws.
 					this.UpdateRows(dictionary);
 					break;
 				}
 			}
-			if (AccountManager.SelectedAccount.FindAccount(credential.UserName))
+			if (AccountManager.SelectedAccount.ContainsHeader(credential.UserName))
 			{
 				dictionary.Add(StringTable.Get(17070), StringTable.Get(17410));
 				dictionary.Add(StringTable.Get(17112), StringTable.Get(17410));
@@ -727,9 +727,9 @@ public class InfoTabPage : TabPage
 				FileItem item = children[j];
 				// Skips the entry whose key equals the page path, which is the listed prefix
 				// itself, so a folder does not count itself.
-				if (record.Path != item.Key)
+				if (record.Path != item.Name)
 				{
-					if (item.IsFolder)
+					if (item.HasSuffix)
 					{
 						folders += 1L;
 					}
@@ -1011,7 +1011,7 @@ public class InfoTabPage : TabPage
 	}
 	private void OnContextMenuOpened(object sender, EventArgs e)
 	{
-		this.listView.ContextMenuStrip.Items[0].Enabled = this.listView.Scrolled;
+		this.listView.ContextMenuStrip.Items[0].Enabled = this.listView.HasSelected;
 	}
 	/// <summary>
 	/// The link row keys are read once here, so CreateLinks and the Show methods use the same

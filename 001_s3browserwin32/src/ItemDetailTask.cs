@@ -10,14 +10,14 @@ public class ItemDetailTask : SignedRequestTask
 
 	protected override void AssignStatus()
 	{
-		Status = StringTable.a(122094) + Scope + Item.cgm;
+		Status = StringTable.a(122094) + Scope + Item.Label;
 	}
 
 	/// <summary>
 	/// The item's kind picks the scope, so items from either list can be fetched.
 	/// </summary>
 	public ItemDetailTask(CacheItem2 item)
-		: base(item.cgk)
+		: base(item.cgo)
 	{
 		Item = item;
 		AssignStatus();
@@ -29,28 +29,28 @@ public class ItemDetailTask : SignedRequestTask
 		{
 			return false;
 		}
-		if (bww)
+		if (isCancelled)
 		{
 			return true;
 		}
-		z();
-		using (HttpWebResponse httpWebResponse = p(GetRequest(StringTable.a(37369), Item.cgm)))
+		LogStatus();
+		using (HttpWebResponse httpWebResponse = ProcessResponse(GetRequest(StringTable.a(37369), Item.Label)))
 		{
 			using (Stream stream = httpWebResponse.GetResponseStream())
 			{
 				XmlDocument xmlDocument = new XmlDocument();
 				xmlDocument.XmlResolver = null;
 				xmlDocument.Load(stream);
-				Detail = new ItemDetail(Item.cgk, xmlDocument);
+				Detail = new ItemDetail(Item.cgo, xmlDocument);
 				// The version tag comes from a response header, not the body, so it is copied
 				// separately after parsing.
-				Detail.f.cgo = httpWebResponse.Headers[StringTable.a(36022)];
+				Detail.f.Label = httpWebResponse.Headers[StringTable.a(36022)];
 				stream.Close();
 				stream.Dispose();
 			}
 			httpWebResponse.Close();
 		}
-		aa(StringTable.a(122625) + Scope + Item.cgm);
+		SetStatusAndLogInfo(StringTable.a(122625) + Scope + Item.Label);
 		return true;
 	}
 }

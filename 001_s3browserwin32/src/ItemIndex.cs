@@ -14,9 +14,9 @@ internal static class ItemIndex
 				CacheItem2 item = items[k];
 
 				// Items whose f is not a TextSetting are left out.
-				if (item.f is TextSetting)
+				if (item.Content is TextSetting)
 				{
-					string key = (item.f as TextSetting).DisplayText;
+					string key = (item.Content as TextSetting).Text;
 
 					if (index.ContainsKey(key))
 					{

@@ -60,7 +60,7 @@ public class ItemListDialog : BaseTaskForm
 	{
 		PairListFetchTask task = new(targetName);
 		task.Completed += OnFetchCompleted;
-		base.TaskProcessor.Start(task);
+		base.TaskProcessor.Enqueue(task);
 	}
 
 	private void OnFetchCompleted(AsyncOperation operation)
@@ -73,7 +73,7 @@ public class ItemListDialog : BaseTaskForm
 			return;
 		}
 		// Any status other than 7 leaves the dialog open and shows the error in the status bar.
-		if (7 != operation.Status)
+		if (7 != operation.State)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
 			return;
@@ -81,21 +81,21 @@ public class ItemListDialog : BaseTaskForm
 		pairs = (operation as PairListFetchTask).Pairs;
 		pairListView.Items.Clear();
 		UpdateButtons();
-		Pair[] list = pairs.Pairs;
+		Pair[] list = pairs.Items;
 		for (int i = 0; i < list.Length; i++)
 		{
 			AddListItem(list[i]);
 		}
 		// Records whether the stored item had entries when loaded, so OK can tell "emptied by the
 		// user" from "was always empty".
-		hadPairs = pairs.Pairs.Length > 0;
+		hadPairs = pairs.Items.Length > 0;
 	}
 
 	private void StartUpload(PairList list)
 	{
 		PairListUploadTask task = new(targetName, list);
 		task.Completed += OnUploadCompleted;
-		base.TaskProcessor.Start(task);
+		base.TaskProcessor.Enqueue(task);
 	}
 
 	private void OnUploadCompleted(AsyncOperation operation)
@@ -105,7 +105,7 @@ public class ItemListDialog : BaseTaskForm
 			BeginInvoke(new AsyncOperation.OperationHandler(OnUploadCompleted), new object[1] { operation });
 			return;
 		}
-		if (7 != operation.Status)
+		if (7 != operation.State)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
 			return;
@@ -120,7 +120,7 @@ public class ItemListDialog : BaseTaskForm
 	{
 		HeartbeatTask task = new(targetName);
 		task.Completed += OnHeartbeatCompleted;
-		base.TaskProcessor.Start(task);
+		base.TaskProcessor.Enqueue(task);
 	}
 
 	private void OnHeartbeatCompleted(AsyncOperation operation)
@@ -130,7 +130,7 @@ public class ItemListDialog : BaseTaskForm
 			BeginInvoke(new AsyncOperation.OperationHandler(OnHeartbeatCompleted), new object[1] { operation });
 			return;
 		}
-		if (7 != operation.Status)
+		if (7 != operation.State)
 		{
 			ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
 			return;
@@ -147,15 +147,15 @@ public class ItemListDialog : BaseTaskForm
 		{
 			return;
 		}
-		pairs.Add(dialog.Credentials);
-		AddListItem(dialog.Credentials);
+		pairs.AddPair(dialog.CurrentCredentials);
+		AddListItem(dialog.CurrentCredentials);
 	}
 
 	private void DeleteSelectedPairs()
 	{
 		PairList remaining = new();
 		System.Collections.Generic.List<string> list = SelectedNames;
-		Pair[] all = pairs.Pairs;
+		Pair[] all = pairs.Items;
 		for (int i = 0; i < all.Length; i++)
 		{
 			Pair pair = all[i];
@@ -167,7 +167,7 @@ public class ItemListDialog : BaseTaskForm
 			}
 			else
 			{
-				remaining.Add(pair);
+				remaining.AddPair(pair);
 			}
 		}
 		pairs = remaining;
@@ -176,7 +176,7 @@ public class ItemListDialog : BaseTaskForm
 	private void EditSelectedPair()
 	{
 		Pair selected = null;
-		Pair[] all = pairs.Pairs;
+		Pair[] all = pairs.Items;
 		for (int i = 0; i < all.Length; i++)
 		{
 			Pair pair = all[i];
@@ -199,10 +199,10 @@ public class ItemListDialog : BaseTaskForm
 		}
 		// The edited pair is removed and re-added, so it moves to the end of both the list and the
 		// view.
-		pairs.Remove(selected);
-		pairs.Add(dialog.Credentials);
+		pairs.RemovePair(selected);
+		pairs.AddPair(dialog.CurrentCredentials);
 		RemoveListItem(selected);
-		AddListItem(dialog.Credentials);
+		AddListItem(dialog.CurrentCredentials);
 	}
 
 	protected override void InitGuiControls()
@@ -246,8 +246,8 @@ public class ItemListDialog : BaseTaskForm
 
 	private void UpdateButtons()
 	{
-		editButton.Enabled = pairListView.HasSingleSelection;
-		deleteButton.Enabled = pairListView.HasSelection;
+		editButton.Enabled = pairListView.HasOneSelected;
+		deleteButton.Enabled = pairListView.HasSelected;
 	}
 
 	private void AddListItem(Pair pair)
@@ -277,7 +277,7 @@ public class ItemListDialog : BaseTaskForm
 		get
 		{
 			// Returns null for no selection or for several selected rows.
-			if (!pairListView.HasSingleSelection)
+			if (!pairListView.HasOneSelected)
 			{
 				return null;
 			}
@@ -289,7 +289,7 @@ public class ItemListDialog : BaseTaskForm
 	{
 		get
 		{
-			if (!pairListView.HasSelection)
+			if (!pairListView.HasSelected)
 			{
 				return null;
 			}
@@ -535,7 +535,7 @@ public class ItemListDialog : BaseTaskForm
 	{
 		// Non-empty lists are uploaded. An emptied list that had entries when fetched runs the
 		// heartbeat task. A list that was empty from the start closes with OK and no task.
-		if (pairs.Pairs.Length > 0)
+		if (pairs.Items.Length > 0)
 		{
 			StartUpload(pairs);
 			return;

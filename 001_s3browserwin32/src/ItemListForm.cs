@@ -30,7 +30,7 @@ public class ItemListForm : LayoutForm {
         this.LoadProjects();
     }
     private void LoadProjects() {
-        var arr = DriverCollector.LoadAll();
+        var arr = DriverCollector.Load();
         for (int i = 0; i < arr.Length; i++) {
             var x = arr[i];
             this.AddProjectItem(x);
@@ -43,7 +43,7 @@ public class ItemListForm : LayoutForm {
         this.AddProjectItem(b.Options);
     }
     private void RemoveSelectedProjects() {
-        if (!projectListView.HasSelection)
+        if (!projectListView.HasSelected)
             return;
         var items = projectListView.SelectedItems;
         // Removing only changes the list. Nothing is persisted until Export saves the whole list.
@@ -52,7 +52,7 @@ public class ItemListForm : LayoutForm {
         }
     }
     private void EditSelectedProject() {
-        if (!projectListView.HasSelection)
+        if (!projectListView.HasSelected)
             return;
         // Only the first selected row is edited. The Edit button is enabled only for a single
         // selection, but a double-click or F2 still reaches here when several rows are selected.
@@ -88,8 +88,8 @@ public class ItemListForm : LayoutForm {
         this.helpLinkLabel.Click += helpClickHandler ??= OnHelpClick;
     }
     private void UpdateButtons() {
-        editButton.Enabled = projectListView.HasSingleSelection;
-        removeButton.Enabled = projectListView.HasSelection;
+        editButton.Enabled = projectListView.HasOneSelected;
+        removeButton.Enabled = projectListView.HasSelected;
     }
     private void RefreshItem(System.Windows.Forms.ListViewItem item) {
         var acc = item.Tag as ArchiveSettings;
@@ -99,16 +99,16 @@ public class ItemListForm : LayoutForm {
         subItems.Clear();
         // An empty ProjectId or the "YOUR_DEFAULT_API_KEY" placeholder is shown as a fallback
         // label instead of the raw value.
-        if (string.IsNullOrEmpty(acc.ProjectId) || "YOUR_DEFAULT_API_KEY" == acc.ProjectId)
+        if (string.IsNullOrEmpty(acc.Pattern) || "YOUR_DEFAULT_API_KEY" == acc.Pattern)
             item.SubItems.Add(("Global Google Project"));
         else
-            item.SubItems.Add(acc.ProjectId);
+            item.SubItems.Add(acc.Pattern);
         // DefaultLocation gets the same rule: empty or the placeholder shows "Select at Each
         // Bucket".
-        if (string.IsNullOrEmpty(acc.DefaultLocation) || "YOUR_DEFAULT_API_KEY" == acc.DefaultLocation)
+        if (string.IsNullOrEmpty(acc.PathPattern) || "YOUR_DEFAULT_API_KEY" == acc.PathPattern)
             item.SubItems.Add(("Select at Each Bucket"));
         else
-            item.SubItems.Add(acc.DefaultLocation);
+            item.SubItems.Add(acc.PathPattern);
         item.SubItems.Add(acc.Description);
         // Setting Checked can raise ItemChecked, which writes Enabled back to the settings and
         // sets the row colour, so a row loaded as disabled appears grey.
@@ -336,7 +336,7 @@ public class ItemListForm : LayoutForm {
         foreach (System.Windows.Forms.ListViewItem lvi in items) {
             exportItems.Add(lvi.Tag as ArchiveSettings);
         }
-        DriverCollector.SaveAll(exportItems.ToArray());
+        DriverCollector.Save(exportItems.ToArray());
         DialogResult = System.Windows.Forms.DialogResult.OK;
         Close();
     }

@@ -76,21 +76,21 @@ public class ItemListForm2 : LayoutForm {
         item.SubItems.Clear();
         // An entry field that is empty or equal to this table string shows a fallback label
         // instead.
-        if (!String.IsNullOrEmpty(entry.sj) && StringTable.a(34000) != entry.sj) {
-            item.SubItems.Add(entry.sj);
+        if (!String.IsNullOrEmpty(entry.Name) && StringTable.a(34000) != entry.Name) {
+            item.SubItems.Add(entry.Name);
         } else {
             item.SubItems.Add(StringTable.a(4269));
         }
-        if (!String.IsNullOrEmpty(entry.sk) && StringTable.a(34000) != entry.sk) {
-            item.SubItems.Add(entry.sk);
+        if (!String.IsNullOrEmpty(entry.Label) && StringTable.a(34000) != entry.Label) {
+            item.SubItems.Add(entry.Label);
         } else {
             item.SubItems.Add(StringTable.a(62300));
         }
-        item.SubItems.Add(entry.af_.rd);
-        item.SubItems.Add(entry.af_.re);
+        item.SubItems.Add(entry.Address.Name);
+        item.SubItems.Add(entry.Address.Title);
         // This writes the check state into the entry object; the ItemChecked handler also writes
         // it back.
-        item.Checked = entry.si;
+        item.Checked = entry.Enabled;
     }
 
     /// <summary>
@@ -122,7 +122,7 @@ public class ItemListForm2 : LayoutForm {
     }
 
     private void EditSelected() {
-        if (!itemsListView.b) {
+        if (!itemsListView.HasOneSelected) {
             return;
         }
         // Only the first selected row is edited, even when several are selected.
@@ -138,7 +138,7 @@ public class ItemListForm2 : LayoutForm {
     }
 
     private void RemoveSelected() {
-        if (!itemsListView.a) {
+        if (!itemsListView.HasSelected) {
             return;
         }
         // Removes every selected row; the removal reaches the store only when OK is pressed.
@@ -150,12 +150,12 @@ public class ItemListForm2 : LayoutForm {
     private void WireEvents() {
         (helpLinkLabel).LinkClicked += (object sender, LinkLabelLinkClickedEventArgs e) => HelpLauncher.ShowHelpTopic(AppStrings.Message18);
         itemsListView.SelectedIndexChanged += (object sender, EventArgs e) => {
-            editButton.Enabled = itemsListView.b;
-            removeButton.Enabled = itemsListView.a;
+            editButton.Enabled = itemsListView.HasOneSelected;
+            removeButton.Enabled = itemsListView.HasSelected;
         };
         itemsListView.SizeChanged += (object sender, EventArgs e) => this.ResizeColumns();
         itemsListView.ItemChecked += (object sender, ItemCheckedEventArgs e) => {
-            (e.Item.Tag as AuthEntry).si = e.Item.Checked;
+            (e.Item.Tag as AuthEntry).Enabled = e.Item.Checked;
             e.Item.ForeColor = e.Item.Checked ? SystemColors.WindowText : SystemColors.GrayText;
         };
         // Sets the initial column widths before any resize has happened.

@@ -25,9 +25,9 @@ public class ItemListLoader : SignedApiRequest
 	{
 		if (!base.Do())
 			return false;
-		if (IsCancelled)
+		if (isCancelled)
 			return true;
-		Start();
+		LogStatus();
 		bool truncated = false;
 		string continueToken = null;
 		while (true)
@@ -37,7 +37,7 @@ public class ItemListLoader : SignedApiRequest
 			{
 				q += StringTable.Get(108748) + continueToken;
 			}
-			using (HttpWebResponse resp = GetResponse(GetRequest(StringTable.Get(37369), q)))
+			using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
 			{
 				using (Stream s = resp.GetResponseStream())
 				{
@@ -73,12 +73,12 @@ public class ItemListLoader : SignedApiRequest
 			// Ends on the last page or a cancel; an empty token also ends it, so the same page is
 			// never fetched twice.
 			if (!truncated) { break; }
-			if (IsCancelled) { break; }
+			if (isCancelled) { break; }
 
 			if (String.IsNullOrEmpty(continueToken))
 				break;
 		}
-		Log(String.Format(StringTable.Get(109101), name, this.items.Count));
+		SetStatusAndLogInfo(String.Format(StringTable.Get(109101), name, this.items.Count));
 
 		return true;
 	}

@@ -48,7 +48,7 @@ public class ItemSelectionForm : LayoutForm
             {
                 // SelectedItems[0] is safe here because isItemSelected confirmed at least one
                 // selection, and MultiSelect is off so there is only one.
-                if (file.cgm == lvBuckets.SelectedItems[0].SubItems[1].Text)
+                if (file.Label == lvBuckets.SelectedItems[0].SubItems[1].Text)
                 {
                     return file;
                 }
@@ -120,16 +120,16 @@ public class ItemSelectionForm : LayoutForm
         // The sub-item order must match the column order in lvBuckets, since SelectedItem reads
         // index 1 by position.
         ListViewItem lvi = new ListViewItem(((BaseEntry)f).a);
-        lvi.SubItems.Add(f.cgm);
-        lvi.SubItems.Add(f.c);
-        lvi.SubItems.Add(f.e);
-        lvi.SubItems.Add(f.f.a);
-        lvi.SubItems.Add(f.cgl);
-        lvi.SubItems.Add(f.d ? "Public" : "Private");
-        lvi.SubItems.Add(f.b);
+        lvi.SubItems.Add(f.Label);
+        lvi.SubItems.Add(f.Title);
+        lvi.SubItems.Add(f.Description);
+        lvi.SubItems.Add(f.Content.a);
+        lvi.SubItems.Add(f.cgp);
+        lvi.SubItems.Add(f.IsEnabled ? "Public" : "Private");
+        lvi.SubItems.Add(f.Id);
 
         // Items whose d flag is false are shown greyed but remain selectable.
-        lvi.ForeColor = f.d ? SystemColors.WindowText : SystemColors.GrayText;
+        lvi.ForeColor = f.IsEnabled ? SystemColors.WindowText : SystemColors.GrayText;
 
         lvBuckets.Items.Add(lvi);
     }

@@ -21,7 +21,7 @@ public static class ItemStore
 		for (int i = 0; i < items.Length; i++)
 		{
 			AuthEntry item = items[i];
-			builder.Append(item.a());
+			builder.Append(item.ToXml());
 		}
 
 		builder.Append(StringTable.a(44630));
@@ -44,7 +44,7 @@ public static class ItemStore
 
 		foreach (XmlNode node in document.DocumentElement)
 		{
-			result.Add(AuthEntry.b(node));
+			result.Add(AuthEntry.FromXml(node));
 		}
 
 		return result.ToArray();

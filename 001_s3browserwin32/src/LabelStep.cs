@@ -11,7 +11,7 @@ public class LabelStep : ExtendedNode
     {
       if (base.Status != null)
         return base.Status;
-      return string.Format(StringTable.a(112216), (object) this.Label, (object) this.fl_, (object) this.fm_);
+      return string.Format(StringTable.a(112216), (object) this.Label, (object) this.BucketName, (object) this.ObjectKey);
     }
   }
 
@@ -29,21 +29,21 @@ public class LabelStep : ExtendedNode
   }
 
   public LabelStep(string name, FileItem item, int code)
-    : base(name, item, name, item.bye)
+    : base(name, item, name, item.Name)
   {
     // The name is resolved once at construction and is used for both the request value and the
     // status text.
     this.label = StatusCodes.GetStatusName(code);
-    this.h(AsyncOperation.ax, this.label);
+    this.AddHeaderIfAllowed(AsyncOperation.SecurityTokenHeader, this.label);
   }
 
   public override bool Do()
   {
-    if (this.bww)
+    if (this.isCancelled)
       return true;
     if (!base.Do())
       return false;
-    this.aa(string.Format(StringTable.a(112225), (object) this.fl_, (object) this.fm_));
+    this.SetStatusAndLogInfo(string.Format(StringTable.a(112225), (object) this.BucketName, (object) this.ObjectKey));
     return true;
   }
 }

@@ -54,11 +54,11 @@ public class ListFetchTask2 : SignedRequestTask
 		{
 			return false;
 		}
-		if (bww)
+		if (isCancelled)
 		{
 			return true;
 		}
-		z();
+		LogStatus();
 		// The marker from each response is sent back as a query parameter to fetch the next page.
 		string marker = null;
 		bool truncated = false;
@@ -71,7 +71,7 @@ public class ListFetchTask2 : SignedRequestTask
 			{
 				parameters = StringTable.a(122019) + marker;
 			}
-			using (HttpWebResponse httpWebResponse = p(GetRequest(StringTable.a(37369), parameters)))
+			using (HttpWebResponse httpWebResponse = ProcessResponse(GetRequest(StringTable.a(37369), parameters)))
 			{
 				using (Stream stream = httpWebResponse.GetResponseStream())
 				{
@@ -100,40 +100,40 @@ public class ListFetchTask2 : SignedRequestTask
 								CacheItem2 item = new CacheItem2();
 								if (childNode[StringTable.a(121487)] != null)
 								{
-									item.cgm = childNode[StringTable.a(121487)].InnerText;
+									item.Label = childNode[StringTable.a(121487)].InnerText;
 								}
 								if (childNode[StringTable.a(54472)] != null)
 								{
-									item.cgl = childNode[StringTable.a(54472)].InnerText;
+									item.cgp = childNode[StringTable.a(54472)].InnerText;
 								}
 								if (childNode[StringTable.a(121480)] != null)
 								{
-									item.b = childNode[StringTable.a(121480)].InnerText;
+									item.Id = childNode[StringTable.a(121480)].InnerText;
 								}
 								if (childNode[StringTable.a(121561)] != null)
 								{
-									item.c = childNode[StringTable.a(121561)].InnerText;
+									item.Title = childNode[StringTable.a(121561)].InnerText;
 								}
 								if (childNode[StringTable.a(121258)] != null)
 								{
-									item.f = new TextSetting(childNode[StringTable.a(121258)]);
+									item.Content = new TextSetting(childNode[StringTable.a(121258)]);
 								}
 								// When both elements are present the second assignment wins, so f
 								// holds the SizedSetting.
 								if (childNode[StringTable.a(121309)] != null)
 								{
-									item.f = new SizedSetting(childNode[StringTable.a(121309)]);
+									item.Content = new SizedSetting(childNode[StringTable.a(121309)]);
 								}
 								if (childNode[StringTable.a(34607)] != null)
 								{
-									item.d = bool.Parse(childNode[StringTable.a(34607)].InnerText);
+									item.IsEnabled = bool.Parse(childNode[StringTable.a(34607)].InnerText);
 								}
 								if (childNode[StringTable.a(53282)] != null)
 								{
-									item.e = childNode[StringTable.a(53282)].InnerText;
+									item.Description = childNode[StringTable.a(53282)].InnerText;
 								}
 								// The kind is stored so detail requests later use the same scope.
-								item.cgk = kind;
+								item.cgo = kind;
 								itemList.Add(item);
 							}
 						}
@@ -143,8 +143,8 @@ public class ListFetchTask2 : SignedRequestTask
 				httpWebResponse.Close();
 			}
 		}
-		while (truncated && !bww && !string.IsNullOrEmpty(marker));
-		aa(string.Format(StringTable.a(122026), Scope, itemList.Count));
+		while (truncated && !isCancelled && !string.IsNullOrEmpty(marker));
+		SetStatusAndLogInfo(string.Format(StringTable.a(122026), Scope, itemList.Count));
 		return true;
 	}
 }

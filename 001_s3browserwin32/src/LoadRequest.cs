@@ -3,7 +3,7 @@ using System.IO;
 using System.Net;
 
 /// <summary>
-/// Reads the current logging configuration of bucket fl_ into Settings, which stays invalid
+/// Reads the current logging configuration of bucket BucketName into Settings, which stays invalid
 /// (logging off) until a response is parsed.
 /// </summary>
 public class LoadRequest : AsyncOperation
@@ -12,13 +12,13 @@ public class LoadRequest : AsyncOperation
 
 	protected override void AssignStatus()
 	{
-		this.Status = String.Format(StringTable.a(106106), this.fl_);
+		this.Status = String.Format(StringTable.a(106106), this.BucketName);
 	}
 	
 	public LoadRequest(string bucket)
 	{
-		this.fl_ = bucket;
-		this.c(StringTable.a(51424));
+		this.BucketName = bucket;
+		this.AddEmptyParameter(StringTable.a(51424));
 		this.AssignStatus();
 	}
 	
@@ -28,14 +28,14 @@ public class LoadRequest : AsyncOperation
 		{
 			return false;
 		}
-		// When bww is set the call returns true without sending a request, so Settings keeps its
+		// When isCancelled is set the call returns true without sending a request, so Settings keeps its
 		// earlier value.
-		if (this.bww)
+		if (this.isCancelled)
 		{
 			return true;
 		}
-		this.z();
-		HttpWebResponse response = this.p(this.GetRequest(StringTable.a(37369)));
+		this.LogStatus();
+		HttpWebResponse response = this.ProcessResponse(this.GetRequest(StringTable.a(37369)));
 		try
 		{
 			Stream stream = response.GetResponseStream();
@@ -56,7 +56,7 @@ public class LoadRequest : AsyncOperation
 		{
 			if (response != null) response.Dispose();
 		}
-		this.aa(String.Format(StringTable.a(106114), this.fl_));
+		this.SetStatusAndLogInfo(String.Format(StringTable.a(106114), this.BucketName));
 		return true;
 	}
 }

@@ -190,7 +190,7 @@ public sealed class Logger
     {
         // File output can be switched off by a setting; entries are still delivered to handlers
         // and cleared.
-        if (!AppSettings.Instance.Enabled.hb_)
+        if (!AppSettings.Instance.Enabled.BoolValue)
         {
             return;
         }

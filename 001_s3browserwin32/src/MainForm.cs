@@ -60,7 +60,7 @@ public class MainForm : BaseTaskForm {
     private void LoadBuckets() {
         FeedDownloadTask bucketsTask = new FeedDownloadTask();
 
-        bucketsTask.a += new AsyncOperation.OperationHandler(this.OnBucketsLoaded);
+        bucketsTask.Completed += new AsyncOperation.OperationHandler(this.OnBucketsLoaded);
 
         base.TaskProcessor.Enqueue(bucketsTask);
     }
@@ -78,7 +78,7 @@ public class MainForm : BaseTaskForm {
 
             // A status code of 7 is treated as success. The same check is used in every completion
             // handler in this form.
-            if (7 == op.fj_) {
+            if (7 == op.State) {
                 RequestContext[] buckets = ((FeedDownloadTask)op).Items;
                 foreach (RequestContext bucket in buckets) {
                     bucketComboBox.Items.Add(bucket.Name);
@@ -102,7 +102,7 @@ public class MainForm : BaseTaskForm {
     private void LoadEntries() {
         EntryListLoader entriesTask = new EntryListLoader();
 
-        entriesTask.a += new AsyncOperation.OperationHandler(this.OnEntriesLoaded);
+        entriesTask.Completed += new AsyncOperation.OperationHandler(this.OnEntriesLoaded);
 
         base.TaskProcessor.Enqueue(entriesTask);
     }
@@ -112,7 +112,7 @@ public class MainForm : BaseTaskForm {
             AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnEntriesLoaded);
             this.BeginInvoke(handler, op);
         } else {
-            if (7 == op.fj_) {
+            if (7 == op.State) {
                 CacheItem[] entries = ((EntryListLoader)op).Entries;
 
                 for (int index = 0; index < entries.Length; index++) {
@@ -130,14 +130,14 @@ public class MainForm : BaseTaskForm {
 
     /// <summary>
     /// Runs the whole create sequence off a single queued check task. The account name and key
-    /// material ride along in fp_ as a two-element array, so OnCheckFinished can read them back in
+    /// material ride along in UserState as a two-element array, so OnCheckFinished can read them back in
     /// that same order.
     /// </summary>
     private void StartCreation(string ownerName, string userName, Credentials credentials) {
         ToggleTask checkTask = new ToggleTask(ownerName);
-        checkTask.fp_ = new object[] { userName, credentials };
+        checkTask.UserState = new object[] { userName, credentials };
 
-        checkTask.a += new AsyncOperation.OperationHandler(this.OnCheckFinished);
+        checkTask.Completed += new AsyncOperation.OperationHandler(this.OnCheckFinished);
 
         base.TaskProcessor.Enqueue(checkTask);
     }
@@ -152,13 +152,13 @@ public class MainForm : BaseTaskForm {
             AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnCheckFinished);
             this.BeginInvoke(handler, op);
         } else {
-            if (7 == op.fj_) {
+            if (7 == op.State) {
                 bool enabled = ((ToggleTask)op).IsEnabled;
                 // The PostRequestTask is sent only when the check task reports IsEnabled as false.
                 // When it is already enabled, this step is skipped and creation begins straight
                 // away.
                 if (!enabled) {
-                    PostRequestTask postTask = new PostRequestTask(op.fl_, AppSettings.Instance.Alias.a);
+                    PostRequestTask postTask = new PostRequestTask(op.BucketName, AppSettings.Instance.Alias.Value);
                     if (!WorkerPool.ProcessWithRetry(postTask)) {
                         ErrorReporter.ShowErrorReportWithStatus(postTask, this.statusLabel);
                         return;
@@ -167,8 +167,8 @@ public class MainForm : BaseTaskForm {
 
                 // The order here must match the object array built in StartCreation: the name at
                 // index 0, the credentials at index 1.
-                string userName = (string)((object[])op.fp_)[0];
-                Credentials credentials = (Credentials)((object[])op.fp_)[1];
+                string userName = (string)((object[])op.UserState)[0];
+                Credentials credentials = (Credentials)((object[])op.UserState)[1];
 
                 // The account is created before the profile request is sent and before its record
                 // is loaded. If this call fails, nothing after it runs.
@@ -188,7 +188,7 @@ public class MainForm : BaseTaskForm {
                 // OnRecordLoaded then shows the issued values.
                 RecordLoader recordLoader = new RecordLoader(userName);
 
-                recordLoader.a += new AsyncOperation.OperationHandler(this.OnRecordLoaded);
+                recordLoader.Completed += new AsyncOperation.OperationHandler(this.OnRecordLoaded);
 
                 base.TaskProcessor.Enqueue(recordLoader);
             } else {
@@ -207,11 +207,11 @@ public class MainForm : BaseTaskForm {
             AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnRecordLoaded);
             this.BeginInvoke(handler, op);
         } else {
-            if (7 == op.fj_) {
+            if (7 == op.State) {
                 ResultBox.Visible = true;
-                ResultBox.eq_ = ((RecordLoader)op).Record.b;
-                ResultBox.er_ = ((RecordLoader)op).Record.d;
-                ResultBox.bsz = new Credential(bucketComboBox.Text);
+                ResultBox.NameText = ((RecordLoader)op).Record.Value;
+                ResultBox.ValueText = ((RecordLoader)op).Record.Note;
+                ResultBox.currentItem = new Credential(bucketComboBox.Text);
                 createButton.Visible = false;
                 this.resetButton.Visible = true;
                 closeButton.Text = StringTable.a(55129);

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 public partial class MainForm3 : LayoutForm
@@ -107,7 +109,7 @@ public partial class MainForm3 : LayoutForm
 		tsmShowObjectHistory.Image = s3browser_win32.Properties.Resources.Image133;
 		tsmShowObjectHistory.ShortcutKeyDisplayString = StringTable.a(16105);
 		tsmShowObjectHistory.Text = StringTable.a(12566);
-		tsmShowObjectHistory.Click += tsmShowObjectHistory_Click;
+		tsmShowObjectHistory.Click += ShowBrowserDialog;
 		tsmPreSignedUrlDownload = new ToolStripMenuItem();
 		tsmPreSignedUrlDownload.Enabled = false;
 		tsmPreSignedUrlDownload.Image = s3browser_win32.Properties.Resources.Image68;
@@ -130,7 +132,7 @@ public partial class MainForm3 : LayoutForm
 		// These sub-items have no image and keep the default enabled state. They stay unreachable
 		// while their parent tsmSortObjects is disabled.
 		tsmSortByName.Text = StringTable.a(35919);
-		tsmSortByName.Click += tsmSortByName_Click;
+		tsmSortByName.Click += MoveAllItems;
 		tsmSortByModifyDate = new ToolStripMenuItem();
 		tsmSortByModifyDate.Text = StringTable.a(35958);
 		tsmSortByModifyDate.Click += OpenCurrentFileAlt;
@@ -150,7 +152,7 @@ public partial class MainForm3 : LayoutForm
 		tsmViewThumbnails.Click += SetFlagTrue;
 		tsmViewDetailed = new ToolStripMenuItem();
 		tsmViewDetailed.Text = StringTable.a(12674);
-		tsmViewDetailed.Click += tsmViewDetailed_Click;
+		tsmViewDetailed.Click += SetFlagFalse;
 		tsmViewObjects = new ToolStripMenuItem();
 		tsmViewObjects.DropDownItems.AddRange(new ToolStripItem[] {
 			tsmViewThumbnails,
@@ -162,7 +164,7 @@ public partial class MainForm3 : LayoutForm
 		tsmTreeAddFavorite = new ToolStripMenuItem();
 		tsmTreeAddFavorite.Image = s3browser_win32.Properties.Resources.Image31;
 		tsmTreeAddFavorite.Text = StringTable.a(12716);
-		tsmTreeAddFavorite.Click += tsmTreeAddFavorite_Click;
+		tsmTreeAddFavorite.Click += OpenSettings;
 		runMenu = new ToolStripMenuItem();
 		runMenu.Image = s3browser_win32.Properties.Resources.Image37;
 		runMenu.Text = StringTable.a(12772);
@@ -170,11 +172,11 @@ public partial class MainForm3 : LayoutForm
 		openMenu = new ToolStripMenuItem();
 		openMenu.Image = s3browser_win32.Properties.Resources.Image40;
 		openMenu.Text = StringTable.a(12336);
-		openMenu.Click += tsmInfoDetailObjectMetadataAdd_Click;
+		openMenu.Click += RunOnAllProfiles;
 		tsmTreeExpandAll = new ToolStripMenuItem();
 		tsmTreeExpandAll.Image = s3browser_win32.Properties.Resources.Image44;
 		tsmTreeExpandAll.Text = StringTable.a(12304);
-		tsmTreeExpandAll.Click += tsmInfoDetailObjectMetadataDelete_Click;
+		tsmTreeExpandAll.Click += OnOpenProfileClick;
 		tsmTree = new ToolStripMenuItem();
 		tsmTree.Enabled = false;
 		tsmTree.Image = s3browser_win32.Properties.Resources.Image30;
@@ -200,7 +202,7 @@ public partial class MainForm3 : LayoutForm
 		// enabled.
 		tsmTreeRefreshLevel.ShortcutKeys = Keys.P | Keys.Control;
 		tsmTreeRefreshLevel.Text = StringTable.a(12738);
-		tsmTreeRefreshLevel.Click += tsmTreeRefreshLevel_Click;
+		tsmTreeRefreshLevel.Click += DeactivateAdvancedTab;
 		tsmObjects = new ToolStripMenuItem();
 		tsmObjects.Text = StringTable.a(12796);
 		// The order here is the on-screen order of the objects menu. Separators only group items
@@ -266,19 +268,19 @@ public partial class MainForm3 : LayoutForm
 		tsmInfoOption1.Image = s3browser_win32.Properties.Resources.Image70;
 		tsmInfoOption1.ShortcutKeyDisplayString = StringTable.a(12415);
 		tsmInfoOption1.Text = StringTable.a(12388);
-		tsmInfoOption1.Click += tsmInfoOption1_Click;
+		tsmInfoOption1.Click += OnEnableEditMenus;
 		tsmInfoOption2 = new ToolStripMenuItem();
 		tsmInfoOption2.Enabled = false;
 		tsmInfoOption2.Image = s3browser_win32.Properties.Resources.Image64;
 		tsmInfoOption2.ShortcutKeyDisplayString = StringTable.a(53425);
 		tsmInfoOption2.Text = StringTable.a(52619);
-		tsmInfoOption2.Click += tsmInfoOption2_Click;
+		tsmInfoOption2.Click += OnEnableViewMenus;
 		startMenu = new ToolStripMenuItem();
 		startMenu.Enabled = false;
 		startMenu.Image = s3browser_win32.Properties.Resources.Image139;
 		startMenu.ShortcutKeyDisplayString = StringTable.a(12384);
 		startMenu.Text = StringTable.a(12393);
-		startMenu.Click += startMenu_Click;
+		startMenu.Click += OnSaveSettings;
 		tsmInfoObjectPermmissionsResultId = new ToolStripMenuItem();
 		tsmInfoObjectPermmissionsResultId.Enabled = false;
 		tsmInfoObjectPermmissionsResultId.Image = s3browser_win32.Properties.Resources.Image65;
@@ -322,7 +324,7 @@ public partial class MainForm3 : LayoutForm
 		toolsMenu = new ToolStripMenuItem();
 		toolsMenu.Image = s3browser_win32.Properties.Resources.Image111;
 		toolsMenu.Text = StringTable.a(12485);
-		toolsMenu.Click += tsmInfoOpenInBrowser_Click;
+		toolsMenu.Click += EditSelectedItems;
 		tsmInfoRefreshObjectDetail = new ToolStripMenuItem();
 		tsmInfoRefreshObjectDetail.Enabled = false;
 		tsmInfoRefreshObjectDetail.Image = s3browser_win32.Properties.Resources.Image114;
@@ -496,15 +498,15 @@ public partial class MainForm3 : LayoutForm
 		tsmInfoMetadataCopyToClipboardPresentedNeatText = new ToolStripMenuItem();
 		tsmInfoMetadataCopyToClipboardPresentedNeatText.Image = s3browser_win32.Properties.Resources.Image175;
 		tsmInfoMetadataCopyToClipboardPresentedNeatText.Text = StringTable.a(13224);
-		tsmInfoMetadataCopyToClipboardPresentedNeatText.Click += tsmInfoMetadataCopyToClipboardPresentedNeatText_Click;
+		tsmInfoMetadataCopyToClipboardPresentedNeatText.Click += RunSizedTool640;
 		tsmInfoMetadataCopyToClipboardFormButtonHtml = new ToolStripMenuItem();
 		tsmInfoMetadataCopyToClipboardFormButtonHtml.Image = s3browser_win32.Properties.Resources.Image157;
 		tsmInfoMetadataCopyToClipboardFormButtonHtml.Text = StringTable.a(13256);
-		tsmInfoMetadataCopyToClipboardFormButtonHtml.Click += tsmInfoMetadataCopyToClipboardFormButtonHtml_Click;
+		tsmInfoMetadataCopyToClipboardFormButtonHtml.Click += RunSizedTool640Alt;
 		tsmInfoMetadataCopyToClipboardJsonText = new ToolStripMenuItem();
 		tsmInfoMetadataCopyToClipboardJsonText.Image = s3browser_win32.Properties.Resources.Image77;
 		tsmInfoMetadataCopyToClipboardJsonText.Text = StringTable.a(13304);
-		tsmInfoMetadataCopyToClipboardJsonText.Click += tsmInfoMetadataCopyToClipboardJsonText_Click;
+		tsmInfoMetadataCopyToClipboardJsonText.Click += RunFifthTool;
 		tsmInfoMetadataJsonValueEditor = new ToolStripMenuItem();
 		tsmInfoMetadataJsonValueEditor.Image = s3browser_win32.Properties.Resources.Image10;
 		// Alt+O is a real registered shortcut. Because this item starts enabled, the key works as
@@ -544,7 +546,7 @@ public partial class MainForm3 : LayoutForm
 		tsmBillingActivityMonthlyUsage = new ToolStripMenuItem();
 		tsmBillingActivityMonthlyUsage.Image = s3browser_win32.Properties.Resources.Image132;
 		tsmBillingActivityMonthlyUsage.Text = StringTable.a(12855);
-		tsmBillingActivityMonthlyUsage.Click += tsmBillingActivityMonthlyUsage_Click;
+		tsmBillingActivityMonthlyUsage.Click += ApplyHelpMode;
 		tsmBucketPolicyEditor = new ToolStripMenuItem();
 		tsmBucketPolicyEditor.Image = s3browser_win32.Properties.Resources.Image122;
 		tsmBucketPolicyEditor.Text = StringTable.a(12833);
@@ -600,6 +602,489 @@ public partial class MainForm3 : LayoutForm
 		// Padding is left 3, top 3, right 1, bottom 1 pixels, so the strip has a slightly larger
 		// gap at its top-left than at its bottom-right.
 		res.Padding = new Padding(3, 3, 1, 1);
+		return res;
+	}
+
+	/// <summary>
+	/// Refills the accounts menu (RecentItemsMenu): one item per account, Ctrl+Shift+1..9 then A..,
+	/// then add, manage and exit. Runs again whenever the account list changes. The string ids here
+	/// are those of the 002 twin (BuildRecentFilesMenu).
+	/// </summary>
+	private void PrepareMenu()
+	{
+		List<ToolStripItem> items = new List<ToolStripItem>();
+		int index = 0;
+		foreach (StorageProvider account in AccountManager.Accounts)
+		{
+			ToolStripMenuItem item = new ToolStripMenuItem();
+			item.Checked = account.Name == AccountManager.SelectedAccount.Name;
+			item.Text = account.AccountLabel;
+			item.Image = s3browser_win32.Properties.Resources.Image11;
+			item.ShortcutKeys = Keys.Shift | Keys.Control | (index >= 9 ? Keys.A + (index - 9) : Keys.D1 + index);
+			items.Add(item);
+			item.Click += OnAccountItemClicked;
+			++index;
+			item.Tag = account;
+		}
+		if (items.Count > 0)
+			items.Add(new ToolStripSeparator());
+		NewWindowItem = new ToolStripMenuItem();
+		NewWindowItem.Image = s3browser_win32.Properties.Resources.Image12;
+		NewWindowItem.ShortcutKeys = Keys.N | Keys.Shift | Keys.Control;
+		NewWindowItem.Text = StringTable.a(14560);
+		NewWindowItem.Click += RefreshStateFlow;
+		items.Add(NewWindowItem);
+		OpenFileItem = new ToolStripMenuItem();
+		OpenFileItem.Image = s3browser_win32.Properties.Resources.Image16;
+		OpenFileItem.ShortcutKeys = Keys.M | Keys.Shift | Keys.Control;
+		OpenFileItem.Text = StringTable.a(14546);
+		OpenFileItem.Click += ApplyCloseFlow;
+		items.Add(OpenFileItem);
+		SaveFileItem = new ToolStripMenuItem();
+		SaveFileItem.Image = s3browser_win32.Properties.Resources.Image87;
+		SaveFileItem.ShortcutKeys = Keys.Q | Keys.Control;
+		SaveFileItem.Text = StringTable.a(13713);
+		SaveFileItem.Click += CloseWindow;
+		items.Add(SaveFileItem);
+		RecentItemsMenu.Text = StringTable.a(14582);
+		RecentItemsMenu.DropDownItems.Clear();
+		RecentItemsMenu.DropDownItems.AddRange(items.ToArray());
+	}
+
+	/// <summary>
+	/// A trial with more than two accounts gets an upgrade offer, but the switch happens anyway.
+	/// </summary>
+	private void OnAccountItemClicked(object sender, EventArgs e)
+	{
+		if (LicenseActivator.IsTrial && AccountManager.Accounts.Length > 2 && DialogResult.Yes == MessageBox.Show(s3browser_win32.Properties.Resources.Text46 + StringTable.a(34746) + s3browser_win32.Properties.Resources.Text44, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk))
+			HelpLauncher.ShowHelpTopic(AppStrings.BuildLink(StringTable.a(14349)));
+		foreach (ToolStripItem item in RecentItemsMenu.DropDownItems)
+		{
+			if (item is ToolStripMenuItem)
+				((ToolStripMenuItem)item).Checked = false;
+		}
+		ToolStripMenuItem clicked = (ToolStripMenuItem)sender;
+		clicked.Checked = true;
+		AccountManager.SelectedAccount = clicked.Tag as StorageProvider;
+		AppController.NotifyChanged();
+	}
+
+	/// <summary>
+	/// Folder tree menu: the buckets menu again, with its own items and the handlers of the tree
+	/// block in MainForm3.5. Here the keys are real ShortcutKeys, which work while the tree has focus.
+	/// </summary>
+	private ContextMenuStrip CreateTreeContextMenu()
+	{
+		ContextCopyItem = new ToolStripMenuItem();
+		ContextCopyItem.Enabled = false;
+		ContextCopyItem.Image = s3browser_win32.Properties.Resources.Image6;
+		ContextCopyItem.ShortcutKeys = Keys.N | Keys.Control;
+		ContextCopyItem.Text = StringTable.a(16235);
+		ContextCopyItem.Click += ShowInfoDialog;
+		ContextDeleteItem = new ToolStripMenuItem();
+		ContextDeleteItem.Enabled = false;
+		ContextDeleteItem.Image = s3browser_win32.Properties.Resources.Image76;
+		ContextDeleteItem.ShortcutKeys = Keys.Delete;
+		ContextDeleteItem.Text = StringTable.a(6101);
+		ContextDeleteItem.Click += ApplyDisplayOption;
+		ContextRefreshItem = new ToolStripMenuItem();
+		ContextRefreshItem.Image = s3browser_win32.Properties.Resources.Image146;
+		ContextRefreshItem.ShortcutKeys = Keys.F5;
+		ContextRefreshItem.Text = StringTable.a(16268);
+		ContextRefreshItem.Click += ResetDisplay;
+		ContextSaveItem = new ToolStripMenuItem();
+		ContextSaveItem.Enabled = false;
+		ContextSaveItem.Image = s3browser_win32.Properties.Resources.Image65;
+		ContextSaveItem.Text = StringTable.a(16315);
+		ContextSaveItem.Click += RunStartup;
+		ContextPrintItem = new ToolStripMenuItem();
+		ContextPrintItem.Enabled = false;
+		ContextPrintItem.Image = s3browser_win32.Properties.Resources.Image84;
+		ContextPrintItem.Text = StringTable.a(16343);
+		ContextPrintItem.Click += OnChooseFolder;
+		ContextFindItem = new ToolStripMenuItem();
+		ContextFindItem.Enabled = false;
+		ContextFindItem.Image = s3browser_win32.Properties.Resources.Image114;
+		ContextFindItem.ShortcutKeys = Keys.L | Keys.Control;
+		ContextFindItem.Text = StringTable.a(16372);
+		ContextFindItem.Click += DeactivateConnections;
+		ContextSelectAllItem = new ToolStripMenuItem();
+		ContextSelectAllItem.Enabled = false;
+		ContextSelectAllItem.Image = s3browser_win32.Properties.Resources.Image7;
+		ContextSelectAllItem.ShortcutKeys = Keys.E | Keys.Control;
+		ContextSelectAllItem.Text = StringTable.a(16362);
+		ContextSelectAllItem.Click += OnFirstAction;
+		ContextReplaceItem = new ToolStripMenuItem();
+		ContextReplaceItem.Enabled = false;
+		ContextReplaceItem.Image = s3browser_win32.Properties.Resources.Image172;
+		ContextReplaceItem.ShortcutKeys = Keys.M | Keys.Control;
+		ContextReplaceItem.Text = StringTable.a(15881);
+		ContextReplaceItem.Click += OnHelpAction;
+		ContextPropertiesItem = new ToolStripMenuItem();
+		ContextPropertiesItem.Enabled = false;
+		ContextPropertiesItem.Image = s3browser_win32.Properties.Resources.Image26;
+		ContextPropertiesItem.Text = StringTable.a(15904);
+		ContextPropertiesItem.Click += RunSixthTool;
+		ContextZoomInItem = new ToolStripMenuItem();
+		ContextZoomInItem.Enabled = false;
+		ContextZoomInItem.Image = s3browser_win32.Properties.Resources.Image24;
+		ContextZoomInItem.ShortcutKeys = Keys.O | Keys.Control;
+		ContextZoomInItem.Text = StringTable.a(15937);
+		ContextZoomInItem.Click += OpenPageEditor;
+		ContextZoomOutItem = new ToolStripMenuItem();
+		ContextZoomOutItem.Enabled = false;
+		ContextZoomOutItem.Image = s3browser_win32.Properties.Resources.Image125;
+		ContextZoomOutItem.ShortcutKeys = Keys.G | Keys.Control;
+		ContextZoomOutItem.Text = StringTable.a(15973);
+		ContextZoomOutItem.Click += ShowFirstDialog;
+		ContextResetZoomItem = new ToolStripMenuItem();
+		ContextResetZoomItem.Enabled = false;
+		ContextResetZoomItem.Image = s3browser_win32.Properties.Resources.Image80;
+		ContextResetZoomItem.ShortcutKeys = Keys.W | Keys.Control;
+		ContextResetZoomItem.Text = StringTable.a(16026);
+		ContextResetZoomItem.Click += ShowSecondDialog;
+		ContextPasteItem = new ToolStripMenuItem();
+		ContextPasteItem.Enabled = false;
+		ContextPasteItem.Image = s3browser_win32.Properties.Resources.Image187;
+		ContextPasteItem.ShortcutKeys = Keys.V | Keys.Shift | Keys.Control;
+		ContextPasteItem.Text = StringTable.a(16044);
+		ContextPasteItem.Click += ShowThirdDialog;
+		ContextRotateItem = new ToolStripMenuItem();
+		ContextRotateItem.Enabled = false;
+		ContextRotateItem.Image = s3browser_win32.Properties.Resources.Image72;
+		ContextRotateItem.ShortcutKeys = Keys.R | Keys.Shift | Keys.Control;
+		ContextRotateItem.Text = StringTable.a(16116);
+		ContextRotateItem.Click += ShowFourthDialog;
+		ContextInspectItem = new ToolStripMenuItem();
+		ContextInspectItem.Enabled = false;
+		ContextInspectItem.Image = s3browser_win32.Properties.Resources.Image133;
+		ContextInspectItem.ShortcutKeys = Keys.I | Keys.Control;
+		ContextInspectItem.Text = StringTable.a(12566);
+		ContextInspectItem.Click += ShowFifthDialog;
+		ContextReloadItem = new ToolStripMenuItem();
+		ContextReloadItem.Enabled = false;
+		ContextReloadItem.Image = s3browser_win32.Properties.Resources.Image68;
+		ContextReloadItem.ShortcutKeys = Keys.T | Keys.Control;
+		ContextReloadItem.Text = StringTable.a(12593);
+		ContextReloadItem.Click += ShowSixthDialog;
+		ContextStopItem = new ToolStripMenuItem();
+		ContextStopItem.Enabled = false;
+		ContextStopItem.Image = s3browser_win32.Properties.Resources.Image20;
+		ContextStopItem.ShortcutKeys = Keys.R | Keys.Control;
+		ContextStopItem.Text = StringTable.a(12631);
+		ContextStopItem.Click += ShowSeventhDialog;
+		ContextHomeItem = new ToolStripMenuItem();
+		ContextHomeItem.Enabled = false;
+		ContextHomeItem.Image = s3browser_win32.Properties.Resources.Image193;
+		ContextHomeItem.ShortcutKeys = Keys.U | Keys.Control;
+		ContextHomeItem.Text = StringTable.a(12619);
+		ContextHomeItem.Click += RunSessionAgain;
+		ContextBookmarkAddItem = new ToolStripMenuItem();
+		ContextBookmarkAddItem.Text = StringTable.a(35919);
+		ContextBookmarkAddItem.Click += OpenCurrentFileAgain;
+		ContextBookmarkRemoveItem = new ToolStripMenuItem();
+		ContextBookmarkRemoveItem.Text = StringTable.a(35958);
+		ContextBookmarkRemoveItem.Click += OpenCurrentFileAltAgain;
+		ContextBookmarksMenu = new ToolStripMenuItem();
+		ContextBookmarksMenu.Enabled = false;
+		ContextBookmarksMenu.Image = s3browser_win32.Properties.Resources.Image74;
+		ContextBookmarksMenu.Text = StringTable.a(12641);
+		ContextBookmarksMenu.DropDownItems.AddRange(new ToolStripItem[] {
+			ContextBookmarkAddItem,
+			ContextBookmarkRemoveItem
+		});
+		ContextHistoryBackItem = new ToolStripMenuItem();
+		ContextHistoryBackItem.Text = StringTable.a(12698);
+		ContextHistoryBackItem.Click += SetFlagTrueAgain;
+		ContextHistoryForwardItem = new ToolStripMenuItem();
+		ContextHistoryForwardItem.Text = StringTable.a(12674);
+		ContextHistoryForwardItem.Click += SetFlagFalseAgain;
+		ContextNavigateMenu = new ToolStripMenuItem();
+		ContextNavigateMenu.Enabled = false;
+		ContextNavigateMenu.Image = s3browser_win32.Properties.Resources.Image196;
+		ContextNavigateMenu.Text = StringTable.a(12682);
+		ContextNavigateMenu.DropDownItems.AddRange(new ToolStripItem[] {
+			ContextHistoryBackItem,
+			ContextHistoryForwardItem
+		});
+		ContextLinkOpenItem = new ToolStripMenuItem();
+		ContextLinkOpenItem.Image = s3browser_win32.Properties.Resources.Image31;
+		ContextLinkOpenItem.Text = StringTable.a(12716);
+		ContextLinkOpenItem.Click += ResetAllAgain;
+		ContextLinkCopyItem = new ToolStripMenuItem();
+		ContextLinkCopyItem.Image = s3browser_win32.Properties.Resources.Image37;
+		ContextLinkCopyItem.Text = StringTable.a(12772);
+		ContextLinkCopyItem.Click += OnOptionsClickAgain;
+		ContextLinkSaveItem = new ToolStripMenuItem();
+		ContextLinkSaveItem.Image = s3browser_win32.Properties.Resources.Image40;
+		ContextLinkSaveItem.Text = StringTable.a(12336);
+		ContextLinkSaveItem.Click += OpenBrowseAgain;
+		ContextLinkPropertiesItem = new ToolStripMenuItem();
+		ContextLinkPropertiesItem.Image = s3browser_win32.Properties.Resources.Image44;
+		ContextLinkPropertiesItem.Text = StringTable.a(12304);
+		ContextLinkPropertiesItem.Click += OnCloseAgain;
+		ContextLinkMenu = new ToolStripMenuItem();
+		ContextLinkMenu.Enabled = false;
+		ContextLinkMenu.Image = s3browser_win32.Properties.Resources.Image30;
+		ContextLinkMenu.Text = StringTable.a(12303);
+		ContextLinkMenu.DropDownItems.AddRange(new ToolStripItem[] {
+			ContextLinkOpenItem,
+			ContextLinkCopyItem,
+			new ToolStripSeparator(),
+			ContextLinkSaveItem,
+			new ToolStripSeparator(),
+			ContextLinkPropertiesItem
+		});
+		ContextLinkMenu.DropDownOpening += OnSaveAgain;
+		ContextSourceItem = new ToolStripMenuItem();
+		ContextSourceItem.Enabled = false;
+		ContextSourceItem.Image = s3browser_win32.Properties.Resources.Image163;
+		ContextSourceItem.ShortcutKeys = Keys.P | Keys.Control;
+		ContextSourceItem.Text = StringTable.a(12738);
+		ContextSourceItem.Click += ViewOpsRunThird;
+		ContextMenuStrip res = new ContextMenuStrip();
+		res.Opening += OnFormClosing;
+		res.Items.AddRange(new ToolStripItem[] {
+			ContextCopyItem,
+			ContextDeleteItem,
+			ContextRefreshItem,
+			new ToolStripSeparator(),
+			ContextSaveItem,
+			ContextPrintItem,
+			new ToolStripSeparator(),
+			ContextFindItem,
+			ContextSelectAllItem,
+			ContextReplaceItem,
+			new ToolStripSeparator(),
+			ContextPropertiesItem,
+			new ToolStripSeparator(),
+			ContextZoomInItem,
+			ContextZoomOutItem,
+			ContextResetZoomItem,
+			ContextPasteItem,
+			new ToolStripSeparator(),
+			ContextRotateItem,
+			ContextInspectItem,
+			ContextReloadItem,
+			ContextStopItem,
+			new ToolStripSeparator(),
+			ContextHomeItem,
+			new ToolStripSeparator(),
+			ContextBookmarksMenu,
+			new ToolStripSeparator(),
+			ContextNavigateMenu,
+			new ToolStripSeparator(),
+			ContextLinkMenu,
+			new ToolStripSeparator(),
+			ContextSourceItem
+		});
+		return res;
+	}
+
+	/// <summary>
+	/// File list menu: the objects menu again, with its own items and the "Again" handlers of
+	/// MainForm3.5. Real keys are set only where the objects item shows the hint of a buckets item
+	/// whose key the tree menu gives.
+	/// </summary>
+	private ContextMenuStrip CreateContextMenu()
+	{
+		menuItem78 = new ToolStripMenuItem();
+		menuItem78.Enabled = false;
+		menuItem78.Image = s3browser_win32.Properties.Resources.Image82;
+		menuItem78.Text = StringTable.a(42986);
+		menuItem78.Click += ToggleFirstAgain;
+		menuItem79 = new ToolStripMenuItem();
+		menuItem79.Enabled = false;
+		menuItem79.Image = s3browser_win32.Properties.Resources.Image174;
+		menuItem79.ShortcutKeys = Keys.U | Keys.Control;
+		menuItem79.Text = StringTable.a(12373);
+		menuItem79.Click += ToggleSecondAgain;
+		menuItem80 = new ToolStripMenuItem();
+		menuItem80.Enabled = false;
+		menuItem80.Image = s3browser_win32.Properties.Resources.Image105;
+		menuItem80.Text = StringTable.a(12361);
+		menuItem80.Click += ToggleThirdAgain;
+		menuItem81 = new ToolStripMenuItem();
+		menuItem81.Enabled = false;
+		menuItem81.Image = s3browser_win32.Properties.Resources.Image70;
+		menuItem81.Text = StringTable.a(12388);
+		menuItem81.Click += OnFirstMenuAction;
+		menuItem82 = new ToolStripMenuItem();
+		menuItem82.Enabled = false;
+		menuItem82.Image = s3browser_win32.Properties.Resources.Image64;
+		menuItem82.Text = StringTable.a(52619);
+		menuItem82.Click += OnSecondMenuAction;
+		stopMenu = new ToolStripMenuItem();
+		stopMenu.Enabled = false;
+		stopMenu.Image = s3browser_win32.Properties.Resources.Image139;
+		stopMenu.Text = StringTable.a(12393);
+		stopMenu.Click += ResetDisplayAgain;
+		menuItem83 = new ToolStripMenuItem();
+		menuItem83.Enabled = false;
+		menuItem83.Image = s3browser_win32.Properties.Resources.Image65;
+		menuItem83.Text = StringTable.a(12442);
+		menuItem83.Click += SetFlagFalseThird;
+		menuItem84 = new ToolStripMenuItem();
+		menuItem84.Enabled = false;
+		menuItem84.Image = s3browser_win32.Properties.Resources.Image131;
+		menuItem84.Text = StringTable.a(12467);
+		menuItem84.Click += SetFlagTrueThird;
+		menuItem85 = new ToolStripMenuItem();
+		menuItem85.Enabled = false;
+		menuItem85.Image = s3browser_win32.Properties.Resources.Image85;
+		menuItem85.Text = StringTable.a(12454);
+		menuItem85.Click += ShowFifthDialogAgain;
+		menuItem86 = new ToolStripMenuItem();
+		menuItem86.Enabled = false;
+		menuItem86.Image = s3browser_win32.Properties.Resources.Image76;
+		menuItem86.ShortcutKeys = Keys.Delete;
+		menuItem86.Text = StringTable.a(62371);
+		menuItem86.Click += ToggleFourth;
+		menuItem87 = new ToolStripMenuItem();
+		menuItem87.Enabled = false;
+		menuItem87.Image = s3browser_win32.Properties.Resources.Image98;
+		menuItem87.ShortcutKeys = Keys.N | Keys.Control;
+		menuItem87.Text = StringTable.a(12457);
+		menuItem87.Click += ToggleFifth;
+		menuItem88 = new ToolStripMenuItem();
+		menuItem88.Enabled = false;
+		menuItem88.Image = s3browser_win32.Properties.Resources.Image146;
+		menuItem88.ShortcutKeys = Keys.F5;
+		menuItem88.Text = StringTable.a(51911);
+		menuItem88.Click += ToggleSixth;
+		syncMenu = new ToolStripMenuItem();
+		syncMenu.Image = s3browser_win32.Properties.Resources.Image111;
+		syncMenu.Text = StringTable.a(12485);
+		syncMenu.Click += AppState;
+		menuItem89 = new ToolStripMenuItem();
+		menuItem89.Enabled = false;
+		menuItem89.Image = s3browser_win32.Properties.Resources.Image114;
+		menuItem89.ShortcutKeys = Keys.L | Keys.Control;
+		menuItem89.Text = StringTable.a(16372);
+		menuItem89.Click += FileOpsRunFourth;
+		menuItem90 = new ToolStripMenuItem();
+		menuItem90.Enabled = false;
+		menuItem90.Image = s3browser_win32.Properties.Resources.Image62;
+		menuItem90.Text = StringTable.a(12539);
+		menuItem90.Click += EditOpsRunAgain;
+		menuItem91 = new ToolStripMenuItem();
+		menuItem91.Enabled = false;
+		menuItem91.Image = s3browser_win32.Properties.Resources.Image193;
+		menuItem91.ShortcutKeys = Keys.W | Keys.Control;
+		menuItem91.Text = StringTable.a(12619);
+		menuItem91.Click += RunSelectedAgain;
+		menuItem92 = new ToolStripMenuItem();
+		menuItem92.Enabled = false;
+		menuItem92.Image = s3browser_win32.Properties.Resources.Image160;
+		menuItem92.Text = StringTable.a(13074);
+		menuItem92.Click += ZoomInAgain;
+		menuItem93 = new ToolStripMenuItem();
+		menuItem93.Enabled = false;
+		menuItem93.Image = s3browser_win32.Properties.Resources.Image161;
+		menuItem93.ShortcutKeys = Keys.I | Keys.Control;
+		menuItem93.Text = StringTable.a(13063);
+		menuItem93.Click += ZoomOutAgain;
+		menuItem94 = new ToolStripMenuItem();
+		menuItem94.Text = StringTable.a(35919);
+		menuItem94.Click += OpenBothNormalAgain;
+		menuItem95 = new ToolStripMenuItem();
+		menuItem95.Text = StringTable.a(35958);
+		menuItem95.Click += OpenBothAltAgain;
+		menuItem96 = new ToolStripMenuItem();
+		menuItem96.Enabled = false;
+		menuItem96.Image = s3browser_win32.Properties.Resources.Image74;
+		menuItem96.Text = StringTable.a(12641);
+		menuItem96.DropDownItems.AddRange(new ToolStripItem[] {
+			menuItem94,
+			menuItem95
+		});
+		menuItem97 = new ToolStripMenuItem();
+		menuItem97.Text = StringTable.a(12698);
+		menuItem97.Click += SetBothTrueAgain;
+		menuItem98 = new ToolStripMenuItem();
+		menuItem98.Text = StringTable.a(12674);
+		menuItem98.Click += SetBothFalseAgain;
+		menuItem99 = new ToolStripMenuItem();
+		menuItem99.Enabled = false;
+		menuItem99.Image = s3browser_win32.Properties.Resources.Image196;
+		menuItem99.Text = StringTable.a(12682);
+		menuItem99.DropDownItems.AddRange(new ToolStripItem[] {
+			menuItem97,
+			menuItem98
+		});
+		menuItem100 = new ToolStripMenuItem();
+		menuItem100.Image = s3browser_win32.Properties.Resources.Image40;
+		menuItem100.Text = StringTable.a(13134);
+		menuItem100.Click += OpenSelectedBrowseAgain;
+		menuItem101 = new ToolStripMenuItem();
+		menuItem101.Image = s3browser_win32.Properties.Resources.Image44;
+		menuItem101.Text = StringTable.a(12304);
+		menuItem101.Click += OnCloseFinal;
+		helpMenu = new ToolStripMenuItem();
+		helpMenu.Enabled = false;
+		helpMenu.Image = s3browser_win32.Properties.Resources.Image30;
+		helpMenu.Text = StringTable.a(12303);
+		helpMenu.DropDownItems.AddRange(new ToolStripItem[] {
+			menuItem100,
+			new ToolStripSeparator(),
+			menuItem101
+		});
+		menuItem102 = new ToolStripMenuItem();
+		menuItem102.Image = s3browser_win32.Properties.Resources.Image197;
+		menuItem102.Text = StringTable.a(13116);
+		menuItem102.Click += ExportSelectedAgain;
+		menuItem103 = new ToolStripMenuItem();
+		menuItem103.Enabled = false;
+		menuItem103.Image = s3browser_win32.Properties.Resources.Image8;
+		menuItem103.Text = StringTable.a(56666);
+		menuItem103.DropDownItems.AddRange(new ToolStripItem[] {
+			menuItem102
+		});
+		menuItem104 = new ToolStripMenuItem();
+		menuItem104.Enabled = false;
+		menuItem104.Image = s3browser_win32.Properties.Resources.Image163;
+		menuItem104.Text = StringTable.a(12738);
+		menuItem104.Click += ViewOpsRunFinal;
+		ContextMenuStrip res = new ContextMenuStrip();
+		res.Opening += OnExitFinal;
+		res.Items.AddRange(new ToolStripItem[] {
+			menuItem78,
+			menuItem79,
+			menuItem80,
+			new ToolStripSeparator(),
+			menuItem81,
+			menuItem82,
+			stopMenu,
+			new ToolStripSeparator(),
+			menuItem83,
+			menuItem84,
+			new ToolStripSeparator(),
+			menuItem85,
+			menuItem86,
+			new ToolStripSeparator(),
+			menuItem87,
+			menuItem88,
+			new ToolStripSeparator(),
+			syncMenu,
+			syncSeparator,
+			menuItem89,
+			menuItem90,
+			new ToolStripSeparator(),
+			menuItem91,
+			new ToolStripSeparator(),
+			menuItem92,
+			menuItem93,
+			new ToolStripSeparator(),
+			menuItem96,
+			new ToolStripSeparator(),
+			menuItem99,
+			new ToolStripSeparator(),
+			helpMenu,
+			helpSeparator,
+			menuItem103,
+			new ToolStripSeparator(),
+			menuItem104
+		});
 		return res;
 	}
 }

@@ -10,10 +10,10 @@ public partial class MainForm3 : LayoutForm
         bool hasHistory = ApiContext.Messages.Count >= 1;
         bool hasPath = !string.IsNullOrEmpty(path);
 
-        footerPanel.RootEnabled = hasHistory || hasPath;
-        footerPanel.HomeEnabled = hasHistory || hasPath;
-        footerPanel.UpEnabled = hasPath;
-        footerPanel.BackEnabled = hasHistory;
+        footerPanel.AddButtonVisible = hasHistory || hasPath;
+        footerPanel.RemoveButtonVisible = hasHistory || hasPath;
+        footerPanel.AddButtonEnabled = hasPath;
+        footerPanel.RemoveButtonEnabled = hasHistory;
 
         // The key becomes the second-to-last history entry, the one Back would return to; with
         // fewer than two entries there is nothing to go back to, so it is null.
@@ -41,21 +41,21 @@ public partial class MainForm3 : LayoutForm
         // cannot target the view about to be cleared.
         this.CancelDownload();
 
-        footerPanel.ReloadEnabled = false;
+        footerPanel.FourthButtonEnabled = false;
         contentPanel.ClearItems();
-        footerPanel.SummaryText = null;
-        contentPanel.SetPage(0);
+        footerPanel.StatusText = null;
+        contentPanel.ShowItemCount(0);
 
         // An empty nextUrl means a fresh listing from the top, so history is reset and root/home
         // are disabled until NavigateTo runs again.
         if (string.IsNullOrEmpty(nextUrl))
         {
             ApiContext.Messages.Clear();
-            footerPanel.RootEnabled = false;
-            footerPanel.HomeEnabled = false;
+            footerPanel.AddButtonVisible = false;
+            footerPanel.RemoveButtonVisible = false;
         }
 
-        XmlPageCrawler crawler = new XmlPageCrawler(bucketName, baseUrl, nextUrl, 0, AppSettings.Instance.Encrypted.Value, selector);
+        XmlPageCrawler crawler = new XmlPageCrawler(bucketName, baseUrl, nextUrl, 0, AppSettings.Instance.Encrypted.BoolValue ? 1 : 0, selector);
         crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(this.OnTaskUpdated);
         crawler.Completed += new AsyncOperation.OperationHandler(this.OnTransferCompleted);
         // clientState always holds the latest crawler so CancelDownload can stop it on the next
@@ -72,7 +72,7 @@ public partial class MainForm3 : LayoutForm
     /// </summary>
     private void CancelDownload()
     {
-        if (clientState != null && clientState.State != OperationState.Completed)
+        if (clientState != null && clientState.State != 7)
         {
             clientState.Cancel();
         }
@@ -92,12 +92,12 @@ public partial class MainForm3 : LayoutForm
 
         ApiContext.ApiKey = record.Path;
 
-        if (AppSettings.Instance.Encrypted.Value)
+        if (AppSettings.Instance.Encrypted.BoolValue)
         {
             this.NavigateTo(crawler.nextUrl);
         }
 
-        contentPanel.AddPage(crawler, record);
+        contentPanel.PopulateItems(crawler, record);
         this.SetViewEnabled(true);
     }
 
@@ -116,8 +116,8 @@ public partial class MainForm3 : LayoutForm
         // result is used without a null check.
         XmlPageCrawler crawler = operation as XmlPageCrawler;
 
-        footerPanel.ReloadEnabled = true;
-        contentPanel.FinishLoading();
+        footerPanel.FourthButtonEnabled = true;
+        contentPanel.HideInfo();
 
         long fileCount = 0L;
         long totalSize = 0L;
@@ -133,12 +133,12 @@ public partial class MainForm3 : LayoutForm
 
                 // An item whose key equals its page path is the folder's own entry; it is left out
                 // of the counts and size.
-                if (record.Path == item.Key)
+                if (record.Path == item.Name)
                 {
                     continue;
                 }
 
-                if (item.IsFolder)
+                if (item.HasSuffix)
                 {
                     folderCount++;
                 }
@@ -156,13 +156,13 @@ public partial class MainForm3 : LayoutForm
 
         // The footer summary appears only when at least one file was found; a listing with only
         // folders shows no summary.
-        footerPanel.SummaryText = fileCount > 0L
+        footerPanel.StatusText = fileCount > 0L
             ? string.Format(StringTable.Get(13725), fileCount, fileCount == 1L ? "" : StringTable.Get(13711), ByteSizeFormatter.FormatByteSize(totalSize, false))
             : null;
 
         // The retry prompt and error report are only offered when nothing was listed at all;
         // partial results are kept without a dialog.
-        if (operation.State == OperationState.Failed && crawler.Pages.Length == 0)
+        if (operation.State == 6 && crawler.Pages.Length == 0)
         {
             // The prompt is shown once per bucket: after the user accepts, the bucket name is
             // recorded in StringRegistry, so a repeat of this error goes to the error report
@@ -185,13 +185,13 @@ public partial class MainForm3 : LayoutForm
             ErrorReporter.ShowErrorReport(operation);
         }
 
-        statusPanel.SetLocation(ApiContext.ApiKey);
+        statusPanel.SetPath(ApiContext.ApiKey);
 
         // Focus moves to the content only when its tab is active and the user has not scrolled, so
         // the view position is left alone.
-        if (activityTracker == tabControl.SelectedTab && !contentPanel.Scrolled)
+        if (activityTracker == tabControl.SelectedTab && !contentPanel.HasSelected)
         {
-            activityTracker.FocusContent();
+            activityTracker.Activate();
         }
 
         this.SetViewEnabled(true);
@@ -199,11 +199,11 @@ public partial class MainForm3 : LayoutForm
 
     private void SetMenuItemsEnabled(bool enabled)
     {
-        alertPresenter.SetMenuEnabled(enabled);
+        alertPresenter.SetOptionsEnabled(enabled);
         ContextCopyItem.Enabled = enabled;
         ContextSelectAllItem.Enabled = enabled;
-        accountsEditItem.Enabled = enabled;
-        accountsRemoveItem.Enabled = enabled;
+        tsmFile.Enabled = enabled;
+        tsmRename.Enabled = enabled;
     }
 
     private void SetToolsEnabled(bool enabled)
@@ -212,7 +212,7 @@ public partial class MainForm3 : LayoutForm
         // account selected they stay disabled.
         bool extended = AccountManager.HasSelectedAccount && AccountManager.SelectedAccount.ExtendedBucketFeatures;
 
-        alertPresenter.SetToolsEnabled(enabled);
+        alertPresenter.SetOpenEnabled(enabled);
         ContextDeleteItem.Enabled = enabled;
         ContextFindItem.Enabled = enabled;
         ContextSaveItem.Enabled = enabled;
@@ -232,86 +232,86 @@ public partial class MainForm3 : LayoutForm
         ContextHomeItem.Enabled = enabled;
         ContextLinkMenu.Enabled = enabled && extended;
 
-        bucketsNewItem.Enabled = enabled;
-        bucketsDeleteItem.Enabled = enabled;
-        bucketsRefreshItem.Enabled = enabled;
-        bucketsPropertiesItem.Enabled = enabled;
-        bucketsLoggingItem.Enabled = enabled;
-        bucketsVersioningItem.Enabled = enabled;
-        bucketsCorsItem.Enabled = enabled;
-        bucketsPolicyItem.Enabled = enabled;
-        bucketsLifecycleItem.Enabled = enabled;
-        bucketsWebsiteItem.Enabled = enabled;
-        bucketsTaggingItem.Enabled = enabled;
-        bucketsNotificationsItem.Enabled = enabled;
-        bucketsEncryptionItem.Enabled = enabled;
-        bucketsReplicationItem.Enabled = enabled;
-        bucketsAclItem.Enabled = enabled;
-        bucketsCopyUrlItem.Enabled = enabled;
-        bucketsEditHostItem.Enabled = enabled;
-        bucketsInventoryItem.Enabled = enabled && extended;
-        bucketsAnalyticsItem.Enabled = enabled && extended;
-        bucketsAccelerationItem.Enabled = enabled && extended;
+        tsmRefreshListing.Enabled = enabled;
+        tsmDelete.Enabled = enabled;
+        tsmNew.Enabled = enabled;
+        tsmPermissions.Enabled = enabled;
+        tsmCopyLink.Enabled = enabled;
+        tsmTreeRefreshLevel.Enabled = enabled;
+        tsmRefreshObj.Enabled = enabled;
+        tsmSortObjects.Enabled = enabled;
+        tsmViewObjects.Enabled = enabled;
+        tsmViewFile.Enabled = enabled;
+        tsmEditWith.Enabled = enabled;
+        tsmCopyObject.Enabled = enabled;
+        tsmShareWithFriends.Enabled = enabled;
+        tsmShowObjectHistory.Enabled = enabled;
+        tsmPreSignedUrlDownload.Enabled = enabled;
+        tsmGetMetadata.Enabled = enabled;
+        tsmSetMetadata.Enabled = enabled;
+        tsmTree.Enabled = enabled && extended;
+        tsmInfoCopyListeningUrl.Enabled = enabled && extended;
+        tsmCreateFolder.Enabled = enabled && extended;
         ContextPropertiesItem.Enabled = enabled && extended;
     }
 
     private void SetViewEnabled(bool enabled)
     {
-        footerPanel.SetViewEnabled(enabled);
-        filesUploadItem.Enabled = enabled;
-        filesUploadFolderItem.Enabled = enabled;
-        filesDownloadItem.Enabled = enabled;
-        filesRefreshItem.Enabled = enabled;
-        filesNewFolderItem.Enabled = enabled;
-        toolbarUploadItem.Enabled = enabled;
-        toolbarDownloadItem.Enabled = enabled;
-        viewRefreshItem.Enabled = enabled;
-        viewFilterItem.Enabled = enabled;
-        viewColumnsItem.Enabled = enabled;
+        footerPanel.SetMenuAndThirdButtonsEnabled(enabled);
+        menuItem79.Enabled = enabled;
+        menuItem80.Enabled = enabled;
+        menuItem87.Enabled = enabled;
+        menuItem88.Enabled = enabled;
+        menuItem103.Enabled = enabled;
+        tsmInfoObjectPermmissions.Enabled = enabled;
+        tsmInfoCopyToClipboard.Enabled = enabled;
+        tsmInfoObjectPermissionsResultHttp.Enabled = enabled;
+        tsmInfoObjectPermissionsResultBittorrent.Enabled = enabled;
+        tsmInfoHelp.Enabled = enabled;
 
         // These depend on the listing having items, not on the enabled argument.
         bool hasItems = contentPanel.Items.Count > 0;
-        filesSelectAllItem.Enabled = hasItems;
-        viewExportItem.Enabled = hasItems;
+        menuItem92.Enabled = hasItems;
+        tsmInfoDetailShare.Enabled = hasItems;
     }
 
     private void SetEditItemsEnabled(bool enabled)
     {
         bool extended = AccountManager.HasSelectedAccount && AccountManager.SelectedAccount.ExtendedBucketFeatures;
 
-        footerPanel.SetEditEnabled(enabled);
-        filesDeleteItem.Enabled = enabled;
-        filesRenameItem.Enabled = enabled;
-        filesCopyItem.Enabled = enabled;
-        filesMoveItem.Enabled = enabled;
-        filesPropertiesItem.Enabled = enabled;
-        filesPermissionsItem.Enabled = enabled;
-        filesHeadersItem.Enabled = enabled;
-        filesCopyUrlItem.Enabled = enabled;
-        filesGenerateUrlItem.Enabled = enabled;
+        footerPanel.SetPrimaryButtonsEnabled(enabled);
+        menuItem78.Enabled = enabled;
+        menuItem86.Enabled = enabled;
+        menuItem89.Enabled = enabled;
+        menuItem90.Enabled = enabled;
+        menuItem91.Enabled = enabled;
+        menuItem81.Enabled = enabled;
+        menuItem82.Enabled = enabled;
+        menuItem83.Enabled = enabled;
+        menuItem84.Enabled = enabled;
         // Editing handles one item at a time, so it is disabled while several items are selected.
-        filesEditItem.Enabled = enabled && !ApiContext.HasMultipleSelections;
-        filesOpenItem.Enabled = enabled;
-        filesPreviewItem.Enabled = enabled;
-        filesRestoreItem.Enabled = enabled;
+        menuItem85.Enabled = enabled && !ApiContext.HasMultipleSelections;
+        menuItem93.Enabled = enabled;
+        menuItem96.Enabled = enabled;
+        menuItem99.Enabled = enabled;
         helpMenu.Enabled = enabled && extended;
 
-        toolbarDeleteItem.Enabled = enabled;
-        toolbarRenameItem.Enabled = enabled;
-        toolbarCopyItem.Enabled = enabled;
-        toolbarMoveItem.Enabled = enabled;
-        toolbarPropertiesItem.Enabled = enabled;
-        toolbarPermissionsItem.Enabled = enabled;
-        toolbarHeadersItem.Enabled = enabled;
-        toolbarCopyUrlItem.Enabled = enabled;
-        toolbarGenerateUrlItem.Enabled = enabled;
-        toolbarOpenItem.Enabled = enabled;
-        toolbarEditItem.Enabled = enabled && !ApiContext.HasMultipleSelections;
-        toolbarPreviewItem.Enabled = enabled;
-        toolbarRestoreItem.Enabled = enabled;
-        toolbarVersionsItem.Enabled = enabled;
+        menuItem104.Enabled = enabled;
+        tsmInfoDetailObjectMetadataValue.Enabled = enabled;
+        tsmInfoObjectPermissionsResultS3.Enabled = enabled;
+        tsmInfoRefreshObjectDetail.Enabled = enabled;
+        tsmInfoClearObjectDetail.Enabled = enabled;
+        tsmInfoDetailOpenObjectWith.Enabled = enabled;
+        tsmInfoOption1.Enabled = enabled;
+        tsmInfoOption2.Enabled = enabled;
+        tsmInfoObjectPermmissionsResultId.Enabled = enabled;
+        tsmInfoObjectPermissionsResultAwta.Enabled = enabled;
+        tsmInfoObjectPermissionsResultAwtg.Enabled = enabled && !ApiContext.HasMultipleSelections;
+        tsmInfoObjectHistory.Enabled = enabled;
+        tsmInfoSortObjects.Enabled = enabled;
+        tsmInfoViewObjects.Enabled = enabled;
         viewMenu.Enabled = enabled && extended;
-        toolbarSyncItem.Enabled = enabled;
+        tsmInfoRefreshLevel.Enabled = enabled;
 
         this.SetToolsVisible(enabled);
     }
@@ -321,7 +321,7 @@ public partial class MainForm3 : LayoutForm
     /// </summary>
     private void ClearSession()
     {
-        logView.ClearEntries();
+        logView.ClearNodes();
         contentPanel.ClearItems();
         ApiContext.recentPaths.Clear();
 

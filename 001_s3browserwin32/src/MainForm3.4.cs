@@ -21,7 +21,7 @@ public partial class MainForm3 : LayoutForm {
 		// Status 7 is the success path: the tree and content panel are rebuilt from the task's
 		// items. This cast assumes any operation reaching here with status 7 is a
 		// FeedDownloadTask.
-		if (7 == operation.Status) {
+		if (7 == operation.State) {
 			FeedDownloadTask feedTask = operation as FeedDownloadTask;
 			connectionManager.SetRepository(feedTask.Channel);
 			logView.ClearNodes();
@@ -44,7 +44,7 @@ public partial class MainForm3 : LayoutForm {
 
 		// Credential folder nodes are added on every call, so the tree can have nodes even after a
 		// failed lookup.
-		Credential[] credentials = AccountManager.SelectedAccount.Credentials;
+		Credential[] credentials = AccountManager.SelectedAccount.Headers;
 		for (int i = 0; i < credentials.Length; i++) {
 			logView.AddFolderNode(credentials[i].ToString());
 		}
@@ -53,7 +53,7 @@ public partial class MainForm3 : LayoutForm {
 
 		// The error prompt appears only when status is 6 and nothing at all was added to the tree.
 		// Showing it after EndUpdate makes the tree already reflect the final node count.
-		if (6 == operation.Status && !logView.HasNodes) {
+		if (6 == operation.State && !logView.HasNodes) {
 			// One specific error code offers to pick a folder by URL instead of showing the
 			// generic error report.
 			if (StringTable.Get(62244) == operation.ErrorCode) {
@@ -90,7 +90,7 @@ public partial class MainForm3 : LayoutForm {
 
 		// Only successful searches update the index. Other statuses are ignored without any
 		// message.
-		if (7 != operation.Status) {
+		if (7 != operation.State) {
 			return;
 		}
 
@@ -130,7 +130,7 @@ public partial class MainForm3 : LayoutForm {
 		for (int i = 0; i < servers.Length; i++) {
 			FileItem server = servers[i];
 			// An active server already makes the menus visible, so its Kind is not checked.
-			if (server.IsActive) {
+			if (server.HasSuffix) {
 				hasActive = true;
 				continue;
 			}
@@ -164,7 +164,7 @@ public partial class MainForm3 : LayoutForm {
 		string name = null;
 		// When the endpoint has no cached items, the form opens with a null name.
 		if (null != items && items.Length > 0) {
-			name = items[0].Name;
+			name = items[0].Label;
 		}
 
 		new S3BrowserForm2(name).ShowOrFocus();
@@ -219,13 +219,13 @@ public partial class MainForm3 : LayoutForm {
 		}
 
 		if (1 == items.Length) {
-			return items[0].Name;
+			return items[0].Label;
 		}
 
 		// The picker is labelled with the current endpoint, not with the target being looked up.
 		ItemSelectionForm selectionForm = new ItemSelectionForm(ApiContext.EndpointUrl, items);
 		if (DialogResult.OK == selectionForm.ShowDialog()) {
-			return selectionForm.SelectedItem.Name;
+			return selectionForm.SelectedItem.Label;
 		}
 		return null;
 	}
@@ -377,6 +377,122 @@ public partial class MainForm3 : LayoutForm {
 	private static void OnRefreshAll(object sender, EventArgs e) {
 		AppController.NotifyChanged();
 		AppController.CheckDayChanged();
+	}
+
+	/// <summary>
+	/// Tray open item and left click: the window comes back and the tray icon follows the Persist
+	/// setting again, as it does while the window is visible.
+	/// </summary>
+	private void ToggleWindowState() {
+		Show();
+		WindowState = FormWindowState.Normal;
+		Activate();
+		TrayIcon.Visible = AppSettings.Instance.Persist.BoolValue;
+	}
+
+	private void WireFormEvents() {
+		Resize += SyncTrayState;
+		FormClosing += OnTrayFormClosing;
+	}
+
+	/// <summary>
+	/// AppController.Changed (account switched or added, bucket list changed) can come from a worker
+	/// thread: the title and the whole session are rebuilt on the UI thread.
+	/// </summary>
+	private void RefreshView() {
+		if (InvokeRequired) {
+			BeginInvoke(new AppController.SimpleHandler(RefreshView));
+			return;
+		}
+		CreateMainTopMenu();
+		ClearSession();
+	}
+
+	/// <summary>
+	/// AppController.RaiseMessage: relists the current folder from the given page token, null
+	/// meaning from the top (ClearMessage after an upload, a new folder, the refresh button).
+	/// </summary>
+	private void ShowStatusMessage(string pageToken) {
+		if (InvokeRequired) {
+			BeginInvoke(new AppController.MessageHandler(ShowStatusMessage), new object[] { pageToken });
+			return;
+		}
+		OpenDownload(ApiContext.EndpointUrl, ApiContext.ApiKey, pageToken);
+	}
+
+	/// <summary>
+	/// A newer version was found: a right-aligned entry on the menu bar opens the same help topic
+	/// as the third help item, whose caption and icon it reuses.
+	/// </summary>
+	private void AddRightAlignedMenu() {
+		if (InvokeRequired) {
+			BeginInvoke(new AppController.SimpleHandler(AddRightAlignedMenu));
+			return;
+		}
+		ToolStripMenuItem item = new ToolStripMenuItem(StringTable.a(12855), Resources.Image132);
+		item.Alignment = ToolStripItemAlignment.Right;
+		item.Click += ApplyExtendedModeAgain;
+		MainMenuStrip.Items.Add(item);
+	}
+
+	/// <summary>
+	/// Result of the folder size dialog (AppController.EditItems), shown over the file list in the
+	/// format of the footer summary.
+	/// </summary>
+	private void ShowNotification(int files, long bytes) {
+		viewController.ShowMessage(string.Format(StringTable.Get(13725), files, files == 1 ? "" : StringTable.Get(13711), ByteSizeFormatter.FormatByteSize(bytes, false)), 3000);
+	}
+
+	/// <summary>
+	/// FileFilter2: the download target exists. 1 overwrite, 2 skip, 3 and 4 the same for all files.
+	/// Asked from worker threads, so the dialog is shown through Invoke.
+	/// </summary>
+	private int ShowInputDialog(string file) {
+		if (InvokeRequired) {
+			return (int)Invoke(new FileFilter2.PathResolver(ShowInputDialog), new object[] { file });
+		}
+		ChoiceDialog dialog = new ChoiceDialog(new Size(592, 177));
+		dialog.Message = file;
+		dialog.ShowDialog();
+		return dialog.Choice;
+	}
+
+	/// <summary>
+	/// CallbackFileFilter: an encrypted file needs its password. 1 decrypt with the typed password,
+	/// 2 keep the file encrypted, 3 skip it. Through Invoke, the ref values come back in the array.
+	/// </summary>
+	private void ShowEditDialog(string file, ref int settings, ref bool applyToAll, ref string password) {
+		if (InvokeRequired) {
+			object[] args = new object[] { file, settings, applyToAll, password };
+			Invoke(new CallbackFileFilter.FileDecisionHandler(ShowEditDialog), args);
+			settings = (int)args[1];
+			applyToAll = (bool)args[2];
+			password = (string)args[3];
+			return;
+		}
+		FileSelectionForm dialog = new FileSelectionForm(file);
+		dialog.ShowDialog();
+		settings = dialog.Result;
+		applyToAll = dialog.RememberChecked;
+		password = dialog.EditedPath;
+	}
+
+	private void ShowFilterDialog(string file, ref int settings, ref bool applyToAll, ref string password) {
+		ShowEditDialog(file, ref settings, ref applyToAll, ref password);
+	}
+
+	/// <summary>
+	/// AsyncOperation.ErrorTextRequested: a task needs an MFA code. Cancel leaves it null.
+	/// </summary>
+	private void PromptForText(out string code) {
+		string text = null;
+		Invoke(new MethodInvoker(delegate {
+			InputDialog dialog = new InputDialog();
+			if (DialogResult.OK == dialog.ShowDialog()) {
+				text = dialog.InputText;
+			}
+		}));
+		code = text;
 	}
 
 	private void RunScript(string name) {

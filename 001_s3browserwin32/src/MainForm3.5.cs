@@ -122,7 +122,7 @@ public partial class MainForm3 : LayoutForm
         {
             // The Persist setting controls whether the tray icon is shown while the window is
             // visible.
-            TrayIcon.Visible = AppSettings.Instance.Persist.Value;
+            TrayIcon.Visible = AppSettings.Instance.Persist.BoolValue;
             return;
         }
     }
@@ -147,7 +147,7 @@ public partial class MainForm3 : LayoutForm
         // licence state is refreshed.
         viewMenuItem.Visible =
             LicenseActivator.IsTrial;
-        UpdateLicenseState();
+        CreateMainTopMenu();
     }
 
     /// <summary>
@@ -173,7 +173,7 @@ public partial class MainForm3 : LayoutForm
         // the session is only reloaded.
         if (0 == accountCount)
             ClearSession();
-        ReloadSession();
+        PrepareMenu();
     }
 
     /// <summary>
@@ -188,7 +188,7 @@ public partial class MainForm3 : LayoutForm
         if (DialogResult.OK != result)
             return;
         ClearSession();
-        ReloadSession();
+        PrepareMenu();
     }
 
     private void CloseWindow(object a, EventArgs on) => Close();
@@ -278,7 +278,7 @@ public partial class MainForm3 : LayoutForm
     private void SyncTrayState(object a, EventArgs on)
     {
         var minimizeToTray =
-            AppSettings.Instance.Legacy.Value;
+            AppSettings.Instance.Legacy.BoolValue;
         // Both conditions are needed. Without the setting, minimising behaves as a normal taskbar
         // minimise.
         if (minimizeToTray && FormWindowState.Minimized == WindowState)

@@ -4,7 +4,7 @@ using System.Net;
 using System.Collections.Generic;
 
 /// <summary>
-/// Lists the stored parts of one upload, identified by the ID in Options.cdx, across as many paged
+/// Lists the stored parts of one upload, identified by the ID in Options.UploadUrl, across as many paged
 /// replies as the service returns.
 /// </summary>
 public class ManifestFetcher : ZipJobBase
@@ -26,15 +26,15 @@ public class ManifestFetcher : ZipJobBase
             {
                 return base.Status;
             }
-            return string.Format(StringTable.a(113894),Options.cdx);
+            return string.Format(StringTable.a(113894),Options.UploadUrl);
         }
     }
 
     public ManifestFetcher(string BucketName, string ObjectKey, string Key)
     {
-        fl_ = BucketName;
-        fm_ = ObjectKey;
-        Options.cdx = Key;
+        BucketName = BucketName;
+        ObjectKey = ObjectKey;
+        Options.UploadUrl = Key;
     }
 
     public override bool Do()
@@ -43,15 +43,15 @@ public class ManifestFetcher : ZipJobBase
         {
             return false;
         }
-        if (bww)
+        if (isCancelled)
         {
             return true;
         }
 
         // The upload ID is added as a request parameter, with its handling depending on whether
         // the client signs with Signature Version 4.
-        e(StringTable.a(26799), Options.cdx, ft_.SupportedSignatureVersion == S3Signature.Sig4);
-        z();
+        AddParameterEncoded(StringTable.a(26799), Options.UploadUrl, 1 == ClientConfig.SupportedSignatureVersion);
+        LogStatus();
         _ar = new List<ManifestFile>();
 
         Manifest rr = new Manifest();
@@ -61,14 +61,14 @@ public class ManifestFetcher : ZipJobBase
             // marker given in the previous reply.
             if (!string.IsNullOrEmpty(rr.Download))
             {
-                d(StringTable.a(114446), rr.Download);
+                AddParameter(StringTable.a(114446), rr.Download);
             }
             else
             {
-                ((AsyncOperation)this).f(StringTable.a(114446));
+                ((AsyncOperation)this).RemoveParameter(StringTable.a(114446));
             }
 
-            HttpWebResponse hw = p(GetRequest(StringTable.a(37369)));
+            HttpWebResponse hw = ProcessResponse(GetRequest(StringTable.a(37369)));
             using (hw)
             {
                 using (Stream aaa = hw.GetResponseStream()) 
@@ -85,14 +85,14 @@ public class ManifestFetcher : ZipJobBase
             // hold a partial list.
             if (rr.IsEnabled)
             {
-                if (bww)
+                if (isCancelled)
                 {
                     break;
                 }
             }
         } 
         while (rr.IsEnabled == true);
-        aa(string.Format(StringTable.a(114491), _ar.Count, Options.cdx));
+        SetStatusAndLogInfo(string.Format(StringTable.a(114491), _ar.Count, Options.UploadUrl));
         return true;
     }
     protected override void AssignStatus()

@@ -10,7 +10,7 @@ using Ionic.Zlib;
 
 #endregion
 
-public abstract class TransferTask : FileTransferTask
+public abstract class DownloadTransferTask : FileTransferTask
 {
 	private static readonly string EmptyFileHash = StringTable.Get(99062);
 
@@ -60,7 +60,7 @@ public abstract class TransferTask : FileTransferTask
 		{
 			// A transfer counts as partial when it covers less than the whole object or starts
 			// after byte 0, and then the status shows an inclusive start to end range.
-			return Size < FileInfo.Size || RangeStart > 0L;
+			return TimeoutTicks < FileInfo.Size || RangeStart > 0L;
 		}
 	}
 
@@ -69,8 +69,8 @@ public abstract class TransferTask : FileTransferTask
 		get
 		{
 			if (!IsPartial)
-				return string.Format(StringTable.Get(33431), Size);
-			return string.Format(StringTable.Get(98618), RangeStart, RangeStart + Size - 1L);
+				return string.Format(StringTable.Get(33431), TimeoutTicks);
+			return string.Format(StringTable.Get(98618), RangeStart, RangeStart + TimeoutTicks - 1L);
 		}
 	}
 
@@ -82,21 +82,21 @@ public abstract class TransferTask : FileTransferTask
 			if (status != null)
 				return status;
 			if (IsFinalizing)
-				return string.Format(StringTable.Get(98601), BucketName, Key, string.IsNullOrEmpty(VersionId) ? null : StringTable.Get(98678) + VersionId);
+				return string.Format(StringTable.Get(98601), BucketName, ObjectKey, string.IsNullOrEmpty(RegionName) ? null : StringTable.Get(98678) + RegionName);
 			if (IsPending && !IsComplete)
-				return string.Format(StringTable.Get(98682), BucketName, Key, string.IsNullOrEmpty(VersionId) ? null : StringTable.Get(98678) + VersionId);
+				return string.Format(StringTable.Get(98682), BucketName, ObjectKey, string.IsNullOrEmpty(RegionName) ? null : StringTable.Get(98678) + RegionName);
 			if (!IsPending && IsComplete)
-				return string.Format(StringTable.Get(98717), BucketName, Key, string.IsNullOrEmpty(VersionId) ? null : StringTable.Get(98678) + VersionId);
+				return string.Format(StringTable.Get(98717), BucketName, ObjectKey, string.IsNullOrEmpty(RegionName) ? null : StringTable.Get(98678) + RegionName);
 			if (IsPending && IsComplete)
-				return string.Format(StringTable.Get(98699), BucketName, Key, string.IsNullOrEmpty(VersionId) ? null : StringTable.Get(98678) + VersionId);
+				return string.Format(StringTable.Get(98699), BucketName, ObjectKey, string.IsNullOrEmpty(RegionName) ? null : StringTable.Get(98678) + RegionName);
 			if (IsAborted)
-				return string.Format(StringTable.Get(98771), BucketName, Key, string.IsNullOrEmpty(VersionId) ? null : StringTable.Get(98678) + VersionId);
+				return string.Format(StringTable.Get(98771), BucketName, ObjectKey, string.IsNullOrEmpty(RegionName) ? null : StringTable.Get(98678) + RegionName);
 			object[] array = new object[5];
 			array[0] = BucketName;
-			array[1] = Key;
-			array[2] = string.IsNullOrEmpty(VersionId) ? null : StringTable.Get(98678) + VersionId;
+			array[1] = ObjectKey;
+			array[2] = string.IsNullOrEmpty(RegionName) ? null : StringTable.Get(98678) + RegionName;
 			array[3] = RangeText;
-			array[4] = LocalPath;
+			array[4] = AuxiliaryText;
 			return string.Format(StringTable.Get(98807), array);
 		}
 	}
@@ -110,7 +110,7 @@ public abstract class TransferTask : FileTransferTask
 	{
 		get
 		{
-			return LocalPath + StringTable.Get(98323);
+			return AuxiliaryText + StringTable.Get(98323);
 		}
 	}
 
@@ -121,22 +121,22 @@ public abstract class TransferTask : FileTransferTask
 
 	protected bool VerifyExistingFile(string hash, string path, long size)
 	{
-		if (!AppSettings.Instance.Strict.Enabled)
+		if (!AppSettings.Instance.Strict.BoolValue)
 		{
-			LogMessage(StringTable.Get(98316));
+			LogInfo(StringTable.Get(98316));
 			return true;
 		}
 		if (string.IsNullOrEmpty(hash))
 		{
 			if (AppSettings.Instance.Offset == 1)
 			{
-				ErrorMessage = StringTable.Get(98423);
-				ErrorDetails = StringTable.Get(98407);
+				ErrorCode = StringTable.Get(98423);
+				ErrorMessage = StringTable.Get(98407);
 				return false;
 			}
 			if (AppSettings.Instance.Offset == 0)
 			{
-				LogMessage(StringTable.Get(98433));
+				LogInfo(StringTable.Get(98433));
 				return true;
 			}
 		}
@@ -147,13 +147,13 @@ public abstract class TransferTask : FileTransferTask
 		{
 			if (AppSettings.Instance.Offset == 1)
 			{
-				ErrorMessage = StringTable.Get(98423);
-				ErrorDetails = StringTable.Get(98496);
+				ErrorCode = StringTable.Get(98423);
+				ErrorMessage = StringTable.Get(98496);
 				return false;
 			}
 			if (AppSettings.Instance.Offset == 0)
 			{
-				LogMessage(StringTable.Get(99093));
+				LogInfo(StringTable.Get(99093));
 				return true;
 			}
 		}
@@ -166,15 +166,15 @@ public abstract class TransferTask : FileTransferTask
 			// without reading it.
 			if (size != fileStream.Length)
 			{
-				ErrorMessage = StringTable.Get(99165);
-				ErrorDetails = StringTable.Get(99149);
+				ErrorCode = StringTable.Get(99165);
+				ErrorMessage = StringTable.Get(99149);
 				return false;
 			}
 			string computed = HexConverter.ToHexString(ComputeMd5(fileStream, fileStream.Length));
 			if (computed != hash)
 			{
-				ErrorMessage = StringTable.Get(98423);
-				ErrorDetails = StringTable.Get(99226);
+				ErrorCode = StringTable.Get(98423);
+				ErrorMessage = StringTable.Get(99226);
 				return false;
 			}
 			fileStream.Close();
@@ -184,20 +184,20 @@ public abstract class TransferTask : FileTransferTask
 
 	protected bool ResolveRequest()
 	{
-		HeaderFetchTask fetch = new HeaderFetchTask(BucketName, new FileItem(Key));
-		fetch.Provider = Provider;
-		fetch.VersionId = VersionId;
+		HeaderFetchTask fetch = new HeaderFetchTask(BucketName, new FileItem(ObjectKey));
+		fetch.ClientConfig = ClientConfig;
+		fetch.RegionName = RegionName;
 		bool fetched = WorkerPool.ProcessWithRetry(fetch);
-		if (!fetched || fetch.Size < 0L)
+		if (!fetched || fetch.TimeoutTicks < 0L)
 		{
+			ErrorCode = fetch.ErrorCode;
 			ErrorMessage = fetch.ErrorMessage;
-			ErrorDetails = fetch.ErrorDetails;
 			return false;
 		}
-		Size = fetch.Size;
-		if (!fetch.headers.ContainsKey(BucketItem.RootPrefix))
+		TimeoutTicks = fetch.TimeoutTicks;
+		if (!fetch.headers.ContainsKey(BucketItem.DefaultSeparator))
 			return true;
-		string marker = fetch.headers[BucketItem.RootPrefix];
+		string marker = fetch.headers[BucketItem.DefaultSeparator];
 		ForceCopy = true;
 		// The marker is read by fixed position: character 2 sets ForceMove, and everything from
 		// index 4 on becomes RemoteName. A marker shorter than 4 characters throws here.
@@ -210,11 +210,11 @@ public abstract class TransferTask : FileTransferTask
 		// ignored is passed twice so the two unused outputs share one discarded variable. The
 		// password lands directly in fileFilter.UserPassword, and fileFilter must already be set
 		// at this point.
-		MatchRules(BucketName, Key, ref ignored, ref ignored, ref level, ref fileFilter.UserPassword);
+		MatchRules(BucketName, ObjectKey, ref ignored, ref ignored, ref level, ref fileFilter.UserPassword);
 		if (!CheckFilter())
 		{
-			ErrorMessage = StringTable.Get(99287);
-			ErrorMessage = StringTable.Get(99268);
+			ErrorCode = StringTable.Get(99287);
+			ErrorCode = StringTable.Get(99268);
 			return false;
 		}
 		return true;
@@ -233,7 +233,7 @@ public abstract class TransferTask : FileTransferTask
 				LastError = fileFilter.UserPassword;
 				return true;
 			}
-			if (!fileFilter.DecideFile(Key, ref decision, ref LastError))
+			if (!fileFilter.DecideFile(ObjectKey, ref decision, ref LastError))
 				return false;
 			return IsAccepted(decision, LastError);
 		}
@@ -242,7 +242,7 @@ public abstract class TransferTask : FileTransferTask
 	private bool IsAccepted(int choice, string password)
 	{
 		// Choice 3 cancels the task but still counts as accepted, so the caller proceeds and later
-		// sees IsCancelled. Choice 2 is accepted without a password. Choices 0 and 1 need a
+		// sees isCancelled. Choice 2 is accepted without a password. Choices 0 and 1 need a
 		// non-empty password.
 		if (choice == 3)
 		{
@@ -278,37 +278,66 @@ public abstract class TransferTask : FileTransferTask
 		}
 	}
 
-	protected TransferTask()
+	protected DownloadTransferTask()
 	{
+	}
+
+	/// <summary>
+	/// Unpacks the entry RemoteName of a packed download into target, using the password decided by
+	/// CheckFilter (LastError) when the object is encrypted (ForceMove).
+	/// </summary>
+	protected bool UnpackFile(string source, string target)
+	{
+		try
+		{
+			using (ZipFile zip = ZipFile.Read(source))
+			{
+				zip.ExtractProgress += OnExtractProgress;
+				ZipEntry entry = zip[RemoteName] ?? zip[0];
+				if (ForceMove)
+					entry.Password = LastError;
+				using (FileStream output = LongPathFileSystem.OpenWrite(target))
+					entry.Extract(output);
+			}
+			PendingFileQueue.QueuePath(source);
+			return true;
+		}
+		catch (Exception ex)
+		{
+			ErrorCode = StringTable.Get(99287);
+			ErrorMessage = ex.ToString();
+			LogError(ErrorMessage);
+			return false;
+		}
 	}
 
 	private void OnExtractProgress(object sender, ExtractProgressEventArgs e)
 	{
-		TransferredBytes = e.BytesTransferred;
-		e.Cancel = IsCancelled;
+		StartTicks = e.BytesTransferred;
+		e.Cancel = isCancelled;
 	}
 }
 
-public abstract class HttpFileTransfer : TransferTask
+public abstract class HttpFileTransfer : DownloadTransferTask
 {
 	protected HttpFileTransfer(string bucketName, FileItem item, string localPath)
 	{
 		FileInfo = item;
 		BucketName = bucketName;
-		Key = item.Key;
-		VersionId = item.VersionId;
-		Size = item.Size;
-		LocalPath = LongPathFileSystem.NormalizePath(localPath);
+		ObjectKey = item.Name;
+		RegionName = item.Description;
+		TimeoutTicks = item.Size;
+		AuxiliaryText = LongPathFileSystem.NormalizePath(localPath);
 	}
 
 	public override bool Do()
 	{
 		if (!base.Do())
 			return false;
-		if (IsCancelled)
+		if (isCancelled)
 			return true;
-		RefreshStatus();
-		string directory = LongPathFileSystem.GetDirectoryPath(LocalPath);
+		LogStatus();
+		string directory = LongPathFileSystem.GetDirectoryPath(AuxiliaryText);
 		if (!LongPathFileSystem.DirectoryExists(directory))
 			LongPathFileSystem.EnsureDirectoryExists(directory);
 		HttpWebRequest request = GetRequest(StringTable.Get(37369));
@@ -316,14 +345,14 @@ public abstract class HttpFileTransfer : TransferTask
 		// Rewind up to 1024 bytes of the already-transferred count so the resumed request
 		// re-fetches the tail written before the interruption. For example, 5000 transferred bytes
 		// resume from byte 3976; 300 bytes resume from 0.
-		for (int stepBack = 0; TransferredBytes > 0L && stepBack < 1024; stepBack++)
-			TransferredBytes -= 1L;
+		for (int stepBack = 0; StartTicks > 0L && stepBack < 1024; stepBack++)
+			StartTicks -= 1L;
 		// A Range header is needed both for sub-ranges of the object and for resuming a
 		// whole-object download. The first argument is the absolute offset in the object, while
-		// TransferredBytes is relative to RangeStart.
-		if (IsPartial || TransferredBytes > 0L)
-			SetRange(request, RangeStart + TransferredBytes, Size - TransferredBytes - 1L);
-		using (HttpWebResponse response = GetResponse(request))
+		// StartTicks is relative to RangeStart.
+		if (IsPartial || StartTicks > 0L)
+			SetRange(request, RangeStart + StartTicks, TimeoutTicks - StartTicks - 1L);
+		using (HttpWebResponse response = ProcessResponse(request))
 		{
 			using (ThrottledStream source = new ThrottledStream(response.GetResponseStream(), (long)BufferSize))
 			{
@@ -332,8 +361,8 @@ public abstract class HttpFileTransfer : TransferTask
 					// Preallocating the full length lets a resumed transfer seek past data already
 					// on disk. The temp file always has its final size even before every byte has
 					// arrived.
-					target.SetLength(Size);
-					target.Seek(TransferredBytes, SeekOrigin.Begin);
+					target.SetLength(TimeoutTicks);
+					target.Seek(StartTicks, SeekOrigin.Begin);
 					CopyStream(source, target, false);
 					target.Close();
 				}
@@ -347,9 +376,9 @@ public abstract class HttpFileTransfer : TransferTask
 
 	private string ReadHash(HttpWebResponse response)
 	{
-		if (!AppSettings.Instance.Strict.Enabled)
+		if (!AppSettings.Instance.Strict.BoolValue)
 			return null;
-		string value = response.Headers[BucketItem.DirectoryMarker];
+		string value = response.Headers[BucketItem.DefaultSuffix];
 		if (!string.IsNullOrEmpty(value))
 			return value;
 		return response.Headers[StringTable.Get(36022)].Trim('"');
@@ -361,7 +390,7 @@ public abstract class HttpFileTransfer : TransferTask
 		// If that method is absent, method is null and Invoke throws.
 		MethodInfo method = typeof(WebHeaderCollection).GetMethod(StringTable.Get(99601), BindingFlags.Instance | BindingFlags.NonPublic);
 		string name = StringTable.Get(33060);
-		// The end offset here is position plus count. The callers pass Size minus TransferredBytes
+		// The end offset here is position plus count. The callers pass TimeoutTicks minus StartTicks
 		// minus 1 as count, which makes the end inclusive.
 		string value = string.Format(StringTable.Get(99586), position, position + count);
 		object[] args = new object[2];
@@ -384,34 +413,34 @@ public class FullFileTransfer : HttpFileTransfer
 			return false;
 		if (!ShouldProcess)
 		{
-			LogMessage(string.Format(StringTable.Get(99632), LocalPath));
+			LogInfo(string.Format(StringTable.Get(99632), AuxiliaryText));
 			return true;
 		}
-		if (!HasEnoughDiskSpace(LocalPath, Size))
+		if (!HasEnoughDiskSpace(AuxiliaryText, TimeoutTicks))
 		{
-			ErrorMessage = StringTable.Get(99287);
-			ErrorDetails = StringTable.Get(99668);
-			LogError(ErrorDetails);
+			ErrorCode = StringTable.Get(99287);
+			ErrorMessage = StringTable.Get(99668);
+			LogError(ErrorMessage);
 			return false;
 		}
 		if (!base.Do())
 			return false;
-		if (IsCancelled)
+		if (isCancelled)
 			return true;
 		IsFinalizing = true;
-		RefreshStatus();
+		LogStatus();
 		try
 		{
 			try
 			{
-				if (!VerifyExistingFile(LastFileName, TmpFileName, Size))
-					throw new Exception(string.Format(StringTable.Get(98875), LocalPath));
+				if (!VerifyExistingFile(LastFileName, TmpFileName, TimeoutTicks))
+					throw new Exception(string.Format(StringTable.Get(98875), AuxiliaryText));
 			}
 			catch
 			{
 				// On a failed verification the progress is reset, so a retry downloads from the
 				// start instead of resuming corrupt data.
-				TransferredBytes = 0L;
+				StartTicks = 0L;
 				throw;
 			}
 		}
@@ -419,21 +448,21 @@ public class FullFileTransfer : HttpFileTransfer
 		{
 			IsFinalizing = false;
 		}
-		LogMessage(string.Format(StringTable.Get(98884), LocalPath));
+		LogInfo(string.Format(StringTable.Get(98884), AuxiliaryText));
 		bool result = true;
 		// Marked objects are unpacked into place, while unmarked ones are simply renamed from the
 		// temp file.
 		if (ForceCopy || ForceMove)
-			result = UnpackFile(TmpFileName, LocalPath);
+			result = UnpackFile(TmpFileName, AuxiliaryText);
 		else
-			LongPathFileSystem.MoveFile(TmpFileName, LocalPath);
+			LongPathFileSystem.MoveFile(TmpFileName, AuxiliaryText);
 		object[] array = new object[5];
 		array[0] = BucketName;
-		array[1] = Key;
-		array[2] = string.IsNullOrEmpty(VersionId) ? null : string.Concat(StringTable.Get(98678), VersionId);
+		array[1] = ObjectKey;
+		array[2] = string.IsNullOrEmpty(RegionName) ? null : string.Concat(StringTable.Get(98678), RegionName);
 		array[3] = RangeText;
-		array[4] = LocalPath;
-		LogMessage(string.Format(StringTable.Get(99775), array));
+		array[4] = AuxiliaryText;
+		LogInfo(string.Format(StringTable.Get(99775), array));
 		return result;
 	}
 
@@ -451,7 +480,7 @@ public class RangeFileTransfer : HttpFileTransfer
 	public RangeFileTransfer(string bucketName, FileItem item, string localPath, long start, long length) : base(bucketName, item, localPath)
 	{
 		RangeStart = start;
-		Size = length;
+		TimeoutTicks = length;
 		AssignStatus();
 	}
 
@@ -461,7 +490,7 @@ public class RangeFileTransfer : HttpFileTransfer
 		{
 			// Each range gets its own temp file named by its inclusive byte span, so ranges of one
 			// object do not overwrite each other.
-			return BuildRangeFileName(LocalPath, RangeStart, Size);
+			return BuildRangeFileName(AuxiliaryText, RangeStart, TimeoutTicks);
 		}
 	}
 
@@ -469,14 +498,14 @@ public class RangeFileTransfer : HttpFileTransfer
 	{
 		if (!base.Do())
 			return false;
-		if (IsCancelled)
+		if (isCancelled)
 			return true;
 		object[] array = new object[4];
 		array[0] = RangeText;
 		array[1] = BucketName;
-		array[2] = Key;
-		array[3] = string.IsNullOrEmpty(VersionId) ? null : StringTable.Get(98678) + VersionId;
-		LogSuccess(string.Format(StringTable.Get(99791), array));
+		array[2] = ObjectKey;
+		array[3] = string.IsNullOrEmpty(RegionName) ? null : StringTable.Get(98678) + RegionName;
+		SetStatusAndLogInfo(string.Format(StringTable.Get(99791), array));
 		return true;
 	}
 }

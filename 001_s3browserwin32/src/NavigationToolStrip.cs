@@ -113,13 +113,13 @@ public class NavigationToolStrip : ToolStrip
                     _btnCustomFilter.ToolTipText = "Folders/Files Filter";
                     // The check state starts from the saved setting, and the constructor shows the
                     // text box for the same setting, so the two agree at startup.
-                    _btnCustomFilter.Checked = AppSettings.Instance.Dirty.hb_;
+                    _btnCustomFilter.Checked = AppSettings.Instance.Dirty.BoolValue;
 
                     _btnCustomFilter.Click += delegate(object sender, EventArgs e)
                     {
                         // The setting is written on every toggle, so the chosen view persists.
                         _btnCustomFilter.Checked = !_btnCustomFilter.Checked;
-                        AppSettings.Instance.Dirty.hb_ = _btnCustomFilter.Checked;
+                        AppSettings.Instance.Dirty.BoolValue = _btnCustomFilter.Checked;
 
                         if (_btnCustomFilter.Checked)
                         {
@@ -184,7 +184,7 @@ public class NavigationToolStrip : ToolStrip
         Items.AddRange(ToolStripItems);
         // Shows a disabled root button until the first SetPath call replaces it.
         AppendButton(ApiContext.ApiSuffix, string.Empty).Enabled = false;
-        if (AppSettings.Instance.Dirty.hb_)
+        if (AppSettings.Instance.Dirty.BoolValue)
         {
             ShowFilter();
         }

@@ -180,7 +180,7 @@ public class ObjectBrowserForm2 : LayoutForm
         ShowLoading(null, false);
         // Only SuccessCode counts as success. Any other result code shows the error report and
         // leaves the list empty. Buttons are then enabled as for an empty selection.
-        if (SuccessCode != a.ResultCode)
+        if (SuccessCode != a.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(a, statusLabel);
         }
@@ -191,15 +191,15 @@ public class ObjectBrowserForm2 : LayoutForm
             {
                 CacheItem entry = array[num];
                 ListViewItem listViewItem = new ListViewItem(entry.Name, 0);
-                listViewItem.SubItems.Add(entry.Id);
-                listViewItem.SubItems.Add(entry.Reference);
+                listViewItem.SubItems.Add(entry.Code);
+                listViewItem.SubItems.Add(entry.Extra);
                 entriesListView.Items.Add(listViewItem);
-                if (entry.Reference.StartsWith(StringTable.Get(22374)))
+                if (entry.Extra.StartsWith(StringTable.Get(22374)))
                 {
                     // Only the substring is stored: characters 13 through 24 of the reference, a
                     // fixed span of 12. A matching reference shorter than 25 characters makes
                     // Substring throw. If several entries match, the last one in list order wins.
-                    ownerId = entry.Reference.Substring(13, 12);
+                    ownerId = entry.Extra.Substring(13, 12);
                 }
             }
         }
@@ -249,7 +249,7 @@ public class ObjectBrowserForm2 : LayoutForm
         }
         SetStatus(a.Status);
         ShowLoading(null, false);
-        if (SuccessCode != a.ResultCode)
+        if (SuccessCode != a.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(a, statusLabel);
             return;
@@ -309,7 +309,7 @@ public class ObjectBrowserForm2 : LayoutForm
         }
         SetStatus(a.Status);
         ShowLoading(null, false);
-        if (SuccessCode != a.ResultCode)
+        if (SuccessCode != a.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(a, statusLabel);
             return;
@@ -339,7 +339,7 @@ public class ObjectBrowserForm2 : LayoutForm
             return;
         }
         SetStatus(a.Status);
-        if (SuccessCode != a.ResultCode)
+        if (SuccessCode != a.State)
         {
             // Only this one error code counts as "no profile" and clears the flag. Any other
             // failure shows an error and keeps the previous value of hasProfile.
@@ -392,7 +392,7 @@ public class ObjectBrowserForm2 : LayoutForm
         {
             return;
         }
-        if (SuccessCode != a.ResultCode)
+        if (SuccessCode != a.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(a, statusLabel);
             return;
@@ -428,7 +428,7 @@ public class ObjectBrowserForm2 : LayoutForm
         }
         SetStatus(a.Status);
         ShowLoading(null, false);
-        if (SuccessCode != a.ResultCode)
+        if (SuccessCode != a.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(a, statusLabel);
             return;
@@ -500,7 +500,7 @@ public class ObjectBrowserForm2 : LayoutForm
         }
         SetStatus(a.Status);
         ShowLoading(null, false);
-        if (SuccessCode != a.ResultCode)
+        if (SuccessCode != a.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(a, statusLabel);
             return;

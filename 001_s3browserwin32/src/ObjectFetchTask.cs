@@ -10,27 +10,27 @@ public class ObjectFetchTask : AsyncOperation
 
     public ObjectFetchTask(string name)
     {
-        this.fl_ = name;
-        this.c(StringTable.a(47313));
+        this.BucketName = name;
+        this.AddEmptyParameter(StringTable.a(47313));
         this.AssignStatus();
     }
 
     protected override void AssignStatus()
     {
-        this.Status = string.Format(StringTable.a(103066), (object) this.fl_);
+        this.Status = string.Format(StringTable.a(103066), (object) this.BucketName);
     }
 
     public override bool Do()
     {
         if (false == base.Do())
             return false;
-        if (false == this.bww)
+        if (false == this.isCancelled)
         {
-            // This one fv_ value skips the request, leaving Result unset.
-            if (StringTable.a(7595) != this.fv_)
+            // This one ErrorCode value skips the request, leaving Result unset.
+            if (StringTable.a(7595) != this.ErrorCode)
             {
-                this.z();
-                System.Net.HttpWebResponse response = this.p(this.GetRequest(StringTable.a(37369)));
+                this.LogStatus();
+                System.Net.HttpWebResponse response = this.ProcessResponse(this.GetRequest(StringTable.a(37369)));
                 try
                 {
                     System.IO.Stream responseStream = response.GetResponseStream();
@@ -56,7 +56,7 @@ public class ObjectFetchTask : AsyncOperation
                 }
             }
             // Runs whether or not a fetch took place.
-            this.aa(string.Format(StringTable.a(103072), (object) this.fl_));
+            this.SetStatusAndLogInfo(string.Format(StringTable.a(103072), (object) this.BucketName));
         }
         return true;
     }

@@ -87,7 +87,7 @@ public class ObjectListForm : LayoutForm
             // Sub-item 1 holds the state column filled in OnEntriesLoaded; with no single
             // selection the entry counts as inactive.
             string text = this.entriesListView.SelectedItems[0].SubItems[1].Text;
-            return na.a(21556) == text;
+            return StringTable.a(21556) == text;
         }
     }
 
@@ -146,7 +146,7 @@ public class ObjectListForm : LayoutForm
     private void LoadEntries()
     {
         RecordListLoader loader = new RecordListLoader(this.ownerName);
-        ((AsyncOperation)loader).a += new AsyncOperation.OperationHandler(this.OnEntriesLoaded);
+        ((AsyncOperation)loader).Completed += new AsyncOperation.OperationHandler(this.OnEntriesLoaded);
         Workers.Enqueue(loader);
         this.SetStatus(loader.Status);
         this.SetBusy(true);
@@ -171,7 +171,7 @@ public class ObjectListForm : LayoutForm
         this.SetBusy(flag);
         // Any completion code other than 7 is treated as a failure: the status text stays, the
         // error report is shown, and the list is left as it was.
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, this.statusLabel);
             return;
@@ -190,7 +190,7 @@ public class ObjectListForm : LayoutForm
             listViewItem.SubItems.Add(entry.Category);
             // Entries whose state equals the same string that IsSelectedActive compares against
             // are drawn in normal text, all others in grey.
-            listViewItem.ForeColor = ((na.a(21556) == entry.Category) ? System.Drawing.SystemColors.WindowText : System.Drawing.SystemColors.GrayText);
+            listViewItem.ForeColor = ((StringTable.a(21556) == entry.Category) ? System.Drawing.SystemColors.WindowText : System.Drawing.SystemColors.GrayText);
             this.entriesListView.Items.Add(listViewItem);
             num++;
         }
@@ -201,7 +201,7 @@ public class ObjectListForm : LayoutForm
         // The new state is the inverse of the selected row's state, so the toggle is decided by
         // what the list shows, not by a fresh read.
         kt toggleTask = new kt(new ArticleEntry(this.ownerName, this.SelectedName, !this.IsSelectedActive));
-        toggleTask.a += new AsyncOperation.OperationHandler(this.OnToggled);
+        toggleTask.Completed += new AsyncOperation.OperationHandler(this.OnToggled);
         Workers.Enqueue(toggleTask);
         this.SetStatus(toggleTask.Status);
         this.SetBusy(true);
@@ -221,7 +221,7 @@ public class ObjectListForm : LayoutForm
         // Busy is not cleared here on success because LoadEntries sets it again straight away; on
         // failure the buttons stay disabled.
         this.SetStatus(operation.Status);
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, this.statusLabel);
             return;
@@ -234,7 +234,7 @@ public class ObjectListForm : LayoutForm
     private void AddEntry()
     {
         RecordLoader loader = new RecordLoader(this.ownerName);
-        loader.a += new AsyncOperation.OperationHandler(this.OnEntryAdded);
+        loader.Completed += new AsyncOperation.OperationHandler(this.OnEntryAdded);
         Workers.Enqueue(loader);
         this.SetStatus(loader.Status);
         this.SetBusy(true);
@@ -252,7 +252,7 @@ public class ObjectListForm : LayoutForm
             return;
         }
         this.SetStatus(operation.Status);
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             // Busy is cleared only on failure; on success the modal result dialog blocks until
             // closed and the reload that follows manages the busy state.
@@ -272,7 +272,7 @@ public class ObjectListForm : LayoutForm
         {
             return;
         }
-        string text = na.a(21565);
+        string text = StringTable.a(21565);
         // Nothing is queued unless the user answers Yes.
         if (DialogResult.Yes != MessageBox.Show(text, this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
         {
@@ -289,7 +289,7 @@ public class ObjectListForm : LayoutForm
     private void DeleteEntry(string name)
     {
         ku deleteTask = new ku(new ArticleEntry(this.ownerName, name, true));
-        deleteTask.a += new AsyncOperation.OperationHandler(this.OnEntryDeleted);
+        deleteTask.Completed += new AsyncOperation.OperationHandler(this.OnEntryDeleted);
         Workers.Enqueue(deleteTask);
         this.SetStatus(deleteTask.Status);
         this.SetBusy(true);
@@ -310,7 +310,7 @@ public class ObjectListForm : LayoutForm
         // With several deletes queued, the first completion clears busy and re-enables the buttons
         // while the rest are still pending.
         this.SetBusy(false);
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, this.statusLabel);
             return;
@@ -350,7 +350,7 @@ public class ObjectListForm : LayoutForm
         this.deleteButton.Enabled = this.HasSelection;
         // The toggle caption follows the selected row's state, and falls back to the inactive
         // caption when no single row is selected.
-        this.toggleButton.Text = (this.IsSelectedActive ? na.a(21580) : na.a(50186));
+        this.toggleButton.Text = (this.IsSelectedActive ? StringTable.a(21580) : StringTable.a(50186));
     }
 
     private void closeButton_Click(object sender, System.EventArgs e)
@@ -393,7 +393,7 @@ public class ObjectListForm : LayoutForm
         this.iconPictureBox.Image = s3browser_win32.Properties.Resources.Image124;
         this.iconPictureBox.Location = new System.Drawing.Point(16, 15);
         this.iconPictureBox.Margin = new System.Windows.Forms.Padding(4);
-        this.iconPictureBox.Name = na.a(55111);
+        this.iconPictureBox.Name = StringTable.a(55111);
         this.iconPictureBox.Size = new System.Drawing.Size(48, 48);
         this.iconPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
         this.iconPictureBox.TabIndex = 0;
@@ -401,47 +401,47 @@ public class ObjectListForm : LayoutForm
         this.descriptionLabel.AutoSize = true;
         this.descriptionLabel.Location = new System.Drawing.Point(79, 47);
         this.descriptionLabel.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-        this.descriptionLabel.Name = na.a(55160);
+        this.descriptionLabel.Name = StringTable.a(55160);
         this.descriptionLabel.Size = new System.Drawing.Size(411, 16);
         this.descriptionLabel.TabIndex = 4;
-        this.descriptionLabel.Text = na.a(21641);
+        this.descriptionLabel.Text = StringTable.a(21641);
         this.titleLabel.AutoSize = true;
-        this.titleLabel.Font = new System.Drawing.Font(na.a(43007), 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 204);
+        this.titleLabel.Font = new System.Drawing.Font(StringTable.a(43007), 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 204);
         this.titleLabel.Location = new System.Drawing.Point(79, 15);
         this.titleLabel.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-        this.titleLabel.Name = na.a(53944);
+        this.titleLabel.Name = StringTable.a(53944);
         this.titleLabel.Size = new System.Drawing.Size(162, 16);
         this.titleLabel.TabIndex = 14;
-        this.titleLabel.Text = na.a(21741);
+        this.titleLabel.Text = StringTable.a(21741);
         this.closeButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
         this.closeButton.Image = s3browser_win32.Properties.Resources.Image138;
         this.closeButton.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
         this.closeButton.Location = new System.Drawing.Point(411, 300);
         this.closeButton.Margin = new System.Windows.Forms.Padding(4);
-        this.closeButton.Name = na.a(54150);
+        this.closeButton.Name = StringTable.a(54150);
         this.closeButton.Size = new System.Drawing.Size(153, 36);
         this.closeButton.TabIndex = 3;
-        this.closeButton.Text = na.a(55129);
+        this.closeButton.Text = StringTable.a(55129);
         this.closeButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
         this.closeButton.UseVisualStyleBackColor = true;
         this.closeButton.Click += new System.EventHandler(this.closeButton_Click);
         this.captionLabel.AutoSize = true;
         this.captionLabel.Location = new System.Drawing.Point(13, 97);
         this.captionLabel.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-        this.captionLabel.Name = na.a(21601);
+        this.captionLabel.Name = StringTable.a(21601);
         this.captionLabel.Size = new System.Drawing.Size(155, 16);
         this.captionLabel.TabIndex = 19;
-        this.captionLabel.Text = na.a(21655);
+        this.captionLabel.Text = StringTable.a(21655);
         this.separator.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
         this.separator.Location = new System.Drawing.Point(16, 81);
-        this.separator.Name = na.a(53958);
+        this.separator.Name = StringTable.a(53958);
         this.separator.Size = new System.Drawing.Size(548, 2);
         this.separator.TabIndex = 35;
         this.separator.TabStop = false;
         this.progressPictureBox.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
         this.progressPictureBox.Image = s3browser_win32.Properties.Resources.Image189;
         this.progressPictureBox.Location = new System.Drawing.Point(16, 127);
-        this.progressPictureBox.Name = na.a(54564);
+        this.progressPictureBox.Name = StringTable.a(54564);
         this.progressPictureBox.Size = new System.Drawing.Size(25, 25);
         this.progressPictureBox.TabIndex = 39;
         this.progressPictureBox.TabStop = false;
@@ -451,11 +451,11 @@ public class ObjectListForm : LayoutForm
 			this.statusLabel
 		});
         this.statusStrip.Location = new System.Drawing.Point(0, 349);
-        this.statusStrip.Name = na.a(54222);
+        this.statusStrip.Name = StringTable.a(54222);
         this.statusStrip.Size = new System.Drawing.Size(577, 22);
         this.statusStrip.TabIndex = 42;
-        this.statusStrip.Text = na.a(54222);
-        this.statusLabel.Name = na.a(53890);
+        this.statusStrip.Text = StringTable.a(54222);
+        this.statusLabel.Name = StringTable.a(53890);
         this.statusLabel.Size = new System.Drawing.Size(562, 17);
         this.statusLabel.Spring = true;
         this.statusLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -470,27 +470,27 @@ public class ObjectListForm : LayoutForm
         this.entriesListView.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
         this.entriesListView.HideSelection = false;
         this.entriesListView.Location = new System.Drawing.Point(16, 127);
-        this.entriesListView.Name = na.a(22384);
+        this.entriesListView.Name = StringTable.a(22384);
         this.entriesListView.ShowItemToolTips = true;
         this.entriesListView.Size = new System.Drawing.Size(379, 209);
         this.entriesListView.TabIndex = 43;
         this.entriesListView.UseCompatibleStateImageBehavior = false;
         this.entriesListView.View = System.Windows.Forms.View.Details;
-        this.nameColumnHeader.Name = na.a(22327);
-        this.nameColumnHeader.Text = na.a(22308);
+        this.nameColumnHeader.Name = StringTable.a(22327);
+        this.nameColumnHeader.Text = StringTable.a(22308);
         this.nameColumnHeader.Width = 190;
-        this.stateColumnHeader.Name = na.a(54470);
-        this.stateColumnHeader.Text = na.a(54472);
+        this.stateColumnHeader.Name = StringTable.a(54470);
+        this.stateColumnHeader.Text = StringTable.a(54472);
         this.stateColumnHeader.Width = 98;
         this.addButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
         this.addButton.Image = s3browser_win32.Properties.Resources.Image6;
         this.addButton.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
         this.addButton.Location = new System.Drawing.Point(411, 127);
         this.addButton.Margin = new System.Windows.Forms.Padding(4);
-        this.addButton.Name = na.a(22297);
+        this.addButton.Name = StringTable.a(22297);
         this.addButton.Size = new System.Drawing.Size(153, 36);
         this.addButton.TabIndex = 44;
-        this.addButton.Text = na.a(21617);
+        this.addButton.Text = StringTable.a(21617);
         this.addButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
         this.addButton.UseVisualStyleBackColor = true;
         this.toggleButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
@@ -498,10 +498,10 @@ public class ObjectListForm : LayoutForm
         this.toggleButton.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
         this.toggleButton.Location = new System.Drawing.Point(411, 171);
         this.toggleButton.Margin = new System.Windows.Forms.Padding(4);
-        this.toggleButton.Name = na.a(22364);
+        this.toggleButton.Name = StringTable.a(22364);
         this.toggleButton.Size = new System.Drawing.Size(153, 36);
         this.toggleButton.TabIndex = 45;
-        this.toggleButton.Text = na.a(22340);
+        this.toggleButton.Text = StringTable.a(22340);
         this.toggleButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
         this.toggleButton.UseVisualStyleBackColor = true;
         this.deleteButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
@@ -509,10 +509,10 @@ public class ObjectListForm : LayoutForm
         this.deleteButton.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
         this.deleteButton.Location = new System.Drawing.Point(411, 215);
         this.deleteButton.Margin = new System.Windows.Forms.Padding(4);
-        this.deleteButton.Name = na.a(22314);
+        this.deleteButton.Name = StringTable.a(22314);
         this.deleteButton.Size = new System.Drawing.Size(153, 36);
         this.deleteButton.TabIndex = 46;
-        this.deleteButton.Text = na.a(22275);
+        this.deleteButton.Text = StringTable.a(22275);
         this.deleteButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
         this.deleteButton.UseVisualStyleBackColor = true;
         this.AutoScaleDimensions = new System.Drawing.SizeF(8f, 16f);
@@ -530,11 +530,11 @@ public class ObjectListForm : LayoutForm
         this.Controls.Add(this.titleLabel);
         this.Controls.Add(this.descriptionLabel);
         this.Controls.Add(this.iconPictureBox);
-        this.Font = new System.Drawing.Font(na.a(43007), 9.75f);
+        this.Font = new System.Drawing.Font(StringTable.a(43007), 9.75f);
         this.Margin = new System.Windows.Forms.Padding(4);
-        this.Name = na.a(21749);
+        this.Name = StringTable.a(21749);
         base.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-        this.Text = na.a(21741);
+        this.Text = StringTable.a(21741);
         ((System.ComponentModel.ISupportInitialize)this.iconPictureBox).EndInit();
         ((System.ComponentModel.ISupportInitialize)this.progressPictureBox).EndInit();
         this.statusStrip.ResumeLayout(false);

@@ -197,7 +197,7 @@ internal sealed class ObjectListTab : TabPage
         this.ClearList();
         ListFetchTask task = new ListFetchTask(bucket, key, null);
         task.ResultReceived += new AsyncOperation.OperationHandler(this.OnVersionsReceived);
-        ((AsyncOperation)task).a += new AsyncOperation.OperationHandler(this.OnLoadFinished);
+        ((AsyncOperation)task).Completed += new AsyncOperation.OperationHandler(this.OnLoadFinished);
         this.Pool.Enqueue(task);
         this.SetBusy(task.Status);
     }
@@ -218,7 +218,7 @@ internal sealed class ObjectListTab : TabPage
             return;
         }
         this.SetBusy(a.Status);
-        ItemRecord2[] versions = ((ListFetchTask)a).Result.gq_;
+        ItemRecord2[] versions = ((ListFetchTask)a).Result.Items;
         // totalSize is a long so that many large versions can be summed without overflow. Delete
         // markers carry no size and only raise their own count.
         for (int i = 0; i < versions.Length; ++i)
@@ -227,7 +227,7 @@ internal sealed class ObjectListTab : TabPage
             this.totalSize += version.Size;
             ++this.versionCount;
         }
-        ItemTag[] markers = ((ListFetchTask)a).Result.gs_;
+        ItemTag[] markers = ((ListFetchTask)a).Result.Groups;
         for (int i = 0; i < markers.Length; ++i)
         {
             ++this.deleteMarkerCount;
@@ -251,9 +251,9 @@ internal sealed class ObjectListTab : TabPage
         }
         // Any other status shows the formatted error text in place of the list and hides the
         // spinner. No rows are built in that case.
-        if (7 != a.fj_)
+        if (7 != a.State)
         {
-            string message = string.Format(StringTable.a(31002), a.fv_, a.fw_);
+            string message = string.Format(StringTable.a(31002), a.ErrorCode, a.ErrorMessage);
             this.SetBusy(message);
             this.ProgressPicture.Visible = false;
             return;
@@ -330,7 +330,7 @@ internal sealed class ObjectListTab : TabPage
             }
         }
         FolderBrowserDialog dialog = new FolderBrowserDialog();
-        dialog.SelectedPath = AppSettings.Instance.Language.a;
+        dialog.SelectedPath = AppSettings.Instance.Language.Value;
 
         if (DialogResult.OK != dialog.ShowDialog())
         {
@@ -339,7 +339,7 @@ internal sealed class ObjectListTab : TabPage
 
         // The chosen folder is saved back to the settings, so the next download dialog opens in
         // it.
-        AppSettings.Instance.Language.a = dialog.SelectedPath;
+        AppSettings.Instance.Language.Value = dialog.SelectedPath;
         foreach (ListViewItem item in this.listView.SelectedItems)
         {
             // Header rows and delete markers have no ItemRecord2 Tag. They are logged and skipped,
@@ -432,9 +432,9 @@ internal sealed class ObjectListTab : TabPage
         {
             ItemRecord2 version = item.Tag as ItemRecord2;
             SequenceStep step = new SequenceStep(this.currentBucket, new FileItem(version), this.currentBucket, version.Key);
-            ConnectionManager.TransferHubStore.e.Enqueue(step);
+            ConnectionManager.TransferHubStore.Backup.Enqueue(step);
         }
-        ConnectionManager.TransferHubStore.e.Idle += new WorkerPool.IdleCallback(this.OnPoolIdle);
+        ConnectionManager.TransferHubStore.Backup.Idle += new WorkerPool.IdleCallback(this.OnPoolIdle);
     }
 
     private void EditSelected()
@@ -563,12 +563,12 @@ internal sealed class ObjectListTab : TabPage
             {
                 task = new BulkUploadTask(this.currentBucket, batch.ToArray());
             }
-            ConnectionManager.TransferHubStore.e.Enqueue(task);
+            ConnectionManager.TransferHubStore.Backup.Enqueue(task);
             batch.Clear();
         }
         // This handler is added on each restore or delete. OnPoolIdle removes it again, so the
         // list reloads once per idle event.
-        ConnectionManager.TransferHubStore.e.Idle += new WorkerPool.IdleCallback(this.OnPoolIdle);
+        ConnectionManager.TransferHubStore.Backup.Idle += new WorkerPool.IdleCallback(this.OnPoolIdle);
     }
 
     /// <summary>
@@ -582,7 +582,7 @@ internal sealed class ObjectListTab : TabPage
             this.BeginInvoke(new WorkerPool.IdleCallback(this.OnPoolIdle));
             return;
         }
-        ConnectionManager.TransferHubStore.e.Idle -= new WorkerPool.IdleCallback(this.OnPoolIdle);
+        ConnectionManager.TransferHubStore.Backup.Idle -= new WorkerPool.IdleCallback(this.OnPoolIdle);
         AppController.ClearMessage();
         this.Reload();
     }
@@ -653,7 +653,7 @@ internal sealed class ObjectListTab : TabPage
         {
             this.listView.SelectedItems.Clear();
         }
-        if ((this.Pool.Idle == true) == false)
+        if ((this.Pool.IsIdle == true) == false)
         {
             this.Pool.StopAll();
         }
@@ -688,7 +688,7 @@ internal sealed class ObjectListTab : TabPage
         this.listView.View = System.Windows.Forms.View.Details;
         this.listView.AutoArrange = false;
         this.listView.Sorting = SortOrder.None;
-        this.listView.SmallImageList = IconCache.IconList;
+        this.listView.SmallImageList = IconCache.Icons;
 
         ColumnHeader keyColumn = new ColumnHeader();
         keyColumn.Name = StringTable.a(23729);
@@ -883,7 +883,7 @@ internal sealed class ObjectListTab : TabPage
     private void SelectLatest()
     {
         this.listView.BeginUpdate();
-        if (this.listView.Scrolled == true)
+        if (this.listView.HasSelected == true)
         {
             this.listView.SelectedItems.Clear();
         }
@@ -970,8 +970,8 @@ internal sealed class ObjectListTab : TabPage
     /// </summary>
     private void UpdateButtons()
     {
-        // When listView.Scrolled is false, every selection-based action is turned off.
-        if (this.listView.Scrolled == false)
+        // When listView.HasSelected is false, every selection-based action is turned off.
+        if (this.listView.HasSelected == false)
         {
             this.downloadButton.Enabled = false;
             this.deleteMenuItem.Enabled = false;
@@ -1070,16 +1070,16 @@ internal sealed class ObjectListTab : TabPage
             }
         }
         this.editMenuItem.Visible = archivedSelected;
-        this.fileBrowserMenuItem.Enabled = this.listView.ItemsChanged;
-        this.favoritesMenuItem.Enabled = this.listView.ItemsChanged;
+        this.fileBrowserMenuItem.Enabled = this.listView.HasOneSelected;
+        this.favoritesMenuItem.Enabled = this.listView.HasOneSelected;
         this.restoreButton.Enabled = sameKeySelected == false;
         this.copyToMenuItem.Enabled = sameKeySelected == false;
         this.downloadMenuItem.Enabled = true;
         this.restoreMenuItem.Enabled = sameKeySelected == false;
         this.editMenuItem.Enabled = sameKeySelected == false;
         this.downloadButton.Enabled = true;
-        this.previewMenuItem.Enabled = this.listView.ItemsChanged;
-        this.infoMenuItem.Enabled = this.listView.ItemsChanged;
+        this.previewMenuItem.Enabled = this.listView.HasOneSelected;
+        this.infoMenuItem.Enabled = this.listView.HasOneSelected;
     }
 
     /// <summary>

@@ -4,13 +4,13 @@ using System.IO;
 using System.Text;
 using System.Xml;
 
-public class PageDownloadTask : TransferTask {
+public class PageDownloadTask : DownloadTransferTask {
     /// <summary>
     /// Local file saving private download information.
     /// </summary>
     private string PrivateFileName {
         get {
-            return fo_ + StringTable.a(99356);
+            return AuxiliaryText + StringTable.a(99356);
         }
     }
 
@@ -32,30 +32,30 @@ public class PageDownloadTask : TransferTask {
     /// Create new object
     /// </summary>
     public PageDownloadTask(string location, FileItem util, string localFile, long chunkSize) {
-        fl_ = location;
-        fm_ = util.bye;
+        BucketName = location;
+        ObjectKey = util.Name;
         FileInfo = util;
-        fz_ = util.byh;
-        fo_ = localFile;
+        TimeoutTicks = util.Size;
+        AuxiliaryText = localFile;
         // A part length of zero or less falls back to the configured default.
-        TotalBytes = chunkSize > 0 ? chunkSize : AppSettings.Instance.MaxFileSize.ha_;
+        TotalBytes = chunkSize > 0 ? chunkSize : AppSettings.Instance.MaxFileSize.LongValue;
         AssignStatus();
     }
 
     public override bool Do() {
-        if (!((FileTransferTask)this).ShouldProcess) {
-            x(string.Format(StringTable.a(99632), fo_));
+        if (!this.ShouldProcess) {
+            LogInfo(string.Format(StringTable.a(99632), AuxiliaryText));
             return true;
         }
 
         // Twice the object size is required because the finished parts and the merged temporary
         // file exist on disk at the same time until cleanup.
-        if (!TransferTask.HasEnoughDiskSpace(fo_, fz_ * 2L)) {
-            fv_ = StringTable.a(99287);
-            fw_ = StringTable.a(99396);
-            fw_ += StringTable.a(99355);
-            fw_ += StringTable.a(99519);
-            y(fw_);
+        if (!DownloadTransferTask.HasEnoughDiskSpace(AuxiliaryText, TimeoutTicks * 2L)) {
+            ErrorCode = StringTable.a(99287);
+            ErrorMessage = StringTable.a(99396);
+            ErrorMessage += StringTable.a(99355);
+            ErrorMessage += StringTable.a(99519);
+            LogError(ErrorMessage);
             return false;
         }
 
@@ -66,7 +66,7 @@ public class PageDownloadTask : TransferTask {
             return false;
         }
 
-        if (bww) {
+        if (isCancelled) {
             return true;
         }
 
@@ -77,16 +77,16 @@ public class PageDownloadTask : TransferTask {
                 }
             }
             catch (Exception ex) {
-                y(StringTable.a(99578) + ex.ToString());
+                LogError(StringTable.a(99578) + ex.ToString());
             }
         }
 
         LastFileName = GetUploadID();
         // The part count is the ceiling of size over part length: a 250 MB object with 100 MB
         // parts gives 2 from the division and 1 more for the remainder, so 3 parts.
-        long chunks = FileInfo.byh / TotalBytes;
+        long chunks = FileInfo.Size / TotalBytes;
 
-        if (FileInfo.byh % TotalBytes > 0) {
+        if (FileInfo.Size % TotalBytes > 0) {
             ++chunks;
         }
 
@@ -94,15 +94,15 @@ public class PageDownloadTask : TransferTask {
             long offset = (chunkNumber - 1) * TotalBytes;
             // Only the last part takes the remainder, which is 50 MB in the 250 MB example; every
             // other part is exactly TotalBytes long.
-            long thisChunkSize = (chunkNumber == chunks) ? FileInfo.byh - (chunkNumber - 1) * TotalBytes : TotalBytes;
+            long thisChunkSize = (chunkNumber == chunks) ? FileInfo.Size - (chunkNumber - 1) * TotalBytes : TotalBytes;
 
             // Parts restored by Load are matched on both offset and size, so a resume creates only
             // the missing ones; if the part length has changed since the progress file was
             // written, no restored entry matches and new parts are added alongside the old ones.
             if (!HasRange(offset, thisChunkSize)) {
                 lock (syncRoot) {
-                    RangeFileTransfer tfer = new RangeFileTransfer(fl_, FileInfo, fo_, offset, thisChunkSize);
-                    tfer.ft_ = ft_;
+                    RangeFileTransfer tfer = new RangeFileTransfer(BucketName, FileInfo, AuxiliaryText, offset, thisChunkSize);
+                    tfer.ClientConfig = ClientConfig;
                     items.Add(tfer);
                 }
             }
@@ -114,12 +114,12 @@ public class PageDownloadTask : TransferTask {
 
         lock (syncRoot) {
             foreach (RangeFileTransfer tfer in items) {
-                tfer.ai = this;
+                tfer.parentTask = this;
 
                 // Parts restored as completed are skipped, so their data on disk is reused and not
                 // downloaded again.
-                if (!HasCompletedRange(tfer.Offset, tfer.fz_)) {
-                    ((AsyncOperation)tfer).a += new AsyncOperation.OperationHandler(OnTferCompleted);
+                if (!HasCompletedRange(tfer.Offset, tfer.TimeoutTicks)) {
+                    ((AsyncOperation)tfer).Completed += new AsyncOperation.OperationHandler(OnTferCompleted);
                     ConnectionManager.TransferHubStore.Remote.Enqueue(tfer);
                 }
             }
@@ -145,14 +145,14 @@ public class PageDownloadTask : TransferTask {
         }
 
         lock (syncRoot) {
-            fj_ = 2;
-            Flusher.o(this);
-            x(string.Format(StringTable.a(100150), fo_));
-            Status = string.Format(StringTable.a(100215), fo_);
+            State = 2;
+            Flusher.AddTask(this);
+            LogInfo(string.Format(StringTable.a(100150), AuxiliaryText));
+            Status = string.Format(StringTable.a(100215), AuxiliaryText);
             MergeParts();
-            x(string.Format(StringTable.a(100178), fo_));
+            LogInfo(string.Format(StringTable.a(100178), AuxiliaryText));
 
-            if (bww) {
+            if (isCancelled) {
                 return;
             }
 
@@ -163,19 +163,19 @@ public class PageDownloadTask : TransferTask {
     private void CompleteTransfer() {
         Status = null;
         IsFinalizing = true;
-        z();
+        LogStatus();
 
         try {
             // The merged temporary file is checked against the version tag captured before the
             // parts were fetched; on mismatch every part is marked failed and the temporary file
             // is left where it is.
-            if (!VerifyExistingFile(LastFileName, TmpFileName, FileInfo.byh)) {
-                fv_ = StringTable.a(99287);
-                fw_ = StringTable.a(100197) + fo_;
-                x(fw_);
-                fx_ = 0L;
-                CancelAndComplete(Status, fv_, fw_);
-                fj_ = 6;
+            if (!VerifyExistingFile(LastFileName, TmpFileName, FileInfo.Size)) {
+                ErrorCode = StringTable.a(99287);
+                ErrorMessage = StringTable.a(100197) + AuxiliaryText;
+                LogInfo(ErrorMessage);
+                StartTicks = 0L;
+                CancelAndComplete(Status, ErrorCode, ErrorMessage);
+                State = 6;
                 return;
             }
         }
@@ -183,23 +183,23 @@ public class PageDownloadTask : TransferTask {
             IsFinalizing = false;
         }
 
-        x(string.Format(StringTable.a(98884), fo_));
+        LogInfo(string.Format(StringTable.a(98884), AuxiliaryText));
 
         // A plain rename is used by default; with ForceCopy or ForceMove set, the helper call
         // decides the result, and on failure the parts and progress file are kept.
         if (!ForceCopy && !ForceMove) {
-            LongPathFileSystem.MoveFile(base.TmpFileName, fo_);
+            LongPathFileSystem.MoveFile(base.TmpFileName, AuxiliaryText);
         }
-        else if (!f(base.TmpFileName, fo_)) {
-            fj_ = 6;
+        else if (!UnpackFile(base.TmpFileName, AuxiliaryText)) {
+            State = 6;
             return;
         }
 
         DeletePrivateFile();
         DeleteTempFile();
-        fj_ = 7;
-        string msg = String.Format(StringTable.a(99775), fl_, fm_, (string.IsNullOrEmpty(fn_) ? null : StringTable.a(98678) + fn_), RangeText, fo_);
-        x(msg);
+        State = 7;
+        string msg = String.Format(StringTable.a(99775), BucketName, ObjectKey, (string.IsNullOrEmpty(RegionName) ? null : StringTable.a(98678) + RegionName), RangeText, AuxiliaryText);
+        LogInfo(msg);
     }
 
     /// <summary>
@@ -207,17 +207,17 @@ public class PageDownloadTask : TransferTask {
     /// </summary>
     private void MergeParts() {
         ResetProgress();
-        ((FileTransferTask)this).ProgressTimer.Enabled = true;
+        this.ProgressTimer.Enabled = true;
 
         using (FileStream output = LongPathFileSystem.OpenWrite(TmpFileName)) {
             // The output is pre-sized to the full object length, so each part can be written at
             // its own offset in any order.
-            output.SetLength(FileInfo.byh);
+            output.SetLength(FileInfo.Size);
 
             lock (syncRoot) {
                 foreach (RangeFileTransfer tfer in items) {
                     output.Seek(tfer.Offset, SeekOrigin.Begin);
-                    string partFile = TransferTask.BuildRangeFileName(fo_, tfer.Offset, tfer.fz_);
+                    string partFile = DownloadTransferTask.BuildRangeFileName(AuxiliaryText, tfer.Offset, tfer.TimeoutTicks);
 
                     using (FileStream input = LongPathFileSystem.OpenRead(partFile)) {
                         long partSize = LongPathFileSystem.GetFileSize(partFile);
@@ -228,14 +228,14 @@ public class PageDownloadTask : TransferTask {
                             int read = input.Read(buffer, 0, 65536);
                             output.Write(buffer, 0, read);
                             copied += read;
-                            fx_ += read;
+                            StartTicks += read;
 
                             // The copy stops at the part's file size, and a set cancel flag ends
                             // it after at most one 64 KB buffer.
                             if (copied >= partSize) {
                                 break;
                             }
-                        } while (!bww);
+                        } while (!isCancelled);
 
                         input.Close();
                     }
@@ -246,19 +246,19 @@ public class PageDownloadTask : TransferTask {
         }
 
         ResetProgress();
-        ((FileTransferTask)this).ProgressTimer.Enabled = false;
+        this.ProgressTimer.Enabled = false;
     }
 
     private void CancelAndComplete(string status, string message, string details) {
         lock (syncRoot) {
             foreach (RangeFileTransfer tfer in items) {
-                tfer.fx_ = 0L;
+                tfer.StartTicks = 0L;
                 tfer.Status = status;
-                tfer.fv_ = message;
-                tfer.fw_ = details;
-                tfer.fj_ = 6;
-                tfer.bwl = ConnectionManager.TransferHubStore.Remote;
-                Flusher.o(tfer);
+                tfer.ErrorCode = message;
+                tfer.ErrorMessage = details;
+                tfer.State = 6;
+                tfer.taskQueue = ConnectionManager.TransferHubStore.Remote;
+                Flusher.AddTask(tfer);
             }
         }
     }
@@ -268,7 +268,7 @@ public class PageDownloadTask : TransferTask {
     /// </summary>
     private void Save() {
         // State 5 skips saving, so the progress file keeps whatever it held before.
-        if (5 == fj_) {
+        if (5 == State) {
             return;
         }
 
@@ -311,10 +311,10 @@ public class PageDownloadTask : TransferTask {
         StringBuilder builder = new StringBuilder();
         builder.AppendFormat(StringTable.a(34028), TAG_FILE);
         builder.AppendFormat(StringTable.a(34038), TAG_OFFSET, tfr.Offset);
-        builder.AppendFormat(StringTable.a(34038), TAG_SIZE, tfr.fz_);
+        builder.AppendFormat(StringTable.a(34038), TAG_SIZE, tfr.TimeoutTicks);
         // Only parts in state 7 are written as completed; any other state is stored as unfinished
         // and downloaded again on resume.
-        builder.AppendFormat(StringTable.a(34038), TAG_COMPLETED, 7 == tfr.fj_);
+        builder.AppendFormat(StringTable.a(34038), TAG_COMPLETED, 7 == tfr.State);
         builder.AppendFormat(StringTable.a(34023), TAG_FILE);
         return builder.ToString();
     }
@@ -360,7 +360,7 @@ public class PageDownloadTask : TransferTask {
             foreach (RangeFileTransfer tfer in items) {
                 // Part files and the progress file are queued for deletion and not removed at
                 // once; items is cleared so later saves write an empty part list.
-                PendingFileQueue.QueuePath(TransferTask.BuildRangeFileName(fo_, tfer.Offset, tfer.fz_));
+                PendingFileQueue.QueuePath(DownloadTransferTask.BuildRangeFileName(AuxiliaryText, tfer.Offset, tfer.TimeoutTicks));
             }
 
             items.Clear();
@@ -389,14 +389,14 @@ public class PageDownloadTask : TransferTask {
 
             lock (syncRoot) {
                 foreach (RangeFileTransfer tfer in items) {
-                    flag &= 7 == tfer.fj_;
-                    size += tfer.fz_;
+                    flag &= 7 == tfer.State;
+                    size += tfer.TimeoutTicks;
                 }
             }
 
             // The size sum guards against a part list that does not cover the whole object, so an
             // empty or partial list never counts as complete.
-            return (flag && FileInfo.byh == size);
+            return (flag && FileInfo.Size == size);
         }
     }
 
@@ -411,7 +411,7 @@ public class PageDownloadTask : TransferTask {
                 if (tfer.Offset != start) {
                     continue;
                 }
-                else if (tfer.fz_ != size) {
+                else if (tfer.TimeoutTicks != size) {
                     continue;
                 }
 
@@ -434,10 +434,10 @@ public class PageDownloadTask : TransferTask {
                 if (tfer.Offset != start) {
                     continue;
                 }
-                else if (tfer.fz_ != size) {
+                else if (tfer.TimeoutTicks != size) {
                     continue;
                 }
-                else if (7 != tfer.fj_) {
+                else if (7 != tfer.State) {
                     continue;
                 }
 
@@ -452,24 +452,24 @@ public class PageDownloadTask : TransferTask {
     private string GetUploadID() {
         // Without the strict setting no version tag is captured, so later checks run against a
         // null tag.
-        if (!AppSettings.Instance.Strict.hb_) {
+        if (!AppSettings.Instance.Strict.BoolValue) {
             return null;
         }
         else if (!string.IsNullOrEmpty(LastFileName)) {
             return LastFileName;
         }
 
-        HeaderFetchTask header = new HeaderFetchTask(fl_, new FileItem(fm_));
-        header.ft_ = ft_;
-        header.fn_ = fn_;
+        HeaderFetchTask header = new HeaderFetchTask(BucketName, new FileItem(ObjectKey));
+        header.ClientConfig = ClientConfig;
+        header.RegionName = RegionName;
 
         if (!WorkerPool.ProcessWithRetry(header)) {
-            y(StringTable.a(100250));
+            LogError(StringTable.a(100250));
             return null;
         }
 
-        if (header.headers.ContainsKey(BucketItem.DirectoryMarker)) {
-            return header.headers[BucketItem.DirectoryMarker];
+        if (header.headers.ContainsKey(BucketItem.DefaultSuffix)) {
+            return header.headers[BucketItem.DefaultSuffix];
         }
 
         if (header.headers.ContainsKey(StringTable.a(36022))) {
@@ -500,19 +500,19 @@ public class PageDownloadTask : TransferTask {
             }
 
             foreach (XmlNode node in doc.DocumentElement.ChildNodes) {
-                items.Add(CreatePart(node, fl_, FileInfo, fo_));
+                items.Add(CreatePart(node, BucketName, FileInfo, AuxiliaryText));
             }
         }
     }
 
     private RangeFileTransfer CreatePart(XmlNode node, string location, FileItem util, string localFile) {
         RangeFileTransfer part = new RangeFileTransfer(location, util, localFile, Convert.ToInt64(node[TAG_OFFSET].InnerText), Convert.ToInt64(node[TAG_SIZE].InnerText));
-        part.ft_ = ft_;
+        part.ClientConfig = ClientConfig;
 
         // Only the completed flag is restored; any other state from the earlier run is lost, and
         // those parts are started fresh.
         if (Convert.ToBoolean(node[TAG_COMPLETED].InnerText)) {
-            part.fj_ = 7;
+            part.State = 7;
         }
 
         return part;

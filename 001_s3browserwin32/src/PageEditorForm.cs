@@ -49,8 +49,8 @@ public class PageEditorForm : BaseTaskForm
     private void LoadKeyData(string _Key)
     {
         var _bw = new TextFetchTask(_Key);
-        _bw.a += bw_DoWork;
-        TaskProcessor.h(_bw);
+        _bw.Completed += bw_DoWork;
+        TaskProcessor.Enqueue(_bw);
     }
 
     void bw_DoWork(AsyncOperation e)
@@ -61,7 +61,7 @@ public class PageEditorForm : BaseTaskForm
             BeginInvoke(new AsyncOperation.OperationHandler(bw_DoWork), new object[] { e });
         else
         {
-            switch (e.fj_)
+            switch (e.State)
             {
                 // Status 7 is treated as success; every other status goes to the error reporter
                 // and leaves the dialog open.
@@ -93,7 +93,7 @@ public class PageEditorForm : BaseTaskForm
             BeginInvoke(new AsyncOperation.OperationHandler(bw_DoWork_1), new object[] { e });
         else
         {
-            switch (e.fj_)
+            switch (e.State)
             {
                 case 7:
                     DialogResult = DialogResult.OK;
@@ -111,15 +111,15 @@ public class PageEditorForm : BaseTaskForm
     private void SaveKeyData(string _Key, string _Value)
     {
         var _bw = new UploadBytesTask(_Key, _Value);
-        _bw.a += bw_DoWork_1;
-        TaskProcessor.h(_bw);
+        _bw.Completed += bw_DoWork_1;
+        TaskProcessor.Enqueue(_bw);
     }
 
     private void ClearKeyData(string _Key)
     {
         var _bw = new PingTask(_Key);
-        _bw.a += bw_DoWork_2;
-        TaskProcessor.h(_bw);
+        _bw.Completed += bw_DoWork_2;
+        TaskProcessor.Enqueue(_bw);
     }
 
     void bw_DoWork_2(AsyncOperation e)
@@ -128,7 +128,7 @@ public class PageEditorForm : BaseTaskForm
             BeginInvoke(new AsyncOperation.OperationHandler(bw_DoWork_2), new object[] { e });
         else
         {
-            switch (e.fj_)
+            switch (e.State)
             {
                 case 7:
                     DialogResult = DialogResult.OK;

@@ -3,19 +3,19 @@ using System.Net;
 using System.Text;
 
 /// <summary>
-/// Switches logging off for bucket fl_ by sending the description of an invalid AccountSettings.
+/// Switches logging off for bucket BucketName by sending the description of an invalid AccountSettings.
 /// </summary>
 public class PageRequest : AsyncOperation
 {
 	protected override void AssignStatus()
 	{
-		this.Status = String.Format(StringTable.a(106200), this.fl_);
+		this.Status = String.Format(StringTable.a(106200), this.BucketName);
 	}
 	
 	public PageRequest(string bucket)
 	{
-		this.fl_ = bucket;
-		this.c(StringTable.a(51424));
+		this.BucketName = bucket;
+		this.AddEmptyParameter(StringTable.a(51424));
 		this.AssignStatus();
 	}
 	
@@ -25,11 +25,11 @@ public class PageRequest : AsyncOperation
 		{
 			return false;
 		}
-		if (this.bww)
+		if (this.isCancelled)
 		{
 			return true;
 		}
-		this.z();
+		this.LogStatus();
 		// The body is hashed before sending because the request signature needs its SHA-256 hex
 		// digest, and ContentLength must match the same bytes.
 		byte[] body = Encoding.UTF8.GetBytes(new AccountSettings(false, null, null).Describe());
@@ -40,11 +40,11 @@ public class PageRequest : AsyncOperation
 			stream.Write(body, 0, body.Length);
 			stream.Close();
 		}
-		using (HttpWebResponse response = this.p(request))
+		using (HttpWebResponse response = this.ProcessResponse(request))
 		{
 			response.Close();
 		}
-		this.aa(string.Format(StringTable.a(106235), this.fl_));
+		this.SetStatusAndLogInfo(string.Format(StringTable.a(106235), this.BucketName));
 		return true;
 	}
 }

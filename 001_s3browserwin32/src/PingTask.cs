@@ -5,25 +5,25 @@ public class PingTask : AsyncOperation
 {
     public PingTask(string name)
     {
-        this.fl_ = name;
-        this.c(StringTable.a(26761));
+        this.BucketName = name;
+        this.AddEmptyParameter(StringTable.a(26761));
         this.AssignStatus();
     }
 
     protected override void AssignStatus()
     {
-        this.Status = string.Format(StringTable.a(103178), (object) this.fl_);
+        this.Status = string.Format(StringTable.a(103178), (object) this.BucketName);
     }
 
     public override bool Do()
     {
         if (false == base.Do())
             return false;
-        // A set bww skips the request while Do still returns true.
-        if (false == this.bww)
+        // A set isCancelled skips the request while Do still returns true.
+        if (false == this.isCancelled)
         {
-            this.z();
-            System.Net.HttpWebResponse response = this.p(this.GetRequest(StringTable.a(103211)));
+            this.LogStatus();
+            System.Net.HttpWebResponse response = this.ProcessResponse(this.GetRequest(StringTable.a(103211)));
             try
             {
                 response.Close();
@@ -34,7 +34,7 @@ public class PingTask : AsyncOperation
                     response.Dispose();
             }
             // Reached only when the request completed without throwing.
-            this.aa(string.Format(StringTable.a(103248), (object) this.fl_));
+            this.SetStatusAndLogInfo(string.Format(StringTable.a(103248), (object) this.BucketName));
         }
         return true;
     }

@@ -282,7 +282,7 @@ internal sealed class PreviewTab : TabPage
         currentUrl_ = ApiContext.BuildUrl(ApiContext.EndpointUrl, file);
         ShowTextWhereImage();
 
-        if (file.gm_)
+        if (file.HasSuffix)
         {
             return;
         }
@@ -316,13 +316,13 @@ internal sealed class PreviewTab : TabPage
     {
         // One worker is used; any running transfer is stopped first so an older download cannot
         // finish after the new one and replace its preview.
-        if (!Workers.Idle)
+        if (!Workers.IsIdle)
         {
             Workers.StopAll();
         }
 
         // Files over 10 MB (10 * 1024 * 1024 bytes) are not downloaded; only a message is shown.
-        if (file.byh > 10485760L)
+        if (file.Size > 10485760L)
         {
             ShowTextWhereImage(StringTable.a(17293));
             return;
@@ -330,7 +330,7 @@ internal sealed class PreviewTab : TabPage
 
         // The cache name is the MD5 hash of the file's key, so the same file always maps to the
         // same local path.
-        string localPath = System.IO.Path.Combine(AppSettings.Instance.Directory, Md5Hasher.ComputeMd5Hash(file.bye));
+        string localPath = System.IO.Path.Combine(AppSettings.Instance.Directory, Md5Hasher.ComputeMd5Hash(file.Name));
 
         CallbackFileFilter filter = new CallbackFileFilter();
         filter.ResultCode = 1;
@@ -338,7 +338,7 @@ internal sealed class PreviewTab : TabPage
         FileTransferTask task = new FullFileTransfer(url, file, localPath);
         task.Context = filter;
         // The completion handler runs on the worker thread and marshals itself to the UI thread.
-        task.a += new AsyncOperation.OperationHandler(RefreshPreviewEvent);
+        task.Completed += new AsyncOperation.OperationHandler(RefreshPreviewEvent);
 
         ShowTextWhereImage(task.Status);
 
@@ -357,22 +357,22 @@ internal sealed class PreviewTab : TabPage
 
         // Status 7 is taken as a finished download; any other status shows both result fields as
         // text.
-        if (7 == a.fj_)
+        if (7 == a.State)
         {
             RedrawResource((FullFileTransfer)a);
         }
         else
         {
-            ShowTextWhereImage(StringTable.a(17368) + a.fv_ + StringTable.a(54876) + a.fw_);
+            ShowTextWhereImage(StringTable.a(17368) + a.ErrorCode + StringTable.a(54876) + a.ErrorMessage);
         }
     }
 
     void RedrawResource(FullFileTransfer task)
     {
         // ui
-        if (IsTextFile(task.fo_))
+        if (IsTextFile(task.AuxiliaryText))
         {
-            string preview = System.IO.File.ReadAllText(task.fo_);
+            string preview = System.IO.File.ReadAllText(task.AuxiliaryText);
 
             // Line breaks are replaced only when the text has none of the target form already, so
             // mixed files are left untouched.
@@ -383,13 +383,13 @@ internal sealed class PreviewTab : TabPage
 
             ShowTextWhereImage(preview);
         }
-        else if (IsImageFile(task.fo_))
+        else if (IsImageFile(task.AuxiliaryText))
         {
-            ShowImageFromFile(task.fo_);
+            ShowImageFromFile(task.AuxiliaryText);
         }
         else
         {
-            ShowTextWhereImage(GetHex(System.IO.File.ReadAllBytes(task.fo_)));
+            ShowTextWhereImage(GetHex(System.IO.File.ReadAllBytes(task.AuxiliaryText)));
         }
 
         // cleanup
@@ -397,7 +397,7 @@ internal sealed class PreviewTab : TabPage
         {
             // The cached copy is removed after each preview, so every later view of the file
             // downloads it again.
-            File.Delete(task.fo_);
+            File.Delete(task.AuxiliaryText);
         }
         catch (System.Exception ex)
         {

@@ -23,7 +23,7 @@ internal sealed class Program
         {
             logEntriesHandler = new Logger.LogEntriesHandler(WriteLogEntries);
         }
-        logger.LogDirectory += logEntriesHandler;
+        logger.EntriesLogged += logEntriesHandler;
 
         string machineInfo = null;
         try
@@ -121,7 +121,7 @@ internal sealed class Program
                 Thread.Sleep(500);
             }
             while (!watcher.Done);
-            ConnectionManager.TransferHubStore.Primary.Stop();
+            ConnectionManager.TransferHubStore.Primary.StopAll();
         }
         else
         {
@@ -144,7 +144,7 @@ internal sealed class Program
             Console.WriteLine(StringTable.Get(120363));
             foreach (AsyncOperation operation in failures.Entries)
             {
-                Console.WriteLine(StringTable.Get(120444), operation.Name, operation.Source, operation.Destination, operation.Status, operation.Error);
+                Console.WriteLine(StringTable.Get(120444), operation.BucketName, operation.ObjectKey, operation.AuxiliaryText, operation.Status, operation.ErrorMessage);
             }
         }
 
@@ -212,10 +212,10 @@ internal sealed class Program
                 continue;
             }
 
-            // The answer table is built once on first use and cached in LookupTables.ThirdIndex;
+            // The answer table is built once on first use and cached in LookupTables.EntryIndex;
             // answers are matched exactly and case-sensitively, since the dictionary uses the
             // default comparer.
-            if (LookupTables.ThirdIndex == null)
+            if (LookupTables.EntryIndex == null)
             {
                 Dictionary<string, int> answers = new Dictionary<string, int>(8);
                 answers.Add(StringTable.Get(30539), 0);
@@ -226,11 +226,11 @@ internal sealed class Program
                 answers.Add(StringTable.Get(117029), 5);
                 answers.Add(StringTable.Get(117031), 6);
                 answers.Add(StringTable.Get(117024), 7);
-                LookupTables.ThirdIndex = answers;
+                LookupTables.EntryIndex = answers;
             }
 
             int answerIndex;
-            if (!LookupTables.ThirdIndex.TryGetValue(answer, out answerIndex))
+            if (!LookupTables.EntryIndex.TryGetValue(answer, out answerIndex))
             {
                 continue;
             }

@@ -25,9 +25,9 @@ public class RecordListLoader : SignedApiRequest
 	{
 		if (!base.Do())
 			return false;
-		if (IsCancelled)
+		if (isCancelled)
 			return true;
-		Start();
+		LogStatus();
 		bool truncated = false;
 		string continueToken = null;
 		while (true)
@@ -38,7 +38,7 @@ public class RecordListLoader : SignedApiRequest
 			{
 				q += StringTable.Get(108748) + continueToken;
 			}
-			using (HttpWebResponse resp = GetResponse(GetRequest(StringTable.Get(37369), q)))
+			using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
 			{
 				using (Stream s = resp.GetResponseStream())
 				{
@@ -72,13 +72,13 @@ public class RecordListLoader : SignedApiRequest
 			// Stops on the last page, a cancel, or an empty token, which avoids requesting the
 			// first page again.
 			if (!truncated) { break; }
-			if (IsCancelled) { break; }
+			if (isCancelled) { break; }
 
 			if (String.IsNullOrEmpty(continueToken))
 				break;
 		}
 		// The count comes before the name here, unlike the other list loaders.
-		Log(String.Format(StringTable.Get(109962), this.records.Count, name));
+		SetStatusAndLogInfo(String.Format(StringTable.Get(109962), this.records.Count, name));
 
 		return true;
 	}

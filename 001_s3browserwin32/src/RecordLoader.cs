@@ -22,11 +22,11 @@ public class RecordLoader : SignedApiRequest
 		if (!base.Do())
 			return false;
 		// A cancel before the request returns true with Record left null.
-		if (IsCancelled)
+		if (isCancelled)
 			return true;
-		Start();
+		LogStatus();
 		string q = StringTable.Get(110049) + this.name;
-		using (HttpWebResponse resp = GetResponse(GetRequest(StringTable.Get(37369), q)))
+		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
 		{
 			using (Stream s = resp.GetResponseStream())
 			{
@@ -39,7 +39,7 @@ public class RecordLoader : SignedApiRequest
 					if (node[StringTable.Get(39465)] != null)
 					{
 						this.record = ArticleEntry.FromXml(node[StringTable.Get(39465)]);
-						Log(String.Format(StringTable.Get(109569), name));
+						SetStatusAndLogInfo(String.Format(StringTable.Get(109569), name));
 						// Returning inside the using blocks still disposes the stream and
 						// response.
 						return true;
@@ -51,8 +51,8 @@ public class RecordLoader : SignedApiRequest
 		}
 		// Reached when the reply lacks either element; the caller gets false with Record null and
 		// this result set.
-		ResultState = StringTable.Get(99287);
-		ResultMessage = StringTable.Get(109886);
+		ErrorCode = StringTable.Get(99287);
+		ErrorMessage = StringTable.Get(109886);
 		return false;
 	}
 }

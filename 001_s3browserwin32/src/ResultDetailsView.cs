@@ -46,7 +46,7 @@ public class ResultDetailsView : WizardPage {
             bool isDefault = 0 == record.Mode;
             resultsListView.Items.Clear();
             this.AddRow(StringTable.a(53570), isDefault ? record.Active ? StringTable.a(42811) : StringTable.a(42986) : StringTable.a(42507));
-            this.AddRow(StringTable.a(53618), record.Body is TextSetting ? StringTable.a(53627) + (record.Body as TextSetting).DisplayText + StringTable.a(53602) : record.Body.a);
+            this.AddRow(StringTable.a(53618), record.Body is TextSetting ? StringTable.a(53627) + (record.Body as TextSetting).Text + StringTable.a(53602) : record.Body.a);
             // Only a SizedSetting body adds its enabled, size and offset rows.
             if (record.Body is SizedSetting) {
                 SizedSetting sized = record.Body as SizedSetting;
@@ -83,7 +83,7 @@ public class ResultDetailsView : WizardPage {
     }
     private void Submit(ConfigRecord record) {
         XmlSubmitCommand command = new XmlSubmitCommand(record);
-        ((AsyncOperation)command).a += new AsyncOperation.OperationHandler(this.OnOperationChanged);
+        ((AsyncOperation)command).Completed += new AsyncOperation.OperationHandler(this.OnOperationChanged);
         this.Pool.Enqueue(command);
         // The page is disabled for the whole run and re-enabled in OnOperationChanged; the initial
         // status is shown until the first event arrives.
@@ -100,7 +100,7 @@ public class ResultDetailsView : WizardPage {
             this.SetBusy(false);
             // Only status code 7 closes the page with OK; every other final state shows an error
             // report and leaves the page open, so the user can retry Finish.
-            if (7 == operation.fj_) {
+            if (7 == operation.State) {
                 this.OnCloseRequested(System.Windows.Forms.DialogResult.OK);
             } else {
                 ErrorReporter.ShowErrorReport(operation);

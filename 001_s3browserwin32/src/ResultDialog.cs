@@ -25,10 +25,10 @@ public class ResultDialog : LayoutForm
         // Overrides the designer caption and Compact setting.
         string title = StringTable.Get(21097);
         Text = title;
-        outputBox.Caption = title;
-        outputBox.Compact = false;
-        outputBox.Message = message;
-        outputBox.Details = details;
+        outputBox.SummaryText = title;
+        outputBox.LinkVisible = false;
+        outputBox.NameText = message;
+        outputBox.ValueText = details;
     }
 
     void button1_Click(object sender, EventArgs e)
@@ -52,15 +52,15 @@ public class ResultDialog : LayoutForm
         button1 = new Button();
         SuspendLayout();
 
-        outputBox.Message = "";
+        outputBox.NameText = "";
         outputBox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-        outputBox.Caption = StringTable.Get(21206);
+        outputBox.SummaryText = StringTable.Get(21206);
         outputBox.Font = new Font(StringTable.Get(43007), 9.75f, FontStyle.Regular, GraphicsUnit.Point, (byte)204);
-        outputBox.Compact = true;
+        outputBox.LinkVisible = true;
         outputBox.Location = new Point(13, 13);
         outputBox.Margin = new Padding(4);
         outputBox.Name = StringTable.Get(21158);
-        outputBox.Details = "";
+        outputBox.ValueText = "";
         outputBox.Size = new Size(573, 196);
         outputBox.TabIndex = 0;
 

@@ -20,7 +20,7 @@ public class ResultDownloadTask : AsyncOperation
 
             // The version suffix is added only when a version id exists; a null argument formats
             // as empty.
-            return String.Format(StringTable.a(111727), fl_, fm_, String.IsNullOrEmpty(fn_) ? null : StringTable.a(98678) + fn_);
+            return String.Format(StringTable.a(111727), BucketName, ObjectKey, String.IsNullOrEmpty(RegionName) ? null : StringTable.a(98678) + RegionName);
         }
     }
 
@@ -31,21 +31,21 @@ public class ResultDownloadTask : AsyncOperation
 
     public ResultDownloadTask(String bucketName, FileItem file)
     {
-        fl_ = bucketName;
+        BucketName = bucketName;
 
-        // A null file leaves fm_ and fn_ null, which targets the bucket rather than an object.
+        // A null file leaves ObjectKey and RegionName null, which targets the bucket rather than an object.
         if (null != file)
         {
-            fm_ = file.bye;
-            fn_ = file.g;
+            ObjectKey = file.Name;
+            RegionName = file.Description;
         }
         else
         {
-            fm_ = null;
-            fn_ = null;
+            ObjectKey = null;
+            RegionName = null;
         }
 
-        this.c(StringTable.a(16448));
+        this.AddEmptyParameter(StringTable.a(16448));
     }
 
     public override bool Do()
@@ -53,14 +53,14 @@ public class ResultDownloadTask : AsyncOperation
         if (!base.Do())
             return false;
 
-        if (bww)
+        if (isCancelled)
             return true;
 
-        this.z();
+        this.LogStatus();
 
         HttpWebRequest request = GetRequest(StringTable.a(37369));
 
-        using (HttpWebResponse resp = this.p(request))
+        using (HttpWebResponse resp = this.ProcessResponse(request))
         {
             using (Stream stream = resp.GetResponseStream())
             {
@@ -72,7 +72,7 @@ public class ResultDownloadTask : AsyncOperation
             resp.Close();
         }
 
-        this.aa(String.Format(StringTable.a(111752), fl_, fm_, String.IsNullOrEmpty(fn_) ? null : StringTable.a(98678) + fn_));
+        this.SetStatusAndLogInfo(String.Format(StringTable.a(111752), BucketName, ObjectKey, String.IsNullOrEmpty(RegionName) ? null : StringTable.a(98678) + RegionName));
         return true;
     }
 }

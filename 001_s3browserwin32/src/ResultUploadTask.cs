@@ -15,7 +15,7 @@ public class ResultUploadTask : AsyncOperation
             if (base.Status != null)
                 return base.Status;
 
-            return String.Format(StringTable.a(111828), fl_, fm_, String.IsNullOrEmpty(fn_) ? null : StringTable.a(98678) + fn_);
+            return String.Format(StringTable.a(111828), BucketName, ObjectKey, String.IsNullOrEmpty(RegionName) ? null : StringTable.a(98678) + RegionName);
         }
     }
 
@@ -26,23 +26,23 @@ public class ResultUploadTask : AsyncOperation
 
     public ResultUploadTask(String bucketName, FileItem file, AccessControlPolicy resource)
     {
-        fl_ = bucketName;
+        BucketName = bucketName;
 
-        // A null file leaves fm_ and fn_ null, which targets the bucket rather than an object.
+        // A null file leaves ObjectKey and RegionName null, which targets the bucket rather than an object.
         if (null != file)
         {
-            fm_ = file.bye;
-            fn_ = file.g;
+            ObjectKey = file.Name;
+            RegionName = file.Description;
         }
         else
         {
-            fm_ = null;
-            fn_ = null;
+            ObjectKey = null;
+            RegionName = null;
         }
 
         payload = resource;
 
-        this.c(StringTable.a(16448));
+        this.AddEmptyParameter(StringTable.a(16448));
     }
 
     AccessControlPolicy payload;
@@ -53,10 +53,10 @@ public class ResultUploadTask : AsyncOperation
         if (!base.Do())
             return false;
 
-        if (bww)
+        if (isCancelled)
             return true;
 
-        this.z();
+        this.LogStatus();
 
         // The serialised policy is encoded once so the hashed bytes, the content length and the
         // sent body are identical.
@@ -72,12 +72,12 @@ public class ResultUploadTask : AsyncOperation
             outStream.Close();
         }
 
-        using (HttpWebResponse resp = this.p(request))
+        using (HttpWebResponse resp = this.ProcessResponse(request))
         {
             resp.Close();
         }
 
-        this.aa(String.Format(StringTable.a(111856), fl_, fm_, String.IsNullOrEmpty(fn_) ? null : StringTable.a(98678) + fn_));
+        this.SetStatusAndLogInfo(String.Format(StringTable.a(111856), BucketName, ObjectKey, String.IsNullOrEmpty(RegionName) ? null : StringTable.a(98678) + RegionName));
         return true;
     }
 }

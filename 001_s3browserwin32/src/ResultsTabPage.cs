@@ -90,7 +90,7 @@ public class ResultsTabPage : TabPage
         InitializeComponents();
 
         // Entries from the logger only land in the queue; the timer is what displays them.
-        Logger.Instance.LogDirectory += new Logger.LogEntriesHandler(AddEntries);
+        Logger.Instance.EntriesLogged += new Logger.LogEntriesHandler(AddEntries);
 
         timer = new System.Windows.Forms.Timer();
         timer.Interval = 500;

@@ -10,13 +10,13 @@ public class FileUploadTask : ZipJobBase
 {
 	protected override void AssignStatus()
 	{
-		Status = string.Format(StringTable.a(114244), (object)fl_, (object)fm_, (object)Options.UploadUrl);
+		Status = string.Format(StringTable.a(114244), (object)BucketName, (object)ObjectKey, (object)Options.UploadUrl);
 	}
 
 	public FileUploadTask(string bucketName, string objectKey, string uploadUrl)
 	{
-		fl_ = bucketName;
-		fm_ = objectKey;
+		BucketName = bucketName;
+		ObjectKey = objectKey;
 		Options.UploadUrl = uploadUrl;
 		AssignStatus();
 	}
@@ -28,13 +28,13 @@ public class FileUploadTask : ZipJobBase
 		{
 			return false;
 		}
-		if (!bww)
+		if (!isCancelled)
 		{
-			e(StringTable.a(26799), Options.UploadUrl, 1 == ft_.SupportedSignatureVersion);
-			z();
+			AddParameterEncoded(StringTable.a(26799), Options.UploadUrl, 1 == ClientConfig.SupportedSignatureVersion);
+			LogStatus();
 			try
 			{
-				response = p(GetRequest(StringTable.a(103211)));
+				response = ProcessResponse(GetRequest(StringTable.a(103211)));
 				response.Close();
 			}
 			finally
@@ -44,7 +44,7 @@ public class FileUploadTask : ZipJobBase
 					((IDisposable)response).Dispose();
 				}
 			}
-			aa(string.Format(StringTable.a(114280), fl_, fm_));
+			SetStatusAndLogInfo(string.Format(StringTable.a(114280), BucketName, ObjectKey));
 		}
 		return true;
 	}
@@ -77,19 +77,19 @@ public class ZipArchiveTask : ZipJobBase
 
 	public ZipArchiveTask(string bucketName, string objectKey, string filePath)
 	{
-		fl_ = bucketName;
-		fm_ = objectKey;
+		BucketName = bucketName;
+		ObjectKey = objectKey;
 		FilePath = filePath;
-		fo_ = filePath;
+		AuxiliaryText = filePath;
 		// A failed size lookup is ignored and leaves the size unset; Do reads it again later.
 		try
 		{
-			fz_ = LongPathFileSystem.GetFileSize(filePath);
+			TimeoutTicks = LongPathFileSystem.GetFileSize(filePath);
 		}
 		catch
 		{
 		}
-		DriverCollector.e(fl_, fm_, out IsUpdating, out IsReadOnly, out var _, out string _);
+		DriverCollector.Resolve(BucketName, ObjectKey, out IsUpdating, out IsReadOnly, out var _, out string _);
 		AssignStatus();
 	}
 
@@ -100,7 +100,7 @@ public class ZipArchiveTask : ZipJobBase
 	public override bool Do()
 	{
 		waitingForSlot = true;
-		while (ConnectionManager.TransferHubStore.dp_.a > ConnectionManager.TransferHubStore.dp_.b)
+		while (ConnectionManager.TransferHubStore.Primary.QueuedCount > ConnectionManager.TransferHubStore.Primary.WorkerLimit)
 		{
 			Thread.Sleep(100);
 		}
@@ -109,29 +109,29 @@ public class ZipArchiveTask : ZipJobBase
 		{
 			return false;
 		}
-		if (bww)
+		if (isCancelled)
 		{
 			return true;
 		}
 		// The size is read again because the file may have changed since construction; an empty
 		// file skips the staging step.
-		fz_ = LongPathFileSystem.GetFileSize(FilePath);
-		if (fz_ > 0)
+		TimeoutTicks = LongPathFileSystem.GetFileSize(FilePath);
+		if (TimeoutTicks > 0)
 		{
-			if (!b())
+			if (!ResetCounters())
 			{
 				Reset();
 				return false;
 			}
-			if (bww)
+			if (isCancelled)
 			{
 				return true;
 			}
 			if (NeedsRefresh)
 			{
 				SendEntryInfo();
-				// Staging may rewrite the file at fo_, so its size is taken again.
-				fz_ = LongPathFileSystem.GetFileSize(fo_);
+				// Staging may rewrite the file at AuxiliaryText, so its size is taken again.
+				TimeoutTicks = LongPathFileSystem.GetFileSize(AuxiliaryText);
 			}
 		}
 		return true;
@@ -141,7 +141,7 @@ public class DelayedUploadTask : FileUploadTask
 {
 	protected override void AssignStatus()
 	{
-		Status = string.Format(StringTable.a(114339), (object)fl_, (object)fm_, (object)Options.UploadUrl);
+		Status = string.Format(StringTable.a(114339), (object)BucketName, (object)ObjectKey, (object)Options.UploadUrl);
 	}
 
 	private int delayMilliseconds = 1;
@@ -191,8 +191,8 @@ public class RangedTransferTask : ZipJobBase
 				elapsedTicks,
 				sourceBucket,
 				sourceKey,
-				fl_,
-				fm_
+				BucketName,
+				ObjectKey
 			});
 		}
 	}
@@ -210,12 +210,12 @@ public class RangedTransferTask : ZipJobBase
 		this.rangeEnd = rangeEnd;
 		this.progressBytes = progressBytes;
 		this.elapsedTicks = elapsedTicks;
-		fl_ = bucketName;
-		fm_ = objectKey;
+		BucketName = bucketName;
+		ObjectKey = objectKey;
 		this.extraHeaders = extraHeaders;
-		((AsyncOperation)this).a += OnPartFinished;
+		((AsyncOperation)this).Completed += OnPartFinished;
 		// The range is inclusive at both ends, so bytes 0 to 1048575 give a length of 1048576.
-		fz_ = rangeEnd - rangeStart + 1;
+		TimeoutTicks = rangeEnd - rangeStart + 1;
 	}
 
 	public override bool Do()
@@ -231,8 +231,8 @@ public class RangedTransferTask : ZipJobBase
 			{
 				if (string.IsNullOrEmpty(Options.UploadUrl))
 				{
-					u();
-					options.SetPartState(bwi);
+					FetchAcl();
+					options.SetPartState(parentAcl);
 					StartSession();
 				}
 				else
@@ -259,7 +259,7 @@ public class RangedTransferTask : ZipJobBase
 		}
 		// A part already recorded at this offset and length, for example from the reloaded server
 		// list, is skipped and counts as success.
-		if (options.HasChunk(progressBytes, fz_))
+		if (options.HasChunk(progressBytes, TimeoutTicks))
 		{
 			return true;
 		}
@@ -267,16 +267,16 @@ public class RangedTransferTask : ZipJobBase
 		{
 			return false;
 		}
-		if (bww)
+		if (isCancelled)
 		{
 			return true;
 		}
-		z();
-		h(av, string.Format(StringTable.a(110872), (object)sourceBucket, (object)sourceKey));
-		h(aw, string.Format(StringTable.a(99586), (object)rangeStart, (object)rangeEnd));
-		d(StringTable.a(26877), progressBytes.ToString());
-		e(StringTable.a(26799), Options.UploadUrl, 1 == ft_.SupportedSignatureVersion);
-		HttpWebResponse response = p(GetRequest(StringTable.a(105929)));
+		LogStatus();
+		AddHeaderIfAllowed(TokenHeader, string.Format(StringTable.a(110872), (object)sourceBucket, (object)sourceKey));
+		AddHeaderIfAllowed(SignatureVersionHeader, string.Format(StringTable.a(99586), (object)rangeStart, (object)rangeEnd));
+		AddParameter(StringTable.a(26877), progressBytes.ToString());
+		AddParameterEncoded(StringTable.a(26799), Options.UploadUrl, 1 == ClientConfig.SupportedSignatureVersion);
+		HttpWebResponse response = ProcessResponse(GetRequest(StringTable.a(105929)));
 		try
 		{
 			Stream responseStream = response.GetResponseStream();
@@ -306,7 +306,7 @@ public class RangedTransferTask : ZipJobBase
 				((IDisposable)response).Dispose();
 			}
 		}
-		aa(string.Format(StringTable.a(110848), progressBytes, elapsedTicks, sourceBucket, sourceKey, fl_, fm_));
+		SetStatusAndLogInfo(string.Format(StringTable.a(110848), progressBytes, elapsedTicks, sourceBucket, sourceKey, BucketName, ObjectKey));
 		return true;
 	}
 
@@ -316,22 +316,22 @@ public class RangedTransferTask : ZipJobBase
 	/// </summary>
 	private bool StartSession()
 	{
-		Status = string.Format(StringTable.a(110939), (object)fl_, (object)fm_, (object)ByteSizeFormatter.FormatByteSize(lastUpdateTicks, false));
-		UpdateSubmitter submitter = new UpdateSubmitter(fl_, fm_, null, null, fz_);
-		submitter.ft_ = ft_;
-		submitter.bwi = bwi;
+		Status = string.Format(StringTable.a(110939), (object)BucketName, (object)ObjectKey, (object)ByteSizeFormatter.FormatByteSize(lastUpdateTicks, false));
+		UpdateSubmitter submitter = new UpdateSubmitter(BucketName, ObjectKey, null, null, TimeoutTicks);
+		submitter.ClientConfig = ClientConfig;
+		submitter.parentAcl = parentAcl;
 		if (extraHeaders != null)
 		{
-			submitter.bvx = extraHeaders;
+			submitter.HeaderStore = extraHeaders;
 		}
 		if (!WorkerPool.ProcessWithRetry(submitter))
 		{
-			fv_ = submitter.fv_;
-			fw_ = submitter.fw_;
+			ErrorCode = submitter.ErrorCode;
+			ErrorMessage = submitter.ErrorMessage;
 			return false;
 		}
 		Options.UploadUrl = submitter.Options.UploadUrl;
-		Options.SetPartsFlag(submitter.bwh);
+		Options.SetPartsFlag(submitter.aclInherited);
 		if (ValidationFailed != null)
 		{
 			ValidationFailed(this);
@@ -345,13 +345,13 @@ public class RangedTransferTask : ZipJobBase
 	/// </summary>
 	private ManifestFile[] FetchUploadedParts()
 	{
-		Status = string.Format(StringTable.a(110999), (object)fl_, (object)fm_, (object)Options.UploadUrl);
-		ManifestFetcher fetcher = new ManifestFetcher(fl_, fm_, Options.UploadUrl);
-		fetcher.ft_ = ft_;
+		Status = string.Format(StringTable.a(110999), (object)BucketName, (object)ObjectKey, (object)Options.UploadUrl);
+		ManifestFetcher fetcher = new ManifestFetcher(BucketName, ObjectKey, Options.UploadUrl);
+		fetcher.ClientConfig = ClientConfig;
 		if (!WorkerPool.ProcessWithRetry(fetcher))
 		{
-			fv_ = fetcher.fv_;
-			fw_ = fetcher.fw_;
+			ErrorCode = fetcher.ErrorCode;
+			ErrorMessage = fetcher.ErrorMessage;
 			return new ManifestFile[0];
 		}
 		return fetcher.Items;
@@ -364,7 +364,7 @@ public class RangedTransferTask : ZipJobBase
 	private void OnPartFinished(AsyncOperation operation)
 	{
 		bool completed = false;
-		if (7 != operation.fj_)
+		if (7 != operation.State)
 		{
 			return;
 		}
@@ -375,20 +375,20 @@ public class RangedTransferTask : ZipJobBase
 		{
 			// A nonzero SessionId means another part has already completed this upload, so later
 			// finishers leave it alone.
-			if (options.SessionId > 0 && fs_ != options.SessionId)
+			if (options.SessionId > 0 && TaskId != options.SessionId)
 			{
 				return;
 			}
-			options.AddChunk(new ManifestFile(progressBytes, fz_, part.LastFileName));
+			options.AddChunk(new ManifestFile(progressBytes, TimeoutTicks, part.LastFileName));
 			if (!options.IsFullyUploaded)
 			{
 				return;
 			}
 			// The id is stored under the lock before completing, so a part finishing at the same
 			// time returns early instead of completing twice.
-			options.SessionId = fs_;
-			fj_ = 2;
-			Flusher.o(this);
+			options.SessionId = TaskId;
+			State = 2;
+			Flusher.AddTask(this);
 			completed = true;
 			// Completion is tried up to three times; the state becomes 7 on success and 6 after
 			// three failures.
@@ -404,13 +404,13 @@ public class RangedTransferTask : ZipJobBase
 			}
 			if (completed)
 			{
-				fj_ = 7;
-				bwf = true;
-				w();
+				State = 7;
+				skipAclInherit = true;
+				SaveAcl();
 			}
 			else
 			{
-				fj_ = 6;
+				State = 6;
 			}
 		}
 		finally
@@ -427,10 +427,10 @@ public class RangedTransferTask : ZipJobBase
 	protected bool Reset()
 	{
 		HttpWebRequest httpWebRequest = default(HttpWebRequest);
-		aa(string.Format(StringTable.a(111010), (object)fl_, (object)fm_, (object)Options.UploadUrl));
-		g();
-		l();
-		e(StringTable.a(26799), Options.UploadUrl, 1 == ft_.SupportedSignatureVersion);
+		SetStatusAndLogInfo(string.Format(StringTable.a(111010), (object)BucketName, (object)ObjectKey, (object)Options.UploadUrl));
+		ClearParameters();
+		ClearHeaders();
+		AddParameterEncoded(StringTable.a(26799), Options.UploadUrl, 1 == ClientConfig.SupportedSignatureVersion);
 		try
 		{
 			byte[] bytes = Encoding.UTF8.GetBytes(Options.DescribeChunks());
@@ -450,7 +450,7 @@ public class RangedTransferTask : ZipJobBase
 					((IDisposable)requestStream).Dispose();
 				}
 			}
-			HttpWebResponse httpWebResponse = p(httpWebRequest);
+			HttpWebResponse httpWebResponse = ProcessResponse(httpWebRequest);
 			try
 			{
 				httpWebResponse.Close();
@@ -465,12 +465,12 @@ public class RangedTransferTask : ZipJobBase
 		}
 		catch (Exception ex)
 		{
-			fv_ = StringTable.a(99287);
-			fw_ = string.Format(StringTable.a(111095), (object)fl_, (object)fm_, (object)ex.ToString());
-			y(fw_);
+			ErrorCode = StringTable.a(99287);
+			ErrorMessage = string.Format(StringTable.a(111095), (object)BucketName, (object)ObjectKey, (object)ex.ToString());
+			LogError(ErrorMessage);
 			return false;
 		}
-		aa(string.Format(StringTable.a(110644), (object)fl_, (object)fm_));
+		SetStatusAndLogInfo(string.Format(StringTable.a(110644), (object)BucketName, (object)ObjectKey));
 		if (UploadCompleted != null)
 		{
 			UploadCompleted(this);
@@ -498,12 +498,12 @@ public class ListFetchTask : AsyncOperation
 
 	protected override void AssignStatus()
 	{
-		Status = string.Format(StringTable.a(110663), (object)fl_, (object)prefix);
+		Status = string.Format(StringTable.a(110663), (object)BucketName, (object)prefix);
 	}
 
 	public ListFetchTask(string bucketName, string prefix, string delimiter)
 	{
-		fl_ = bucketName;
+		BucketName = bucketName;
 		this.prefix = prefix;
 		this.delimiter = delimiter;
 		// With a delimiter the prefix gets its folder suffix, so the listing is taken one level
@@ -522,11 +522,11 @@ public class ListFetchTask : AsyncOperation
 		{
 			return false;
 		}
-		if (bww)
+		if (isCancelled)
 		{
 			return true;
 		}
-		z();
+		LogStatus();
 		// The lists are replaced rather than cleared, so arrays already returned by Items or
 		// Entries keep their old contents.
 		records = new List<ItemRecord2>();
@@ -537,41 +537,41 @@ public class ListFetchTask : AsyncOperation
 		// more, or when the task is cancelled.
 		do
 		{
-			aa(string.Format(StringTable.a(110697), (object)fl_, (object)prefix, (object)(++i)));
-			c(StringTable.a(26854));
+			SetStatusAndLogInfo(string.Format(StringTable.a(110697), (object)BucketName, (object)prefix, (object)(++i)));
+			AddEmptyParameter(StringTable.a(26854));
 			if (!string.IsNullOrEmpty(prefix))
 			{
-				d(StringTable.a(105134), prefix);
+				AddParameter(StringTable.a(105134), prefix);
 			}
 			else
 			{
-				f(StringTable.a(105134));
+				RemoveParameter(StringTable.a(105134));
 			}
 			if (!string.IsNullOrEmpty(Result.Version))
 			{
-				d(StringTable.a(113801), Result.Version);
+				AddParameter(StringTable.a(113801), Result.Version);
 			}
 			else
 			{
-				f(StringTable.a(113801));
+				RemoveParameter(StringTable.a(113801));
 			}
 			if (!string.IsNullOrEmpty(Result.Contact))
 			{
-				d(StringTable.a(110781), Result.Contact);
+				AddParameter(StringTable.a(110781), Result.Contact);
 			}
 			else
 			{
-				f(StringTable.a(110781));
+				RemoveParameter(StringTable.a(110781));
 			}
 			if (!string.IsNullOrEmpty(delimiter))
 			{
-				d(StringTable.a(105180), delimiter);
+				AddParameter(StringTable.a(105180), delimiter);
 			}
 			else
 			{
-				f(StringTable.a(105180));
+				RemoveParameter(StringTable.a(105180));
 			}
-			HttpWebResponse httpWebResponse = p(GetRequest(StringTable.a(37369)));
+			HttpWebResponse httpWebResponse = ProcessResponse(GetRequest(StringTable.a(37369)));
 			try
 			{
 				Stream responseStream = httpWebResponse.GetResponseStream();
@@ -604,10 +604,10 @@ public class ListFetchTask : AsyncOperation
 				}
 			}
 		}
-		while (Result.IsPublished && !bww);
+		while (Result.IsPublished && !isCancelled);
 		string text = StringTable.a(110767);
-		object[] args = new object[4] { fl_, prefix, records.Count, tags.Count };
-		aa(string.Format(text, args));
+		object[] args = new object[4] { BucketName, prefix, records.Count, tags.Count };
+		SetStatusAndLogInfo(string.Format(text, args));
 		return true;
 	}
 }

@@ -100,7 +100,7 @@ public class S3BrowserForm2 : LayoutForm
             return;
         }
         // Progress is followed per operation; each started task adds its own subscription.
-        operation.a += OnTaskProgress;
+        operation.Completed += OnTaskProgress;
         SetStatus(operation.Status);
         SetBusy(true);
     }
@@ -198,7 +198,7 @@ public class S3BrowserForm2 : LayoutForm
     private void RefreshEntries()
     {
         var task = new SearchTask();
-        task.a += OnEntriesLoaded;
+        task.Completed += OnEntriesLoaded;
         Workers.Enqueue(task);
         entryList.Items.Clear();
         ResetDetailsView();
@@ -211,16 +211,16 @@ public class S3BrowserForm2 : LayoutForm
             BeginInvoke(new AsyncOperation.OperationHandler(OnEntriesLoaded), new[] { (object)operation });
             return;
         }
-        // The value 7 in fj_ marks a successful operation here; any other value is reported in the
+        // The value 7 in State marks a successful operation here; any other value is reported in the
         // status bar, and the list stays empty.
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
             return;
         }
-        if (!string.IsNullOrEmpty(operation.fv_) && !string.IsNullOrEmpty(operation.fw_))
+        if (!string.IsNullOrEmpty(operation.ErrorCode) && !string.IsNullOrEmpty(operation.ErrorMessage))
         {
-            Browser.SetElementText(StringTable.a(54844), operation.fv_ + StringTable.a(54876) + operation.fw_);
+            Browser.SetElementText(StringTable.a(54844), operation.ErrorCode + StringTable.a(54876) + operation.ErrorMessage);
             // Styling the notice is optional; a missing element or a document that is still
             // loading must not stop the list from being filled.
             try
@@ -234,9 +234,9 @@ public class S3BrowserForm2 : LayoutForm
             catch
             {
             }
-            // This particular fv_ value disables every list-changing button and shows an extra
+            // This particular ErrorCode value disables every list-changing button and shows an extra
             // page element, so the window becomes read-only for the session.
-            if (StringTable.a(54862) == operation.fv_)
+            if (StringTable.a(54862) == operation.ErrorCode)
             {
                 createButton.Enabled = false;
                 editButton.Enabled = false;
@@ -264,7 +264,7 @@ public class S3BrowserForm2 : LayoutForm
     private void LoadSelectedDetail()
     {
         var task = new ItemDetailTask(SelectedEntry);
-        task.a += OnDetailLoaded;
+        task.Completed += OnDetailLoaded;
         Workers.Enqueue(task);
         ResetDetailsView();
     }
@@ -276,7 +276,7 @@ public class S3BrowserForm2 : LayoutForm
             BeginInvoke(new AsyncOperation.OperationHandler(OnDetailLoaded), new[] { (object)operation });
             return;
         }
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
             return;
@@ -287,7 +287,7 @@ public class S3BrowserForm2 : LayoutForm
     private void SaveDetail(ItemDetail detail)
     {
         var task = new ProfileUpdateCommand(detail);
-        task.a += OnDetailSaved;
+        task.Completed += OnDetailSaved;
         Workers.Enqueue(task);
         ResetDetailsView();
     }
@@ -299,7 +299,7 @@ public class S3BrowserForm2 : LayoutForm
             BeginInvoke(new AsyncOperation.OperationHandler(OnDetailSaved), new[] { (object)operation });
             return;
         }
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
             return;
@@ -310,7 +310,7 @@ public class S3BrowserForm2 : LayoutForm
     private void DeleteEntry(CacheItem2 entry)
     {
         var task = new ResourceFetchCommand(entry);
-        task.a += OnEntryDeleted;
+        task.Completed += OnEntryDeleted;
         Workers.Enqueue(task);
     }
 
@@ -321,7 +321,7 @@ public class S3BrowserForm2 : LayoutForm
             BeginInvoke(new AsyncOperation.OperationHandler(OnEntryDeleted), new[] { (object)operation });
             return;
         }
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
         }
@@ -336,12 +336,12 @@ public class S3BrowserForm2 : LayoutForm
     {
         foreach (var entry in items)
         {
-            if (entry.d == enabled)
+            if (entry.IsEnabled == enabled)
             {
                 continue;
             }
             var task = new ItemDetailTask(entry);
-            task.a += OnToggleDetailLoaded;
+            task.Completed += OnToggleDetailLoaded;
             Workers.Enqueue(task);
         }
         // Subscribed after the loop so the refresh fires once the whole batch, including the saves
@@ -381,20 +381,20 @@ public class S3BrowserForm2 : LayoutForm
         // Counts selected rows, then asks once. The MessageBox loop afterwards explains why
         // enabled entries or entries with b set are skipped; only the rest are deleted.
         string format = SelectedEntries.Length > 1 ? StringTable.a(54946) : StringTable.a(54890);
-        string message = string.Format(format, SelectedEntries.Length > 1 ? (object)SelectedEntries.Length : SelectedEntry.cgm);
+        string message = string.Format(format, SelectedEntries.Length > 1 ? (object)SelectedEntries.Length : SelectedEntry.Label);
         if (DialogResult.Yes != MessageBox.Show(message, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
         {
             return;
         }
         foreach (var entry in SelectedEntries)
         {
-            if (entry.d)
+            if (entry.IsEnabled)
             {
-                MessageBox.Show(string.Format(StringTable.a(55013), entry.cgm), Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(string.Format(StringTable.a(55013), entry.Label), Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             else if (((BaseEntry)entry).b)
             {
-                MessageBox.Show(string.Format(StringTable.a(51513), entry.cgm), Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(string.Format(StringTable.a(51513), entry.Label), Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             else
             {
@@ -422,7 +422,7 @@ public class S3BrowserForm2 : LayoutForm
             }
             return;
         }
-        string message = string.Format(SelectedEntries.Length > 1 ? StringTable.a(51625) : StringTable.a(51605), SelectedEntries.Length > 1 ? (object)SelectedEntries.Length : SelectedEntry.cgm);
+        string message = string.Format(SelectedEntries.Length > 1 ? StringTable.a(51625) : StringTable.a(51605), SelectedEntries.Length > 1 ? (object)SelectedEntries.Length : SelectedEntry.Label);
         if (DialogResult.Yes != MessageBox.Show(message, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
         {
             return;
@@ -431,13 +431,13 @@ public class S3BrowserForm2 : LayoutForm
         {
             // The entry's f type selects the flow: text settings go to StartRename, and the rest
             // open a modal dialog per entry. The list is then refreshed once.
-            if (entry.f is TextSetting)
+            if (entry.Content is TextSetting)
             {
-                AppController.StartRename(entry.cgm, (entry.f as TextSetting).DisplayText);
+                AppController.StartRename(entry.Label, (entry.Content as TextSetting).Text);
             }
             else
             {
-                new ImportDialog(entry.cgm).ShowDialog();
+                new ImportDialog(entry.Label).ShowDialog();
             }
         }
         RefreshEntries();
@@ -502,21 +502,21 @@ public class S3BrowserForm2 : LayoutForm
         Browser.SetElementText(StringTable.a(51232), ((BaseEntry)detail).a);
         // Only kinds 0 and 1 have an icon; for any other kind the icon element keeps the
         // template's value.
-        if (detail.cgk == 0)
+        if (detail.cgo == 0)
         {
             Browser.SetElementValue(StringTable.a(51280), KindZeroIconData);
         }
-        else if (1 == detail.cgk)
+        else if (1 == detail.cgo)
         {
             Browser.SetElementValue(StringTable.a(51280), KindOneIconData);
         }
         Browser.SetElementText(StringTable.a(51276), detail.d);
-        Browser.SetElementText(StringTable.a(51312), detail.cgl);
+        Browser.SetElementText(StringTable.a(51312), detail.cgp);
         // Parses with the current culture, so the stored timestamp must be in a format
         // DateTime.Parse accepts, or an exception is thrown.
         Browser.SetElementText(StringTable.a(51326), DateTime.Parse(detail.b).ToString());
-        Browser.SetElementVisible(StringTable.a(51308), 0 == detail.cgk);
-        if (detail.cgk == 0)
+        Browser.SetElementVisible(StringTable.a(51308), 0 == detail.cgo);
+        if (detail.cgo == 0)
         {
             Browser.SetElementText(StringTable.a(51341), detail.c.ToString());
         }
@@ -615,7 +615,7 @@ public class S3BrowserForm2 : LayoutForm
             row.SubItems[2].Text = detail.d;
             row.SubItems[3].Text = detail.f.Title;
             row.SubItems[4].Text = detail.f.Body.a;
-            row.SubItems[5].Text = detail.cgl;
+            row.SubItems[5].Text = detail.cgp;
             row.SubItems[6].Text = detail.f.Visible ? StringTable.a(34607) : StringTable.a(34596);
             row.SubItems[7].Text = DateTime.Parse(detail.b).ToString();
             row.ForeColor = ((BaseEntry)detail).b ? Color.Blue : detail.f.Visible ? SystemColors.WindowText : Color.Gray;
@@ -624,10 +624,10 @@ public class S3BrowserForm2 : LayoutForm
         // Matching stops at the first entry whose id matches.
         foreach (var entry in entries)
         {
-            if (entry.cgm == detail.a)
+            if (entry.Label == detail.a)
             {
-                entry.d = detail.f.Visible;
-                entry.cgl = detail.cgl;
+                entry.IsEnabled = detail.f.Visible;
+                entry.cgp = detail.cgp;
                 break;
             }
         }
@@ -638,18 +638,18 @@ public class S3BrowserForm2 : LayoutForm
     private void AddEntry(CacheItem2 entry)
     {
         var row = new ListViewItem(((BaseEntry)entry).a);
-        row.SubItems.Add(entry.cgm);
-        row.SubItems.Add(entry.c);
-        row.SubItems.Add(entry.e);
-        row.SubItems.Add(entry.f.a);
-        row.SubItems.Add(entry.cgl);
-        row.SubItems.Add(entry.d ? StringTable.a(34607) : StringTable.a(34596));
-        row.SubItems.Add(DateTime.Parse(entry.b).ToString());
-        row.ForeColor = ((BaseEntry)entry).b ? Color.Blue : entry.d ? SystemColors.WindowText : Color.Gray;
+        row.SubItems.Add(entry.Label);
+        row.SubItems.Add(entry.Title);
+        row.SubItems.Add(entry.Description);
+        row.SubItems.Add(entry.Content.a);
+        row.SubItems.Add(entry.cgp);
+        row.SubItems.Add(entry.IsEnabled ? StringTable.a(34607) : StringTable.a(34596));
+        row.SubItems.Add(DateTime.Parse(entry.Id).ToString());
+        row.ForeColor = ((BaseEntry)entry).b ? Color.Blue : entry.IsEnabled ? SystemColors.WindowText : Color.Gray;
         // Restores the previous selection across refreshes; the matching row is selected as it is
         // added.
-        row.Selected = selectedId == entry.cgm;
-        row.ImageIndex = entry.cgk != 0 ? 1 : 0;
+        row.Selected = selectedId == entry.Label;
+        row.ImageIndex = entry.cgo != 0 ? 1 : 0;
         entryList.Items.Add(row);
     }
 
@@ -674,7 +674,7 @@ public class S3BrowserForm2 : LayoutForm
             var id = entryList.SelectedItems[0].SubItems[1].Text;
             foreach (var item in entries)
             {
-                if (id == item.cgm)
+                if (id == item.Label)
                 {
                     return item;
                 }
@@ -697,7 +697,7 @@ public class S3BrowserForm2 : LayoutForm
                 string id = item.SubItems[1].Text;
                 foreach (CacheItem2 entry in entries)
                 {
-                    if (id == entry.cgm)
+                    if (id == entry.Label)
                     {
                        selected.Add(entry);
                     }                    
@@ -713,7 +713,7 @@ public class S3BrowserForm2 : LayoutForm
         {
             foreach (var entry in SelectedEntries)
             {
-                if (!entry.d)
+                if (!entry.IsEnabled)
                 {
                     return false;
                 }
@@ -728,7 +728,7 @@ public class S3BrowserForm2 : LayoutForm
         {
             foreach (var entry in SelectedEntries)
             {
-                if (entry.d)
+                if (entry.IsEnabled)
                 {
                     return false;
                 }
@@ -743,7 +743,7 @@ public class S3BrowserForm2 : LayoutForm
         {
             foreach (var item in SelectedEntries)
             {
-                if (1 == item.cgk)
+                if (1 == item.cgo)
                 {
                     return false;
                 }
@@ -756,7 +756,7 @@ public class S3BrowserForm2 : LayoutForm
     {
         if (SelectedEntry != null)
         {
-            new S3BrowserForm(SelectedEntry.cgm).ShowDialog();
+            new S3BrowserForm(SelectedEntry.Label).ShowDialog();
         }
     }
 
@@ -892,11 +892,11 @@ public class S3BrowserForm2 : LayoutForm
     public static DialogResult ShowSettings()
     {
         var wizard = new WizardForm();
-        wizard.HeaderImage = Resources.Image32;
+        wizard.IconImage = Resources.Image32;
         wizard.Text = StringTable.a(52662);
         wizard.HelpUrl = AppStrings.Message35;
         var settings = new ConfigRecord(0);
-        wizard.LoadPages(new WizardPage[]
+        wizard.SetPages(new WizardPage[]
         {
             new ChoicePage(settings),
             new ServerSelectionForm(ApiContext.recentPaths.ToArray(), ApiContext.EndpointUrl, settings),
@@ -1235,14 +1235,14 @@ public class S3BrowserForm2 : LayoutForm
     {
         if (HasSingleSelection)
         {
-            selectedId = SelectedEntry.cgm;
+            selectedId = SelectedEntry.Label;
             LoadSelectedDetail();
         }
         editButton.Enabled = HasSingleSelection;
         editMenuItem.Enabled = HasSingleSelection;
         // Evaluated only when HasSingleSelection is true, so SelectedEntry is not null at that
         // point.
-        invalidationsMenuItem.Enabled = HasSingleSelection && 0 == SelectedEntry.cgk;
+        invalidationsMenuItem.Enabled = HasSingleSelection && 0 == SelectedEntry.cgo;
         invalidateMenuItem.Enabled = HasSelection && NoSelectedOfKindOne;
         deleteButton.Enabled = HasSelection;
         deleteMenuItem.Enabled = HasSelection;

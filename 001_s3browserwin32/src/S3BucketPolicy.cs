@@ -11,13 +11,13 @@ public class ContentFetchTask : AsyncOperation
 
     protected override void AssignStatus()
     {
-        Status = String.Format(StringTable.Get(100421), SourceKey);
+        Status = String.Format(StringTable.Get(100421), BucketName);
     }
 
     public ContentFetchTask(String key)
     {
-        SourceKey = key;
-        SetSubresource(StringTable.Get(27408));
+        BucketName = key;
+        AddEmptyParameter(StringTable.Get(27408));
         AssignStatus();
     }
 
@@ -32,17 +32,17 @@ public class ContentFetchTask : AsyncOperation
             return false;
         }
 
-        if (InExplorerMode)
+        if (isCancelled)
         {
             return true;
         }
 
-        // When Owner equals this table entry, no request is made, Content stays null and the task
+        // When ErrorCode equals this table entry, no request is made, Content stays null and the task
         // still completes.
-        if (StringTable.Get(100463) != Owner)
+        if (StringTable.Get(100463) != ErrorCode)
         {
-            Init();
-            using (var response = GetResponse(GetRequest("GET")))
+            LogStatus();
+            using (var response = ProcessResponse(GetRequest("GET")))
             {
                 using (var stream = response.GetResponseStream())
                 {
@@ -58,7 +58,7 @@ public class ContentFetchTask : AsyncOperation
             }
         }
 
-        Complete(String.Format(StringTable.Get(100487), SourceKey));
+        SetStatusAndLogInfo(String.Format(StringTable.Get(100487), BucketName));
         return true;
     }
 }
@@ -72,14 +72,14 @@ public class ContentPostTask : AsyncOperation
 
     protected override void AssignStatus()
     {
-        Status = String.Format(StringTable.Get(100569), SourceKey);
+        Status = String.Format(StringTable.Get(100569), BucketName);
     }
 
     public ContentPostTask(String key, String content)
     {
-        SourceKey = key;
+        BucketName = key;
         this.content = content;
-        SetSubresource(StringTable.Get(27408));
+        AddEmptyParameter(StringTable.Get(27408));
         AssignStatus();
     }
 
@@ -90,16 +90,16 @@ public class ContentPostTask : AsyncOperation
             return false;
         }
 
-        if (InExplorerMode)
+        if (isCancelled)
         {
             return true;
         }
 
-        Init();
+        LogStatus();
         // The same byte array feeds the payload, the SHA-256 hash in the signature and the body,
         // so the three must stay in step.
         var data = System.Text.Encoding.UTF8.GetBytes(content);
-        SetPayload(data);
+        SetContentMd5Header(data);
         var request = GetRequest("PUT", SignatureHelper.HexSha256Bytes(data));
         // Set before opening the request stream so the exact body length is sent.
         request.ContentLength = data.Length;
@@ -108,10 +108,10 @@ public class ContentPostTask : AsyncOperation
             w.Close();
             w.Dispose();
         }
-        using (var response = GetResponse(request)) {
+        using (var response = ProcessResponse(request)) {
             response.Close();
         }
-        Complete(String.Format(StringTable.Get(100588), SourceKey));
+        SetStatusAndLogInfo(String.Format(StringTable.Get(100588), BucketName));
         return true;
     }
 }
@@ -123,13 +123,13 @@ public class ResourceProbeTask : AsyncOperation
 {
     protected override void AssignStatus()
     {
-        Status = String.Format(StringTable.Get(101159), SourceKey);
+        Status = String.Format(StringTable.Get(101159), BucketName);
     }
 
     public ResourceProbeTask(String key)
     {
-        SourceKey = key;
-        SetSubresource(StringTable.Get(27408));
+        BucketName = key;
+        AddEmptyParameter(StringTable.Get(27408));
         AssignStatus();
     }
 
@@ -140,18 +140,18 @@ public class ResourceProbeTask : AsyncOperation
             return false;
         }
 
-        if (InExplorerMode)
+        if (isCancelled)
         {
             return true;
         }
 
-        Init();
-        using (var response = GetResponse(GetRequest("DELETE")))
+        LogStatus();
+        using (var response = ProcessResponse(GetRequest("DELETE")))
         {
             response.Close();
         }
 
-        Complete(String.Format(StringTable.Get(101192), SourceKey));
+        SetStatusAndLogInfo(String.Format(StringTable.Get(101192), BucketName));
         return true;
     }
 }

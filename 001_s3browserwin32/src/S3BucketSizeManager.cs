@@ -13,13 +13,13 @@ public class SettingFetchTask : AsyncOperation
 
     protected override void AssignStatus()
     {
-        Status = String.Format(StringTable.Get(101047), SourceKey);
+        Status = String.Format(StringTable.Get(101047), BucketName);
     }
 
     public SettingFetchTask(String key)
     {
-        SourceKey = key;
-        SetSubresource(StringTable.Get(26814));
+        BucketName = key;
+        AddEmptyParameter(StringTable.Get(26814));
         AssignStatus();
     }
 
@@ -30,13 +30,13 @@ public class SettingFetchTask : AsyncOperation
             return false;
         }
 
-        if (InExplorerMode)
+        if (isCancelled)
         {
             return true;
         }
 
-        Init();
-        using (var response = GetResponse(GetRequest("GET")))
+        LogStatus();
+        using (var response = ProcessResponse(GetRequest("GET")))
         {
             using (var stream = response.GetResponseStream())
             {
@@ -49,7 +49,7 @@ public class SettingFetchTask : AsyncOperation
         }
 
         // Setting is non-null here only because Load either returns an object or throws.
-        Complete(String.Format(StringTable.Get(101069), SourceKey, ToggleSetting.Label(Setting.Value)));
+        SetStatusAndLogInfo(String.Format(StringTable.Get(101069), BucketName, ToggleSetting.Label(Setting.Value)));
         return true;
     }
 }
@@ -69,14 +69,14 @@ public class SettingUploadTask : AsyncOperation
     protected override void AssignStatus()
     {
         // Called from the constructor, so a null setting throws before the task can run.
-        Status = String.Format(StringTable.Get(101677), SourceKey, ToggleSetting.Label(setting.Value));
+        Status = String.Format(StringTable.Get(101677), BucketName, ToggleSetting.Label(setting.Value));
     }
 
     public SettingUploadTask(String key, ToggleSetting setting)
     {
-        SourceKey = key;
+        BucketName = key;
         this.setting = setting;
-        SetSubresource(StringTable.Get(26814));
+        AddEmptyParameter(StringTable.Get(26814));
         AssignStatus();
     }
 
@@ -87,12 +87,12 @@ public class SettingUploadTask : AsyncOperation
             return false;
         }
 
-        if (InExplorerMode)
+        if (isCancelled)
         {
             return true;
         }
 
-        Init();
+        LogStatus();
         // The hashed bytes and the written body are the same array, keeping the signature
         // consistent with the upload.
         var data = System.Text.Encoding.UTF8.GetBytes(setting.Describe());
@@ -103,10 +103,10 @@ public class SettingUploadTask : AsyncOperation
             w.Close();
             w.Dispose();
         }
-        using (var response = GetResponse(request)) {
+        using (var response = ProcessResponse(request)) {
             response.Close();
         }
-        Complete(String.Format(StringTable.Get(101789), SourceKey));
+        SetStatusAndLogInfo(String.Format(StringTable.Get(101789), BucketName));
         return true;
     }
 }

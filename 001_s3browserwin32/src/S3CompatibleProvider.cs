@@ -4,7 +4,7 @@ using Ionic.Zip;
 using Newtonsoft.Json;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using s3browser_crypto;
+
 using System.Web;
 
 /// <summary>

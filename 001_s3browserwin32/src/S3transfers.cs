@@ -8,7 +8,7 @@ public class FileFilter2 : FilterContext
     protected virtual bool IsFileExists(StorageProvider _account, string bucket, string key, string local_file)
     {
         TokenValidator op = new TokenValidator(bucket, key);
-        op.ft_ = _account;
+        op.ClientConfig = _account;
 
         // A failed request is logged and treated as a missing file, so the caller goes ahead with
         // the transfer.

@@ -28,22 +28,22 @@ public class SearchTask : AsyncOperation
 		{
 			return false;
 		}
-		if (bww)
+		if (isCancelled)
 		{
 			return true;
 		}
-		z();
+		LogStatus();
 		// Both lists are fetched in turn and results concatenated; a failure in either discards
 		// everything and returns false.
 		ListFetchTask2 firstList = new ListFetchTask2(0);
-		firstList.ft_ = ft_;
+		firstList.ClientConfig = ClientConfig;
 		if (!WorkerPool.ProcessWithRetry(firstList))
 		{
-			fv_ = firstList.fv_;
-			fw_ = firstList.fw_;
+			ErrorCode = firstList.ErrorCode;
+			ErrorMessage = firstList.ErrorMessage;
 			// For these two error codes the whole operation stops instead of only this task
 			// failing.
-			if (StringTable.a(54862) == fv_ || StringTable.a(62244) == fv_)
+			if (StringTable.a(54862) == ErrorCode || StringTable.a(62244) == ErrorCode)
 			{
 				Stop();
 			}
@@ -51,28 +51,28 @@ public class SearchTask : AsyncOperation
 		}
 		resultList.AddRange(firstList.Items);
 		ListFetchTask2 secondList = new ListFetchTask2(1);
-		secondList.ft_ = ft_;
+		secondList.ClientConfig = ClientConfig;
 		if (!WorkerPool.ProcessWithRetry(secondList))
 		{
-			fv_ = secondList.fv_;
-			fw_ = secondList.fw_;
-			if (StringTable.a(54862) == fv_ || StringTable.a(62244) == fv_)
+			ErrorCode = secondList.ErrorCode;
+			ErrorMessage = secondList.ErrorMessage;
+			if (StringTable.a(54862) == ErrorCode || StringTable.a(62244) == ErrorCode)
 			{
 				Stop();
 			}
 			return false;
 		}
 		resultList.AddRange(secondList.Items);
-		aa(string.Format(StringTable.a(122766), firstList.Items.Length, secondList.Items.Length));
+		SetStatusAndLogInfo(string.Format(StringTable.a(122766), firstList.Items.Length, secondList.Items.Length));
 		return true;
 	}
 
 	public override void Finally()
 	{
 		// The same two error codes set the final state to 7 before base cleanup runs.
-		if (StringTable.a(54862) == fv_ || StringTable.a(62244) == fv_)
+		if (StringTable.a(54862) == ErrorCode || StringTable.a(62244) == ErrorCode)
 		{
-			fj_ = 7;
+			State = 7;
 		}
 		base.Finally();
 	}

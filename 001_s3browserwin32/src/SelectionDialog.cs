@@ -30,11 +30,25 @@ public class SelectionDialog : BaseTaskForm
     private HoverLinkLabel lblHelp;
     private SunkenBorderControl lblSeparator;
 
+    public SelectionDialog(string bucketName)
+        : base(new Size(565, 436))
+    {
+        InitializeComponent();
+        this.bucketName = bucketName;
+        RestoreSizeAndPosition();
+
+        BindToGuiEvents();
+        InitGuiControls();
+        // The current settings are loaded on Shown, once the window handle exists for the
+        // callback's BeginInvoke.
+        Shown += (sender, args) => StartLoad(this.bucketName);
+    }
+
     private void StartLoad(string bucketName)
     {
         LoadRequest request = new LoadRequest(bucketName);
-        request.a += OnLoadCompleted;
-        TaskProcessor.h(request);
+        request.Completed += OnLoadCompleted;
+        TaskProcessor.Enqueue(request);
     }
 
     private void OnLoadCompleted(AsyncOperation operation)
@@ -49,7 +63,7 @@ public class SelectionDialog : BaseTaskForm
 
         // Any status other than 7 is reported in the status bar and leaves the dialog open with
         // its current values.
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
             return;
@@ -73,8 +87,8 @@ public class SelectionDialog : BaseTaskForm
     private void StartReset(string bucketName)
     {
         PageRequest request = new PageRequest(bucketName);
-        request.a += OnResetCompleted;
-        TaskProcessor.h(request);
+        request.Completed += OnResetCompleted;
+        TaskProcessor.Enqueue(request);
     }
 
     private void OnResetCompleted(AsyncOperation operation)
@@ -85,7 +99,7 @@ public class SelectionDialog : BaseTaskForm
             return;
         }
 
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
             return;
@@ -98,8 +112,8 @@ public class SelectionDialog : BaseTaskForm
     private void StartUpload(string bucketName, AccountSettings newSettings)
     {
         UploadRequest request = new UploadRequest(bucketName, newSettings);
-        request.a += OnUploadCompleted;
-        TaskProcessor.h(request);
+        request.Completed += OnUploadCompleted;
+        TaskProcessor.Enqueue(request);
     }
 
     private void OnUploadCompleted(AsyncOperation operation)
@@ -110,7 +124,7 @@ public class SelectionDialog : BaseTaskForm
             return;
         }
 
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
             return;
@@ -119,7 +133,7 @@ public class SelectionDialog : BaseTaskForm
         var uploadResult = operation as UploadRequest;
         // The change is announced to the application only when the upload reports it completed;
         // the dialog closes as OK either way.
-        if (uploadResult.Completed)
+        if (uploadResult.IsSucceeded)
         {
             AppController.RaiseChanged();
         }

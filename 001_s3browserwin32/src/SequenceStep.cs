@@ -15,7 +15,7 @@ public class SequenceStep : ExtendedNode
     {
       if (base.Status != null)
         return base.Status;
-      return string.Format(StringTable.a(112442), (object) this.cez, (object) this.cfa.bye, (object) this.fl_, (object) this.fm_);
+      return string.Format(StringTable.a(112442), (object) this.JobId, (object) this.Spec.Name, (object) this.BucketName, (object) this.ObjectKey);
     }
   }
 
@@ -30,27 +30,27 @@ public class SequenceStep : ExtendedNode
   }
 
   /// <summary>
-  /// Returns true at once when bww is set, so the step does no work and reports success.
+  /// Returns true at once when isCancelled is set, so the step does no work and reports success.
   /// </summary>
   public override bool Do()
   {
-    if (this.bww)
+    if (this.isCancelled)
       return true;
-    BucketItem[] items = this.a();
+    BucketItem[] items = this.UpdateAverageSpeed();
     foreach (BucketItem item in items)
-      this.j(item);
+      this.AddHeader(item);
     if (!base.Do())
       return false;
-    if (this.cey)
+    if (this.Split)
     {
       // The handler is attached only after base.Do() has run; the loop then polls every 100 ms and
       // has no timeout, so it waits until OnOperationCompleted runs.
-      this.cex = (AsyncOperation.OperationHandler) Delegate.Combine((Delegate) this.cex, (Delegate) new AsyncOperation.OperationHandler(this.OnOperationCompleted));
+      this.Completed2 = (AsyncOperation.OperationHandler) Delegate.Combine((Delegate) this.Completed2, (Delegate) new AsyncOperation.OperationHandler(this.OnOperationCompleted));
       while (!this.completed)
         Thread.Sleep(100);
       return true;
     }
-    this.aa(string.Format(StringTable.a(112449), (object) this.cez, (object) this.cfa.bye, (object) this.fl_, (object) this.fm_));
+    this.SetStatusAndLogInfo(string.Format(StringTable.a(112449), (object) this.JobId, (object) this.Spec.Name, (object) this.BucketName, (object) this.ObjectKey));
     return true;
   }
 

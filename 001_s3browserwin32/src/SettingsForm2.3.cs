@@ -115,12 +115,12 @@ partial class SettingsForm2 : LayoutForm {
 		// Must follow both assignments above, because the enabled state depends on the check box.
 		UpdateThreadsState();
 		connectionCheckBox.Checked = AppSettings.Instance.Sandboxed.BoolValue;
-		serverTextBox.Text = AppSettings.Instance.ProxyHost.Changed;
-		keyTextBox.Text = AppSettings.Instance.ClientId.Changed;
-		passwordTextBox.Text = AppSettings.Instance.ClientSecret.Changed;
+		serverTextBox.Text = AppSettings.Instance.ProxyHost.Value;
+		keyTextBox.Text = AppSettings.Instance.ClientId.Value;
+		passwordTextBox.Text = AppSettings.Instance.ClientSecret.Value;
 		portUpDown.Value = AppSettings.Instance.ServerPort.IntValue;
 		credentialsCheckBox.Checked = AppSettings.Instance.Silent.BoolValue;
-		pinTextBox.Text = AppSettings.Instance.Token.Changed;
+		pinTextBox.Text = AppSettings.Instance.Token.Value;
 		// Runs after every account field is set, since it reads both check boxes.
 		UpdateAccountState();
 
@@ -227,12 +227,12 @@ partial class SettingsForm2 : LayoutForm {
 		AppSettings.Instance.UseCustomThreadCount.BoolValue = threadCountCheckBox.Checked;
 		AppSettings.Instance.ThreadCount.IntValue = (int)threadCountUpDown.Value;
 		AppSettings.Instance.Sandboxed.BoolValue = connectionCheckBox.Checked;
-		AppSettings.Instance.ProxyHost.Changed = serverTextBox.Text;
-		AppSettings.Instance.ClientId.Changed = keyTextBox.Text;
-		AppSettings.Instance.ClientSecret.Changed = passwordTextBox.Text;
+		AppSettings.Instance.ProxyHost.Value = serverTextBox.Text;
+		AppSettings.Instance.ClientId.Value = keyTextBox.Text;
+		AppSettings.Instance.ClientSecret.Value = passwordTextBox.Text;
 		AppSettings.Instance.ServerPort.IntValue = (int)portUpDown.Value;
 		AppSettings.Instance.Silent.BoolValue = credentialsCheckBox.Checked;
-		AppSettings.Instance.Token.Changed = pinTextBox.Text;
+		AppSettings.Instance.Token.Value = pinTextBox.Text;
 
 		#endregion
 

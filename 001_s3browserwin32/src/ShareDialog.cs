@@ -38,8 +38,8 @@ public class ShareDialog : BaseTaskForm
         // The typed text is appended to the password as given, with no trimming or validation
         // here.
         var request = new SimpleRequestTask(credential.UserName, credential.Password + text);
-        request.a += new AsyncOperation.OperationHandler(this.OnOperationCompleted);
-        OperationRunner.h(request);
+        request.Completed += new AsyncOperation.OperationHandler(this.OnOperationCompleted);
+        this.TaskProcessor.Enqueue(request);
     }
 
     private void OnOperationCompleted(AsyncOperation operation)
@@ -56,7 +56,7 @@ public class ShareDialog : BaseTaskForm
 
         // Only status 7 counts as success; anything else stays open and shows the error in the
         // status bar so the user can retry.
-        if (7 != operation.fj_)
+        if (7 != operation.State)
         {
             ErrorReporter.ShowErrorReportWithStatus(operation, this.statusLabel);
             return;

@@ -31,11 +31,11 @@ public class ShutdownNoticeForm : LayoutForm
         // The flag is set and the handler detached before marshalling, so the UI-thread re-entry
         // finds closing already allowed.
         this.closeAllowed = true;
-        Flusher.bur -= new Flusher.StatisticsChangedHandler(this.OnFlushCompleted);
+        Flusher.TransferFinished -= new Flusher.ChangedHandler(this.OnFlushCompleted);
         if (this.InvokeRequired)
         {
             // The flush event may arrive on a worker thread; Close must run on the UI thread.
-            this.BeginInvoke(new Flusher.StatisticsChangedHandler(this.OnFlushCompleted));
+            this.BeginInvoke(new Flusher.ChangedHandler(this.OnFlushCompleted));
             return;
         }
         Logger.Instance.LogInfo(StringTable.a(65047));
@@ -96,11 +96,11 @@ public class ShutdownNoticeForm : LayoutForm
         AppSettings.Instance.WriteToDisk();
         AccountManager.ReloadAccounts();
         // With nothing pending no event would ever fire, so completion is called directly.
-        if (Flusher.buw > 0)
+        if (Flusher.TotalCount > 0)
         {
             // Subscribe before starting the flush so a fast completion is not missed.
-            Flusher.bur += new Flusher.StatisticsChangedHandler(this.OnFlushCompleted);
-            Flusher.c();
+            Flusher.TransferFinished += new Flusher.ChangedHandler(this.OnFlushCompleted);
+            Flusher.RefreshTasks();
         }
         else
         {

@@ -40,12 +40,12 @@ public abstract class SignedApiRequest : AsyncOperation {
 						}
 					}
 					else {
-						this.ab(StringTable.a(108603));
+						this.SetStatusAndLogError(StringTable.a(108603));
 					}
 				}
 			}
 		}
-		string accessString = string.Format(StringTable.a(108616), System.Uri.EscapeDataString(ft_.AccessKey));
+		string accessString = string.Format(StringTable.a(108616), System.Uri.EscapeDataString(ClientConfig.AccessKey));
 		System.Text.StringBuilder sb = new System.Text.StringBuilder();
 		sb.AppendFormat(StringTable.a(27427), method);
 		sb.Append(StringTable.a(108646));
@@ -59,7 +59,7 @@ public abstract class SignedApiRequest : AsyncOperation {
 		sb = sb.Replace(StringTable.a(34000), StringTable.a(108699));
 		System.Text.Encoding encoding = new System.Text.UTF8Encoding();
 
-		System.Security.Cryptography.HMACSHA256 hmac = new HMACSHA256(encoding.GetBytes(ft_.SecretKey));
+		System.Security.Cryptography.HMACSHA256 hmac = new HMACSHA256(encoding.GetBytes(ClientConfig.SecretKey));
 		// The signature comes from the secret key over the text built above, and the URL must list
 		// the same parameters in the same order.
 		String signature = System.Uri.EscapeDataString(Convert.ToBase64String(hmac.ComputeHash(encoding.GetBytes(sb.ToString().ToCharArray()))));

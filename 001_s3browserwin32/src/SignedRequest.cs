@@ -7,7 +7,7 @@ public class SignedRequest : ExtendedNode {
 		get {
 			// A null base status falls back to a formatted summary built from the target and
 			// source fields.
-			return base.Status == null ? string.Format(StringTable.a(112310), cez, cfa.bye, fl_, fm_) : base.Status;
+			return base.Status == null ? string.Format(StringTable.a(112310), JobId, Spec.Name, BucketName, ObjectKey) : base.Status;
 		}
 	}
 	protected override void AssignStatus() {
@@ -20,23 +20,23 @@ public class SignedRequest : ExtendedNode {
 	public override bool Do() {
 		BucketItem[] items;
 		BucketItem item;
-		items = base.a();
+		items = base.UpdateAverageSpeed();
 		for(int i = 0; i < items.Length; i++) {
 			item = items[i];
-			this.j(item);
+			this.AddHeader(item);
 		}
 		if(!base.Do()) {
 			return false;
 		}
-		if(!bww) {
+		if(!isCancelled) {
 			return true;
 		}
-		if(!cey) {
+		if(!Split) {
 			return Verify();
 		}
 		// Verification runs only after the async operation reports completion; this thread polls
 		// every 100 ms until OnCompleted sets cfg.
-		this.cex += new AsyncOperation.OperationHandler(this.OnCompleted);
+		this.Completed2 += new AsyncOperation.OperationHandler(this.OnCompleted);
 		// Blocks with no timeout: if the completion handler never fires, Do never returns.
 		while(cfg == false) {
 			Thread.Sleep(100);
@@ -46,24 +46,24 @@ public class SignedRequest : ExtendedNode {
 
 	/// <summary>
 	/// The token check must pass before the head request runs; either failure copies that task's
-	/// fv_ and fw_ onto this one.
+	/// ErrorCode and ErrorMessage onto this one.
 	/// </summary>
 	private bool Verify() {
-		TokenValidator validator = new TokenValidator(fl_, fm_);
-		validator.ft_ = ft_;
+		TokenValidator validator = new TokenValidator(BucketName, ObjectKey);
+		validator.ClientConfig = ClientConfig;
 		if(!WorkerPool.ProcessWithRetry(validator) || !validator.IsValid) {
-			fv_ = validator.fv_;
-			fw_ = validator.fw_;
+			ErrorCode = validator.ErrorCode;
+			ErrorMessage = validator.ErrorMessage;
 			return false;
 		}
-		HeadRequestTask ret = new HeadRequestTask(cez, cfa);
-		ret.ft_ = ft_;
+		HeadRequestTask ret = new HeadRequestTask(JobId, Spec);
+		ret.ClientConfig = ClientConfig;
 		if(!WorkerPool.ProcessWithRetry(ret)) {
-			fv_ = ret.fv_;
-			fw_ = ret.fw_;
+			ErrorCode = ret.ErrorCode;
+			ErrorMessage = ret.ErrorMessage;
 			return false;
 		}
-		this.aa(string.Format(StringTable.a(112343), cez, cfa.bye, fl_, fm_));
+		this.SetStatusAndLogInfo(string.Format(StringTable.a(112343), JobId, Spec.Name, BucketName, ObjectKey));
 
 		return true;
 	}

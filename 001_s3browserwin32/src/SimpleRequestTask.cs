@@ -14,16 +14,16 @@ public class SimpleRequestTask : ZipJobBase
             if (base.Status != null)
                 return base.Status;
 
-            return String.Format(StringTable.a(111632), fm_);
+            return String.Format(StringTable.a(111632), ObjectKey);
         }
     }
 
     public SimpleRequestTask(String bucketName, String folder)
     {
-        fl_ = bucketName;
+        BucketName = bucketName;
         // The folder name is normalised through EnsureSuffix before it is used in the status text
         // and request.
-        fm_ = ApiContext.EnsureSuffix(folder);
+        ObjectKey = ApiContext.EnsureSuffix(folder);
     }
 
     protected override void AssignStatus()
@@ -36,16 +36,16 @@ public class SimpleRequestTask : ZipJobBase
         if (!base.Do())
             return false;
 
-        if (bww)
+        if (isCancelled)
             return true;
 
-        this.z();
+        this.LogStatus();
 
-        bwf = true;
+        skipAclInherit = true;
 
-        this.u();
+        this.FetchAcl();
 
-        this.ProcessEntries(fm_);
+        this.ProcessEntries(ObjectKey);
 
         string resource = StringTable.a(111625);
 
@@ -57,12 +57,12 @@ public class SimpleRequestTask : ZipJobBase
         System.IO.Stream stream = request.GetRequestStream();
         stream.WriteByte(48);
 
-        using (HttpWebResponse resp = this.p(request))
+        using (HttpWebResponse resp = this.ProcessResponse(request))
         {
             resp.Close();
         }
 
-        this.aa(String.Format(StringTable.a(111688), fl_, fm_));
+        this.SetStatusAndLogInfo(String.Format(StringTable.a(111688), BucketName, ObjectKey));
         return true;
     }
 }

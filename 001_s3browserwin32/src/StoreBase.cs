@@ -16,13 +16,13 @@ public class StoreBase
 
 			// An entry matches when its pattern matches the key and its type, cookie name and
 			// domain equal this store's; the first match in load order wins.
-			if (new WildcardRegex(entry.sj).IsMatch(key) 
+			if (new WildcardRegex(entry.Name).IsMatch(key) 
 				&& 
-				entry.sk == StringTable.a(34000) 
+				entry.Label == StringTable.a(34000) 
 				&& 
-				entry.af_.rd == cookieName 
+				entry.Address.Name == cookieName 
 				&& 
-				entry.af_.re == cookieDomain)
+				entry.Address.Title == cookieDomain)
 			{
 				return entry;
 			}
@@ -83,7 +83,7 @@ public class StoreBase
 			{
 				AuthEntry entry = stored[i];
 
-				if (entry.sj == key)
+				if (entry.Name == key)
 				{
 					entries.Remove(entry);
 				}

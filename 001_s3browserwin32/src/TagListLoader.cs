@@ -26,9 +26,9 @@ public class TagListLoader : SignedApiRequest
 	{
 		if (!base.Do())
 			return false;
-		if (IsCancelled)
+		if (isCancelled)
 			return true;
-		Start();
+		LogStatus();
 		bool truncated = false;
 		string continueToken = null;
 		while (true)
@@ -39,7 +39,7 @@ public class TagListLoader : SignedApiRequest
 			{
 				q += StringTable.Get(108748) + continueToken;
 			}
-			using (HttpWebResponse resp = GetResponse(GetRequest(StringTable.Get(37369), q)))
+			using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
 			{
 				using (Stream s = resp.GetResponseStream())
 				{
@@ -75,14 +75,14 @@ public class TagListLoader : SignedApiRequest
 			// Cancel is checked only between pages, so a page already requested is still read in
 			// full.
 			if (!truncated) { break; }
-			if (IsCancelled) { break; }
+			if (isCancelled) { break; }
 
 			// A truncated reply with an empty token would request the first page again, so the
 			// loop ends there.
 			if (String.IsNullOrEmpty(continueToken))
 				break;
 		}
-		Log(String.Format(StringTable.Get(109490), name, tags.Count));
+		SetStatusAndLogInfo(String.Format(StringTable.Get(109490), name, tags.Count));
 
 		return true;
 	}

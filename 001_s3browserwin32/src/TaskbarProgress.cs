@@ -32,8 +32,8 @@ public static class TaskbarProgress
         lock (Transfers)
         {
             // Each entry holds transferred bytes at index 0 and total bytes at index 1.
-            if (!Transfers.ContainsKey(operation.Id))
-                Transfers.Add(operation.Id, new Int64[2] { 0, operation.TotalBytes });
+            if (!Transfers.ContainsKey(operation.TaskId))
+                Transfers.Add(operation.TaskId, new Int64[2] { 0, operation.TimeoutTicks });
         }
     }
 
@@ -41,8 +41,8 @@ public static class TaskbarProgress
     {
         lock (Transfers)
         {
-            if (Transfers.ContainsKey(operation.Id))
-                Transfers[operation.Id][0] = operation.BytesTransferred;
+            if (Transfers.ContainsKey(operation.TaskId))
+                Transfers[operation.TaskId][0] = operation.StartTicks;
         }
     }
 
@@ -52,8 +52,8 @@ public static class TaskbarProgress
         {
             // This writes TotalBytes into index 0, the transferred slot; the total at index 1 is
             // left as it was at registration.
-            if (Transfers.ContainsKey(operation.Id))
-                Transfers[operation.Id][0] = operation.TotalBytes;
+            if (Transfers.ContainsKey(operation.TaskId))
+                Transfers[operation.TaskId][0] = operation.TimeoutTicks;
         }
     }
 

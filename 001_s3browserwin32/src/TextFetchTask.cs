@@ -11,29 +11,29 @@ public class TextFetchTask : AsyncOperation
 
     public TextFetchTask(string name)
     {
-        this.fl_ = name;
-        this.c(StringTable.a(26761));
-        this.fq_ = AppSettings.Instance.RetryLimit.gz_;
+        this.BucketName = name;
+        this.AddEmptyParameter(StringTable.a(26761));
+        this.MaxRetryCount = AppSettings.Instance.RetryLimit.UintValue;
         this.AssignStatus();
     }
 
     protected override void AssignStatus()
     {
-        this.Status = string.Format(StringTable.a(102509), (object) this.fl_);
+        this.Status = string.Format(StringTable.a(102509), (object) this.BucketName);
     }
 
     public override bool Do()
     {
         if (false == base.Do())
             return false;
-        // When bww is set the request is skipped but Do still reports success.
-        if (false == this.bww)
+        // When isCancelled is set the request is skipped but Do still reports success.
+        if (false == this.isCancelled)
         {
-            // Only this one fv_ value skips the network call; every other value fetches.
-            if (StringTable.a(102531) != this.fv_)
+            // Only this one ErrorCode value skips the network call; every other value fetches.
+            if (StringTable.a(102531) != this.ErrorCode)
             {
-                this.z();
-                System.Net.HttpWebResponse response = this.p(this.GetRequest(StringTable.a(37369)));
+                this.LogStatus();
+                System.Net.HttpWebResponse response = this.ProcessResponse(this.GetRequest(StringTable.a(37369)));
                 try
                 {
                     System.IO.Stream responseStream = response.GetResponseStream();
@@ -59,7 +59,7 @@ public class TextFetchTask : AsyncOperation
                 }
             }
             // Runs whether or not the fetch happened.
-            this.aa(string.Format(StringTable.a(102588), (object) this.fl_));
+            this.SetStatusAndLogInfo(string.Format(StringTable.a(102588), (object) this.BucketName));
         }
         return true;
     }

@@ -21,9 +21,9 @@ public class ToggleStep : ExtendedNode
       if (status != null)
         return base.Status;
       if (!this.enabled)
-        return string.Format(StringTable.a(112623), (object) this.fl_, (object) this.fm_);
+        return string.Format(StringTable.a(112623), (object) this.BucketName, (object) this.ObjectKey);
       else
-        return string.Format(StringTable.a(112152), (object) this.fl_, (object) this.fm_);
+        return string.Format(StringTable.a(112152), (object) this.BucketName, (object) this.ObjectKey);
     }
   }
 
@@ -33,21 +33,21 @@ public class ToggleStep : ExtendedNode
   }
 
   public ToggleStep(string name, FileItem item, bool enabled)
-    : base(name, item, name, item.bye)
+    : base(name, item, name, item.Name)
   {
     this.enabled = enabled;
-    // The value under AsyncOperation.ay is set only when enabling; disabling sets nothing here.
+    // The value under AsyncOperation.ContentSha256Header is set only when enabling; disabling sets nothing here.
     if (this.enabled)
-      this.h(AsyncOperation.ay, StringTable.a(35974));
+      this.AddHeaderIfAllowed(AsyncOperation.ContentSha256Header, StringTable.a(35974));
   }
 
   public override bool Do()
   {
-    if (this.bww)
+    if (this.isCancelled)
       return true;
     if (!base.Do())
       return false;
-    this.aa(string.Format(StringTable.a(112181), (object) (this.enabled ? StringTable.a(112214) : StringTable.a(112172)), (object) this.fl_, (object) this.fm_));
+    this.SetStatusAndLogInfo(string.Format(StringTable.a(112181), (object) (this.enabled ? StringTable.a(112214) : StringTable.a(112172)), (object) this.BucketName, (object) this.ObjectKey));
     return true;
   }
 }

@@ -15,10 +15,10 @@ using Newtonsoft.Json;
 public class ToggleTask : AsyncOperation
 {
 private bool enabled;
-protected override void AssignStatus() {Status = string.Format((StringTable.a(106319)) , fl_);}
+protected override void AssignStatus() {Status = string.Format((StringTable.a(106319)) , BucketName);}
 public ToggleTask (string fileName) 
 {
-fl_ = fileName;
+BucketName = fileName;
 AssignStatus();
 }
 public bool IsEnabled
@@ -26,15 +26,15 @@ public bool IsEnabled
 public override bool Do()
 {
 	if (base.Do() == false) return false;
-if (bww)
+if (isCancelled)
 return true;
 
-this.z();
-XmlPageCrawler le=new XmlPageCrawler(fl_, null, null, 1, 1, null);
-le.ft_=ft_;
+this.LogStatus();
+XmlPageCrawler le=new XmlPageCrawler(BucketName, null, null, 1, 1, null);
+le.ClientConfig=ClientConfig;
 
 enabled = WorkerPool.ProcessWithRetry(le);
-aa(string.Format((StringTable.a(106349)) , fl_, (((enabled) != false ? (StringTable.a(106371)) : (StringTable.a(106386))))));
+SetStatusAndLogInfo(string.Format((StringTable.a(106349)) , BucketName, (((enabled) != false ? (StringTable.a(106371)) : (StringTable.a(106386))))));
 return true;
 }
 }

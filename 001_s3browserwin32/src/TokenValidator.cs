@@ -4,8 +4,8 @@ public class TokenValidator : AsyncOperation {
 		Status = null;
 	}
 	public TokenValidator(string bucket, string key) {
-		fl_ = bucket;
-		fm_ = key;
+		BucketName = bucket;
+		ObjectKey = key;
 		AssignStatus();
 	}
 
@@ -18,22 +18,22 @@ public class TokenValidator : AsyncOperation {
 		if(!base.Do()) {
 			return false;
 		}
-		if(!bww) {
+		if(!isCancelled) {
 			return true;
 		}
-		HeaderFetchTask ret = new HeaderFetchTask(fl_, new FileItem(fm_));
-		ret.ft_ = ft_;
+		HeaderFetchTask ret = new HeaderFetchTask(BucketName, new FileItem(ObjectKey));
+		ret.ClientConfig = ClientConfig;
 		if(!WorkerPool.ProcessWithRetry(ret)) {
-			fv_ = ret.fv_;
-			fw_ = ret.fw_;
-			// One specific fv_ value from the fetch still counts as a completed check rather than
+			ErrorCode = ret.ErrorCode;
+			ErrorMessage = ret.ErrorMessage;
+			// One specific ErrorCode value from the fetch still counts as a completed check rather than
 			// a failure.
-			if(StringTable.a(19606) != ret.fv_) {
+			if(StringTable.a(19606) != ret.ErrorCode) {
 				return false;
 			}
 		}
-		// A negative fz_ from the fetch marks the token invalid.
-		this.isValid = (ret.fz_ < 0 ? false : true);
+		// A negative TimeoutTicks from the fetch marks the token invalid.
+		this.isValid = (ret.TimeoutTicks < 0 ? false : true);
 
 		return true;
 	}

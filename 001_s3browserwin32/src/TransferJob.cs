@@ -12,37 +12,37 @@ public abstract class TransferJob : ZipJobBase
     public override bool Do()
     {
         if (!base.Do()) return false;
-        if (cancelling) return true;
+        if (isCancelled) return true;
 
-        long lres = FileSize;
+        long lres = TimeoutTicks;
         // 5368709120 bytes is 5 * 1024^3, so a file of exactly 5 GiB is already refused.
         long lmax = (long)5368709120;
         if (lres >= lmax)
         {
-            ErrorTitle = StringTable.Get(99165);
-            ErrorDetail = StringTable.Get(113065);
-            ReportFailure(String.Format(StringTable.Get(113131), FilePath));
+            ErrorCode = StringTable.Get(99165);
+            ErrorMessage = StringTable.Get(113065);
+            SetStatusAndLogError(String.Format(StringTable.Get(113131), FilePath));
             return false;
         }
         // An empty file, or one where neither hash step runs, is signed with the empty-payload
         // hash.
         string payloadHash = AsyncOperation.EmptyPayloadHash;
 
-        if (FileSize > 0)
+        if (TimeoutTicks > 0)
         {
-            if (AppSettings.Instance.Locale.Value)
+            if (AppSettings.Instance.Locale.BoolValue)
             {
                 this.IsTransferring = true;
                 byte[] md5 = null;
                 try
                 {
-                    using (FileStream md5Stream = LongPathFileSystem.OpenRead(SourcePath))
+                    using (FileStream md5Stream = LongPathFileSystem.OpenRead(AuxiliaryText))
                     {
                         // Hashing starts at insStrmPos so the digest covers the same bytes that
                         // the upload later sends from that offset.
                         md5Stream.Position = insStrmPos;
-                        md5 = ComputeMd5(md5Stream, FileSize);
-                        SetHeader(BucketItem.DelimiterText, Convert.ToBase64String(md5));
+                        md5 = ComputeMd5(md5Stream, TimeoutTicks);
+                        SetHeader(BucketItem.DefaultPrefix, Convert.ToBase64String(md5));
                         md5Stream.Close();
                         md5Stream.Dispose();
                     }
@@ -56,15 +56,15 @@ public abstract class TransferJob : ZipJobBase
                     {
                         if (md5 != null)
                         {
-                            SetHeader(BucketItem.DirectoryMarker, HexConverter.ToHexString(md5));
+                            SetHeader(BucketItem.DefaultSuffix, HexConverter.ToHexString(md5));
                         }
                     }
                 }
                 catch (Exception e)
                 {
-                    ErrorTitle = StringTable.Get(99287);
-                    ErrorDetail = StringTable.Get(112709) + e.ToString();
-                    errorMsg(ErrorDetail);
+                    ErrorCode = StringTable.Get(99287);
+                    ErrorMessage = StringTable.Get(112709) + e.ToString();
+                    LogError(ErrorMessage);
                     return false;
                 }
                 finally
@@ -75,29 +75,29 @@ public abstract class TransferJob : ZipJobBase
 
             // The file is checked for cancellation after each full read of it, and a cancelled job
             // returns true rather than a failure.
-            if (cancelling)
+            if (isCancelled)
                 return true;
 
             // The SHA-256 payload hash is computed only when the provider reports signature
             // version 1. Otherwise the empty-payload hash stays in place.
-            if (1 == Provider.SupportedSignatureVersion)
+            if (1 == ClientConfig.SupportedSignatureVersion)
             {
                 this.IsTransferring = true;
                 try
                 {
-                    using (FileStream hashStream = LongPathFileSystem.OpenRead(SourcePath))
+                    using (FileStream hashStream = LongPathFileSystem.OpenRead(AuxiliaryText))
                     {
                         hashStream.Position = insStrmPos;
-                        payloadHash = HexConverter.ToHexString(ComputeSha256(hashStream, FileSize));
+                        payloadHash = HexConverter.ToHexString(ComputeSha256(hashStream, TimeoutTicks));
                         hashStream.Close();
                         hashStream.Dispose();
                     }
                 }
                 catch (Exception e)
                 {
-                    ErrorTitle = StringTable.Get(99287);
-                    ErrorDetail = StringTable.Get(112745) + e.ToString();
-                    errorMsg(ErrorDetail);
+                    ErrorCode = StringTable.Get(99287);
+                    ErrorMessage = StringTable.Get(112745) + e.ToString();
+                    LogError(ErrorMessage);
                     return false;
                 }
                 finally
@@ -106,18 +106,18 @@ public abstract class TransferJob : ZipJobBase
                 }
             }
 
-            if (cancelling)
+            if (isCancelled)
                 return true;
         }
 
         HttpWebRequest httpRequest = GetRequest(StringTable.Get(105929), payloadHash);
         // ContentLength must equal the number of bytes copied, which is why the length check below
-        // rejects a file whose size changed after FileSize was read.
-        httpRequest.ContentLength = FileSize;
+        // rejects a file whose size changed after TimeoutTicks was read.
+        httpRequest.ContentLength = TimeoutTicks;
         // The timeout is infinite because a large file sent at a throttled rate can outlast any
         // fixed request timeout.
         httpRequest.Timeout = System.Threading.Timeout.Infinite;
-        using (FileStream putFileStream = LongPathFileSystem.OpenRead(SourcePath))
+        using (FileStream putFileStream = LongPathFileSystem.OpenRead(AuxiliaryText))
         {
             putFileStream.Position = insStrmPos;
             using (ThrottledStream requestStream = new ThrottledStream(httpRequest.GetRequestStream(), (long)BufferSize))
@@ -126,11 +126,11 @@ public abstract class TransferJob : ZipJobBase
                 {
                     // The length is compared with the whole file length, not the length remaining
                     // after insStrmPos.
-                    if (putFileStream.CanSeek && putFileStream.Length != FileSize)
+                    if (putFileStream.CanSeek && putFileStream.Length != TimeoutTicks)
                     {
-                        ErrorTitle = StringTable.Get(99165);
-                        ErrorDetail = StringTable.Get(112830);
-                        errorMsg(ErrorDetail);
+                        ErrorCode = StringTable.Get(99165);
+                        ErrorMessage = StringTable.Get(112830);
+                        LogError(ErrorMessage);
                         return false;
                     }
                 }
@@ -142,7 +142,7 @@ public abstract class TransferJob : ZipJobBase
             putFileStream.Dispose();
         }
 
-        if (cancelling)
+        if (isCancelled)
             return true;
 
         // The response is read only after the request body has been fully written and closed.

@@ -54,7 +54,7 @@ public class TransferListItem : ListViewItem
     {
         get
         {
-            return Info.fo_;
+            return Info.AuxiliaryText;
         }
     }
     private bool sizeUnknown = true;
@@ -62,21 +62,21 @@ public class TransferListItem : ListViewItem
     public  TransferListItem(AsyncOperation operation) {
         // A size of -1 means unknown. The size column stays blank until UpdateDisplay sees a real
         // size.
-        sizeUnknown = -1L == operation.fz_;
+        sizeUnknown = -1L == operation.TimeoutTicks;
         // Must come before Info is assigned, because Info writes into slot 1 of this array.
         Tag = new object[2];
-        Text = string.IsNullOrEmpty(operation.Status) ? operation.fm_ : operation.Status;
-        SubItems.Add(!sizeUnknown ? ByteSizeFormatter.FormatByteSize(operation.fz_, false) : "");
+        Text = string.IsNullOrEmpty(operation.Status) ? operation.ObjectKey : operation.Status;
+        SubItems.Add(!sizeUnknown ? ByteSizeFormatter.FormatByteSize(operation.TimeoutTicks, false) : "");
         Info = operation;
         UpdateIcon();
-        SubItems.Add(operation.fk_);
+        SubItems.Add(operation.StateName);
         SubItems.Add("");
         SubItems.Add("");
         SubItems.Add("");
     }
 
     private void UpdateIcon() {
-        bool notFailed = 6 != Info.fj_;
+        bool notFailed = 6 != Info.State;
 
         var l = Info as HttpFileTransfer;
 
@@ -131,11 +131,11 @@ public class TransferListItem : ListViewItem
         }
 
 
-        float percent = Info.fx_ * 100.0f / Info.fz_;
+        float percent = Info.StartTicks * 100.0f / Info.TimeoutTicks;
 
         // The percent column changes only when both counters are positive. Otherwise it keeps its
         // previous text.
-        if (Info.fz_ > 0 && Info.fx_ > 0)
+        if (Info.TimeoutTicks > 0 && Info.StartTicks > 0)
         {
             SubItems[2].Text = percent > 0.001f ? string.Format(StringTable.a(29078), percent) : string.Empty;
         }
@@ -150,15 +150,15 @@ public class TransferListItem : ListViewItem
             }
         }
 
-        if (sizeUnknown && -1L != Info.fz_)
+        if (sizeUnknown && -1L != Info.TimeoutTicks)
         {
-            SubItems[1].Text = ByteSizeFormatter.FormatByteSize(Info.fz_, false);
+            SubItems[1].Text = ByteSizeFormatter.FormatByteSize(Info.TimeoutTicks, false);
             sizeUnknown = false;
         }
 
-        SubItems[5].Text = Info.fy_ > 0 ? string.Format(StringTable.a(29081), ByteSizeFormatter.FormatByteSize(Info.fy_, false)) : string.Empty;
+        SubItems[5].Text = Info.EndTicks > 0 ? string.Format(StringTable.a(29081), ByteSizeFormatter.FormatByteSize(Info.EndTicks, false)) : string.Empty;
 
-        if (2 == Info.fj_)
+        if (2 == Info.State)
         {
             if (percent > 0.001f)
             {
@@ -186,23 +186,23 @@ public class TransferListItem : ListViewItem
     }
 
     public  void UpdateDetails() {
-        // Rebuilt when fk_ changes, and on every call while fj_ is 6, so failure details and the
-        // failed icon appear. Once details are appended, the text no longer equals fk_, so the
+        // Rebuilt when StateName changes, and on every call while State is 6, so failure details and the
+        // failed icon appear. Once details are appended, the text no longer equals StateName, so the
         // rebuild repeats on each call.
-        if (SubItems[4].Text != Info.fk_ || 6 == Info.fj_)
+        if (SubItems[4].Text != Info.StateName || 6 == Info.State)
         {
-            SubItems[4].Text = Info.fk_;
+            SubItems[4].Text = Info.StateName;
 
             string details = "";
 
-            if (!string.IsNullOrEmpty(Info.fv_))
+            if (!string.IsNullOrEmpty(Info.ErrorCode))
             {
-                details += string.Format(StringTable.a(29063), Info.fv_);
+                details += string.Format(StringTable.a(29063), Info.ErrorCode);
             }
 
-            if (!string.IsNullOrEmpty(Info.fw_))
+            if (!string.IsNullOrEmpty(Info.ErrorMessage))
             {
-                details += string.Format(StringTable.a(29068), Info.fw_);
+                details += string.Format(StringTable.a(29068), Info.ErrorMessage);
             }
 
             if (!string.IsNullOrEmpty(details))

@@ -33,7 +33,7 @@ public class TransferListTab : TabPage
     {
         set
         {
-            Flusher.DetailedLogging = value;
+            Flusher.AutoRefresh = value;
         }
     }
 
@@ -53,9 +53,9 @@ public class TransferListTab : TabPage
 
     private void AddHandlers()
     {
-        Flusher.AttachListView(m_uploadView);
-        Flusher.StatisticsChanged += OnTaskFinished;
-        Flusher.TasksCompleted += OnTasksCompleted;
+        Flusher.Initialize(m_uploadView);
+        Flusher.ListUpdated += OnTaskFinished;
+        Flusher.ListCleared += OnTasksCompleted;
     }
 
     private void InitializeToolStrip()
@@ -162,46 +162,46 @@ public class TransferListTab : TabPage
         // being touched on the wrong thread.
         if (InvokeRequired)
         {
-            BeginInvoke(new Flusher.StatisticsChangedHandler(OnTaskFinished));
+            BeginInvoke(new Flusher.ChangedHandler(OnTaskFinished));
             return;
         }
 
         // Each caption is rebuilt from its base text on every update, so counts never pile up. A
         // count appears only when it is above zero, e.g. "Running (3)" or plain "Running".
         m_alltasksButton.Text = ALL_TASKS;
-        if (Flusher.AllTaskCount > 0)
+        if (Flusher.CompletedCount > 0)
         {
-            m_alltasksButton.Text += " (" + Flusher.AllTaskCount + ")";
+            m_alltasksButton.Text += " (" + Flusher.CompletedCount + ")";
         }
 
         m_runningTasksButton.Text = RUNNING_TASKS;
-        if (Flusher.RunningTaskCount > 0)
+        if (Flusher.QueuedCount > 0)
         {
-            m_runningTasksButton.Text += " (" + Flusher.RunningTaskCount + ")";
+            m_runningTasksButton.Text += " (" + Flusher.QueuedCount + ")";
         }
 
         m_queuedTasksButton.Text = QUEUED_TASKS;
-        if (Flusher.QueuedTaskCount > 0)
+        if (Flusher.FailedCount > 0)
         {
-            m_queuedTasksButton.Text += " (" + Flusher.QueuedTaskCount + ")";
+            m_queuedTasksButton.Text += " (" + Flusher.FailedCount + ")";
         }
 
         m_failedTasksButton.Text = FAILED_TASKS;
-        if (Flusher.FailedTaskCount > 0)
+        if (Flusher.CancelledCount > 0)
         {
-            m_failedTasksButton.Text += " (" + Flusher.FailedTaskCount + ")";
+            m_failedTasksButton.Text += " (" + Flusher.CancelledCount + ")";
         }
 
         m_completedTasksButton.Text = COMPLETED_TASKS;
-        if (Flusher.CompletedTaskCount > 0)
+        if (Flusher.TotalCount > 0)
         {
-            m_completedTasksButton.Text += " (" + Flusher.CompletedTaskCount + ")";
+            m_completedTasksButton.Text += " (" + Flusher.TotalCount + ")";
         }
 
         var newText = WINDOW_TITLE;
-        if (Flusher.CompletedTaskCount > 0)
+        if (Flusher.TotalCount > 0)
         {
-            newText += " (" + Flusher.CompletedTaskCount + ")";
+            newText += " (" + Flusher.TotalCount + ")";
 
         }
 
@@ -214,11 +214,11 @@ public class TransferListTab : TabPage
         // The label shows remaining size, speed and time only while both of these counts are above
         // zero; otherwise it is cleared. For example, 300 MB remaining at 10 MB/sec is shown as a
         // remaining time of 00:00:30.
-        if (Flusher.CompletedTaskCount > 0 && Flusher.TotalBytes > 0)
+        if (Flusher.TotalCount > 0 && Flusher.ReceivedBytes > 0)
         {
-            var remainedSize = Flusher.TotalBytes - Flusher.TransferredBytes;
+            var remainedSize = Flusher.ReceivedBytes - Flusher.SentBytes;
             // When the speed is zero there is no division, and "-" is shown in place of the time.
-            var speedInfo = string.Format("Remaining size: {0}, speed: {1}/sec, remained time: {2}", ByteSizeFormatter.FormatByteSize(remainedSize, false), ByteSizeFormatter.FormatByteSize(Flusher.BytesPerSecond, false), Flusher.BytesPerSecond > 0 ? TimeSpan.FromSeconds(remainedSize / Flusher.BytesPerSecond).ToString() : "-");
+            var speedInfo = string.Format("Remaining size: {0}, speed: {1}/sec, remained time: {2}", ByteSizeFormatter.FormatByteSize(remainedSize, false), ByteSizeFormatter.FormatByteSize(Flusher.RemainingBytes, false), Flusher.RemainingBytes > 0 ? TimeSpan.FromSeconds(remainedSize / Flusher.RemainingBytes).ToString() : "-");
             UpdateTotalSpeed(speedInfo);
         }
         else
@@ -229,7 +229,7 @@ public class TransferListTab : TabPage
         // Failed tasks are highlighted only while the Failed filter is not selected. Once that
         // filter is checked, or no failures remain, execution falls through and the default colour
         // is restored.
-        if (Flusher.FailedTaskCount > 0)
+        if (Flusher.CancelledCount > 0)
         {
 
             if (!m_failedTasksButton.Checked)
@@ -251,7 +251,7 @@ public class TransferListTab : TabPage
     {
         if (InvokeRequired)
         {
-            BeginInvoke(new Flusher.StatisticsChangedHandler(OnTasksCompleted));
+            BeginInvoke(new Flusher.ChangedHandler(OnTasksCompleted));
             return;
         }
 
@@ -356,7 +356,7 @@ public class TransferListTab : TabPage
                 m_queuedTasksButton.Checked = false;
                 m_failedTasksButton.Checked = false;
                 m_completedTasksButton.Checked = false;
-                taskCount = Flusher.RunningTaskCount;
+                taskCount = Flusher.QueuedCount;
                 break;
             case 2:
                 m_alltasksButton.Checked = false;
@@ -364,7 +364,7 @@ public class TransferListTab : TabPage
                 m_queuedTasksButton.Checked = true;
                 m_failedTasksButton.Checked = false;
                 m_completedTasksButton.Checked = false;
-                taskCount = Flusher.QueuedTaskCount;
+                taskCount = Flusher.FailedCount;
                 break;
             case 3:
                 m_alltasksButton.Checked = false;
@@ -372,7 +372,7 @@ public class TransferListTab : TabPage
                 m_queuedTasksButton.Checked = false;
                 m_failedTasksButton.Checked = true;
                 m_completedTasksButton.Checked = false;
-                taskCount = Flusher.FailedTaskCount;
+                taskCount = Flusher.CancelledCount;
                 break;
             case 4:
                 m_alltasksButton.Checked = false;
@@ -380,7 +380,7 @@ public class TransferListTab : TabPage
                 m_queuedTasksButton.Checked = false;
                 m_failedTasksButton.Checked = false;
                 m_completedTasksButton.Checked = true;
-                taskCount = Flusher.CompletedTaskCount;
+                taskCount = Flusher.TotalCount;
                 break;
             default:
                 // An unknown type leaves the button states unchanged, and Flusher.ShowTasks is
@@ -393,14 +393,14 @@ public class TransferListTab : TabPage
         // off.
         if (taskCount > 100000)
         {
-            if (AppSettings.Instance.Tracking.ShowLargeListWarning)
+            if (AppSettings.Instance.Tracking.BoolValue)
             {
                 var dialog = new YesNoDialog();
                 if (System.Windows.Forms.DialogResult.No == dialog.ShowDialog())
                 {
                     // The setting stores the inverse of the dialog's "don't show again" choice. It
                     // is only saved when the user answers No.
-                    AppSettings.Instance.Tracking.ShowLargeListWarning = dialog.DontShowAgain == false;
+                    AppSettings.Instance.Tracking.BoolValue = dialog.RememberChoice == false;
                     // Declining switches back to the All filter. That recursive call cannot show
                     // the dialog again, because its count is 0. OnTasksCompleted then clears the
                     // "Loading..." text.
@@ -411,7 +411,7 @@ public class TransferListTab : TabPage
             }
         }
 
-        Flusher.ShowTasks(taskType);
+        Flusher.SetFilter(taskType);
     }
 
     private void UpdateTotalSpeed(string info)
@@ -469,17 +469,17 @@ public class TransferListTab : TabPage
     /// </summary>
     private static void OnClearButton(object o, EventArgs e)
     {
-        Flusher.ClearCompleted();
+        Flusher.CancelAllTasks();
     }
 
     private static void OnStopButton(object o, EventArgs e)
     {
-        Flusher.PauseAll();
+        Flusher.SuspendAllTasks();
     }
 
     private static void OnStartButton(object o, EventArgs e)
     {
-        Flusher.StartAll();
+        Flusher.StartAllTasks();
     }
 
 }

@@ -26,16 +26,16 @@ public class UpdateChecker : AsyncOperation
             {
                 return base.Status;
             }
-            return string.Format(StringTable.a(113766),fl_);
+            return string.Format(StringTable.a(113766),BucketName);
         }
     }
 
     public UpdateChecker(string BucketName, string Key, string ObjectKey)
     {
-        fl_ = BucketName;
-        c(StringTable.a(27423));
-        d(StringTable.a(105134), Key);
-        d(StringTable.a(105180), ObjectKey);
+        BucketName = BucketName;
+        AddEmptyParameter(StringTable.a(27423));
+        AddParameter(StringTable.a(105134), Key);
+        AddParameter(StringTable.a(105180), ObjectKey);
     }
 
     /// <summary>
@@ -48,11 +48,11 @@ public class UpdateChecker : AsyncOperation
         {
             return false;
         }
-        if (bww)
+        if (isCancelled)
         {
             return true;
         }
-        z();
+        LogStatus();
         _result = new List<PackageDependency>();
 
         PackageInfo rr = new PackageInfo();
@@ -62,23 +62,23 @@ public class UpdateChecker : AsyncOperation
             // is requested; later passes carry the markers from the previous page.
             if (!string.IsNullOrEmpty(rr.Summary))
             {
-                d(StringTable.a(113801), rr.Summary);
+                AddParameter(StringTable.a(113801), rr.Summary);
             }
             else
             {
-                f(StringTable.a(113801));
+                RemoveParameter(StringTable.a(113801));
             }
 
             if (!string.IsNullOrEmpty(rr.Url))
             {
-                d(StringTable.a(113842), rr.Url);
+                AddParameter(StringTable.a(113842), rr.Url);
             }
             else
             {
-                f(StringTable.a(113842));
+                RemoveParameter(StringTable.a(113842));
             }
             
-            HttpWebResponse hw = p(GetRequest(StringTable.a(37369)));
+            HttpWebResponse hw = ProcessResponse(GetRequest(StringTable.a(37369)));
             using (hw)
             {
                 using (Stream aaa = hw.GetResponseStream()) 
@@ -95,14 +95,14 @@ public class UpdateChecker : AsyncOperation
             // and added first.
             if (rr.IsEnabled)
             {
-                if (bww)
+                if (isCancelled)
                 {
                     break;
                 }
             }
         } 
         while (rr.IsEnabled == true);
-        aa(string.Format(StringTable.a(113837), _result.Count, fl_));
+        SetStatusAndLogInfo(string.Format(StringTable.a(113837), _result.Count, BucketName));
         return true;
     }
     protected override void AssignStatus()

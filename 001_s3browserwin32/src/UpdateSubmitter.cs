@@ -5,17 +5,17 @@ using System.Net;
 
 /// <summary>
 /// Starts a multipart upload of a local file and keeps the upload ID the service returns in
-/// Options.cdx, so later steps can refer to that upload.
+/// Options.UploadUrl, so later steps can refer to that upload.
 /// </summary>
 public class UpdateSubmitter : ZipJobBase
 {
     public UpdateSubmitter(string BucketName, string ObjectKey, string LocalFilePath, string Key, long ContentLength)
     {
-        fl_ = BucketName;
-        fm_ = ObjectKey;
-        fo_ = LocalFilePath;
+        BucketName = BucketName;
+        ObjectKey = ObjectKey;
+        AuxiliaryText = LocalFilePath;
         FilePath = Key;
-        fz_ = ContentLength;
+        TimeoutTicks = ContentLength;
     }
 
 
@@ -32,47 +32,47 @@ public class UpdateSubmitter : ZipJobBase
             {
                 return string.Format(StringTable.a(114060), this.FilePath);
             }
-            return string.Format(StringTable.a(114020), fl_, fm_);
+            return string.Format(StringTable.a(114020), BucketName, ObjectKey);
         }
     }
 
     /// <summary>
-    /// Returns false only when the base step or the checksum pass fails; a cancelled run (bww set)
+    /// Returns false only when the base step or the checksum pass fails; a cancelled run (isCancelled set)
     /// returns true without starting the upload.
     /// </summary>
     public override bool Do()
     {
         if (base.Do())
         {
-            if (bww)
+            if (isCancelled)
             {
                 return true;
             }
 
-            this.z();
-            bwf = true;
-            this.c(StringTable.a(27423));
+            this.LogStatus();
+            skipAclInherit = true;
+            this.AddEmptyParameter(StringTable.a(27423));
             // The checksum is sent only when a local path is given and the locale flag is off;
             // with an empty path the upload starts without it.
-            if (!AppSettings.Instance.Locale.hb_ && !string.IsNullOrEmpty(fo_))
+            if (!AppSettings.Instance.Locale.BoolValue && !string.IsNullOrEmpty(AuxiliaryText))
             {
                 this.IsTransferring = true;
                 try
                 {
-                    using (FileStream fs = LongPathFileSystem.OpenRead(fo_))
+                    using (FileStream fs = LongPathFileSystem.OpenRead(AuxiliaryText))
                     {
                         // Hashes the whole file before the request is built, so a large file
                         // delays the start of the upload by a full read.
                         byte[] md5 = this.ComputeMd5(fs, fs.Length);
-                        this.h(BucketItem.DirectoryMarker, HexConverter.ToHexString(md5));
+                        this.AddHeaderIfAllowed(BucketItem.DefaultSuffix, HexConverter.ToHexString(md5));
                         fs.Close();
                     }
                 }
                 catch (Exception ex)
                 {
-                    fv_ = StringTable.a(99287);
-                    fw_ = string.Format(StringTable.a(114081), fo_, ex);
-                    this.y(fw_);
+                    ErrorCode = StringTable.a(99287);
+                    ErrorMessage = string.Format(StringTable.a(114081), AuxiliaryText, ex);
+                    this.LogError(ErrorMessage);
                     return false;
                 }
                 finally
@@ -82,14 +82,14 @@ public class UpdateSubmitter : ZipJobBase
             }
             // Checked again here because the hash pass can be long and the job may have been
             // cancelled meanwhile.
-            if (bww)
+            if (isCancelled)
             {
                 return true;
             }
 
-            this.h(AsyncOperation.ar, @as.a(fm_));
+            this.AddHeaderIfAllowed(AsyncOperation.ContentTypeHeader, MimeTypeMap.GetMimeType(ObjectKey));
             this.ProcessEntries(this.FilePath);
-            HttpWebResponse hw = p(GetRequest(StringTable.a(113298)));
+            HttpWebResponse hw = ProcessResponse(GetRequest(StringTable.a(113298)));
 
             using (hw)
             {
@@ -103,18 +103,18 @@ public class UpdateSubmitter : ZipJobBase
                     aaa.Close();
                     // Throws if the reply's root lacks the expected element, so an unexpected body
                     // fails the job rather than storing an empty ID.
-                    Options.cdx = bc.DocumentElement[StringTable.a(114174)].InnerText;
+                    Options.UploadUrl = bc.DocumentElement[StringTable.a(114174)].InnerText;
                 }
                 hw.Close();
             }
-            bwf = false;
+            skipAclInherit = false;
         }
         else
         {
             return false;
         }
         
-        this.aa(string.Format(StringTable.a(114145), fl_, fm_, Options.cdx));
+        this.SetStatusAndLogInfo(string.Format(StringTable.a(114145), BucketName, ObjectKey, Options.UploadUrl));
         return true;
     }
 

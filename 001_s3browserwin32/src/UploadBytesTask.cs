@@ -8,25 +8,25 @@ public class UploadBytesTask : AsyncOperation
 
     public UploadBytesTask(string name, string content)
     {
-        this.fl_ = name;
+        this.BucketName = name;
         // Encoded once here so the hash and the length below describe the same bytes.
         this.data = System.Text.Encoding.UTF8.GetBytes(content);
-        this.c(StringTable.a(26761));
+        this.AddEmptyParameter(StringTable.a(26761));
         this.AssignStatus();
     }
 
     protected override void AssignStatus()
     {
-        this.Status = string.Format(StringTable.a(102592), (object) this.fl_);
+        this.Status = string.Format(StringTable.a(102592), (object) this.BucketName);
     }
 
     public override bool Do()
     {
         if (false == base.Do())
             return false;
-        if (false == this.bww)
+        if (false == this.isCancelled)
         {
-            this.z();
+            this.LogStatus();
             System.Net.HttpWebRequest request = this.GetRequest(StringTable.a(105929), SignatureHelper.HexSha256Bytes(this.data));
             // Set before the request stream is opened, because the length must be fixed before any
             // body is written.
@@ -44,7 +44,7 @@ public class UploadBytesTask : AsyncOperation
                     requestStream.Dispose();
             }
             // The response is only closed; its body is never read.
-            System.Net.HttpWebResponse response = this.p(request);
+            System.Net.HttpWebResponse response = this.ProcessResponse(request);
             try
             {
                 response.Close();
@@ -55,7 +55,7 @@ public class UploadBytesTask : AsyncOperation
                     response.Dispose();
             }
             // Reached only if no earlier step threw.
-            this.aa(string.Format(StringTable.a(102625), (object) this.fl_));
+            this.SetStatusAndLogInfo(string.Format(StringTable.a(102625), (object) this.BucketName));
         }
         return true;
     }

@@ -7,14 +7,14 @@ public class UploadObjectTask : AsyncOperation
 
     protected override void AssignStatus()
     {
-        this.Status = string.Format(StringTable.a(103164), (object) this.fl_);
+        this.Status = string.Format(StringTable.a(103164), (object) this.BucketName);
     }
 
     public UploadObjectTask(string name, ConnectionSettings settings)
     {
-        this.fl_ = name;
+        this.BucketName = name;
         this.settings = settings;
-        this.c(StringTable.a(47313));
+        this.AddEmptyParameter(StringTable.a(47313));
         this.AssignStatus();
     }
 
@@ -22,9 +22,9 @@ public class UploadObjectTask : AsyncOperation
     {
         if (false == base.Do())
             return false;
-        if (false == this.bww)
+        if (false == this.isCancelled)
         {
-            this.z();
+            this.LogStatus();
             // Serialised here rather than in the constructor, so changes made to the settings
             // after construction are uploaded.
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(this.settings.a());
@@ -46,7 +46,7 @@ public class UploadObjectTask : AsyncOperation
                     requestStream.Dispose();
             }
             // Only the status matters; the reply body is not read.
-            System.Net.HttpWebResponse response = this.p(request);
+            System.Net.HttpWebResponse response = this.ProcessResponse(request);
             try
             {
                 response.Close();
@@ -56,7 +56,7 @@ public class UploadObjectTask : AsyncOperation
                 if (response != null)
                     response.Dispose();
             }
-            this.aa(string.Format(StringTable.a(103685), (object) this.fl_));
+            this.SetStatusAndLogInfo(string.Format(StringTable.a(103685), (object) this.BucketName));
         }
         return true;
     }

@@ -5,12 +5,12 @@ using System.Net;
 using System.Text;
 
 /// <summary>
-/// Switches logging on for bucket fl_ toward the bucket named by settings.Label, preparing the
+/// Switches logging on for bucket BucketName toward the bucket named by settings.Label, preparing the
 /// target first.
 /// </summary>
 public class UploadRequest : AsyncOperation
 {
-	public bool Completed
+	public bool IsSucceeded
 	{
 		get
 		{
@@ -32,8 +32,8 @@ public class UploadRequest : AsyncOperation
 		{
 			if (String.IsNullOrEmpty(this.sourceLocation))
 			{
-				PathMessage message = new PathMessage(this.fl_);
-				message.ft_ = this.ft_;
+				PathMessage message = new PathMessage(this.BucketName);
+				message.ClientConfig = this.ClientConfig;
 				WorkerPool.ProcessWithRetry(message);
 				this.sourceLocation = message.a;
 			}
@@ -48,7 +48,7 @@ public class UploadRequest : AsyncOperation
 			if (String.IsNullOrEmpty(this.targetLocation))
 			{
 				PathMessage message = new PathMessage(this.settings.Label);
-				message.ft_ = this.ft_;
+				message.ClientConfig = this.ClientConfig;
 				WorkerPool.ProcessWithRetry(message);
 				this.targetLocation = message.a;
 			}
@@ -58,14 +58,14 @@ public class UploadRequest : AsyncOperation
 
 	protected override void AssignStatus()
 	{
-		this.Status = String.Format(StringTable.a(102670), this.fl_);
+		this.Status = String.Format(StringTable.a(102670), this.BucketName);
 	}
 	
 	public UploadRequest(string bucket, AccountSettings settings)
 	{
-		this.fl_ = bucket;
+		this.BucketName = bucket;
 		this.settings = settings;
-		this.c(StringTable.a(51424));
+		this.AddEmptyParameter(StringTable.a(51424));
 		this.AssignStatus();
 	}
 	
@@ -78,12 +78,12 @@ public class UploadRequest : AsyncOperation
 		{
 			return false;
 		}
-		if (this.bww)
+		if (this.isCancelled)
 		{
 			return true;
 		}
-		this.z();
-		if (String.IsNullOrEmpty(this.fl_))
+		this.LogStatus();
+		if (String.IsNullOrEmpty(this.BucketName))
 		{
 			throw new System.ArgumentException(StringTable.a(102739));
 		}
@@ -96,7 +96,7 @@ public class UploadRequest : AsyncOperation
 			throw new System.ArgumentException(StringTable.a(102794));
 		}
 		// The target is prepared before the configuration is sent; if preparation fails nothing is
-		// sent and fv_/fw_ hold the reason.
+		// sent and ErrorCode/ErrorMessage hold the reason.
 		if (!this.PrepareTarget())
 		{
 			return false;
@@ -109,18 +109,18 @@ public class UploadRequest : AsyncOperation
 			stream.Write(body, 0, body.Length);
 			stream.Close();
 		}
-		using (HttpWebResponse response = this.p(request))
+		using (HttpWebResponse response = this.ProcessResponse(request))
 		{
 			response.Close();
 		}
-		this.aa(String.Format(StringTable.a(102853), this.fl_));
+		this.SetStatusAndLogInfo(String.Format(StringTable.a(102853), this.BucketName));
 		return true;
 	}
 	
 	bool IsTargetEnabled()
 	{
 		ToggleTask task = new ToggleTask(this.settings.Label);
-		task.ft_ = this.ft_;
+		task.ClientConfig = this.ClientConfig;
 		WorkerPool.ProcessWithRetry(task);
 		return task.IsEnabled;
 	}
@@ -132,12 +132,12 @@ public class UploadRequest : AsyncOperation
 	bool PostToTarget()
 	{
 		PostRequestTask task = new PostRequestTask(this.settings.Label, this.SourceLocation);
-		task.ft_ = this.ft_;
-		task.j(new BucketItem(StringTable.a(37462), StringTable.a(102416)));
+		task.ClientConfig = this.ClientConfig;
+		task.AddHeader(new BucketItem(StringTable.a(37462), StringTable.a(102416)));
 		if (!WorkerPool.ProcessWithRetry(task))
 		{
-			this.fv_ = task.fv_;
-			this.fw_ = task.fw_;
+			this.ErrorCode = task.ErrorCode;
+			this.ErrorMessage = task.ErrorMessage;
 			return false;
 		}
 		this.completed = true;
@@ -152,12 +152,12 @@ public class UploadRequest : AsyncOperation
 	bool EnsureGroupGrants()
 	{
 		ResultDownloadTask download = new ResultDownloadTask(this.settings.Label, null);
-		download.ft_ = this.ft_;
+		download.ClientConfig = this.ClientConfig;
 		if (!WorkerPool.ProcessWithRetry(download))
 		{
-			string error = download.fv_;
-			this.fv_ = error;
-			this.fw_ = download.fw_;
+			string error = download.ErrorCode;
+			this.ErrorCode = error;
+			this.ErrorMessage = download.ErrorMessage;
 			return false;
 		}
 		bool hasFirst = false, hasSecond = false;
@@ -193,11 +193,11 @@ public class UploadRequest : AsyncOperation
 		grants.Add(second);
 		policy.Grants = grants.ToArray();
 		ResultUploadTask upload = new ResultUploadTask(this.settings.Label, null, policy);
-		upload.ft_ = this.ft_;
+		upload.ClientConfig = this.ClientConfig;
 		if (!WorkerPool.ProcessWithRetry(upload))
 		{
-			this.fv_ = upload.fv_;
-			this.fw_ = upload.fw_;
+			this.ErrorCode = upload.ErrorCode;
+			this.ErrorMessage = upload.ErrorMessage;
 			return false;
 		}
 		return true;
@@ -213,9 +213,9 @@ public class UploadRequest : AsyncOperation
 		{
 			return true;
 		}
-		this.fv_ = StringTable.a(102413);
-		this.fw_ = StringTable.a(102445);
-		this.y(this.fw_);
+		this.ErrorCode = StringTable.a(102413);
+		this.ErrorMessage = StringTable.a(102445);
+		this.LogError(this.ErrorMessage);
 		return false;
 	}
 	

@@ -4,7 +4,7 @@ using System.IO;
 public class UploadRequest2 : AsyncOperation {
 	public override string Status {
 		get {
-			return base.Status == null ? string.Format(StringTable.a(112381), fl_, fm_, number) : base.Status;
+			return base.Status == null ? string.Format(StringTable.a(112381), BucketName, ObjectKey, number) : base.Status;
 		}
 	}
 	private string RequestBody {
@@ -18,12 +18,12 @@ public class UploadRequest2 : AsyncOperation {
 
 	private int number = 1;
 	public UploadRequest2(string bucket, FileItem item, int number) {
-		fl_ = bucket;
-		fm_ = item.bye;
-		fn_ = item.g;
+		BucketName = bucket;
+		ObjectKey = item.Name;
+		RegionName = item.Description;
 		this.number = number;
 		// The constructor passes a fixed value to c before any request is built.
-		this.c(StringTable.a(26819));
+		this.AddEmptyParameter(StringTable.a(26819));
 	}
 	public override bool Do() {
 		byte[] post;
@@ -31,13 +31,13 @@ public class UploadRequest2 : AsyncOperation {
 		if(!base.Do()) {
 			return false;
 		}
-		if(!bww) {
+		if(!isCancelled) {
 			return true;
 		}
-		this.z();
+		this.LogStatus();
 		// The body is built from number, so each instance posts its own numbered payload.
 		post = System.Text.Encoding.UTF8.GetBytes(this.RequestBody);
-		this.m(post);
+		this.SetContentMd5Header(post);
 		// The SHA-256 hex of the exact body bytes goes into the signature, so the body must not
 		// change after this line.
 		request = GetRequest(StringTable.a(113298), SignatureHelper.HexSha256Bytes(post));
@@ -48,10 +48,10 @@ public class UploadRequest2 : AsyncOperation {
 			requestStream.Write(post, 0, post.Length);
 			requestStream.Close();
 		}
-		using(System.Net.HttpWebResponse response = this.p(request)) {
+		using(System.Net.HttpWebResponse response = this.ProcessResponse(request)) {
 			response.Close();
 		}
-		this.aa(string.Format(StringTable.a(108889), fl_, fm_));
+		this.SetStatusAndLogInfo(string.Format(StringTable.a(108889), BucketName, ObjectKey));
 		return true;
 	}
 }

@@ -118,7 +118,7 @@ public class UploadSession
                 for (int i = 0; i < parts.Length; i++)
                 {
                     AsyncOperation w = parts[i];
-                    w.bwi = a;
+                    w.parentAcl = a;
                 }
             }
         }
@@ -132,7 +132,7 @@ public class UploadSession
                 for (int i = 0; i < parts.Length; i++)
                 {
                     AsyncOperation x = parts[i];
-                    x.bwh = a;
+                    x.aclInherited = a;
                 }
             }
         }

@@ -26,21 +26,21 @@ public class UploadTask : TransferJob
             // When no explicit status is set, the text depends on IsTransferring; progressBytes
             // holds the part number and elapsedTicks the part count, so "part 3 of 8" reads from
             // them.
-            return base.Status ?? (IsTransferring ? string.Format(HashingFormat, progressBytes, elapsedTicks, FilePath) : string.Format(UploadingFormat, progressBytes, elapsedTicks, FilePath, fl_, fm_));
+            return base.Status ?? (IsTransferring ? string.Format(HashingFormat, progressBytes, elapsedTicks, FilePath) : string.Format(UploadingFormat, progressBytes, elapsedTicks, FilePath, BucketName, ObjectKey));
         }
     }
     public UploadTask(string bucket, string key, string sourcePath, long offset,
         long length, long partNumber, long partCount, long partSize)
     {
-        fl_ = bucket;
-        fm_ = key;
-        fo_ = sourcePath;
-        cdt = offset;
-        fz_ = length;
+        BucketName = bucket;
+        ObjectKey = key;
+        AuxiliaryText = sourcePath;
+        insStrmPos = offset;
+        TimeoutTicks = length;
         progressBytes = partNumber;
         elapsedTicks = partCount;
         lastUpdateTicks = partSize;
-        a += OnPartFinished;
+        base.Completed += OnPartFinished;
     }
     public override bool Do()
     {
@@ -55,7 +55,7 @@ public class UploadTask : TransferJob
                 // returns true at once.
                 options.IsComplete = !ShouldProcess;
                 options.IsStarted = true;
-                if (options.IsComplete) x(string.Format("Using parallel mode to upload {0} to {1}", fl_, fm_));
+                if (options.IsComplete) LogInfo(string.Format("Using parallel mode to upload {0} to {1}", BucketName, ObjectKey));
             }
             if (options.IsComplete)
             {
@@ -65,8 +65,8 @@ public class UploadTask : TransferJob
             {
                 if (string.IsNullOrEmpty(Options.UploadUrl))
                 {
-                    u();
-                    options.SetPartState(bwi);
+                    FetchAcl();
+                    options.SetPartState(parentAcl);
                     StartMultipartUpload();
                 }
                 else
@@ -90,31 +90,31 @@ public class UploadTask : TransferJob
         }
         // A part already listed with the same number and size is skipped, which lets a resumed
         // upload avoid sending it again.
-        if (options.HasChunk(progressBytes, fz_))
+        if (options.HasChunk(progressBytes, TimeoutTicks))
         {
             return true;
         }
-        d(StringTable.a(26877), progressBytes.ToString());
-        e(StringTable.a(26799), Options.UploadUrl, 1 == ft_.SupportedSignatureVersion);
-        z();
+        AddParameter(StringTable.a(26877), progressBytes.ToString());
+        AddParameterEncoded(StringTable.a(26799), Options.UploadUrl, 1 == ClientConfig.SupportedSignatureVersion);
+        LogStatus();
         if (!base.Do())
         {
             return false;
         }
-        // When bww is set the part returns success without logging it as uploaded.
-        if (bww)
+        // When isCancelled is set the part returns success without logging it as uploaded.
+        if (isCancelled)
         {
             return true;
         }
-        aa(string.Format("Uploaded part {0} of {1} of {2}", progressBytes, elapsedTicks, FilePath, fl_, fm_));
+        SetStatusAndLogInfo(string.Format("Uploaded part {0} of {1} of {2}", progressBytes, elapsedTicks, FilePath, BucketName, ObjectKey));
         return true;
     }
     bool StartMultipartUpload()
     {
-        UpdateSubmitter b = new UpdateSubmitter(fl_, fm_, fo_, FilePath, fz_);
-        b.fo_ = fo_; b.ft_ = ft_; b.bwi = bwi;
+        UpdateSubmitter b = new UpdateSubmitter(BucketName, ObjectKey, AuxiliaryText, FilePath, TimeoutTicks);
+        b.AuxiliaryText = AuxiliaryText; b.ClientConfig = ClientConfig; b.parentAcl = parentAcl;
         Status = string.Format("Uploading part ({2}) for file {0}/{1}",
-            fl_, fm_,
+            BucketName, ObjectKey,
             global::ByteSizeFormatter.FormatByteSize(lastUpdateTicks, false));
         if (NeedsRefresh)
         {
@@ -125,25 +125,25 @@ public class UploadTask : TransferJob
         // cause.
         if (!WorkerPool.ProcessWithRetry(b))
         {
-            fw_ = b.fw_;
-            fv_ = b.fv_;
+            ErrorMessage = b.ErrorMessage;
+            ErrorCode = b.ErrorCode;
             return false;
         }
         // The URL and parts flag are copied into the shared session so that every part uses the
         // same upload.
         Options.UploadUrl = b.Options.UploadUrl;
-        Options.SetPartsFlag(b.bwh);
+        Options.SetPartsFlag(b.aclInherited);
         return true;
     }
     ManifestFile[] FetchUploadedParts()
     {
-        ManifestFetcher c = new ManifestFetcher(fl_, fm_, Options.UploadUrl);
-        c.ft_ = ft_;
-        Status = string.Format("Sending request for multipart upload {0} of {1}, m={2}", fl_, fm_, Options.UploadUrl);
+        ManifestFetcher c = new ManifestFetcher(BucketName, ObjectKey, Options.UploadUrl);
+        c.ClientConfig = ClientConfig;
+        Status = string.Format("Sending request for multipart upload {0} of {1}, m={2}", BucketName, ObjectKey, Options.UploadUrl);
         if (!WorkerPool.ProcessWithRetry(c))
         {
-            fw_ = c.fw_;
-            fv_ = c.fv_;
+            ErrorMessage = c.ErrorMessage;
+            ErrorCode = c.ErrorCode;
             // A failed fetch yields an empty list, so every part is then uploaded again.
             return new ManifestFile[0];
         }
@@ -153,7 +153,7 @@ public class UploadTask : TransferJob
     {
         // Only parts that finished successfully count; once the session is complete, later events
         // are ignored.
-        if ((completed_ok != a.fj_) ||
+        if ((completed_ok != a.State) ||
             (options.IsComplete))
         {
             return;
@@ -164,33 +164,33 @@ public class UploadTask : TransferJob
         {
             // SessionId starts at -1; the first part to finish the upload claims it, so only that
             // part sends the completion request.
-            if (options.SessionId <= 0 || fs_ == options.SessionId)
+            if (options.SessionId <= 0 || TaskId == options.SessionId)
             {
-                options.AddChunk(new ManifestFile(progressBytes, fz_, sl.LastFileName));
+                options.AddChunk(new ManifestFile(progressBytes, TimeoutTicks, sl.LastFileName));
                 if (options.IsFullyUploaded)
                 {
-                    options.SessionId = fs_;
-                    fj_ = completing;
-                    Flusher.o(this);
+                    options.SessionId = TaskId;
+                    State = completing;
+                    Flusher.AddTask(this);
                     // Three attempts at most; Reset stops at the first success because of the
                     // short-circuit.
                     if (!Reset() && !Reset() && !Reset())
                     {
-                        fj_ = completed_failed;
+                        State = completed_failed;
                     }
-                    // bwf is set whether completion succeeded or failed.
-                    bwf = true;
-                    w();
+                    // skipAclInherit is set whether completion succeeded or failed.
+                    skipAclInherit = true;
+                    SaveAcl();
                 }
             }
         }
     }
     protected bool Reset()
     {
-        aa(string.Format("Sending signed commitment for {0} part {1} to S3 (m={2}) ", fl_, fm_, Options.UploadUrl));
-        g();
-        l();
-        e(StringTable.a(26799), Options.UploadUrl, 1 == ft_.SupportedSignatureVersion);
+        SetStatusAndLogInfo(string.Format("Sending signed commitment for {0} part {1} to S3 (m={2}) ", BucketName, ObjectKey, Options.UploadUrl));
+        ClearParameters();
+        ClearHeaders();
+        AddParameterEncoded(StringTable.a(26799), Options.UploadUrl, 1 == ClientConfig.SupportedSignatureVersion);
         HttpWebResponse c;
         HttpWebRequest d;
         try
@@ -205,7 +205,7 @@ public class UploadTask : TransferJob
                 s.Write(body, 0, body.Length);
                 s.Close();
             }
-            using (c = p(d))
+            using (c = ProcessResponse(d))
             {
                 c.Close();
             }
@@ -214,14 +214,14 @@ public class UploadTask : TransferJob
         {
             // Any failure, network or HTTP, is reported as an incomplete upload; the caller may
             // retry.
-            fv_ = "Unable to complete";
-            fw_ = "Unable to complete upload " + fl_ + "/" + fm_ + " - " + ex.ToString();
-            y(fw_);
+            ErrorCode = "Unable to complete";
+            ErrorMessage = "Unable to complete upload " + BucketName + "/" + ObjectKey + " - " + ex.ToString();
+            LogError(ErrorMessage);
             return false;
         }
-        aa(string.Format("Completion response for {0} sent.", fl_ + "/" + fm_));
+        SetStatusAndLogInfo(string.Format("Completion response for {0} sent.", BucketName + "/" + ObjectKey));
         RefreshSource();
-        fj_ = completed_ok;
+        State = completed_ok;
         // Completed fires only after the completion request succeeded.
         if (Completed != null)
         {

@@ -12,15 +12,15 @@ public class UploadTask2 : VersionedResourceTask
 
     protected override void AssignStatus()
     {
-        Status = string.Format(StringTable.a(111434), fl_, setting);
+        Status = string.Format(StringTable.a(111434), BucketName, setting);
     }
 
     public UploadTask2(string key, ModeSetting setting, bool completed)
     {
-        fl_ = key;
+        BucketName = key;
         this.setting = setting;
         this.completed = completed;
-        this.c(StringTable.a(27402));
+        this.AddEmptyParameter(StringTable.a(27402));
         AssignStatus();
     }
 
@@ -29,10 +29,10 @@ public class UploadTask2 : VersionedResourceTask
         if (!base.Do())
             return false;
 
-        if (bww)
+        if (isCancelled)
             return true;
 
-        z();
+        LogStatus();
         // The request carries the SHA-256 hex of these exact bytes, so the body must not change
         // after hashing.
         byte[] body = Encoding.UTF8.GetBytes(setting.BuildDescription(completed));
@@ -47,15 +47,15 @@ public class UploadTask2 : VersionedResourceTask
             stream.Close();
         }
 
-        using (HttpWebResponse response = p(request))
+        using (HttpWebResponse response = ProcessResponse(request))
         {
             response.Close();
         }
 
         // The cache is updated only after the response succeeds, so a failed upload leaves the old
         // cached value.
-        ObjectMap.Set(fl_, setting);
-        aa(string.Format(StringTable.a(111492), fl_, setting));
+        ObjectMap.Set(BucketName, setting);
+        SetStatusAndLogInfo(string.Format(StringTable.a(111492), BucketName, setting));
         return true;
     }
 }

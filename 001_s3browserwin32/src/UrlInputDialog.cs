@@ -291,7 +291,7 @@ public class UrlInputDialog : BaseTaskForm
         acl.Items.AddRange(AccountManager.SelectedAccount.RegionNameList);
         // Selects the region by its name, because the list holds names; the click handler maps the
         // name back to a code.
-        acl.Text = AccountManager.SelectedAccount.GetRegionName(AppSettings.Instance.Alias.a);
+        acl.Text = AccountManager.SelectedAccount.GetRegionName(AppSettings.Instance.Alias.Value);
         this.localPath.Focus();
         this.localPath.SelectAll();
     }
@@ -344,8 +344,8 @@ public class UrlInputDialog : BaseTaskForm
     private void SendRequest(string url, string regionCode)
     {
         PostRequestTask request = new PostRequestTask(url, regionCode);
-        request.a += new AsyncOperation.OperationHandler(this.OnRequestFinished);
-        base.TaskProcessor.h(request);
+        request.Completed += new AsyncOperation.OperationHandler(this.OnRequestFinished);
+        base.TaskProcessor.Enqueue(request);
     }
 
     private void OnRequestFinished(AsyncOperation operation)
@@ -360,7 +360,7 @@ public class UrlInputDialog : BaseTaskForm
 
         // Only the status value 7 counts as success; every other value keeps the dialog open and
         // reports the error in the status bar, so the user can retry.
-        if (operation.fj_ == 7)
+        if (operation.State == 7)
         {
             AppController.RaiseChanged();
             this.DialogResult = System.Windows.Forms.DialogResult.OK;

@@ -216,15 +216,15 @@ public class ValueSetFetchTask : AsyncOperation
 
     protected override void AssignStatus()
     {
-        Status = String.Format(StringTable.Get(101565), SourceKey);
+        Status = String.Format(StringTable.Get(101565), BucketName);
     }
 
     private ValueSet values = new ValueSet();
 
     public ValueSetFetchTask(String key)
     {
-        SourceKey = key;
-        SetSubresource(StringTable.Get(26847));
+        BucketName = key;
+        AddEmptyParameter(StringTable.Get(26847));
         AssignStatus();
     }
 
@@ -235,17 +235,17 @@ public class ValueSetFetchTask : AsyncOperation
             return false;
         }
 
-        if (InExplorerMode)
+        if (isCancelled)
         {
             return true;
         }
 
-        // When Owner equals this table entry the request is skipped, but the task still completes
+        // When ErrorCode equals this table entry the request is skipped, but the task still completes
         // with the empty set.
-        if (StringTable.Get(101582) != Owner)
+        if (StringTable.Get(101582) != ErrorCode)
         {
-            Init();
-            using (var response = GetResponse(GetRequest("GET")))
+            LogStatus();
+            using (var response = ProcessResponse(GetRequest("GET")))
             {
                 using (var stream = response.GetResponseStream())
                 {
@@ -260,7 +260,7 @@ public class ValueSetFetchTask : AsyncOperation
             }
         }
 
-        Complete(String.Format(StringTable.Get(102164), SourceKey, values.Items.Length));
+        SetStatusAndLogInfo(String.Format(StringTable.Get(102164), BucketName, values.Items.Length));
         return true;
     }
 }

@@ -20,19 +20,24 @@ public class VersionTask : AsyncOperation
 private bool finished;
 private bool succeeded;
 private bool listingDone;
-protected override void AssignStatus() {Status = string.Format((StringTable.a(105500)) , fl_);}
+protected override void AssignStatus() {Status = string.Format((StringTable.a(105500)) , BucketName);}
+public VersionTask (string fileName) 
+{
+BucketName = fileName;
+AssignStatus();
+}
 public override bool Do()
 {
 	if (base.Do() == false) return false;
-if (bww)
+if (isCancelled)
 return true;
 
-this.z();
+this.LogStatus();
 // If the header is present, removing it is the whole job and nothing else runs.
-if (ft_.ContainsHeader(fl_))
+if (ClientConfig.ContainsHeader(BucketName))
 {
-ft_.RemoveHeader(fl_);
-aa(string.Format((StringTable.a(105480)) , fl_));
+ClientConfig.RemoveHeader(BucketName);
+SetStatusAndLogInfo(string.Format((StringTable.a(105480)) , BucketName));
 return true;
 }
 
@@ -52,20 +57,20 @@ this.StartListing();
 while (finished == false)
 System.Threading.Thread.Sleep(500);
 
-aa(string.Format((StringTable.a(105555)) , fl_));
+SetStatusAndLogInfo(string.Format((StringTable.a(105555)) , BucketName));
 return succeeded;
 }
 private bool ReadCurrentMode(ref bool flag)
 {
-DownloadTask le=new DownloadTask(fl_);
-le.ft_=ft_;
+DownloadTask le=new DownloadTask(BucketName);
+le.ClientConfig=ClientConfig;
 // A failed read only throws when the account lacks versioning support; otherwise the result from
 // le is still used.
 if (WorkerPool.ProcessWithRetry(le) == false && global::AccountManager.SelectedAccount.VersioningSupported == false)
 {
-fv_=le.fv_;
-fw_=le.fw_;
-throw new Exception(string.Format((StringTable.a(35983)) , fv_, fw_));
+ErrorCode=le.ErrorCode;
+ErrorMessage=le.ErrorMessage;
+throw new Exception(string.Format((StringTable.a(35983)) , ErrorCode, ErrorMessage));
 }
 flag=le.Result.Flag;
 return le.Result.IsModeZero;
@@ -73,76 +78,76 @@ return le.Result.IsModeZero;
 private void ApplyMode(bool flag)
 {
 ModeSetting mode=new ModeSetting(1, false);
-UploadTask2 le=new UploadTask2(fl_, mode, flag);
-le.ft_=ft_;
+UploadTask2 le=new UploadTask2(BucketName, mode, flag);
+le.ClientConfig=ClientConfig;
 if (WorkerPool.ProcessWithRetry(le) == false)
 {
-fv_=le.fv_;
-fw_=le.fw_;
-throw new Exception(string.Format((StringTable.a(35983)) , le.fv_, le.fw_));
+ErrorCode=le.ErrorCode;
+ErrorMessage=le.ErrorMessage;
+throw new Exception(string.Format((StringTable.a(35983)) , le.ErrorCode, le.ErrorMessage));
 }
 }
 private bool CheckValues()
 {
-ValueSetFetchTask le=new ValueSetFetchTask(fl_);
-le.ft_=ft_;
+ValueSetFetchTask le=new ValueSetFetchTask(BucketName);
+le.ClientConfig=ClientConfig;
 if (WorkerPool.ProcessWithRetry(le) == false)
 {
-fw_=le.fw_;
-fv_=le.fv_;
-throw new Exception(string.Format((StringTable.a(35983)) , le.fv_, le.fw_));
+ErrorMessage=le.ErrorMessage;
+ErrorCode=le.ErrorCode;
+throw new Exception(string.Format((StringTable.a(35983)) , le.ErrorCode, le.ErrorMessage));
 }
-return le.Values.d;
+return le.Values.HasItems;
 }
 private void RunPing()
 {
-PingTask2 le=new PingTask2(fl_);
-le.ft_=ft_;
+PingTask2 le=new PingTask2(BucketName);
+le.ClientConfig=ClientConfig;
 if (WorkerPool.ProcessWithRetry(le) == false)
 {
-fw_=le.fw_;
-fv_=le.fv_;
-throw new Exception(string.Format((StringTable.a(35983)) , le.fv_, le.fw_));
+ErrorMessage=le.ErrorMessage;
+ErrorCode=le.ErrorCode;
+throw new Exception(string.Format((StringTable.a(35983)) , le.ErrorCode, le.ErrorMessage));
 }
 }
 private void StartListing()
 {
 Continuation continuation=new Continuation();
 continuation.owner=this;
-continuation.work=new ListFetchTask(fl_, null, null);
-continuation.work.ft_=ft_;
+continuation.work=new ListFetchTask(BucketName, null, null);
+continuation.work.ClientConfig=ClientConfig;
 continuation.work.ResultReceived+=new OperationHandler(continuation.RunWork);
-((AsyncOperation)continuation.work).a+=new OperationHandler(continuation.FinishWork);
+((AsyncOperation)continuation.work).Completed+=new OperationHandler(continuation.FinishWork);
 ConnectionManager.TransferHubStore.Backup.Enqueue(continuation.work);
 }
 private void QueueBulkUploads(ListFetchTask list)
 {
-if(list.Result.gr_)
+if(list.Result.HasItems)
 {
 BulkUploadTask le=new BulkUploadTask
-(fl_, (BaseRecord[])list.Result.gq_);
-le.ft_=ft_;
+(BucketName, (BaseRecord[])list.Result.Items);
+le.ClientConfig=ClientConfig;
 this.EnqueueBulkUpload(le);
 }
 
-if(list.Result.d)
+if(list.Result.HasGroups)
 {
 BulkUploadTask le=new BulkUploadTask
-(fl_, (BaseRecord[])list.Result.gs_);
-le.ft_=ft_;
+(BucketName, (BaseRecord[])list.Result.Groups);
+le.ClientConfig=ClientConfig;
 this.EnqueueBulkUpload(le);
 }
 }
 private void EnqueueBulkUpload(BulkUploadTask upload)
 {
-upload.ft_=ft_;
+upload.ClientConfig=ClientConfig;
 // Context.b guards Context.a, which both enqueueing and completion callbacks change on different
 // threads.
 lock(Context.b)
 {
 Context.a++;
 }
-((AsyncOperation)upload).a+=new OperationHandler(this.OnBulkUploadFinished);
+((AsyncOperation)upload).Completed+=new OperationHandler(this.OnBulkUploadFinished);
 ConnectionManager.TransferHubStore.Backup.Enqueue(upload);
 }
 private void CompleteOne()
@@ -157,17 +162,17 @@ if (listingDone == false)
 return;
 if (Context.a > 0)
 return;
-HeadRequestTask le=new HeadRequestTask(fl_, null);
-le.ft_=ft_;
+HeadRequestTask le=new HeadRequestTask(BucketName, null);
+le.ClientConfig=ClientConfig;
 if (WorkerPool.ProcessWithRetry(le) == false)
 {
-fw_=le.fw_;
-fv_=le.fv_;
+ErrorMessage=le.ErrorMessage;
+ErrorCode=le.ErrorCode;
 // Nothing in this class ever sets succeeded to true, so Do returns false even when this request
 // works.
 succeeded = false;
 }
-Flusher.c();
+Flusher.RefreshTasks();
 finished = true;
 }
 }

@@ -6,7 +6,7 @@ public class VersionedResourceTask : AsyncOperation
 {
     protected bool completed;
 
-    public bool Completed
+    public bool IsSucceeded
     {
         get { return completed; }
     }
@@ -21,19 +21,19 @@ public class VersionedResourceTask : AsyncOperation
         if (!base.Do())
             return false;
 
-        if (bww)
+        if (isCancelled)
             return true;
 
-        if (!ft_.VersioningSupported)
+        if (!ClientConfig.VersioningSupported)
             return true;
 
         // Use the cached setting first and fall back to a fresh download, retried through the
         // worker pool, only on a cache miss.
-        ModeSetting setting = ObjectMap.Get(fl_);
+        ModeSetting setting = ObjectMap.Get(BucketName);
         if (setting == null)
         {
-            DownloadTask job = new DownloadTask(fl_);
-            job.ft_ = ft_;
+            DownloadTask job = new DownloadTask(BucketName);
+            job.ClientConfig = ClientConfig;
             if (WorkerPool.ProcessWithRetry(job))
                 setting = job.Result;
         }
@@ -43,20 +43,20 @@ public class VersionedResourceTask : AsyncOperation
         if (setting != null)
             completed |= setting.Flag;
         else
-            y(StringTable.a(111383));
+            LogError(StringTable.a(111383));
 
         if (!completed)
             return true;
 
-        string location = AsyncOperation.af();
+        string location = AsyncOperation.GetErrorText();
         if (string.IsNullOrEmpty(location))
         {
-            fv_ = StringTable.a(99287);
-            fw_ = StringTable.a(111445);
+            ErrorCode = StringTable.a(99287);
+            ErrorMessage = StringTable.a(111445);
             return false;
         }
 
-        h(AsyncOperation.@as, ft_.qe + StringTable.a(37499) + location);
+        AddHeaderIfAllowed(AsyncOperation.ChecksumHeader, ClientConfig.Remarks + StringTable.a(37499) + location);
         return true;
     }
 }

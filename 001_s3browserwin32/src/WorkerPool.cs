@@ -57,17 +57,51 @@ public partial class WorkerPool {
 
 	public bool IsIdle { get { return (activeCount <= 0); } }
 
+	/// <summary>
+	/// The loop of each worker thread: takes the next queued task, runs it with its retries, and
+	/// raises Idle once the queue is empty and no other task is running.
+	/// </summary>
+	private void RunWorker()
+	{
+		while (true)
+		{
+			AsyncOperation task = null;
+			lock (queue)
+			{
+				if (queue.Count > 0)
+				{
+					task = queue.Dequeue();
+					activeCount++;
+				}
+			}
+			if (task == null)
+			{
+				Thread.Sleep(100);
+				continue;
+			}
+			Raise(ItemStarted, task);
+			ProcessWithRetry(task);
+			bool idle;
+			lock (queue)
+			{
+				activeCount--;
+				idle = activeCount <= 0 && queue.Count == 0;
+			}
+			if (idle && Idle != null) Idle();
+		}
+	}
+
 
 	public static bool ProcessWithRetry(AsyncOperation operation)
 	{
 		bool succeeded = false;
 		// Attempt starts at zero, so up to MaxAttempts + 1 tries run; a cancelled operation stops
 		// before its next try.
-		while ((operation.Attempt <= operation.MaxAttempts) && !succeeded && !operation.IsCancelled)
+		while ((operation.RetryCount <= operation.MaxRetryCount) && !succeeded && !operation.isCancelled)
 		{
 			// Every try after the first waits RetryDelaySeconds first.
-			if (operation.Attempt > 0)
-				Thread.Sleep(AppSettings.Instance.Format.RetryDelaySeconds * 1000);
+			if (operation.RetryCount > 0)
+				Thread.Sleep(AppSettings.Instance.Format.IntValue * 1000);
 
 			try
 			{
@@ -77,62 +111,62 @@ public partial class WorkerPool {
 
 				// A false result from Do is a failure without an exception; it still counts as an
 				// attempt.
-				if (!(operation.Do())) { StopRetries(operation); operation.Attempt++; continue; }
+				if (!(operation.Do())) { StopRetries(operation); operation.RetryCount++; continue; }
 
 			}
 			catch (WebException ex)
 			{
-				operation.ErrorType = ex.GetType().ToString();
+				operation.ErrorCode = ex.GetType().ToString();
 				operation.ErrorMessage = ex.Message;
-				operation.ParseWebException(ex);
+				operation.HandleWebError(ex);
 
-				if (operation.ErrorType == StringTable.Get(19606))
+				if (operation.ErrorCode == StringTable.Get(19606))
 					operation.ErrorMessage = operation.ErrorMessage.Replace(StringTable.Get(120066), StringTable.Get(120110));
 
-				if (StringTable.Get(62244) == operation.ErrorType)
+				if (StringTable.Get(62244) == operation.ErrorCode)
 				{
 					// This error type gets one free retry: continue skips the Attempt increment,
 					// and RetryOncePending is cleared so it cannot repeat.
-					if (operation.RetryOnceEnabled && operation.RetryOncePending)
+					if (operation.skipAclInherit && operation.parentAclLoaded)
 					{
-						operation.RetryOncePending = false;
+						operation.parentAclLoaded = false;
 						continue;
 					}
 				}
 
 				// A retryable error is reported to the user only when this was the next-to-last
 				// attempt; other failures are just logged.
-				if (IsRetryableError(operation.ErrorType) && (operation.Attempt + 1 == operation.MaxAttempts))
+				if (IsRetryableError(operation.ErrorCode) && (operation.RetryCount + 1 == operation.MaxRetryCount))
 				{
-					Logger.Instance.LogWarning(operation.ErrorType + StringTable.Get(54876) + operation.ErrorMessage + StringTable.Get(29350) + operation.Description);
-					operation.ReportFailure(operation.ErrorType);
+					Logger.Instance.LogWarning(operation.ErrorCode + StringTable.Get(54876) + operation.ErrorMessage + StringTable.Get(29350) + operation.TaskId);
+					operation.SetStatusAndLogFatal(operation.ErrorCode);
 				}
 				else
 				{
-					Logger.Instance.LogInfo(operation.ErrorType + StringTable.Get(54876) + operation.ErrorMessage + StringTable.Get(29350) + operation.Description);
+					Logger.Instance.LogInfo(operation.ErrorCode + StringTable.Get(54876) + operation.ErrorMessage + StringTable.Get(29350) + operation.TaskId);
 				}
 
 				StopRetries(operation);
 
-				if (IsRetryableError(operation.ErrorType) && !operation.IsCancelled)
+				if (IsRetryableError(operation.ErrorCode) && !operation.isCancelled)
 				{ operation.State = 6; }
 
-				operation.Attempt++;
+				operation.RetryCount++;
 				continue;
 			}
 			catch (ThreadAbortException)
 			{
-				operation.Attempt++;
+				operation.RetryCount++;
 				continue;
 			}
 			catch (Exception ex)
 			{
-				operation.ErrorType = ex.GetType().ToString();
+				operation.ErrorCode = ex.GetType().ToString();
 				operation.ErrorMessage = ex.Message;
 
-				Logger.Instance.LogWarning(ex + StringTable.Get(29350) + operation.Description);
+				Logger.Instance.LogWarning(ex + StringTable.Get(29350) + operation.TaskId);
 
-				operation.Attempt++;
+				operation.RetryCount++;
 				continue;
 			}
 
@@ -153,7 +187,7 @@ public partial class WorkerPool {
 
 	private static void StopRetries(AsyncOperation operation)
 	{
-		var errorType = operation.ErrorType;
+		var errorType = operation.ErrorCode;
 		if (errorType == null) return;
 
 		if (errorType == StringTable.Get(19609) ||
@@ -171,7 +205,7 @@ public partial class WorkerPool {
 		{
 			// Pushing Attempt to int.MaxValue - 1 ends the loop after the increment that follows,
 			// without reaching overflow.
-			operation.Attempt = int.MaxValue - 1;
+			operation.RetryCount = int.MaxValue - 1;
 		}
 	}
 
@@ -223,7 +257,7 @@ public partial class WorkerPool {
 		{
 			queue.Enqueue(task);
 			task.State = 1;
-			task.Pool = (this); Raise(ItemQueued, task);
+			task.taskQueue = (this); Raise(ItemQueued, task);
 		}
 
 		EnsureWorkers();

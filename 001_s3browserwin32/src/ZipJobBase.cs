@@ -78,7 +78,7 @@ public abstract partial class ZipJobBase : FileTransferTask
     {
         try
         { 
-            SetHeader(BucketItem.RootPrefix, String.Format(StringTable.Get(100084), (IsEncrypted ? StringTable.Get(100090) : StringTable.Get(100088)), (IsSigned ? StringTable.Get(100090) : StringTable.Get(100088)), SourceName));
+            SetHeader(BucketItem.DefaultSeparator, String.Format(StringTable.Get(100084), (IsEncrypted ? StringTable.Get(100090) : StringTable.Get(100088)), (IsSigned ? StringTable.Get(100090) : StringTable.Get(100088)), SourceName));
         }
         catch (Exception e)
         {
@@ -95,18 +95,59 @@ public abstract partial class ZipJobBase : FileTransferTask
 
     public void RefreshSource()
     {
-        // This does nothing unless both paths are set, so FileSize is left unchanged.
-        if (string.IsNullOrEmpty(SourcePath) || string.IsNullOrEmpty(this.FilePath))
+        // This does nothing unless both paths are set, so TimeoutTicks is left unchanged.
+        if (string.IsNullOrEmpty(AuxiliaryText) || string.IsNullOrEmpty(this.FilePath))
             return;
-        if (SourcePath != this.FilePath)
+        if (AuxiliaryText != this.FilePath)
         {
             // The previous source differs from FilePath, so it is queued before it is replaced.
-            PendingFileQueue.QueuePath(SourcePath);
+            PendingFileQueue.QueuePath(AuxiliaryText);
         }
-        SourcePath = this.FilePath;
-        // FileSize is refreshed only if the file exists; otherwise it keeps its old value.
-        if (LongPathFileSystem.FileExists(SourcePath))
-            FileSize = LongPathFileSystem.GetFileSize(SourcePath);
+        AuxiliaryText = this.FilePath;
+        // TimeoutTicks is refreshed only if the file exists; otherwise it keeps its old value.
+        if (LongPathFileSystem.FileExists(AuxiliaryText))
+            TimeoutTicks = LongPathFileSystem.GetFileSize(AuxiliaryText);
+    }
+
+    /// <summary>
+    /// Packs FilePath into the cache file when the rules ask for compression (IsUpdating) or
+    /// encryption (IsReadOnly); the packed file becomes AuxiliaryText and is described by SendEntryInfo.
+    /// </summary>
+    protected bool ResetCounters()
+    {
+        if (!IsUpdating && !IsReadOnly)
+            return true;
+        bool compress = false, encrypt = false;
+        MatchRules(BucketName, ObjectKey, ref compress, ref encrypt, ref compressionLevel, ref note);
+        string zipPath = FullPath(FilePath);
+        try
+        {
+            lock (lockZFile)
+            {
+                using (ZipFile zip = new ZipFile())
+                {
+                    zip.CompressionLevel = IsUpdating ? compressionLevel : CompressionLevel.None;
+                    if (IsReadOnly)
+                        zip.Password = note;
+                    zip.SaveProgress += zipFile_Info;
+                    zip.AddFile(FilePath, string.Empty);
+                    zip.Save(zipPath);
+                }
+            }
+        }
+        catch (Exception e)
+        {
+            ErrorCode = StringTable.Get(99287);
+            ErrorMessage = e.ToString();
+            LogError(ErrorMessage);
+            return false;
+        }
+        AuxiliaryText = zipPath;
+        SourceName = LongPathFileSystem.GetFileName(FilePath);
+        IsEncrypted = IsUpdating;
+        IsSigned = IsReadOnly;
+        NeedsRefresh = true;
+        return !isCancelled;
     }
 
     protected void ProcessEntries(string dpath)
@@ -115,13 +156,13 @@ public abstract partial class ZipJobBase : FileTransferTask
         // match sets the final compression level. Matching ignores case.
         foreach (AuthEntry item in ItemStore.Load()) {
             if (!item.Enabled) continue;
-            if (!new WildcardRegex(item.BucketPattern.ToLower()).IsMatch(BucketName.ToLower())) continue;
-            if (!new WildcardRegex(item.KeyPattern.ToLower()).IsMatch(ObjectKey.ToLower())) continue;
-            ApplyCompressionLevel(item.Level);
+            if (!new WildcardRegex(item.Name.ToLower()).IsMatch(BucketName.ToLower())) continue;
+            if (!new WildcardRegex(item.Label.ToLower()).IsMatch(ObjectKey.ToLower())) continue;
+            AddHeader(item.Address);
         }
-        if (AppSettings.Instance.Debug.Value)
+        if (AppSettings.Instance.Debug.BoolValue)
         {
-            SetHeader(AsyncOperation.EncodingHeader, StringTable.Get(35974));
+            SetHeader(AsyncOperation.ContentSha256Header, StringTable.Get(35974));
         }
         // The disposition header is set only for the two extensions checked below.
         if (string.IsNullOrEmpty(dpath))
@@ -134,24 +175,24 @@ public abstract partial class ZipJobBase : FileTransferTask
             string fileName = LongPathFileSystem.GetFileName(dpath);
             if (string.IsNullOrEmpty(fileName))
             {
-                ReportFailure(StringTable.Get(112958));
+                SetStatusAndLogError(StringTable.Get(112958));
                 return; 
             }
             // The file name is URL-encoded before it goes into the header value.
-            SetHeader(AsyncOperation.DispositionHeader, String.Format(StringTable.Get(112970), ApiContext.UrlEncodeSegment(fileName)));
+            SetHeader(AsyncOperation.SignatureHeader, String.Format(StringTable.Get(112970), ApiContext.UrlEncodeSegment(fileName)));
         }
         catch (Exception e)
         {
-            errorMsg(StringTable.Get(113007) + e.ToString());
+            LogError(StringTable.Get(113007) + e.ToString());
         }
     }
 
     public override void Cancel()
     {
-        cancelling = true;
-        // This locks on the SourcePath string instance, and RefreshSource may replace that
+        isCancelled = true;
+        // This locks on the AuxiliaryText string instance, and RefreshSource may replace that
         // instance while the lock is held.
-        lock (SourcePath)
+        lock (AuxiliaryText)
         {
             RefreshSource();
         }
@@ -165,12 +206,12 @@ public abstract partial class ZipJobBase : FileTransferTask
     }
 
     /// <summary>
-    /// Setting e.Cancel from the cancelling flag lets the save stop partway once Cancel has been
+    /// Setting e.Cancel from the isCancelled flag lets the save stop partway once Cancel has been
     /// called.
     /// </summary>
     void zipFile_Info(object sender, SaveProgressEventArgs e)
     {
-        TransferredBytes = e.BytesTransferred;
-        e.Cancel = cancelling;
+        StartTicks = e.BytesTransferred;
+        e.Cancel = isCancelled;
     }
 }

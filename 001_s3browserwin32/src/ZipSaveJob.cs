@@ -26,12 +26,12 @@ public class ZipSaveJob : TransferJob
         BucketName = bucket;
         ObjectKey = key;
         FilePath = path;
-        SourcePath = path;
+        AuxiliaryText = path;
         try
         {
             // A size-read failure is ignored here, because Do reads the size again before
             // uploading.
-            FileSize = LongPathFileSystem.GetFileSize(path);
+            TimeoutTicks = LongPathFileSystem.GetFileSize(path);
         }
         catch
         {
@@ -40,32 +40,32 @@ public class ZipSaveJob : TransferJob
 
     public override bool Do()
     {
-        ResetStatus();
+        LogStatus();
         if (!ShouldProcess)
         {
             string msg = string.Format(StringTable.Get(112880), BucketName, ObjectKey);
-            ReportSkipped(msg);
+            LogInfo(msg);
             return true;
         }
-        started = true;
+        skipAclInherit = true;
 
-        PrepareSource();
+        FetchAcl();
         // The size is re-read because PrepareSource may change the file.
-        FileSize = LongPathFileSystem.GetFileSize(FilePath);
-        if (FileSize > 0)
+        TimeoutTicks = LongPathFileSystem.GetFileSize(FilePath);
+        if (TimeoutTicks > 0)
         {
-            if (!ResetProgress())
+            if (!ResetCounters())
             {
                 Reset();
                 return false;
             }
-            if (cancelling) return true;
+            if (isCancelled) return true;
             if (NeedsRefresh)
             {
                 SendEntryInfo();
-                // SendEntryInfo may change the source, so the size is taken from SourcePath here,
+                // SendEntryInfo may change the source, so the size is taken from AuxiliaryText here,
                 // not from FilePath.
-                FileSize = LongPathFileSystem.GetFileSize(SourcePath);
+                TimeoutTicks = LongPathFileSystem.GetFileSize(AuxiliaryText);
             }
         }
 
@@ -75,10 +75,10 @@ public class ZipSaveJob : TransferJob
 
         // The base step adds the size limit, the hashes and the upload itself.
         if (!base.Do()) return false;
-        if (cancelling) return true;
+        if (isCancelled) return true;
 
         RefreshSource();
-        ReportDone(string.Format(StringTable.Get(113424), FilePath, BucketName, ObjectKey));
+        SetStatusAndLogInfo(string.Format(StringTable.Get(113424), FilePath, BucketName, ObjectKey));
         return true;
     }
 }

@@ -96,7 +96,7 @@ public class CrashReporter
 		DialogResult result = DialogResult.Cancel;
 		try
 		{
-			SettingsForm form = new SettingsForm(text);
+			TextViewerDialog form = new TextViewerDialog(text);
 			result = form.ShowDialog();
 		}
 		catch
@@ -142,7 +142,7 @@ public static class ProxyHelper
 	public static void ApplyProxy(System.Net.WebRequest webRequest)
 	{
 		// Without this setting the request keeps its default proxy.
-		if (!AppSettings.Instance.Sandboxed.Value) // Do we use a proxy?
+		if (!AppSettings.Instance.Sandboxed.BoolValue) // Do we use a proxy?
 		{
 			return;
 		}
@@ -154,9 +154,9 @@ public static class ProxyHelper
 	{
 		// Host and port come straight from settings, and a bad host makes the constructor throw.
 		// Credentials are set only when the flag is on and the client id is not empty.
-		System.Net.WebProxy webProxy = new System.Net.WebProxy(AppSettings.Instance.ProxyHost.Value, AppSettings.Instance.ServerPort.Value);
+		System.Net.WebProxy webProxy = new System.Net.WebProxy(AppSettings.Instance.ProxyHost.Value, AppSettings.Instance.ServerPort.IntValue);
 
-		if (AppSettings.Instance.Silent.Value)
+		if (AppSettings.Instance.Silent.BoolValue)
 		{
 			if (!string.IsNullOrEmpty(AppSettings.Instance.ClientId.Value))
 			{

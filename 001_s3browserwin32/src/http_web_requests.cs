@@ -12,14 +12,14 @@ public class ContentUploadTask : AsyncOperation
 
     protected override void AssignStatus()
     {
-        Status = string.Format("Putting '{0}'...", fl_);
+        Status = string.Format("Putting '{0}'...", BucketName);
     }
 
     public ContentUploadTask(string _file, ValueSet _content)
     {
-        fl_ = _file;
+        BucketName = _file;
         content = _content;
-        c(StringTable.a(26847));
+        AddEmptyParameter(StringTable.a(26847));
 
         AssignStatus();
     }
@@ -30,15 +30,15 @@ public class ContentUploadTask : AsyncOperation
             return false;
 
         // An aborted task still reports success, without sending anything.
-        if (bww)
+        if (isCancelled)
             return true;
 
-        z();
+        LogStatus();
 
         // The body is UTF-8 encoded, and its SHA-256 hex signs the request, so the bytes sent must
         // be exactly these.
         byte[] postData = Encoding.UTF8.GetBytes(content.BuildText());
-        m(postData);
+        SetContentMd5Header(postData);
 
         HttpWebRequest request = GetRequest(StringTable.a(105929), SignatureHelper.HexSha256Bytes(postData));
         request.ContentLength = postData.Length;
@@ -60,12 +60,12 @@ public class ContentUploadTask : AsyncOperation
         }
 
         // The response is disposed only to free the connection. Its body is ignored.
-        using (HttpWebResponse response = p(request))
+        using (HttpWebResponse response = ProcessResponse(request))
         {
             response.Close();
         }
 
-        aa(string.Format(StringTable.a(102243), fl_));
+        SetStatusAndLogInfo(string.Format(StringTable.a(102243), BucketName));
         return true;
     }
 }
@@ -74,13 +74,13 @@ public class PingTask2 : AsyncOperation
 {
     protected override void AssignStatus()
     {
-        Status = string.Format(StringTable.a(102305), fl_);
+        Status = string.Format(StringTable.a(102305), BucketName);
     }
 
     public PingTask2(string _file)
     {
-        fl_ = _file;
-        c(StringTable.a(26847));
+        BucketName = _file;
+        AddEmptyParameter(StringTable.a(26847));
 
         AssignStatus();
     }
@@ -91,17 +91,17 @@ public class PingTask2 : AsyncOperation
             return false;
 
         // Same as the upload: an aborted task returns true without sending the request.
-        if (bww)
+        if (isCancelled)
             return true;
 
-        z();
+        LogStatus();
 
-        using (HttpWebResponse response = p(GetRequest(StringTable.a(103211))))
+        using (HttpWebResponse response = ProcessResponse(GetRequest(StringTable.a(103211))))
         {
             response.Close();
         }
 
-        aa(string.Format(StringTable.a(102397), fl_));
+        SetStatusAndLogInfo(string.Format(StringTable.a(102397), BucketName));
         return true;
     }
 }

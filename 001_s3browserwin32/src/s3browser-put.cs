@@ -26,9 +26,9 @@ public class XmlSubmitCommand : SignedRequestTask {
       return false;
 
     // The loop runs at most once because every path ends in break; it only lets the body be
-    // skipped when bww is false, and Do still returns true in that case.
-    while (bww) {
-      z();
+    // skipped when isCancelled is false, and Do still returns true in that case.
+    while (isCancelled) {
+      LogStatus();
     
       byte[] body = Encoding.UTF8.GetBytes(Context.Render());
       HttpWebRequest httpReq = GetRequest (StringTable.a(113298), null);
@@ -39,7 +39,7 @@ public class XmlSubmitCommand : SignedRequestTask {
         requestStream.Write (body, 0, body.Length);
       }
     
-      using (HttpWebResponse httpResp = p(httpReq)) {
+      using (HttpWebResponse httpResp = ProcessResponse(httpReq)) {
         using (Stream responseStream = httpResp.GetResponseStream()) {
           XmlDocument doc = new XmlDocument();
           // Clearing XmlResolver stops the parser from fetching external DTDs or entities named in
@@ -53,7 +53,7 @@ public class XmlSubmitCommand : SignedRequestTask {
         httpResp.Close();
       }
     
-      aa (String.Format (StringTable.a(122393), Result.a, Result.d, Result.cgl));
+      SetStatusAndLogInfo (String.Format (StringTable.a(122393), Result.a, Result.d, Result.cgp));
 
       break;
     }
@@ -81,8 +81,8 @@ public class ProfileUpdateCommand : SignedRequestTask {
     if (! base.Do())
       return false;
 
-    while (bww) {
-      z();
+    while (isCancelled) {
+      LogStatus();
 
       byte[] body = Encoding.UTF8.GetBytes(data.f.Render());
       HttpWebRequest httpReq = GetRequest (StringTable.a(105929), data.a + StringTable.a(122714));
@@ -94,7 +94,7 @@ public class ProfileUpdateCommand : SignedRequestTask {
         requestStream.Write (body, 0, body.Length);
       }
     
-      using (HttpWebResponse httpResp = p(httpReq)) {
+      using (HttpWebResponse httpResp = ProcessResponse(httpReq)) {
         using (Stream responseStream = httpResp.GetResponseStream()) {
           XmlDocument doc = new XmlDocument();
           doc.XmlResolver = null;
@@ -102,13 +102,13 @@ public class ProfileUpdateCommand : SignedRequestTask {
           
           // The detail is rebuilt from the reply, replacing the one passed to the constructor, so
           // Data afterwards reflects the service's view rather than the local copy.
-          data = new ItemDetail(data.cgk, doc);
+          data = new ItemDetail(data.cgo, doc);
         }
     
         httpResp.Close();
       }
     
-      aa (StringTable.a(122494) + Scope + data.a);
+      SetStatusAndLogInfo (StringTable.a(122494) + Scope + data.a);
 
       break;
     }
@@ -123,10 +123,10 @@ public class ResourceFetchCommand : SignedRequestTask {
   public CacheItem2 Context { get { return context; } }
 
   protected override void AssignStatus () {
-    Status = StringTable.a(122521) + Scope + context.cgm;
+    Status = StringTable.a(122521) + Scope + context.Label;
   }
 
-  public ResourceFetchCommand (CacheItem2 item) : base (item.cgk) {
+  public ResourceFetchCommand (CacheItem2 item) : base (item.cgo) {
     context = item;
 
     AssignStatus();
@@ -136,35 +136,35 @@ public class ResourceFetchCommand : SignedRequestTask {
     if (! base.Do())
       return false;
 
-    while (bww) {
+    while (isCancelled) {
       // Object metadata is fetched first through a separate task with its own retries, because the
       // request below needs the object's key and label from that reply.
       ItemDetailTask op = new ItemDetailTask (context);
-      op.ft_ = ft_;
+      op.ClientConfig = ClientConfig;
 
       // When the metadata fetch fails, its error fields are copied onto this command so the caller
       // sees the underlying cause, and no transfer request is sent.
       if (! WorkerPool.ProcessWithRetry(op)) {
-        fv_ = op.fv_;
-        fw_ = op.fw_;
+        ErrorCode = op.ErrorCode;
+        ErrorMessage = op.ErrorMessage;
         
         return false;
       }
 
       ItemDetail outdata = op.Detail;
 
-      z();
+      LogStatus();
 
       HttpWebRequest httpReq = GetRequest (StringTable.a(103211), outdata.a);
       httpReq.Headers.Add (StringTable.a(36024), outdata.f.Label);
 
       // Only the status of this response matters; the body is never read, and p is relied on to
       // surface a failed request.
-      using (HttpWebResponse httpResp = p(httpReq)) {
+      using (HttpWebResponse httpResp = ProcessResponse(httpReq)) {
         httpResp.Close();
       }
     
-      aa (StringTable.a(122499) + Scope + outdata.a);
+      SetStatusAndLogInfo (StringTable.a(122499) + Scope + outdata.a);
 
       break;
     }
@@ -196,10 +196,10 @@ public class ItemListLoadCommand : SignedRequestTask {
     if (! base.Do())
       return false;
 
-    while (bww) {
-      z();
+    while (isCancelled) {
+      LogStatus();
 
-      using (HttpWebResponse httpResp = p(GetRequest (StringTable.a(37369), this.path + StringTable.a(122562)))) {
+      using (HttpWebResponse httpResp = ProcessResponse(GetRequest (StringTable.a(37369), this.path + StringTable.a(122562)))) {
         using (Stream responseStream = httpResp.GetResponseStream()) {
           XmlDocument doc = new XmlDocument();
           doc.XmlResolver = null;
@@ -236,7 +236,7 @@ public class ItemListLoadCommand : SignedRequestTask {
         httpResp.Close();
       }
     
-      aa (String.Format (StringTable.a(119071), this.path, items.Count));
+      SetStatusAndLogInfo (String.Format (StringTable.a(119071), this.path, items.Count));
 
       break;
     }
@@ -265,12 +265,12 @@ public class SessionOpenCommand : SignedRequestTask {
     if (! base.Do())
       return false;
 
-    while (bww) {
-      z();
+    while (isCancelled) {
+      LogStatus();
 
       string path = container + StringTable.a(119137) + name;
 
-      using (HttpWebResponse httpResp = p(GetRequest (StringTable.a(37369), path))) {
+      using (HttpWebResponse httpResp = ProcessResponse(GetRequest (StringTable.a(37369), path))) {
         using (Stream responseStream = httpResp.GetResponseStream()) {
           Parser = new ResponseParser(responseStream);
 
@@ -283,7 +283,7 @@ public class SessionOpenCommand : SignedRequestTask {
 
       // Parser is assumed non-null here; it is only assigned when a response stream was read in
       // the block above.
-      aa (String.Format (StringTable.a(119190), name, Parser.d.Items.Length, Parser.c));
+      SetStatusAndLogInfo (String.Format (StringTable.a(119190), name, Parser.Info.Items.Length, Parser.Author));
 
       break;
     }
@@ -307,7 +307,7 @@ public class BatchSubmitCommand : SignedRequestTask {
     // Files are copied into the request list at construction, so changing the array later has no
     // effect on what is sent; an empty array produces a request with no items.
     foreach (FileItem item in files) {
-      items.AddItem (item.bye);
+      items.AddItem (item.Name);
     }
 
     AssignStatus();
@@ -317,8 +317,8 @@ public class BatchSubmitCommand : SignedRequestTask {
     if (! base.Do())
       return false;
 
-    while (bww) {
-      z();
+    while (isCancelled) {
+      LogStatus();
 
       byte[] body = Encoding.UTF8.GetBytes(items.ToXml());
       HttpWebRequest httpReq = GetRequest (StringTable.a(113298), path + StringTable.a(119137));
@@ -329,7 +329,7 @@ public class BatchSubmitCommand : SignedRequestTask {
         requestStream.Write (body, 0, body.Length);
       }
     
-      using (HttpWebResponse httpResp = p(httpReq)) {
+      using (HttpWebResponse httpResp = ProcessResponse(httpReq)) {
         using (Stream responseStream = httpResp.GetResponseStream()) {
           Reader = new ResponseParser(responseStream);
         }
@@ -337,7 +337,7 @@ public class BatchSubmitCommand : SignedRequestTask {
         httpResp.Close();
       }
     
-      aa (String.Format (StringTable.a(118832), Reader.a));
+      SetStatusAndLogInfo (String.Format (StringTable.a(118832), Reader.Name));
 
       break;
     }
@@ -347,12 +347,12 @@ public class BatchSubmitCommand : SignedRequestTask {
 }
 
 /// <summary>
-/// Commands derived from this clear bwx in the constructor, so a failed attempt is not repeated by
+/// Commands derived from this clear isLocked in the constructor, so a failed attempt is not repeated by
 /// the worker.
 /// </summary>
 public abstract class NoRetryCommand : AsyncOperation {
   public NoRetryCommand () {
-    this.bwx = false;
+    this.isLocked = false;
   }
 }
 
@@ -375,7 +375,7 @@ public class RawBodyCommand : NoRetryCommand {
     if (! base.Do())
       return false;
 
-    while (bww) {
+    while (isCancelled) {
       WebRequest request = WebRequest.Create (AppStrings.Message52);
 
       request.Method = StringTable.a(113298);

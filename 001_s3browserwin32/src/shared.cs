@@ -120,7 +120,7 @@ public class HostRoute
     public string Resolve(FileItem path)
     {
         // Prefix is put in front as it stands, with no separator added between it and the path.
-        return Prefix + path.getS3Path(Path);
+        return Prefix + path.StripPrefix(Path);
     }
 }
 
@@ -492,6 +492,8 @@ public sealed class AppSettings : XmlSettingsBase
     public SettingEntry Strict = new SettingEntry("Strict", false);
     public SettingEntry OffsetValue = new SettingEntry("UpdateNotificationRead", 0);
     public SettingEntry RootPath = new SettingEntry("logFileLocation", (string)null);
+    public SettingEntry UseCustomBufferSize = new SettingEntry("UseCustomBufferSize", true);
+    public SettingEntry UseCustomThreadCount = new SettingEntry("UseCustomThreadCount", false);
 
     public int Mode
     {

@@ -12,7 +12,7 @@ public partial class AccountController
 
     private int activeCount;
 
-    private Queue<TransferTask> queue = new Queue<TransferTask>();
+    private Queue<AsyncOperation> queue = new Queue<AsyncOperation>();
 
     private List<Thread> threads = new List<Thread>();
 
@@ -20,7 +20,7 @@ public partial class AccountController
 
     public event AccountController.JobUpdateHandler TaskCompleted;
 
-    private static void RaiseTaskEvent(AccountController.JobUpdateHandler handler, TransferTask task)
+    private static void RaiseTaskEvent(AccountController.JobUpdateHandler handler, AsyncOperation task)
     {
         if (handler != null)
         {
@@ -97,7 +97,7 @@ public partial class AccountController
     /// RetryCount 0 through MaxRetryCount, so a maximum of 3 allows four. Only attempts after the
     /// first wait RetryDelay seconds.
     /// </summary>
-    public static bool RunTaskWithRetry(TransferTask task)
+    public static bool RunTaskWithRetry(AsyncOperation task)
     {
         bool succeeded = false;
         while (task.RetryCount <= task.MaxRetryCount && !succeeded && !task.isCancelled)
@@ -206,7 +206,7 @@ public partial class AccountController
     /// Sets RetryCount to 2147483646 so the caller's increment gives 2147483647, which ends the
     /// loop for any smaller MaxRetryCount. A null ErrorCode changes nothing.
     /// </summary>
-    private static void MarkNonRetryable(TransferTask task)
+    private static void MarkNonRetryable(AsyncOperation task)
     {
         string errorCode = task.ErrorCode;
         if (errorCode == null)
@@ -271,7 +271,7 @@ public partial class AccountController
         Logger.Instance.Reserved("Thread killed by the application");
     }
 
-    public void Enqueue(TransferTask task)
+    public void Enqueue(AsyncOperation task)
     {
         lock (this.queue)
         {
@@ -294,11 +294,11 @@ public partial class AccountController
                 return;
             }
             // Keeps every task whose State is neither 4 nor 5, in queue order.
-            TransferTask[] tasks = this.queue.ToArray();
-            Queue<TransferTask> remaining = new Queue<TransferTask>();
+            AsyncOperation[] tasks = this.queue.ToArray();
+            Queue<AsyncOperation> remaining = new Queue<AsyncOperation>();
             for (int i = 0; i < tasks.Length; i++)
             {
-                TransferTask task = tasks[i];
+                AsyncOperation task = tasks[i];
                 if (5 != task.State && 4 != task.State)
                 {
                     remaining.Enqueue(task);
@@ -308,7 +308,7 @@ public partial class AccountController
         }
     }
 
-    public delegate void JobUpdateHandler(TransferTask task);
+    public delegate void JobUpdateHandler(AsyncOperation task);
 
     public delegate void ClearBusyHandler();
 }

@@ -34,15 +34,15 @@ public class AccountDialog : BackgroundTaskForm
     private void LoadConfigAsync(string bucketName)
     {
         OpenRequest request = new OpenRequest(bucketName);
-        request.Finished += new TransferTask.FinishedHandler(this.OnConfigLoaded);
+        request.Finished += new AsyncOperation.OperationHandler(this.OnConfigLoaded);
         Processor.Enqueue(request);
     }
 
-    private void OnConfigLoaded(TransferTask task)
+    private void OnConfigLoaded(AsyncOperation task)
     {
         if (this.InvokeRequired)
         {
-            this.BeginInvoke(new TransferTask.FinishedHandler(this.OnConfigLoaded), new object[] { task });
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnConfigLoaded), new object[] { task });
             return;
         }
         if (task.State != StateCompleted)
@@ -63,15 +63,15 @@ public class AccountDialog : BackgroundTaskForm
     private void DenyAccessAsync(string bucketName)
     {
         DeleteConfigRequest request = new DeleteConfigRequest(bucketName);
-        request.Finished += new TransferTask.FinishedHandler(this.OnAccessDenied);
+        request.Finished += new AsyncOperation.OperationHandler(this.OnAccessDenied);
         Processor.Enqueue(request);
     }
 
-    private void OnAccessDenied(TransferTask task)
+    private void OnAccessDenied(AsyncOperation task)
     {
         if (this.InvokeRequired)
         {
-            this.BeginInvoke(new TransferTask.FinishedHandler(this.OnAccessDenied), new object[] { task });
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnAccessDenied), new object[] { task });
             return;
         }
         if (task.State != StateCompleted)
@@ -86,15 +86,15 @@ public class AccountDialog : BackgroundTaskForm
     private void UpdateConfigAsync(string bucketName, ValueCodes config)
     {
         PutConfigRequest request = new PutConfigRequest(bucketName, config);
-        request.Finished += new TransferTask.FinishedHandler(this.OnConfigUpdated);
+        request.Finished += new AsyncOperation.OperationHandler(this.OnConfigUpdated);
         Processor.Enqueue(request);
     }
 
-    private void OnConfigUpdated(TransferTask task)
+    private void OnConfigUpdated(AsyncOperation task)
     {
         if (this.InvokeRequired)
         {
-            this.BeginInvoke(new TransferTask.FinishedHandler(this.OnConfigUpdated), new object[] { task });
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnConfigUpdated), new object[] { task });
             return;
         }
         if (task.State != StateCompleted)

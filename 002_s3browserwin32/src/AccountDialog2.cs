@@ -81,18 +81,18 @@ public class AccountDialog2 : BaseForm
     private void StartCreate()
     {
         SingleItemTask task = new SingleItemTask(userName.Text, password.Text);
-        ((TransferTask)task).a += new TransferTask.FinishedHandler(OnCreateFinished);
+        ((AsyncOperation)task).a += new AsyncOperation.OperationHandler(OnCreateFinished);
         Controller.h(task);
         SetBusy(true);
     }
 
-    private void OnCreateFinished(TransferTask task)
+    private void OnCreateFinished(AsyncOperation task)
     {
         // Task callbacks may arrive on a worker thread. Re-post to the UI thread before touching
         // controls.
         if (InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(OnCreateFinished), new object[] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(OnCreateFinished), new object[] { task });
             return;
         }
         // On success the create step chains straight into a fetch. Busy stays on until
@@ -109,15 +109,15 @@ public class AccountDialog2 : BaseForm
     private void StartFetch(string key)
     {
         JobTask task = new JobTask(key);
-        ((TransferTask)task).a += new TransferTask.FinishedHandler(OnFetchFinished);
+        ((AsyncOperation)task).a += new AsyncOperation.OperationHandler(OnFetchFinished);
         Controller.h(task);
     }
 
-    private void OnFetchFinished(TransferTask task)
+    private void OnFetchFinished(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(OnFetchFinished), new object[] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(OnFetchFinished), new object[] { task });
             return;
         }
         // Busy is cleared first and ShowResult runs after it, so the inputs end up enabled only
@@ -139,16 +139,16 @@ public class AccountDialog2 : BaseForm
     {
         // The original name goes along so a renamed account can still be matched to its old entry.
         UpdateRequest request = new UpdateRequest(originalName, userName.Text, password.Text);
-        request.a += new TransferTask.FinishedHandler(OnUpdateFinished);
+        request.a += new AsyncOperation.OperationHandler(OnUpdateFinished);
         Controller.h(request);
         SetBusy(true);
     }
 
-    private void OnUpdateFinished(TransferTask task)
+    private void OnUpdateFinished(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(OnUpdateFinished), new object[] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(OnUpdateFinished), new object[] { task });
             return;
         }
         SetBusy(false);
@@ -205,7 +205,7 @@ public class AccountDialog2 : BaseForm
 
         copyButton.Visible = true;
         scrollUp.Visible = true;
-        SetInputsEnabled(LicenseChecker.IsPremium);
+        SetInputsEnabled(LicenseActivator.IsLicensed);
 
         // Same swap as in ApplyMode, but here Apply starts a new account instead of submitting.
         apply.Click -= new EventHandler(OnApplyClick);
@@ -278,7 +278,7 @@ public class AccountDialog2 : BaseForm
     private void OnCopyClick(object sender, EventArgs e)
     {
         // Basic licences get an upgrade offer instead of a copy. Answering No just returns.
-        if (LicenseChecker.IsBasic)
+        if (LicenseActivator.IsTrial)
         {
             DialogResult answer = MessageBox.Show(Resources.gc + StringTable.a(34746) + Resources.fv, Endpoints.ReportUrl, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
             if (answer == DialogResult.Yes)

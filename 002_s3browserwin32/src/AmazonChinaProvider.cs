@@ -5,7 +5,7 @@ using s3browser_win32;
 /// <summary>
 /// Provider for one fixed region; the endpoint comes from the string table and cannot be changed.
 /// </summary>
-public class AmazonChinaProvider : ClientConfig
+public class AmazonChinaProvider : StorageProvider
 {
 	public const string AmazonChinaHost = "s3.cn-north-1.amazonaws.com.cn";
 

@@ -3,7 +3,7 @@ using System.Text;
 using System.Xml;
 using Ionic.Zlib;
 
-public class ArchiveRule
+public class ArchiveSettings
 {
     public string Pattern;
 
@@ -31,7 +31,7 @@ public class ArchiveRule
 
     public bool Enabled = true;
 
-    static ArchiveRule()
+    static ArchiveSettings()
     {
         ElementTag = StringTable.Get(36468);
         EnabledTag = StringTable.Get(36238);
@@ -41,11 +41,11 @@ public class ArchiveRule
         FolderTag = StringTable.Get(36226);
     }
 
-    public ArchiveRule()
+    public ArchiveSettings()
     {
     }
 
-    public ArchiveRule(bool enabled, string pattern, string pathPattern, CompressionLevel level, string folder)
+    public ArchiveSettings(bool enabled, string pattern, string pathPattern, CompressionLevel level, string folder)
     {
         Enabled = enabled;
         Pattern = pattern;
@@ -77,9 +77,9 @@ public class ArchiveRule
     /// Each child element must be present and parseable; a missing element or a bad bool or int
     /// throws rather than falling back to a default.
     /// </summary>
-    public static ArchiveRule FromXml(XmlNode node)
+    public static ArchiveSettings FromXml(XmlNode node)
     {
-        return new ArchiveRule(
+        return new ArchiveSettings(
             bool.Parse(node[EnabledTag].InnerText),
             node[PatternTag].InnerText,
             node[PathPatternTag].InnerText,

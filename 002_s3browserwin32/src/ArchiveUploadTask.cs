@@ -78,7 +78,7 @@ public class ArchiveUploadTask : TransferTask2
         // Checked again because hashing a large file may take long enough for a cancel to arrive.
         if (isCancelled) return true;
 
-        AddHeaderIfAllowed(TransferTask.ContentTypeHeader, ContentTypeMap.GetContentType(ObjectKey));
+        AddHeaderIfAllowed(AsyncOperation.ContentTypeHeader, ContentTypeMap.GetContentType(ObjectKey));
         RemoveParameter(DisplayName2);
 
         using (HttpWebResponse response = ProcessResponse(GetRequest(StringTable.a(110799))))

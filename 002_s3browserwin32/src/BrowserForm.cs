@@ -68,7 +68,7 @@ public partial class BrowserForm : BaseForm
     /// Controller and task events may fire on worker threads; each handler re-posts itself to the
     /// UI thread before touching controls.
     /// </summary>
-    private void OnJobStarted(TransferTask task)
+    private void OnJobStarted(AsyncOperation task)
     {
         if (InvokeRequired)
         {
@@ -80,7 +80,7 @@ public partial class BrowserForm : BaseForm
         SetBusy(true);
     }
 
-    private void OnJobFinished(TransferTask task)
+    private void OnJobFinished(AsyncOperation task)
     {
         if (InvokeRequired)
         {
@@ -124,15 +124,15 @@ public partial class BrowserForm : BaseForm
     private void LoadOptions()
     {
         XmlItemFetcher fetcher = new XmlItemFetcher(sourceKey);
-        ((TransferTask)fetcher).a += OnOptionsLoaded;
+        ((AsyncOperation)fetcher).a += OnOptionsLoaded;
         Controller.h(fetcher);
     }
 
-    private void OnOptionsLoaded(TransferTask task)
+    private void OnOptionsLoaded(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(OnOptionsLoaded), new object[1] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(OnOptionsLoaded), new object[1] { task });
             return;
         }
         // Only state 7 counts as success; any other finished state shows the transfer error in the
@@ -159,18 +159,18 @@ public partial class BrowserForm : BaseForm
     private void LoadFiles()
     {
         PackageDownloader downloader = new PackageDownloader(sourceKey, SelectedOptionTag);
-        ((TransferTask)downloader).a += OnFilesLoaded;
+        ((AsyncOperation)downloader).a += OnFilesLoaded;
         Controller.h(downloader);
         // Clearing after queueing empties the file list at once; OnFilesLoaded clears again, so a
         // reply arriving before this line still ends up shown.
         lvFile.Items.Clear();
     }
 
-    private void OnFilesLoaded(TransferTask task)
+    private void OnFilesLoaded(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(OnFilesLoaded), new object[1] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(OnFilesLoaded), new object[1] { task });
             return;
         }
         if (task.State != SucceededState)

@@ -127,19 +127,19 @@ public class BrowserForm2 : BaseForm
 	private void RefreshFilesList()
 	{
 		JobListTask task = new JobListTask(bucket);
-		((TransferTask)task).a += new TransferTask.FinishedHandler(OnListCompleted);
+		((AsyncOperation)task).a += new AsyncOperation.OperationHandler(OnListCompleted);
 		RSPThreadRunner.h(task);
 		SetStatusLabelText(task.Status);
 		SetWorkingState(true);
 	}
 
-	private void OnListCompleted(TransferTask task)
+	private void OnListCompleted(AsyncOperation task)
 	{
 		// Completion handlers can be raised off the UI thread, so each one re-posts itself through
 		// BeginInvoke before touching controls.
 		if (InvokeRequired)
 		{
-			BeginInvoke(new TransferTask.FinishedHandler(OnListCompleted), new object[1] { task });
+			BeginInvoke(new AsyncOperation.OperationHandler(OnListCompleted), new object[1] { task });
 			return;
 		}
 		SetStatusLabelText(task.Status);
@@ -171,16 +171,16 @@ public class BrowserForm2 : BaseForm
 		// The third ResourceEntry argument is the negation of FolderActive here, but deletes
 		// always pass true.
 		DownloadOperation operation = new DownloadOperation(new ResourceEntry(bucket, SelectedKey, !FolderActive));
-		operation.a += new TransferTask.FinishedHandler(OnOpenCompleted);
+		operation.a += new AsyncOperation.OperationHandler(OnOpenCompleted);
 		RSPThreadRunner.h(operation);
 		SetWorkingState(true);
 	}
 
-	private void OnOpenCompleted(TransferTask task)
+	private void OnOpenCompleted(AsyncOperation task)
 	{
 		if (InvokeRequired)
 		{
-			BeginInvoke(new TransferTask.FinishedHandler(OnOpenCompleted), new object[1] { task });
+			BeginInvoke(new AsyncOperation.OperationHandler(OnOpenCompleted), new object[1] { task });
 			return;
 		}
 		SetStatusLabelText(task.Status);
@@ -197,16 +197,16 @@ public class BrowserForm2 : BaseForm
 	private void CreateJob()
 	{
 		JobTask task = new JobTask(bucket);
-		((TransferTask)task).a += new TransferTask.FinishedHandler(OnCreateCompleted);
+		((AsyncOperation)task).a += new AsyncOperation.OperationHandler(OnCreateCompleted);
 		RSPThreadRunner.h(task);
 		SetWorkingState(true);
 	}
 
-	private void OnCreateCompleted(TransferTask task)
+	private void OnCreateCompleted(AsyncOperation task)
 	{
 		if (InvokeRequired)
 		{
-			BeginInvoke(new TransferTask.FinishedHandler(OnCreateCompleted), new object[1] { task });
+			BeginInvoke(new AsyncOperation.OperationHandler(OnCreateCompleted), new object[1] { task });
 			return;
 		}
 		SetStatusLabelText(task.Status);
@@ -247,17 +247,17 @@ public class BrowserForm2 : BaseForm
 	private void DeleteSelectedItem(string key)
 	{
 		DeleteOperation operation = new DeleteOperation(new ResourceEntry(bucket, key, true));
-		((TransferTask)operation).a += new TransferTask.FinishedHandler(OnDeleteCompleted);
+		((AsyncOperation)operation).a += new AsyncOperation.OperationHandler(OnDeleteCompleted);
 		RSPThreadRunner.h(operation);
 		SetStatusLabelText(operation.Status);
 		SetWorkingState(true);
 	}
 
-	private void OnDeleteCompleted(TransferTask task)
+	private void OnDeleteCompleted(AsyncOperation task)
 	{
 		if (InvokeRequired)
 		{
-			BeginInvoke(new TransferTask.FinishedHandler(OnDeleteCompleted), new object[1] { task });
+			BeginInvoke(new AsyncOperation.OperationHandler(OnDeleteCompleted), new object[1] { task });
 			return;
 		}
 		SetStatusLabelText(task.Status);

@@ -31,7 +31,7 @@ public partial class BucketListForm : BackgroundTaskForm {
   /// </summary>
   private void StartAccountsDownload() {
     PairsDownloadTask awResult = new PairsDownloadTask(account);
-    ((TransferTask)awResult).a += new TransferTask.FinishedHandler(WorkerDone);
+    ((AsyncOperation)awResult).a += new AsyncOperation.OperationHandler(WorkerDone);
     base.Processor.h(awResult);
   }
 
@@ -39,11 +39,11 @@ public partial class BucketListForm : BackgroundTaskForm {
   /// Done with this work.
   /// </summary>
   /// <param name="awr"></param>
-  void WorkerDone(TransferTask awr) {
+  void WorkerDone(AsyncOperation awr) {
     // Completion handlers can run off the UI thread, so the call is re-posted to the form's thread
     // before any control is touched.
     if (InvokeRequired) {
-      BeginInvoke(new TransferTask.FinishedHandler(WorkerDone), awr);
+      BeginInvoke(new AsyncOperation.OperationHandler(WorkerDone), awr);
       return;
     }
     // Any state other than 7 counts as failure. The error goes to the status label and the list
@@ -68,7 +68,7 @@ public partial class BucketListForm : BackgroundTaskForm {
   /// </summary>
   private void StartAccountsUpload(KeyValueList list) {
     BatchRequest awResult = new BatchRequest(account, list);
-    awResult.a += new TransferTask.FinishedHandler(WorkerDoneSave);
+    awResult.a += new AsyncOperation.OperationHandler(WorkerDoneSave);
     base.Processor.h(awResult);
   }
 
@@ -76,9 +76,9 @@ public partial class BucketListForm : BackgroundTaskForm {
   /// Done with this work.
   /// </summary>
   /// <param name="awr"></param>
-  void WorkerDoneSave(TransferTask awr) {
+  void WorkerDoneSave(AsyncOperation awr) {
     if (InvokeRequired) {
-      BeginInvoke(new TransferTask.FinishedHandler(WorkerDoneSave), awr);
+      BeginInvoke(new AsyncOperation.OperationHandler(WorkerDoneSave), awr);
       return;
     }
     if (awr.State != 7) {
@@ -93,7 +93,7 @@ public partial class BucketListForm : BackgroundTaskForm {
 
   private void StartAccountDownload() {
     PingTask2 awResult = new PingTask2(account);
-    awResult.a += new TransferTask.FinishedHandler(WorkerDoneInfo);
+    awResult.a += new AsyncOperation.OperationHandler(WorkerDoneInfo);
     base.Processor.h(awResult);
   }
 
@@ -101,9 +101,9 @@ public partial class BucketListForm : BackgroundTaskForm {
   /// Done with this work.
   /// </summary>
   /// <param name="awr"></param>
-  void WorkerDoneInfo(TransferTask awr) {
+  void WorkerDoneInfo(AsyncOperation awr) {
     if (InvokeRequired) {
-      BeginInvoke(new TransferTask.FinishedHandler(WorkerDoneInfo), awr);
+      BeginInvoke(new AsyncOperation.OperationHandler(WorkerDoneInfo), awr);
       return;
     }
     if (awr.State != 7) {

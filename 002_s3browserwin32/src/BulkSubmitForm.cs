@@ -40,7 +40,7 @@ public class BulkSubmitForm : BaseForm
         }
     }
 
-    private void OnJobUpdated(TransferTask task)
+    private void OnJobUpdated(AsyncOperation task)
     {
         // Controller events may arrive on a worker thread. BeginInvoke re-runs this on the UI
         // thread without blocking the worker.
@@ -53,13 +53,13 @@ public class BulkSubmitForm : BaseForm
         lock (task)
         {
             // Subscribing here makes later status changes of this task update the label too.
-            task.a += new TransferTask.FinishedHandler(OnJobStatusChanged);
+            task.a += new AsyncOperation.OperationHandler(OnJobStatusChanged);
             SetStatus(task.Status);
             SetBusy(true);
         }
     }
 
-    private void OnJobStatusChanged(TransferTask task)
+    private void OnJobStatusChanged(AsyncOperation task)
     {
         if (InvokeRequired)
         {
@@ -99,15 +99,15 @@ public class BulkSubmitForm : BaseForm
         BundleUploader uploader;
 
         uploader = new BundleUploader(targetName, entries);
-        ((TransferTask) uploader).a += new TransferTask.FinishedHandler(OnSubmitFinished);
+        ((AsyncOperation) uploader).a += new AsyncOperation.OperationHandler(OnSubmitFinished);
         Controller.h(uploader);
     }
 
-    private void OnSubmitFinished(TransferTask task)
+    private void OnSubmitFinished(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(OnSubmitFinished), new object[] {task});
+            BeginInvoke(new AsyncOperation.OperationHandler(OnSubmitFinished), new object[] {task});
             return;
         }
 

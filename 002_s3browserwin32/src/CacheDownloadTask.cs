@@ -1,7 +1,7 @@
 using System.IO;
 using System.Net;
 
-public class CacheDownloadTask : TransferTask
+public class CacheDownloadTask : AsyncOperation
 {
 	private CacheEntry entry;
 

@@ -1,4 +1,4 @@
-public class CacheTask : TransferTask
+public class CacheTask : AsyncOperation
 {
 	protected bool succeeded;
 
@@ -59,10 +59,10 @@ public class CacheTask : TransferTask
 		}
 		// Without error text no header can be added, so the task reports its own error code and
 		// message and fails.
-		string errorText = TransferTask.GetErrorText();
+		string errorText = AsyncOperation.GetErrorText();
 		if (!string.IsNullOrEmpty(errorText))
 		{
-			AddHeaderIfAllowed(TransferTask.ChecksumHeader, ClientConfig.HeaderPrefix + StringTable.Get(39072) + errorText);
+			AddHeaderIfAllowed(AsyncOperation.ChecksumHeader, ClientConfig.HeaderPrefix + StringTable.Get(39072) + errorText);
 			return true;
 		}
 		ErrorCode = StringTable.Get(100852);

@@ -4,7 +4,7 @@ using System.Net;
 /// <summary>
 /// Fetches the bucket catalog; Catalog stays empty if nothing is downloaded.
 /// </summary>
-public class CatalogDownloadTask : TransferTask
+public class CatalogDownloadTask : AsyncOperation
 {
 	private UpdateCatalog catalog = new UpdateCatalog();
 

@@ -8,7 +8,7 @@ using System.Web;
 /// Fetches the stored resource list for one bucket and keeps the parsed result for callers through
 /// LoadedCatalog.
 /// </summary>
-public class CatalogFetchTask : TransferTask
+public class CatalogFetchTask : AsyncOperation
 {
     /// <summary>
     /// Starts as an empty set, so LoadedCatalog and the final status line have a value to use even

@@ -5,7 +5,7 @@ using System.Text;
 /// <summary>
 /// Uploads the catalog as UTF-8 XML text.
 /// </summary>
-public class CatalogUploadTask : TransferTask
+public class CatalogUploadTask : AsyncOperation
 {
 	public UpdateCatalog Catalog;
 

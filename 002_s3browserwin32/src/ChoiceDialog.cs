@@ -8,7 +8,7 @@ using s3browser_win32.Properties;
 /// Four-answer prompt that refuses every close except a button press; Choice is 1 until a button
 /// sets it.
 /// </summary>
-public class ChoiceDialog : BaseForm
+public class ChoiceDialog : LayoutForm
 {
 	public int Choice;
 
@@ -43,7 +43,7 @@ public class ChoiceDialog : BaseForm
 		Choice = 1;
 		InitializeComponent();
 		RestoreSizeAndPosition();
-		Text = Endpoints.ReportUrl;
+		Text = AppStrings.DetailsText;
 		FormClosing += new FormClosingEventHandler(ChoiceDialog_FormClosing);
 		SizeChanged += new EventHandler(ChoiceDialog_SizeChanged);
 	}
@@ -101,7 +101,7 @@ public class ChoiceDialog : BaseForm
 		messageLabel = new Label();
 		SuspendLayout();
 		firstChoiceButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
-		firstChoiceButton.Image = Resources.gj;
+		firstChoiceButton.Image = Resources.Image138;
 		firstChoiceButton.Location = new Point(13, 89);
 		firstChoiceButton.Margin = new Padding(4);
 		firstChoiceButton.Name = StringTable.a(3921);
@@ -112,7 +112,7 @@ public class ChoiceDialog : BaseForm
 		firstChoiceButton.UseVisualStyleBackColor = true;
 		firstChoiceButton.Click += new EventHandler(FirstChoiceButton_Click);
 		secondChoiceButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
-		secondChoiceButton.Image = Resources.ao;
+		secondChoiceButton.Image = Resources.Image29;
 		secondChoiceButton.Location = new Point(355, 89);
 		secondChoiceButton.Margin = new Padding(4);
 		secondChoiceButton.Name = StringTable.a(3948);
@@ -123,7 +123,7 @@ public class ChoiceDialog : BaseForm
 		secondChoiceButton.UseVisualStyleBackColor = true;
 		secondChoiceButton.Click += new EventHandler(SecondChoiceButton_Click);
 		thirdChoiceButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
-		thirdChoiceButton.Image = Resources.gj;
+		thirdChoiceButton.Image = Resources.Image138;
 		thirdChoiceButton.Location = new Point(143, 89);
 		thirdChoiceButton.Margin = new Padding(4);
 		thirdChoiceButton.Name = StringTable.a(3715);
@@ -134,7 +134,7 @@ public class ChoiceDialog : BaseForm
 		thirdChoiceButton.UseVisualStyleBackColor = true;
 		thirdChoiceButton.Click += new EventHandler(ThirdChoiceButton_Click);
 		fourthChoiceButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
-		fourthChoiceButton.Image = Resources.ao;
+		fourthChoiceButton.Image = Resources.Image29;
 		fourthChoiceButton.Location = new Point(463, 89);
 		fourthChoiceButton.Margin = new Padding(4);
 		fourthChoiceButton.Name = StringTable.a(3958);

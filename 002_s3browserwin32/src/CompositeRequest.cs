@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-public class CompositeRequest : TransferTask {
+public class CompositeRequest : AsyncOperation {
 	private List<Resource> chg = new List<Resource>();
 
 	public Resource[] Results {

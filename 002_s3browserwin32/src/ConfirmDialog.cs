@@ -5,7 +5,7 @@ using System.Windows.Forms;
 /// <summary>
 /// Yes/No question; the caller reads DialogResult Yes or No, then RememberChoice.
 /// </summary>
-public class ConfirmDialog : BaseForm
+public class YesNoDialog : LayoutForm
 {
     /// <summary>
     /// Read after the dialog closes; the checkbox keeps its state until the form is disposed.
@@ -15,7 +15,7 @@ public class ConfirmDialog : BaseForm
         get { return CopyInfo_CB.Checked; }
     }
 
-    public ConfirmDialog() : base( new Size( 645, 175 ) )
+    public YesNoDialog() : base( new Size( 645, 175 ) )
     {
         InitializeComponent();
         // Runs after InitializeComponent so saved geometry replaces designer defaults.
@@ -44,13 +44,13 @@ public class ConfirmDialog : BaseForm
         this.Yes_BT = new System.Windows.Forms.Button();
         this.No_BT = new System.Windows.Forms.Button();
         this.CopyInfo_CB = new System.Windows.Forms.CheckBox();
-        this.Description_BOX = new FlatTextBox();
+        this.Description_BOX = new ParentTintedTextBox();
         this.SuspendLayout();
         // 
         // Yes_BT
         // 
         this.Yes_BT.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-        this.Yes_BT.Image = global::s3browser_win32.Properties.Resources.gj;
+        this.Yes_BT.Image = global::s3browser_win32.Properties.Resources.Image138;
         this.Yes_BT.Location = new System.Drawing.Point(408, 88);
         this.Yes_BT.Margin = new System.Windows.Forms.Padding(4);
         this.Yes_BT.Name = "Yes_BT";
@@ -63,7 +63,7 @@ public class ConfirmDialog : BaseForm
         // No_BT
         // 
         this.No_BT.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-        this.No_BT.Image = global::s3browser_win32.Properties.Resources.ao;
+        this.No_BT.Image = global::s3browser_win32.Properties.Resources.Image29;
         this.No_BT.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
         this.No_BT.Location = new System.Drawing.Point(516, 88);
         this.No_BT.Margin = new System.Windows.Forms.Padding(4);
@@ -126,7 +126,7 @@ public class ConfirmDialog : BaseForm
 
     private System.Windows.Forms.Button No_BT;
     private System.Windows.Forms.Button Yes_BT;
-    private FlatTextBox Description_BOX;
+    private ParentTintedTextBox Description_BOX;
     private System.Windows.Forms.CheckBox CopyInfo_CB;
 
     private void Yes_BT_Click( object sender, EventArgs e )

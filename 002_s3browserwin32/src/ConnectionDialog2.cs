@@ -78,17 +78,17 @@ public class ConnectionDialog2 : BackgroundTaskForm
     private void LoadSettings(string a)
     {
         ValueCodes task = new ValueCodes(a);
-        ((TransferTask)task).a += new TransferTask.FinishedHandler(this.OnSettingsLoaded);
+        ((AsyncOperation)task).a += new AsyncOperation.OperationHandler(this.OnSettingsLoaded);
         DownloadQueue.h(task);
     }
 
-    private void OnSettingsLoaded(TransferTask a)
+    private void OnSettingsLoaded(AsyncOperation a)
     {
         // Transfer tasks finish on a worker thread, so the handler re-posts itself to the UI
         // thread before touching any control.
         if (this.InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(this.OnSettingsLoaded);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnSettingsLoaded);
             object[] args = new object[] { a };
             this.BeginInvoke(handler, args);
             return;
@@ -134,15 +134,15 @@ public class ConnectionDialog2 : BackgroundTaskForm
     private void LoadEndpoint(string a)
     {
         AclRequest request = new AclRequest(a);
-        ((TransferTask)request).a += new TransferTask.FinishedHandler(this.OnEndpointLoaded);
+        ((AsyncOperation)request).a += new AsyncOperation.OperationHandler(this.OnEndpointLoaded);
         DownloadQueue.h(request);
     }
 
-    private void OnEndpointLoaded(TransferTask a)
+    private void OnEndpointLoaded(AsyncOperation a)
     {
         if (this.InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(this.OnEndpointLoaded);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnEndpointLoaded);
             object[] args = new object[] { a };
             this.BeginInvoke(handler, args);
             return;
@@ -160,15 +160,15 @@ public class ConnectionDialog2 : BackgroundTaskForm
     private void DeleteSettings(string a)
     {
         SaveOperation operation = new SaveOperation(a);
-        operation.a += new TransferTask.FinishedHandler(this.OnSettingsDeleted);
+        operation.a += new AsyncOperation.OperationHandler(this.OnSettingsDeleted);
         DownloadQueue.h(operation);
     }
 
-    private void OnSettingsDeleted(TransferTask a)
+    private void OnSettingsDeleted(AsyncOperation a)
     {
         if (this.InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(this.OnSettingsDeleted);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnSettingsDeleted);
             object[] args = new object[] { a };
             this.BeginInvoke(handler, args);
             return;
@@ -187,15 +187,15 @@ public class ConnectionDialog2 : BackgroundTaskForm
     private void SaveSettings(string a, ConnectionSettings newSettings)
     {
         OffsetCodes task = new OffsetCodes(a, newSettings);
-        ((TransferTask)task).a += new TransferTask.FinishedHandler(this.OnSettingsSaved);
+        ((AsyncOperation)task).a += new AsyncOperation.OperationHandler(this.OnSettingsSaved);
         DownloadQueue.h(task);
     }
 
-    private void OnSettingsSaved(TransferTask a)
+    private void OnSettingsSaved(AsyncOperation a)
     {
         if (this.InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(this.OnSettingsSaved);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnSettingsSaved);
             object[] args = new object[] { a };
             this.BeginInvoke(handler, args);
             return;
@@ -630,7 +630,7 @@ public class ConnectionDialog2 : BackgroundTaskForm
     {
         // Copying the address is reserved for premium licences; others get an offer to open the
         // upgrade page.
-        if (LicenseChecker.IsPremium)
+        if (LicenseActivator.IsLicensed)
         {
             ClipboardHelper.CopyToClipboard(this.endpointTextBox.Text);
             return;

@@ -1,7 +1,7 @@
 /// <summary>
 /// Each field is set only when its child element exists; missing elements leave null.
 /// </summary>
-public class ContentEntry {
+public class CacheItem {
     public string Code;
     public string Name;
     public string Value;
@@ -9,8 +9,8 @@ public class ContentEntry {
     /// <summary>
     /// Child lookup by name returns the first matching element only.
     /// </summary>
-    public static ContentEntry FromXml(System.Xml.XmlNode node) {
-        ContentEntry entry = new ContentEntry();
+    public static CacheItem FromXml(System.Xml.XmlNode node) {
+        CacheItem entry = new CacheItem();
         if (node[StringTable.a(63824)] != null) {
             entry.Code = node[StringTable.a(63824)].InnerText;
         }
@@ -28,6 +28,6 @@ public class ContentEntry {
     public override string ToString() {
         return string.Format(StringTable.a(107447), Code, Name, Value, Extra);
     }
-    public ContentEntry() {
+    public CacheItem() {
     }
 }

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-public class CredentialsDialog : BaseForm
+public class LoginDialog : LayoutForm
 {
     private IContainer components;
     private PictureBox iconPictureBox;
@@ -11,7 +11,7 @@ public class CredentialsDialog : BaseForm
     private Label titleLabel;
     private Button cancelButton;
     private Button okButton;
-    private BorderedUserControl separator;
+    private SunkenBorderControl separator;
     private StatusStrip statusStrip;
     private ToolStripStatusLabel statusLabel;
     private TextBox nameTextBox;
@@ -20,13 +20,13 @@ public class CredentialsDialog : BaseForm
     private Label nameLabel;
     private HoverLinkLabel helpLink;
 
-    public KeyValue CurrentCredentials
+    public Pair CurrentCredentials
     {
         get
         {
             // Builds a new pair from the boxes on each read, so edits after closing are not
             // reflected in earlier results.
-            return new KeyValue(this.nameTextBox.Text, this.valueTextBox.Text);
+            return new Pair(this.nameTextBox.Text, this.valueTextBox.Text);
         }
         set
         {
@@ -35,7 +35,7 @@ public class CredentialsDialog : BaseForm
         }
     }
 
-    public CredentialsDialog(KeyValue credentials)
+    public LoginDialog(Pair credentials)
         : base(new Size(630, 350))
     {
         this.InitializeComponent();
@@ -47,13 +47,13 @@ public class CredentialsDialog : BaseForm
         if (credentials == null)
         {
             // A new entry gets a generated name, so OK starts enabled.
-            this.CurrentCredentials = new KeyValue(StringTable.a(60631) + IdGenerator.NewShortId(), StringTable.a(60654));
+            this.CurrentCredentials = new Pair(StringTable.a(60631) + IdGenerator.NewShortId(), StringTable.a(60654));
             this.Text = StringTable.a(60640);
             this.titleLabel.Text = StringTable.a(60428);
             this.descriptionLabel.Text = StringTable.a(60436);
             this.okButton.Text = StringTable.a(60514);
             this.iconPictureBox.Image = s3browser_win32.Properties.Resources.cb;
-            this.helpLink.Click += new EventHandler(CredentialsDialog.OnAddHelpClick);
+            this.helpLink.Click += new EventHandler(LoginDialog.OnAddHelpClick);
         }
         else
         {
@@ -63,7 +63,7 @@ public class CredentialsDialog : BaseForm
             this.descriptionLabel.Text = StringTable.a(4997);
             this.okButton.Text = StringTable.a(57105);
             this.iconPictureBox.Image = s3browser_win32.Properties.Resources.cc;
-            this.helpLink.Click += new EventHandler(CredentialsDialog.OnEditHelpClick);
+            this.helpLink.Click += new EventHandler(LoginDialog.OnEditHelpClick);
         }
         // Handlers are attached only after CurrentCredentials is assigned, so the initial fill
         // does not re-enter UpdateOkButton or the Enter handling.
@@ -114,7 +114,7 @@ public class CredentialsDialog : BaseForm
         this.titleLabel = new Label();
         this.cancelButton = new Button();
         this.okButton = new Button();
-        this.separator = new BorderedUserControl();
+        this.separator = new SunkenBorderControl();
         this.statusStrip = new StatusStrip();
         this.statusLabel = new ToolStripStatusLabel();
         this.nameTextBox = new TextBox();
@@ -148,7 +148,7 @@ public class CredentialsDialog : BaseForm
         this.titleLabel.TabIndex = 14;
         this.titleLabel.Text = StringTable.a(64597);
         this.cancelButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
-        this.cancelButton.Image = s3browser_win32.Properties.Resources.ao;
+        this.cancelButton.Image = s3browser_win32.Properties.Resources.Image29;
         this.cancelButton.Location = new Point(501, 250);
         this.cancelButton.Margin = new Padding(4);
         this.cancelButton.Name = StringTable.a(55756);
@@ -159,7 +159,7 @@ public class CredentialsDialog : BaseForm
         this.cancelButton.UseVisualStyleBackColor = true;
         this.cancelButton.Click += new EventHandler(this.OnCancelClick);
         this.okButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
-        this.okButton.Image = s3browser_win32.Properties.Resources.gj;
+        this.okButton.Image = s3browser_win32.Properties.Resources.Image138;
         this.okButton.Location = new Point(345, 250);
         this.okButton.Margin = new Padding(4);
         this.okButton.Name = StringTable.a(52029);
@@ -246,11 +246,11 @@ public class CredentialsDialog : BaseForm
     }
     private static void OnAddHelpClick(object sender, EventArgs e)
     {
-        HelpLauncher.ShowHelp(Endpoints.BlogUrlNamed);
+        HelpLauncher.ShowHelpTopic(AppStrings.Message26);
     }
     private static void OnEditHelpClick(object sender, EventArgs e)
     {
-        HelpLauncher.ShowHelp(Endpoints.BlogUrlAlternate);
+        HelpLauncher.ShowHelpTopic(AppStrings.Message27);
     }
     private void OnNameTextChanged(object sender, EventArgs e)
     {

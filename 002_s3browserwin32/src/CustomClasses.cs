@@ -219,7 +219,7 @@ public static class TransferStatistics
         refreshTimer.Interval = 1000;
         refreshTimer.Tick += tickHandler == null ? tickHandler = new EventHandler(OnTimerTick) : tickHandler;
     }
-    public static void RecordTransferStart(TransferTask task)
+    public static void RecordTransferStart(AsyncOperation task)
     {
         // Tasks that implement ICancellable are never added, so later progress and end calls for
         // them find no entry and change nothing.
@@ -239,7 +239,7 @@ public static class TransferStatistics
             }
         }
     }
-    public static void RecordTransferProgress(TransferTask task)
+    public static void RecordTransferProgress(AsyncOperation task)
     {
         lock (progressByTask)
         {
@@ -249,7 +249,7 @@ public static class TransferStatistics
             }
         }
     }
-    public static void RecordTransferEnd(TransferTask task)
+    public static void RecordTransferEnd(AsyncOperation task)
     {
         lock (progressByTask)
         {
@@ -334,15 +334,15 @@ public static class TransferStatistics
 
 public static class TransferErrorReporter
 {
-    public static void ShowTransferError(TransferTask task)
+    public static void ShowTransferError(AsyncOperation task)
     {
         ShowTransferErrorDetails(task, null, null);
     }
-    public static void ShowTransferErrorInLabel(TransferTask task, ToolStripStatusLabel statusLabel)
+    public static void ShowTransferErrorInLabel(AsyncOperation task, ToolStripStatusLabel statusLabel)
     {
         ShowTransferErrorDetails(task, statusLabel, null);
     }
-    public static void ShowTransferErrorDetails(TransferTask task, ToolStripStatusLabel statusLabel, string details)
+    public static void ShowTransferErrorDetails(AsyncOperation task, ToolStripStatusLabel statusLabel, string details)
     {
         StringBuilder message = new StringBuilder();
         message.AppendLine("--- 调 用 栈 ---");

@@ -10,7 +10,7 @@ using System.Diagnostics.CodeAnalysis;
 /// Holds one listing entry. Equality compares every field but Detail by value; Detail counts as
 /// equal only when both sides share the same Grantee instance.
 /// </summary>
-public class DocumentEntry
+public class FileItem
 {
     public string Name;
     public string Code;
@@ -20,39 +20,39 @@ public class DocumentEntry
     public string Description;
     public DateTime Modified = DateTime.MinValue;
 
-    public DocumentEntry(string _name)
+    public FileItem(string _name)
     {
         Name = _name;
     }
 
-    public DocumentEntry(string _name, string _description)
+    public FileItem(string _name, string _description)
     {
         Name = _name;
         Description = _description;
     }
 
     /// <summary>
-    /// Copies an ExtendedGrantee into an entry. Detail is always rebuilt from Source and then has
+    /// Copies an ItemRecord2 into an entry. Detail is always rebuilt from Source and then has
     /// its Id set from Note, so Detail is never null here.
     /// </summary>
-    public DocumentEntry(ExtendedGrantee cEntry)
+    public FileItem(ItemRecord2 cEntry)
     {
-        Name = cEntry.Identifier;
-        this.Modified = cEntry.Created;
-        this.Code = cEntry.Id;
+        Name = cEntry.Key;
+        this.Modified = cEntry.Timestamp;
+        this.Code = cEntry.Name;
         this.Size = cEntry.Size;
         this.Detail = new Grantee(cEntry.Source);
-        this.Detail.Id = cEntry.Note;
+        this.Detail.XsiType = cEntry.Note;
         this.Kind = cEntry.Level;
-        this.Description = cEntry.Category;
+        this.Description = cEntry.Label;
     }
 
-    public static DocumentEntry FromXml(XmlNode cFolder)
+    public static FileItem FromXml(XmlNode cFolder)
     {
-        DocumentEntry cf;
+        FileItem cf;
         // The name element is required; if it is missing the indexer returns null and this line
         // throws. Every other element is optional and keeps its default.
-        cf = new DocumentEntry(cFolder[StringTable.a(21909)].InnerText);
+        cf = new FileItem(cFolder[StringTable.a(21909)].InnerText);
 
         XmlElement contentElement;
         contentElement = cFolder[StringTable.a(34539)];
@@ -78,13 +78,13 @@ public class DocumentEntry
         contentElement = cFolder[StringTable.a(22063)];
         if (contentElement != null)
         {
-            cf.Kind = ModeConverter.ParseModeCode(contentElement.InnerText);
+            cf.Kind = StatusCodes.GetStatusCode(contentElement.InnerText);
         }
 
         contentElement = cFolder[StringTable.a(29241)];
         if (contentElement != null)
         {
-            cf.Detail = Grantee.FromXml(contentElement);
+            cf.Detail = Grantee.ParseGrantee(contentElement);
         }
 
         return cf;
@@ -101,7 +101,7 @@ public class DocumentEntry
         sb.AppendFormat(StringTable.a(24780), Code);
         sb.AppendFormat(StringTable.a(24818), Modified.ToString());
         sb.AppendFormat(StringTable.a(24610), Size.ToString());
-        sb.AppendFormat(StringTable.a(24787), ModeConverter.ToModeName(Kind));
+        sb.AppendFormat(StringTable.a(24787), StatusCodes.GetStatusName(Kind));
         // A null Detail formats as an empty string, so the element is still written, just empty.
         sb.AppendFormat(StringTable.a(24625), Detail != null ? Detail.ToXml() : null);
 
@@ -117,7 +117,7 @@ public class DocumentEntry
 
         sb.AppendFormat(StringTable.a(24694), System.Security.SecurityElement.Escape(Name));
         sb.AppendFormat(StringTable.a(24660), Size.ToString());
-        sb.AppendFormat(StringTable.a(24699), ModeConverter.ToModeName(Kind));
+        sb.AppendFormat(StringTable.a(24699), StatusCodes.GetStatusName(Kind));
         sb.AppendFormat(StringTable.a(26499), Description);
 
         sb.Append(StringTable.a(24673));
@@ -125,7 +125,7 @@ public class DocumentEntry
         return sb.ToString();
     }
 
-    public static DocumentEntry Parse(string _xml)
+    public static FileItem Parse(string _xml)
     {
         // 1. Load XML
         XmlDocument doc = new XmlDocument();
@@ -137,13 +137,13 @@ public class DocumentEntry
         // 2. Select root
         XmlNode root = doc.DocumentElement;
         // 3. Create entry
-        DocumentEntry cf;
+        FileItem cf;
         // Unlike FromXml, every element here is required. A missing one gives a null reference,
         // and bad number text makes long.Parse throw.
-        cf = new DocumentEntry(root[StringTable.a(32487)].InnerText);
+        cf = new FileItem(root[StringTable.a(32487)].InnerText);
 
         cf.Size = long.Parse(root[StringTable.a(16348)].InnerText);
-        cf.Kind = ModeConverter.ParseModeCode(root[StringTable.a(26520)].InnerText);
+        cf.Kind = StatusCodes.GetStatusCode(root[StringTable.a(26520)].InnerText);
         cf.Description = root[StringTable.a(32268)].InnerText;
 
         return cf;
@@ -155,7 +155,7 @@ public class DocumentEntry
         {
             if (string.IsNullOrEmpty(Name))
                 return false;
-            return Name.EndsWith(LinkHelper.Delimiter);
+            return Name.EndsWith(ApiContext.ApiSuffix);
         }
     }
 
@@ -179,7 +179,7 @@ public class DocumentEntry
     {
         if (obj == null)
             return false;
-        DocumentEntry other = obj as DocumentEntry;
+        FileItem other = obj as FileItem;
         if (Object.ReferenceEquals(other, null))
             return false;
 
@@ -211,19 +211,19 @@ public class DocumentEntry
         return res;
     }
 
-    public static bool operator ==(DocumentEntry set1, DocumentEntry set2)
+    public static bool operator ==(FileItem set1, FileItem set2)
     {
         // Two nulls count as equal, and a null never equals a non-null entry.
         if (Object.ReferenceEquals(set1, null))
             return (Object.ReferenceEquals(set2, null));
         return set1.Equals(set2);
     }
-    public static bool operator !=(DocumentEntry set1, DocumentEntry set2)
+    public static bool operator !=(FileItem set1, FileItem set2)
     {
         return !(set1 == set2);
     }
 
-    public bool HasSameName(DocumentEntry set1)
+    public bool HasSameName(FileItem set1)
     {
         // Throws if set1 is null. Two null names count as equal.
         return string.Equals(this.Name, set1.Name);

@@ -7,7 +7,7 @@ using System.Net;
 /// <summary>
 /// State2 stays null until Execute has run to completion, and it also stays null after a cancel.
 /// </summary>
-public class DownloadStateTask : TransferTask
+public class DownloadStateTask : AsyncOperation
 
 {
 

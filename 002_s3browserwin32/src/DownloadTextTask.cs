@@ -4,7 +4,7 @@ using System.Net;
 
 
 
-public class DownloadTextTask : TransferTask
+public class DownloadTextTask : AsyncOperation
 
 {
 

@@ -19,7 +19,7 @@ public static class ElevationHelper {
             // A new process is started, but this one is not closed here; the caller must do that.
             System.Diagnostics.Process.Start(startInfo);
         } catch (System.ComponentModel.Win32Exception) {
-            System.Windows.Forms.MessageBox.Show(string.Format(StringTable.a(35345), Endpoints.ProductName), Endpoints.ReportUrl, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+            System.Windows.Forms.MessageBox.Show(string.Format(StringTable.a(35345), AppStrings.ProductName), AppStrings.DetailsText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// Builds product web addresses. Every property is recomputed on each read, so a change in
-/// LicenseChecker.IsBasic or LanguageSuffix shows up at once.
+/// LicenseActivator.IsTrial or LanguageSuffix shows up at once.
 /// </summary>
 public class Endpoints
 {
@@ -31,9 +31,9 @@ public class Endpoints
         {
             // The Basic edition gets a different edition value and an extra trailing suffix. Other
             // editions get no suffix.
-            string edition = LicenseChecker.IsBasic ? StringTable.a(39109) : StringTable.a(39105);
+            string edition = LicenseActivator.IsTrial ? StringTable.a(39109) : StringTable.a(39105);
 
-            return String.Format(StringTable.a(39128), ProductName, ClientId, edition) + (LicenseChecker.IsBasic ? StringTable.a(39138) : "");
+            return String.Format(StringTable.a(39128), ProductName, ClientId, edition) + (LicenseActivator.IsTrial ? StringTable.a(39138) : "");
         }
     }
 
@@ -430,7 +430,7 @@ public class Endpoints
         {
             // InstallId is formatted into the extra part, so each installation gets its own
             // address.
-            return BuildUrl(StringTable.a(33523), string.Format(StringTable.a(33311), LicenseChecker.InstallId));
+            return BuildUrl(StringTable.a(33523), string.Format(StringTable.a(33311), LicenseActivator.DeviceId));
         }
     }
 

@@ -77,19 +77,19 @@ public class EntryEditDialog3 : BaseForm
 
     private void LoadCurrentPolicy()
     {
-        TransferTask x = new CopyOperation(new LinkRef(this.AccountName, this.BucketName, null));
-        x.CommunicationCompleted += new TransferTask.FinishedHandler(this.GetPolicyCommunicationCompleted);
+        AsyncOperation x = new CopyOperation(new LinkRef(this.AccountName, this.BucketName, null));
+        x.CommunicationCompleted += new AsyncOperation.OperationHandler(this.GetPolicyCommunicationCompleted);
         this.ModalController.Run(x);
         SetInProgressState(true);
     }
 
-    private void GetPolicyCommunicationCompleted(TransferTask form)
+    private void GetPolicyCommunicationCompleted(AsyncOperation form)
     {
         // Completion can be raised off the UI thread. BeginInvoke re-posts this call to the UI
         // thread without blocking the worker.
         if (InvokeRequired)
         {
-            TransferTask.FinishedHandler method = new TransferTask.FinishedHandler(this.GetPolicyCommunicationCompleted);
+            AsyncOperation.OperationHandler method = new AsyncOperation.OperationHandler(this.GetPolicyCommunicationCompleted);
             object[] args = new object[1] { form };
             BeginInvoke(method, args);
             return;
@@ -150,17 +150,17 @@ public class EntryEditDialog3 : BaseForm
     private void SaveBucket()
     {
         SaveRequest2 form = new SaveRequest2(new LinkRef(AccountName, textBox_bucket_name.Text, textBox_policy.Text));
-        form.CommunicationCompleted += new TransferTask.FinishedHandler(this.CommunicationCompleted);
+        form.CommunicationCompleted += new AsyncOperation.OperationHandler(this.CommunicationCompleted);
         ModalController.Run(form);
         SetInProgressState(true);
     }
 
-    private void CommunicationCompleted(TransferTask form)
+    private void CommunicationCompleted(AsyncOperation form)
     {
         // Same marshalling as the policy load, because control updates must run on the UI thread.
         if (InvokeRequired)
         {
-            TransferTask.FinishedHandler method = new TransferTask.FinishedHandler(this.CommunicationCompleted);
+            AsyncOperation.OperationHandler method = new AsyncOperation.OperationHandler(this.CommunicationCompleted);
             object[] args = new object[1] { form };
             BeginInvoke(method, args);
             return;
@@ -184,7 +184,7 @@ public class EntryEditDialog3 : BaseForm
 
     }
 
-    private void DisplayStatusCommuncationError(TransferTask form)
+    private void DisplayStatusCommuncationError(AsyncOperation form)
     {
         this.ReportStatus(string.Format(Resources.EditBucketForm_DisplayResult_General_Communication_Error, form.ErrorCode, form.ErrorMessage));
     }

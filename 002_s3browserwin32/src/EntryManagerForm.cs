@@ -124,7 +124,7 @@ public class EntryManagerForm : BaseForm
     {
         entriesListView.Items.Clear();
         ItemListTask task = new ItemListTask();
-        task.a += new TransferTask.FinishedHandler(this.OnEntriesLoaded);
+        task.a += new AsyncOperation.OperationHandler(this.OnEntriesLoaded);
         selectedEntries.Clear();
         selectedEntryCode = null;
         // The request runs in the background. Status and the busy indicator are set right after it
@@ -139,11 +139,11 @@ public class EntryManagerForm : BaseForm
     /// itself to the UI thread with BeginInvoke before touching any control, and the early return
     /// keeps the worker-thread call from doing the work twice.
     /// </summary>
-    private void OnEntriesLoaded(TransferTask task)
+    private void OnEntriesLoaded(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(OnEntriesLoaded);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(OnEntriesLoaded);
             this.BeginInvoke(handler, new object[] { task });
             return;
         }
@@ -211,7 +211,7 @@ public class EntryManagerForm : BaseForm
     private void DeleteEntry(string a)
     {
         ImportOperation operation = new ImportOperation(a);
-        ((TransferTask)operation).a += new TransferTask.FinishedHandler(this.OnEntryDeleted);
+        ((AsyncOperation)operation).a += new AsyncOperation.OperationHandler(this.OnEntryDeleted);
         Controller.h(operation);
         this.SetStatus(operation.Status);
         this.SetBusy(detailsGridView, true);
@@ -221,11 +221,11 @@ public class EntryManagerForm : BaseForm
     /// Removes only the one list row whose first column matches the deleted name. The other rows
     /// and the current selection are left as they are.
     /// </summary>
-    private void OnEntryDeleted(TransferTask task)
+    private void OnEntryDeleted(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(OnEntryDeleted);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(OnEntryDeleted);
             this.BeginInvoke(handler, new object[] { task });
             return;
         }
@@ -279,7 +279,7 @@ public class EntryManagerForm : BaseForm
         }
 
         DeleteOperation2 operation = new DeleteOperation2(name);
-        operation.a += new TransferTask.FinishedHandler(this.OnProfileDeleted);
+        operation.a += new AsyncOperation.OperationHandler(this.OnProfileDeleted);
         Controller.h(operation);
         this.SetStatus(operation.Status);
         this.SetBusy(detailsGridView, true);
@@ -288,11 +288,11 @@ public class EntryManagerForm : BaseForm
     /// <summary>
     /// profileExists is cleared only on completion. After a failure it keeps its earlier value.
     /// </summary>
-    private void OnProfileDeleted(TransferTask task)
+    private void OnProfileDeleted(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(OnProfileDeleted);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(OnProfileDeleted);
             this.BeginInvoke(handler, new object[] { task });
             return;
         }
@@ -316,7 +316,7 @@ public class EntryManagerForm : BaseForm
     private void CheckProfile()
     {
         LoadOperation operation = new LoadOperation(selectedEntries[0]);
-        operation.a += new TransferTask.FinishedHandler(this.OnProfileChecked);
+        operation.a += new AsyncOperation.OperationHandler(this.OnProfileChecked);
         Controller.h(operation);
         this.SetStatus(operation.Status);
     }
@@ -326,11 +326,11 @@ public class EntryManagerForm : BaseForm
     /// answer: the delete item is disabled. Any other failure leaves profileExists and the menu
     /// item unchanged.
     /// </summary>
-    private void OnProfileChecked(TransferTask task)
+    private void OnProfileChecked(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(OnProfileChecked);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(OnProfileChecked);
             this.BeginInvoke(handler, new object[] { task });
             return;
         }
@@ -370,17 +370,17 @@ public class EntryManagerForm : BaseForm
         }
 
         NameListTask task = new NameListTask(selectedEntries[0]);
-        task.a += new TransferTask.FinishedHandler(this.OnDetailNamesLoaded);
+        task.a += new AsyncOperation.OperationHandler(this.OnDetailNamesLoaded);
         Controller.h(task);
         this.SetStatus(task.Status);
         this.SetBusy(detailsGridView, true);
     }
 
-    private void OnDetailNamesLoaded(TransferTask task)
+    private void OnDetailNamesLoaded(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(OnDetailNamesLoaded);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(OnDetailNamesLoaded);
             this.BeginInvoke(handler, new object[] { task });
             return;
         }
@@ -415,17 +415,17 @@ public class EntryManagerForm : BaseForm
     private void LoadDetail(string a, string b)
     {
         CopyOperation operation = new CopyOperation(new LinkRef(a, b, (string)null));
-        ((TransferTask)operation).a += new TransferTask.FinishedHandler(this.OnDetailLoaded);
+        ((AsyncOperation)operation).a += new AsyncOperation.OperationHandler(this.OnDetailLoaded);
         Controller.h(operation);
         this.SetStatus(operation.Status);
         this.SetBusy(detailsGridView, true);
     }
 
-    private void OnDetailLoaded(TransferTask task)
+    private void OnDetailLoaded(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(OnDetailLoaded);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(OnDetailLoaded);
             this.BeginInvoke(handler, new object[] { task });
             return;
         }
@@ -485,17 +485,17 @@ public class EntryManagerForm : BaseForm
     private void DeleteDetail(string a, string b)
     {
         RemoveOperation operation = new RemoveOperation(new LinkRef(a, b, (string)null));
-        ((TransferTask)operation).a += new TransferTask.FinishedHandler(this.OnDetailDeleted);
+        ((AsyncOperation)operation).a += new AsyncOperation.OperationHandler(this.OnDetailDeleted);
         Controller.h(operation);
         this.SetStatus(operation.Status);
         this.SetBusy(detailsGridView, true);
     }
 
-    private void OnDetailDeleted(TransferTask task)
+    private void OnDetailDeleted(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(OnDetailDeleted);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(OnDetailDeleted);
             this.BeginInvoke(handler, new object[] { task });
             return;
         }

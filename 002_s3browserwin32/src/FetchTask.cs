@@ -5,7 +5,7 @@ using System.Net;
 /// Reads the access rights of one object, optionally tagged with a region, and keeps the parsed
 /// result.
 /// </summary>
-public class FetchTask : TransferTask
+public class FetchTask : AsyncOperation
 {
 	private AccessControlList acl;
 

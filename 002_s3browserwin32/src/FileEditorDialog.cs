@@ -27,17 +27,17 @@ public class FileEditorDialog : BackgroundTaskForm
         // The load starts from OnShown rather than the constructor, so the completion handler can
         // marshal onto a window handle that already exists.
         DownloadTextTask task = new DownloadTextTask(path);
-        task.Finished += new TransferTask.FinishedHandler(this.OnContentLoaded);
+        task.Finished += new AsyncOperation.OperationHandler(this.OnContentLoaded);
         Processor.Enqueue(task);
     }
 
-    private void OnContentLoaded(TransferTask task)
+    private void OnContentLoaded(AsyncOperation task)
     {
         // Transfer tasks finish on a worker thread; the handler re-posts itself to the UI thread
         // before touching any control.
         if (base.InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(this.OnContentLoaded), new object[] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(this.OnContentLoaded), new object[] { task });
         }
         else if (task.State != 7)
         {
@@ -57,15 +57,15 @@ public class FileEditorDialog : BackgroundTaskForm
     private void SaveContent(string path, string content)
     {
         SaveRequest request = new SaveRequest(path, content);
-        request.Finished += new TransferTask.FinishedHandler(this.OnContentSaved);
+        request.Finished += new AsyncOperation.OperationHandler(this.OnContentSaved);
         Processor.Enqueue(request);
     }
 
-    private void OnContentSaved(TransferTask task)
+    private void OnContentSaved(AsyncOperation task)
     {
         if (base.InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(this.OnContentSaved), new object[] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(this.OnContentSaved), new object[] { task });
         }
         else if (task.State != 7)
         {
@@ -81,15 +81,15 @@ public class FileEditorDialog : BackgroundTaskForm
     private void StartProbe(string path)
     {
         ProbeTask task = new ProbeTask(path);
-        task.Finished += new TransferTask.FinishedHandler(this.OnProbeFinished);
+        task.Finished += new AsyncOperation.OperationHandler(this.OnProbeFinished);
         Processor.Enqueue(task);
     }
 
-    private void OnProbeFinished(TransferTask task)
+    private void OnProbeFinished(AsyncOperation task)
     {
         if (base.InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(this.OnProbeFinished), new object[] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(this.OnProbeFinished), new object[] { task });
         }
         else if (task.State != 7)
         {

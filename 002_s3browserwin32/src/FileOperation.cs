@@ -171,7 +171,7 @@ public class ConfigurableFilter : ProcessingFilter
     public delegate void FileDecisionHandler(string _file, ref int _settings, ref bool _apply_to_all, ref string _user_defined_password);
 }
 
-public abstract class TransferTaskBase : TransferTask
+public abstract class TransferTaskBase : AsyncOperation
 {
     private ProcessingFilter _context;
     public String DisplayName;

@@ -274,18 +274,18 @@ internal sealed class FileViewTab : TabPage
 		ConfigurableFilter filter = new ConfigurableFilter();
 		((ProcessingFilter)filter).Mode = 1;
 		task.Context = filter;
-		task.a += new TransferTask.FinishedHandler(OnLoadFinished);
+		task.a += new AsyncOperation.OperationHandler(OnLoadFinished);
 		Controller.h(task);
 		ShowText(task.Status);
 	}
 
-	private void OnLoadFinished(TransferTask a)
+	private void OnLoadFinished(AsyncOperation a)
 	{
 		// The transfer completes on another thread, so this re-posts itself to the UI thread
 		// before touching controls.
 		if (InvokeRequired)
 		{
-			BeginInvoke(new TransferTask.FinishedHandler(OnLoadFinished), new object[1] { a });
+			BeginInvoke(new AsyncOperation.OperationHandler(OnLoadFinished), new object[1] { a });
 			return;
 		}
 		// Any state other than 7 is shown as an error with the task's code and message.

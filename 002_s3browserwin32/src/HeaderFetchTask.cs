@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Net;
 
-public class HeaderFetchTask : TransferTask
+public class HeaderFetchTask : AsyncOperation
 {
 	public override string Status
 	{

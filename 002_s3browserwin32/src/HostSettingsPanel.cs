@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-public class HostSettingsPanel : DetailPanelBase
+public class ExpiryPanel : WizardPage
 {
     private global::System.ComponentModel.IContainer components;
 
@@ -17,13 +17,13 @@ public class HostSettingsPanel : DetailPanelBase
     private global::System.Windows.Forms.Label label4;
     private global::System.Windows.Forms.Label label5;
 
-    public HostSettingsPanel(string[] cols, object type) : base(type)
+    public ExpiryPanel(string[] cols, object type) : base(type)
     {
         InitializeComponent();
-        ta = true;
-        base.e = true;
-        sx = StringTable.a(53737);
-        sy = StringTable.a(53729);
+        CanGoNext = true;
+        CanGoBack = true;
+        headerText = StringTable.a(53737);
+        footerText = StringTable.a(53729);
         // The parameter list comes from the caller's columns; the combo stays editable, so free
         // text also counts.
         cmbDelParam.Items.AddRange(cols);
@@ -36,23 +36,23 @@ public class HostSettingsPanel : DetailPanelBase
         // Next stays allowed while the checkbox is clear; once checked, a parameter must be chosen
         // or typed before the wizard can continue.
         bool canContinue = !chkDelDirs.Checked || !string.IsNullOrEmpty(cmbDelParam.Text);
-        b(canContinue);
+        OnEnabledChanged(canContinue);
     }
 
     protected override void OnVisibleChanged(EventArgs e)
     {
         base.OnVisibleChanged(e);
-        DetailPayload app = sz as DetailPayload;
+        ConfigRecord app = context as ConfigRecord;
         if (Visible)
         {
             // Each time the panel is shown the value box is refilled from the payload, discarding
             // text edited on an earlier visit.
-            txtDelValue.Text = ((app.cgu is LocalizedString) ? (app.cgu as LocalizedString).Text : app.cgu.a) + StringTable.a(53527);
+            txtDelValue.Text = ((app.Body is TextSetting) ? (app.Body as TextSetting).Text : app.Body.a) + StringTable.a(53527);
             return;
         }
         // Leaving the panel stores the rule, or null when the checkbox is clear, so clearing it
         // drops any rule an earlier visit saved.
-        app.cha = (chkDelDirs.Checked ? new ExpirationRule(cmbDelParam.Text, txtDelValue.Text) : null);
+        app.Details = (chkDelDirs.Checked ? new ConfigRecord.DetailsInfo { cgi = cmbDelParam.Text, b = txtDelValue.Text } : null);
     }
 
     protected override void Dispose(bool disposing)

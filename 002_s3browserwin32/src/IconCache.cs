@@ -31,9 +31,9 @@ public static class IconCache {
             }
             string extension = null;
             try {
-                extension = FileSystemPaths.GetExtension(fileName);
+                extension = LongPathFileSystem.GetExtension(fileName);
             } catch (System.Exception ex) {
-                Logger.Instance.Warn(StringTable.a(35237) + ex.ToString());
+                Logger.Instance.LogError(StringTable.a(35237) + ex.ToString());
                 return index;
             }
             if (string.IsNullOrEmpty(extension)) {
@@ -43,14 +43,14 @@ public static class IconCache {
             if (indexCache.ContainsKey(extension)) {
                 return indexCache[extension];
             }
-            System.Drawing.Icon icon = NativeFileMethods.d(extension);
+            System.Drawing.Icon icon = NativeFileApi.d(extension);
             if (icon == null) {
                 return index;
             }
             try {
                 IconList.Images.Add(icon);
             } catch (System.InvalidOperationException ex) {
-                Logger.Instance.Error(ex.ToString());
+                Logger.Instance.LogWarning(ex.ToString());
                 return index;
             }
             // The icon just added is the last image, so its index is Count - 1. This holds only

@@ -6,7 +6,7 @@ using System.Drawing;
 /// Shows a read-only name and value with a copy button; the basic licence blocks copying and offers
 /// an upgrade instead.
 /// </summary>
-public class InfoPanel : UserControl
+public class OutputBox : UserControl
 {
 	private System.ComponentModel.IContainer components;
 
@@ -14,7 +14,7 @@ public class InfoPanel : UserControl
 
 	private Label valueLabel;
 
-	public NameValuePair currentItem = new NameValuePair("");
+	public Credential currentItem = new Credential("");
 
 	private TextBox nameTextBox;
 
@@ -76,10 +76,10 @@ public class InfoPanel : UserControl
 		}
 	}
 
-	public InfoPanel()
+	public OutputBox()
 	{
 		this.InitializeComponent();
-		if (LicenseChecker.IsBasic)
+		if (LicenseActivator.IsTrial)
 		{
 			// On the basic licence both boxes are disabled as well as read-only, so their text
 			// cannot even be selected.
@@ -91,9 +91,9 @@ public class InfoPanel : UserControl
 	{
 		// The licence check comes first so a basic user gets the upgrade prompt and nothing
 		// reaches the clipboard.
-		if (LicenseChecker.IsBasic)
+		if (LicenseActivator.IsTrial)
 		{
-			InfoPanel.PromptUpgrade(StringTable.a(30452));
+			OutputBox.PromptUpgrade(StringTable.a(30452));
 			return;
 		}
 		string message = string.Format(StringTable.a(30209), this.NameText, this.ValueText, this.currentItem);
@@ -103,15 +103,15 @@ public class InfoPanel : UserControl
 	private static void PromptUpgrade(string source)
 	{
 		// Help opens only when the user answers Yes; No does nothing.
-		if (DialogResult.Yes == MessageBox.Show(global::s3browser_win32.Properties.Resources.gc + StringTable.a(34746) + global::s3browser_win32.Properties.Resources.fv, Endpoints.ReportUrl, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk))
+		if (DialogResult.Yes == MessageBox.Show(global::s3browser_win32.Properties.Resources.Text51 + StringTable.a(34746) + global::s3browser_win32.Properties.Resources.Text44, AppStrings.DetailsText, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk))
 		{
-			HelpLauncher.ShowHelp(Endpoints.ForUpdateUrl(source));
+			HelpLauncher.ShowHelpTopic(AppStrings.BuildLink(source));
 		}
 	}
 
 	private void OnLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 	{
-		HelpLauncher.ShowHelp(Endpoints.RegisterUrlReturn);
+		HelpLauncher.ShowHelpTopic(AppStrings.Message07);
 	}
 
 	protected override void Dispose(bool disposing)
@@ -165,7 +165,7 @@ public class InfoPanel : UserControl
 		this.summaryLabel.Size = new System.Drawing.Size(249, 16);
 		this.summaryLabel.TabIndex = 56;
 		this.summaryLabel.Text = StringTable.a(22539);
-		this.copyButton.Image = global::s3browser_win32.Properties.Resources.bz;
+		this.copyButton.Image = global::s3browser_win32.Properties.Resources.Image64;
 		this.copyButton.Location = new System.Drawing.Point(22, 148);
 		this.copyButton.Margin = new System.Windows.Forms.Padding(4);
 		this.copyButton.Name = StringTable.a(30162);

@@ -9,7 +9,7 @@ using s3browser_win32.Properties;
 /// Single-value prompt; OK stays disabled while the box is empty, and the Shown handler moves the
 /// box right of the hint label.
 /// </summary>
-public class InputDialog3 : BaseForm
+public class AutoCompleteDialog : LayoutForm
 {
 	private IContainer components;
 
@@ -56,7 +56,7 @@ public class InputDialog3 : BaseForm
 		errorLabel.Visible = true;
 	}
 
-	public InputDialog3(Size size)
+	public AutoCompleteDialog(Size size)
 		: base(size)
 	{
 		InitializeComponent();
@@ -119,7 +119,7 @@ public class InputDialog3 : BaseForm
 
 	private void InitializeComponent()
 	{
-		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(InputDialog3));
+		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(AutoCompleteDialog));
 		HintLabel = new Label();
 		InputBox = new TextBox();
 		cancelButton = new Button();
@@ -140,7 +140,7 @@ public class InputDialog3 : BaseForm
 		InputBox.TabIndex = 1;
 		InputBox.KeyPress += new KeyPressEventHandler(InputBox_KeyPress);
 		cancelButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
-		cancelButton.Image = Resources.ao;
+		cancelButton.Image = Resources.Image29;
 		cancelButton.Location = new Point(428, 61);
 		cancelButton.Margin = new Padding(4);
 		cancelButton.Name = StringTable.a(55756);
@@ -152,7 +152,7 @@ public class InputDialog3 : BaseForm
 		cancelButton.Click += new EventHandler(CancelButton_Click);
 		okButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
 		okButton.Enabled = false;
-		okButton.Image = Resources.gj;
+		okButton.Image = Resources.Image138;
 		okButton.Location = new Point(320, 61);
 		okButton.Margin = new Padding(4);
 		okButton.Name = StringTable.a(4020);

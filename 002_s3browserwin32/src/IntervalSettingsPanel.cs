@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-public class IntervalSettingsPanel : DetailPanelBase
+public class DurationPanel : WizardPage
 {
     private global::System.ComponentModel.IContainer components;
 
@@ -22,9 +22,9 @@ public class IntervalSettingsPanel : DetailPanelBase
 
     private global::System.Windows.Forms.Label label4;
 
-    private FlatTextBox label5;
+    private ParentTintedTextBox label5;
 
-    private FlatTextBox label6;
+    private ParentTintedTextBox label6;
 
     private global::System.Windows.Forms.ComboBox cmbSizeMetric;
 
@@ -32,15 +32,15 @@ public class IntervalSettingsPanel : DetailPanelBase
 
     private global::System.Windows.Forms.Label label8;
 
-    private FlatTextBox label9;
+    private ParentTintedTextBox label9;
 
-    public IntervalSettingsPanel(object args) : base(args)
+    public DurationPanel(object args) : base(args)
     {
         InitializeComponent();
-        ta = true;
-        base.e = true;
-        sx = StringTable.a(55175);
-        sy = StringTable.a(55198);
+        CanGoNext = true;
+        CanGoBack = true;
+        headerText = StringTable.a(55175);
+        footerText = StringTable.a(55198);
         // Selecting the first unit here keeps the switch below on a known case unless the user
         // clears the selection.
         cmbSizeMetric.SelectedIndex = 0;
@@ -49,10 +49,10 @@ public class IntervalSettingsPanel : DetailPanelBase
     protected override void OnVisibleChanged(EventArgs e)
     {
         base.OnVisibleChanged(e);
-        var browser = sz as DetailPayload;
-        // The match mode, value and interval are offered only when cgr is zero and cgt is false;
+        var browser = context as ConfigRecord;
+        // The match mode, value and interval are offered only when Mode is zero and Active is false;
         // the path is always shown.
-        bool showInterval = browser.cgr == 0 && !browser.cgt;
+        bool showInterval = browser.Mode == 0 && !browser.Active;
         if (Visible)
         {
             label4.Visible = showInterval;
@@ -71,12 +71,12 @@ public class IntervalSettingsPanel : DetailPanelBase
 
         // Writing back happens on hide, so values are saved even when the interval controls were
         // hidden and left at their defaults.
-        browser.cgy = true;
-        browser.cgx = txtGetPath.Text;
+        browser.Visible = true;
+        browser.Title = txtGetPath.Text;
         // Only rbInside is read; rbLeft is the default and is implied whenever rbInside is
         // unchecked.
-        browser.l = rbInside.Checked;
-        browser.cgz = txtGetValue.Text;
+        browser.Locked = rbInside.Checked;
+        browser.Caption = txtGetValue.Text;
 
         // The interval is stored in seconds as decimal text: 2 minutes becomes "120", 3 days
         // becomes "259200".
@@ -84,20 +84,20 @@ public class IntervalSettingsPanel : DetailPanelBase
         switch (index)
         {
             case 0:
-                browser.m = nudSize.Value.ToString();
+                browser.Note = nudSize.Value.ToString();
                 break;
             case 1:
-                browser.m = (nudSize.Value * 60m).ToString();
+                browser.Note = (nudSize.Value * 60m).ToString();
                 break;
             case 2:
-                browser.m = (nudSize.Value * 3600m).ToString();
+                browser.Note = (nudSize.Value * 3600m).ToString();
                 break;
             case 3:
-                browser.m = (nudSize.Value * 86400m).ToString();
+                browser.Note = (nudSize.Value * 86400m).ToString();
                 break;
-            // With no unit selected m keeps its previous value and only a warning is logged.
+            // With no unit selected Note keeps its previous value and only a warning is logged.
             default:
-                Logger.Instance.Warn(StringTable.a(55236));
+                Logger.Instance.LogError(StringTable.a(55236));
                 break;
         }
     }
@@ -113,7 +113,7 @@ public class IntervalSettingsPanel : DetailPanelBase
 
     private void InitializeComponent()
     {
-        ComponentResourceManager resources = new ComponentResourceManager(typeof(IntervalSettingsPanel));
+        ComponentResourceManager resources = new ComponentResourceManager(typeof(DurationPanel));
         txtGetValue = new global::System.Windows.Forms.TextBox();
         lblGetVal = new global::System.Windows.Forms.Label();
         label1 = new global::System.Windows.Forms.Label();
@@ -122,12 +122,12 @@ public class IntervalSettingsPanel : DetailPanelBase
         rbInside = new global::System.Windows.Forms.RadioButton();
         rbLeft = new global::System.Windows.Forms.RadioButton();
         label4 = new global::System.Windows.Forms.Label();
-        label5 = new FlatTextBox();
-        label6 = new FlatTextBox();
+        label5 = new ParentTintedTextBox();
+        label6 = new ParentTintedTextBox();
         cmbSizeMetric = new System.Windows.Forms.ComboBox();
         nudSize = new System.Windows.Forms.NumericUpDown();
         label8 = new global::System.Windows.Forms.Label();
-        label9 = new FlatTextBox();
+        label9 = new ParentTintedTextBox();
         ((global::System.ComponentModel.ISupportInitialize)nudSize).BeginInit();
         SuspendLayout();
         txtGetValue.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right);

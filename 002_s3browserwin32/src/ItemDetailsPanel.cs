@@ -106,7 +106,7 @@ public class ItemDetailsPanel : DetailPanelBase
     private void StartRequest(DetailPayload a)
     {
         PostRequest on = new PostRequest(a);
-        ((TransferTask)on).Finished += new TransferTask.FinishedHandler(this.OnRequestFinished);
+        ((AsyncOperation)on).Finished += new AsyncOperation.OperationHandler(this.OnRequestFinished);
         // The finished handler is attached before queuing so a task that completes at once still
         // reaches it.
         Controller.Enqueue(on);
@@ -116,11 +116,11 @@ public class ItemDetailsPanel : DetailPanelBase
         this.SetStatus(on.Status);
     }
 
-    private void OnRequestFinished(TransferTask a)
+    private void OnRequestFinished(AsyncOperation a)
     {
         if (InvokeRequired)
         {
-            TransferTask.FinishedHandler cki = new TransferTask.FinishedHandler(this.OnRequestFinished);
+            AsyncOperation.OperationHandler cki = new AsyncOperation.OperationHandler(this.OnRequestFinished);
             this.BeginInvoke(cki, new object[] { a });
             return;
         }

@@ -49,7 +49,7 @@ public class ItemFetchTask : TransferTask2
             if (!string.IsNullOrEmpty(page.Homepage))
                 AddParameter(StringTable.a(112211), page.Homepage);
             else
-                ((TransferTask)this).RemoveParameter(StringTable.a(112211));
+                ((AsyncOperation)this).RemoveParameter(StringTable.a(112211));
 
             using (HttpWebResponse response = ProcessResponse(GetRequest(StringTable.a(39714))))
             {

@@ -161,11 +161,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(request);
    }
 
-   private void OnSourceRegionLoaded(TransferTask task)
+   private void OnSourceRegionLoaded(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnSourceRegionLoaded), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnSourceRegionLoaded), new object[] { task });
          return;
       }
 
@@ -188,11 +188,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(request);
    }
 
-   private void OnTargetRegionLoaded(TransferTask task)
+   private void OnTargetRegionLoaded(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnTargetRegionLoaded), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnTargetRegionLoaded), new object[] { task });
          return;
       }
 
@@ -213,11 +213,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(fetchTask);
    }
 
-   private void OnConfigurationLoaded(TransferTask task)
+   private void OnConfigurationLoaded(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnConfigurationLoaded), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnConfigurationLoaded), new object[] { task });
          return;
       }
 
@@ -260,11 +260,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(downloadTask);
    }
 
-   private void OnSourceVersioningChecked(TransferTask task)
+   private void OnSourceVersioningChecked(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnSourceVersioningChecked), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnSourceVersioningChecked), new object[] { task });
          return;
       }
 
@@ -295,11 +295,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(uploadTask);
    }
 
-   private void OnSourceVersioningEnabled(TransferTask task)
+   private void OnSourceVersioningEnabled(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnSourceVersioningEnabled), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnSourceVersioningEnabled), new object[] { task });
          return;
       }
 
@@ -319,11 +319,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(downloadTask);
    }
 
-   private void OnTargetVersioningChecked(TransferTask task)
+   private void OnTargetVersioningChecked(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnTargetVersioningChecked), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnTargetVersioningChecked), new object[] { task });
          return;
       }
 
@@ -352,11 +352,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(uploadTask);
    }
 
-   private void OnTargetVersioningEnabled(TransferTask task)
+   private void OnTargetVersioningEnabled(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnTargetVersioningEnabled), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnTargetVersioningEnabled), new object[] { task });
          return;
       }
 
@@ -388,11 +388,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(roleTask);
    }
 
-   private void OnRoleCreated(TransferTask task)
+   private void OnRoleCreated(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnRoleCreated), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnRoleCreated), new object[] { task });
          return;
       }
 
@@ -424,11 +424,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(policyTask);
    }
 
-   private void OnRolePolicyPut(TransferTask task)
+   private void OnRolePolicyPut(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnRolePolicyPut), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnRolePolicyPut), new object[] { task });
          return;
       }
 
@@ -453,11 +453,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(uploadTask);
    }
 
-   private void OnConfigurationSaved(TransferTask task)
+   private void OnConfigurationSaved(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnConfigurationSaved), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnConfigurationSaved), new object[] { task });
          return;
       }
 
@@ -478,11 +478,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(deleteTask);
    }
 
-   private void OnConfigurationDeleted(TransferTask task)
+   private void OnConfigurationDeleted(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnConfigurationDeleted), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnConfigurationDeleted), new object[] { task });
          return;
       }
 
@@ -519,11 +519,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(listTask);
    }
 
-   private void OnRolePoliciesListed(TransferTask task)
+   private void OnRolePoliciesListed(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnRolePoliciesListed), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnRolePoliciesListed), new object[] { task });
          return;
       }
 
@@ -552,11 +552,11 @@ public class ItemListForm : BackgroundTaskForm
       Processor.h(deleteTask);
    }
 
-   private void OnRoleDeleted(TransferTask task)
+   private void OnRoleDeleted(AsyncOperation task)
    {
       if(InvokeRequired)
       {
-         BeginInvoke(new TransferTask.FinishedHandler(OnRoleDeleted), new object[] { task });
+         BeginInvoke(new AsyncOperation.OperationHandler(OnRoleDeleted), new object[] { task });
          return;
       }
 

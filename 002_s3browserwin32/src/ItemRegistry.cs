@@ -5,21 +5,21 @@ using System.Threading;
 /// Singleton holding five lazily created account controllers, each guarded by its own lock so
 /// creating one never blocks the others.
 /// </summary>
-public class ItemRegistry
+public class ConnectionManager
 {
-	public delegate void ItemChangedHandler(AccountController item);
+	public delegate void ItemChangedHandler(WorkerPool item);
 
-	private AccountController primaryItem;
+	private WorkerPool primaryItem;
 
-	private AccountController secondaryItem;
+	private WorkerPool secondaryItem;
 
-	private AccountController tertiaryItem;
+	private WorkerPool tertiaryItem;
 
-	private AccountController quaternaryItem;
+	private WorkerPool quaternaryItem;
 
-	private AccountController quinaryItem;
+	private WorkerPool quinaryItem;
 
-	private static volatile ItemRegistry instance;
+	private static volatile ConnectionManager instance;
 
 	private static object instanceLock = new object();
 
@@ -39,7 +39,7 @@ public class ItemRegistry
 	/// Double-checked lock: the volatile field lets the unlocked first check see a fully built
 	/// instance, and the second check stops two threads each creating one.
 	/// </summary>
-	public static ItemRegistry Instance
+	public static ConnectionManager TransferHubStore
 	{
 		get
 		{
@@ -50,7 +50,7 @@ public class ItemRegistry
 				{
 					if (instance == null)
 					{
-						instance = new ItemRegistry();
+						instance = new ConnectionManager();
 					}
 				}
 				finally
@@ -82,7 +82,7 @@ public class ItemRegistry
 	/// <summary>
 	/// Subscribers run while the caller still holds that item's lock.
 	/// </summary>
-	private void OnItemCreated(AccountController item)
+	private void OnItemCreated(WorkerPool item)
 	{
 		if (itemCreated != null)
 		{
@@ -90,7 +90,7 @@ public class ItemRegistry
 		}
 	}
 
-	private ItemRegistry()
+	private ConnectionManager()
 	{
 	}
 
@@ -98,7 +98,7 @@ public class ItemRegistry
 	/// On first access the controller takes its value from the settings and subscribes to changes,
 	/// so later changes update it in place instead of replacing it.
 	/// </summary>
-	public AccountController PrimaryItem
+	public WorkerPool Primary
 	{
 		get
 		{
@@ -107,10 +107,10 @@ public class ItemRegistry
 			{
 				if (primaryItem == null)
 				{
-					primaryItem = new AccountController(AppSettings.hc_.c);
+					primaryItem = new WorkerPool(AppSettings.Instance.MaxWidth);
 					OnItemCreated(primaryItem);
-					Logger.Instance.InfoWithInt(StringTable.a(16414), AppSettings.hc_.c);
-					AppSettings.hc_.aa.a += OnPrimarySettingChanged;
+					Logger.Instance.ErrorReporter(StringTable.a(16414), AppSettings.Instance.MaxWidth);
+					AppSettings.Instance.MaxWidthValue.Changed += OnPrimarySettingChanged;
 				}
 				return primaryItem;
 			}
@@ -124,7 +124,7 @@ public class ItemRegistry
 	/// <summary>
 	/// Built with a fixed 1, so it does not follow any settings change.
 	/// </summary>
-	public AccountController SecondaryItem
+	public WorkerPool Local
 	{
 		get
 		{
@@ -133,9 +133,9 @@ public class ItemRegistry
 			{
 				if (secondaryItem == null)
 				{
-					secondaryItem = new AccountController(1);
+					secondaryItem = new WorkerPool(1);
 					OnItemCreated(secondaryItem);
-					Logger.Instance.InfoWithInt(StringTable.a(16437), secondaryItem.b);
+					Logger.Instance.ErrorReporter(StringTable.a(16437), secondaryItem.WorkerLimit);
 				}
 				return secondaryItem;
 			}
@@ -146,7 +146,7 @@ public class ItemRegistry
 		}
 	}
 
-	public AccountController TertiaryItem
+	public WorkerPool Remote
 	{
 		get
 		{
@@ -155,10 +155,10 @@ public class ItemRegistry
 			{
 				if (tertiaryItem == null)
 				{
-					tertiaryItem = new AccountController(AppSettings.hc_.d);
+					tertiaryItem = new WorkerPool(AppSettings.Instance.MaxHeight);
 					OnItemCreated(tertiaryItem);
-					Logger.Instance.InfoWithInt(StringTable.a(16482), AppSettings.hc_.d);
-					AppSettings.hc_.ab.a += OnTertiarySettingChanged;
+					Logger.Instance.ErrorReporter(StringTable.a(16482), AppSettings.Instance.MaxHeight);
+					AppSettings.Instance.MaxHeightValue.Changed += OnTertiarySettingChanged;
 				}
 				return tertiaryItem;
 			}
@@ -169,7 +169,7 @@ public class ItemRegistry
 		}
 	}
 
-	public AccountController QuaternaryItem
+	public WorkerPool Backup
 	{
 		get
 		{
@@ -178,10 +178,10 @@ public class ItemRegistry
 			{
 				if (quaternaryItem == null)
 				{
-					quaternaryItem = new AccountController(AppSettings.hc_.e);
+					quaternaryItem = new WorkerPool(AppSettings.Instance.MaxDepth);
 					OnItemCreated(quaternaryItem);
-					Logger.Instance.InfoWithInt(StringTable.a(18335), AppSettings.hc_.e);
-					AppSettings.hc_.ac.a += OnQuaternarySettingChanged;
+					Logger.Instance.ErrorReporter(StringTable.a(18335), AppSettings.Instance.MaxDepth);
+					AppSettings.Instance.MaxDepthValue.Changed += OnQuaternarySettingChanged;
 				}
 				return quaternaryItem;
 			}
@@ -195,7 +195,7 @@ public class ItemRegistry
 	/// <summary>
 	/// Built with a fixed 2; unlike the others it writes no log entry.
 	/// </summary>
-	public AccountController QuinaryItem
+	public WorkerPool Instance
 	{
 		get
 		{
@@ -204,7 +204,7 @@ public class ItemRegistry
 			{
 				if (quinaryItem == null)
 				{
-					quinaryItem = new AccountController(2);
+					quinaryItem = new WorkerPool(2);
 					OnItemCreated(quinaryItem);
 				}
 				return quinaryItem;
@@ -221,16 +221,16 @@ public class ItemRegistry
 	/// </summary>
 	private void OnPrimarySettingChanged()
 	{
-		primaryItem.b = AppSettings.hc_.c;
+		primaryItem.WorkerLimit = AppSettings.Instance.MaxWidth;
 	}
 
 	private void OnTertiarySettingChanged()
 	{
-		tertiaryItem.b = AppSettings.hc_.d;
+		tertiaryItem.WorkerLimit = AppSettings.Instance.MaxHeight;
 	}
 
 	private void OnQuaternarySettingChanged()
 	{
-		quaternaryItem.b = AppSettings.hc_.e;
+		quaternaryItem.WorkerLimit = AppSettings.Instance.MaxDepth;
 	}
 }

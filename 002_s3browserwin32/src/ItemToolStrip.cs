@@ -6,7 +6,7 @@ using System.Drawing;
 /// Bottom toolbar: transfer actions on the left, add/remove for the saved link list and a status
 /// label pushed to the right.
 /// </summary>
-internal sealed class ItemToolStrip : ToolStrip
+internal sealed class FooterPanel : ToolStrip
 {
 	private ToolStripButton firstButton;
 	private ToolStripDropDownButton menuButton;
@@ -17,7 +17,7 @@ internal sealed class ItemToolStrip : ToolStrip
 	private ToolStripButton removeButton;
 	private ToolStripLabel statusLabel;
 
-	public ItemToolStrip()
+	public FooterPanel()
 	{
 		this.Dock = DockStyle.Bottom;
 		// Toolbar images are scaled to 32 by 32; the add and remove buttons opt out with
@@ -105,58 +105,58 @@ internal sealed class ItemToolStrip : ToolStrip
 		this.menuButton.Enabled = false;
 		// Every image uses magenta as its transparent colour, so magenta pixels in these resources
 		// are not drawn.
-		this.menuButton.Image = global::s3browser_win32.Properties.Resources.df;
+		this.menuButton.Image = global::s3browser_win32.Properties.Resources.Image93;
 		this.menuButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 		this.menuButton.Text = StringTable.a(30546);
 		this.menuButton.ToolTipText = StringTable.a(30571);
 		this.Items.Add(this.menuButton);
 		this.firstButton = new ToolStripButton();
 		this.firstButton.Enabled = false;
-		this.firstButton.Image = global::s3browser_win32.Properties.Resources.dc;
+		this.firstButton.Image = global::s3browser_win32.Properties.Resources.Image90;
 		this.firstButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 		this.firstButton.Text = StringTable.a(44576);
 		this.firstButton.ToolTipText = StringTable.a(30501);
 		this.firstButton.Click += delegate(object sender, EventArgs e)
 		{
-			FileOperations.l();
+			AppController.BrowseFolder();
 		};
 		this.Items.Add(this.firstButton);
 		this.secondButton = new ToolStripButton();
 		this.secondButton.Enabled = false;
-		this.secondButton.Image = global::s3browser_win32.Properties.Resources.db;
+		this.secondButton.Image = global::s3browser_win32.Properties.Resources.Image89;
 		this.secondButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 		this.secondButton.Text = StringTable.a(63815);
 		this.secondButton.ToolTipText = StringTable.a(30578);
 		this.secondButton.Click += delegate(object sender, EventArgs e)
 		{
-			FileOperations.p();
+			AppController.ConfirmDelete();
 		};
 		this.Items.Add(this.secondButton);
 		this.thirdButton = new ToolStripButton();
 		this.thirdButton.Enabled = false;
-		this.thirdButton.Image = global::s3browser_win32.Properties.Resources.dl;
+		this.thirdButton.Image = global::s3browser_win32.Properties.Resources.Image99;
 		this.thirdButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 		this.thirdButton.Text = StringTable.a(280);
 		this.thirdButton.ToolTipText = StringTable.a(62483);
 		this.thirdButton.Click += delegate(object sender, EventArgs e)
 		{
-			FileOperations.q();
+			AppController.ShowDialogAndRefresh();
 		};
 		this.Items.Add(this.thirdButton);
 		this.fourthButton = new ToolStripButton();
 		this.fourthButton.Enabled = false;
-		this.fourthButton.Image = global::s3browser_win32.Properties.Resources.dd;
+		this.fourthButton.Image = global::s3browser_win32.Properties.Resources.Image91;
 		this.fourthButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 		this.fourthButton.Text = StringTable.a(49220);
 		this.fourthButton.ToolTipText = StringTable.a(30377);
 		this.fourthButton.Click += delegate(object sender, EventArgs e)
 		{
-			FileOperations.b();
+			AppController.ClearMessage();
 		};
 		this.Items.Add(this.fourthButton);
 		this.addButton = new ToolStripButton();
 		this.addButton.Alignment = ToolStripItemAlignment.Right;
-		this.addButton.Image = global::s3browser_win32.Properties.Resources.ez;
+		this.addButton.Image = global::s3browser_win32.Properties.Resources.Image110;
 		this.addButton.ImageScaling = ToolStripItemImageScaling.None;
 		this.addButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 		this.addButton.Text = StringTable.a(30428);
@@ -168,7 +168,7 @@ internal sealed class ItemToolStrip : ToolStrip
 		this.Items.Add(this.addButton);
 		this.removeButton = new ToolStripButton();
 		this.removeButton.Alignment = ToolStripItemAlignment.Right;
-		this.removeButton.Image = global::s3browser_win32.Properties.Resources.t;
+		this.removeButton.Image = global::s3browser_win32.Properties.Resources.Image17;
 		this.removeButton.ImageScaling = ToolStripItemImageScaling.None;
 		this.removeButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 		this.removeButton.Text = StringTable.a(30398);
@@ -189,19 +189,19 @@ internal sealed class ItemToolStrip : ToolStrip
 		ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
 		contextMenuStrip.ImageScalingSize = new Size(32, 32);
 		ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
-		toolStripMenuItem.Image = global::s3browser_win32.Properties.Resources.df;
+		toolStripMenuItem.Image = global::s3browser_win32.Properties.Resources.Image93;
 		toolStripMenuItem.Text = StringTable.a(15222);
 		toolStripMenuItem.Click += delegate(object sender, EventArgs e)
 		{
-			FileOperations.n();
+			AppController.BrowseFiles();
 		};
 		contextMenuStrip.Items.Add(toolStripMenuItem);
 		ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem();
-		toolStripMenuItem2.Image = global::s3browser_win32.Properties.Resources.ds;
+		toolStripMenuItem2.Image = global::s3browser_win32.Properties.Resources.Image106;
 		toolStripMenuItem2.Text = StringTable.a(30458);
 		toolStripMenuItem2.Click += delegate(object sender, EventArgs e)
 		{
-			FileOperations.o();
+			AppController.BrowseAndSaveFolder();
 		};
 		contextMenuStrip.Items.Add(toolStripMenuItem2);
 		return contextMenuStrip;
@@ -209,7 +209,7 @@ internal sealed class ItemToolStrip : ToolStrip
 
 	/// <summary>
 	/// Both buttons are disabled before the list changes so a second click cannot act again before
-	/// FileOperations.a refreshes with the new title.
+	/// AppController.RaiseMessage reloads with the new page token.
 	/// </summary>
 	private void OnAddClick(object sender, EventArgs e)
 	{
@@ -217,8 +217,8 @@ internal sealed class ItemToolStrip : ToolStrip
 		this.addButton.Enabled = false;
 		// The current title is appended even if it is already in the list, so repeated adds create
 		// duplicates.
-		LinkHelper.Links.Add(LinkHelper.Title);
-		FileOperations.a(LinkHelper.Title);
+		ApiContext.Messages.Add(ApiContext.PageToken);
+		AppController.RaiseMessage(ApiContext.PageToken);
 	}
 
 	private void OnRemoveClick(object sender, EventArgs e)
@@ -227,11 +227,11 @@ internal sealed class ItemToolStrip : ToolStrip
 		this.addButton.Enabled = false;
 		// The guard keeps RemoveAt from throwing on an empty list; an empty list still gets the
 		// refresh below.
-		if (LinkHelper.Links.Count > 0)
+		if (ApiContext.Messages.Count > 0)
 		{
 			// Only the last entry is removed, whatever title is shown.
-			LinkHelper.Links.RemoveAt(LinkHelper.Links.Count - 1);
+			ApiContext.Messages.RemoveAt(ApiContext.Messages.Count - 1);
 		}
-		FileOperations.a(LinkHelper.Title);
+		AppController.RaiseMessage(ApiContext.PageToken);
 	}
 }

@@ -23,17 +23,17 @@ public partial class ItemsListForm : BackgroundTaskForm
     {
         itemsListView.Items.Clear();
         var notification = new ChangeNotification();
-        ((TransferTask) notification).a += OnChangeNotificationFinished;
+        ((AsyncOperation) notification).a += OnChangeNotificationFinished;
         Processor.h(notification);
     }
 
-    private void OnChangeNotificationFinished(TransferTask task)
+    private void OnChangeNotificationFinished(AsyncOperation task)
     {
         if (InvokeRequired)
         {
             // Invoke waits, so each fetch is queued and subscribed on the UI thread before this
             // callback returns.
-            Invoke(new TransferTask.FinishedHandler(OnChangeNotificationFinished), task);
+            Invoke(new AsyncOperation.OperationHandler(OnChangeNotificationFinished), task);
         }
         else
         {
@@ -50,7 +50,7 @@ public partial class ItemsListForm : BackgroundTaskForm
                         {
                             var value = values[i];
                             fetch = new FetchTask(value.a, null);
-                            ((TransferTask) fetch).a += OnFetchFinished;
+                            ((AsyncOperation) fetch).a += OnFetchFinished;
 
                             Processor.h(fetch);
                         }
@@ -60,7 +60,7 @@ public partial class ItemsListForm : BackgroundTaskForm
                         // If there are no values, fetch stays null and no message is shown.
                         if (fetch != null)
                         {
-                            ((TransferTask) fetch).a += OnLastFetchFinished;
+                            ((AsyncOperation) fetch).a += OnLastFetchFinished;
                         }
 
                         break;
@@ -72,10 +72,10 @@ public partial class ItemsListForm : BackgroundTaskForm
         }
     }
 
-    private void OnFetchFinished(TransferTask task)
+    private void OnFetchFinished(AsyncOperation task)
     {
         if (InvokeRequired)
-            BeginInvoke(new TransferTask.FinishedHandler(OnFetchFinished), new object[]{task});
+            BeginInvoke(new AsyncOperation.OperationHandler(OnFetchFinished), new object[]{task});
         else
         {
             int state = task.State;
@@ -92,10 +92,10 @@ public partial class ItemsListForm : BackgroundTaskForm
         }
     }
 
-    private void OnLastFetchFinished(TransferTask task)
+    private void OnLastFetchFinished(AsyncOperation task)
     {
         if (InvokeRequired)
-            BeginInvoke(new TransferTask.FinishedHandler(OnLastFetchFinished), new object[]{task});
+            BeginInvoke(new AsyncOperation.OperationHandler(OnLastFetchFinished), new object[]{task});
         else
         {
             // This can be zero even when buckets exist, because AddItem skips buckets whose rules
@@ -129,16 +129,16 @@ public partial class ItemsListForm : BackgroundTaskForm
 
             UploadTask2 upload = new UploadTask2(lvi.Text, null, rules.ToConfig());
 
-            ((TransferTask) upload).a += OnUploadFinished;
+            ((AsyncOperation) upload).a += OnUploadFinished;
 
             Processor.h(upload);
         }
     }
 
-    private void OnUploadFinished(TransferTask task)
+    private void OnUploadFinished(AsyncOperation task)
     {
         if (InvokeRequired)
-            BeginInvoke(new TransferTask.FinishedHandler(OnUploadFinished), new object[]{task});
+            BeginInvoke(new AsyncOperation.OperationHandler(OnUploadFinished), new object[]{task});
         else
         {
             int state = task.State;

@@ -132,9 +132,9 @@ sealed class ItemsTab: TabPage
 
 		ListingJob job = new ListingJob(endpoint, selection, null);
 
-		job.ListingCompleted += new TransferTask.FinishedHandler(this.OnListingCompleted);
+		job.ListingCompleted += new AsyncOperation.OperationHandler(this.OnListingCompleted);
 
-		((TransferTask)job).a += new TransferTask.FinishedHandler(this.OnListingFinished);
+		((AsyncOperation)job).a += new AsyncOperation.OperationHandler(this.OnListingFinished);
 
 		// The job is queued only after both handlers are attached, so neither event can be raised
 		// before a handler is in place.
@@ -147,11 +147,11 @@ sealed class ItemsTab: TabPage
 	/// Runs the totals update on the UI thread; when called from a worker it re-posts itself
 	/// through BeginInvoke and returns.
 	/// </summary>
-	private void OnListingCompleted(TransferTask task)
+	private void OnListingCompleted(AsyncOperation task)
 	{
 		if(this.InvokeRequired)
 		{
-			TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(this.OnListingCompleted);
+			AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnListingCompleted);
 
 			this.BeginInvoke(handler, new object[]{task});
 
@@ -189,11 +189,11 @@ sealed class ItemsTab: TabPage
 	/// <summary>
 	/// Same thread rule as OnListingCompleted: re-posted to the UI thread before touching controls.
 	/// </summary>
-	private void OnListingFinished(TransferTask task)
+	private void OnListingFinished(AsyncOperation task)
 	{
 		if(this.InvokeRequired)
 		{
-			TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(this.OnListingFinished);
+			AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnListingFinished);
 
 			this.BeginInvoke(handler, new object[]{task});
 
@@ -270,7 +270,7 @@ sealed class ItemsTab: TabPage
 
 	private void DownloadSelected()
 	{
-		if(LicenseChecker.IsBasic)
+		if(LicenseActivator.IsTrial)
 		{
 			if(this.fileList.SelectedItems.Count > 1)
 			{
@@ -346,7 +346,7 @@ sealed class ItemsTab: TabPage
 		ExtendedGrantee entry;
 		UploadTask3 task;
 
-		if(LicenseChecker.IsBasic)
+		if(LicenseActivator.IsTrial)
 		{
 			DialogResult result;
 
@@ -381,7 +381,7 @@ sealed class ItemsTab: TabPage
 
 	private void OpenBatchDialog()
 	{
-		if(LicenseChecker.IsBasic)
+		if(LicenseActivator.IsTrial)
 		{
 			DialogResult dialogResult;
 
@@ -508,7 +508,7 @@ sealed class ItemsTab: TabPage
 		// two or more children also counts as a multi-item delete.
 		if
 		(
-			LicenseChecker.IsBasic	&&
+			LicenseActivator.IsTrial	&&
 			entries.Count > 1
 		)
 		{
@@ -546,9 +546,9 @@ sealed class ItemsTab: TabPage
 
 				if(batch.Count == 1000 || index == entries.Count - 1)
 				{
-					TransferTask task	=
+					AsyncOperation task	=
 					batch.Count == 1 ?
-					(TransferTask)new CacheProbeTask(this.currentEndpoint, new DocumentEntry(batch[0].Identifier, batch[0].Category)) :
+					(AsyncOperation)new CacheProbeTask(this.currentEndpoint, new DocumentEntry(batch[0].Identifier, batch[0].Category)) :
 					new BulkDeleteTask(this.currentEndpoint, batch.ToArray());
 
 					ItemRegistry.Instance.QuaternaryItem.h(task);

@@ -98,14 +98,14 @@ public class ItemsTabPage : TabPage {
 
         // Subscribed before h queues the task, so a task that finishes early still reaches the
         // handler.
-        task.a += new TransferTask.FinishedHandler(this.OnTaskFinished);
+        task.a += new AsyncOperation.OperationHandler(this.OnTaskFinished);
 
         this.Controller.h(task);
     }
-    private void OnTaskFinished(TransferTask task) {
+    private void OnTaskFinished(AsyncOperation task) {
         // Task completion can arrive on a worker thread; the handler re-posts itself to the UI
         // thread before touching any control.
-        if (this.InvokeRequired) { this.BeginInvoke(new TransferTask.FinishedHandler(this.OnTaskFinished), new object[] { task }); return; }
+        if (this.InvokeRequired) { this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnTaskFinished), new object[] { task }); return; }
         this.items.Clear();
 
         this.listView.Items.Clear();

@@ -4,13 +4,13 @@ using System.Xml;
 /// <summary>
 /// One name/value pair serialized into the pair-list XML.
 /// </summary>
-public class KeyValue
+public class Pair
 {
 	public string Name;
 
 	public string Value;
 
-	public KeyValue(string name, string value)
+	public Pair(string name, string value)
 	{
 		Name = name;
 		Value = value;
@@ -33,9 +33,9 @@ public class KeyValue
 	/// Missing child elements leave the empty-string defaults, so a node with no children yields a
 	/// pair with both fields empty.
 	/// </summary>
-	public static KeyValue Parse(XmlNode node)
+	public static Pair Parse(XmlNode node)
 	{
-		KeyValue pair = new KeyValue(string.Empty, string.Empty);
+		Pair pair = new Pair(string.Empty, string.Empty);
 		XmlElement xmlElement = node[StringTable.a(21909)];
 		if (xmlElement != null)
 		{

@@ -6,15 +6,15 @@ using System.Xml;
 /// <summary>
 /// Thread-safe list of pairs; every access locks the list, and Items returns a copy.
 /// </summary>
-public class KeyValueList
+public class PairList
 {
-	private List<KeyValue> items = new List<KeyValue>();
+	private List<Pair> items = new List<Pair>();
 
-	public KeyValue[] Items
+	public Pair[] Items
 	{
 		get
 		{
-			KeyValue[] result;
+			Pair[] result;
 			lock (items)
 			{
 				result = items.ToArray();
@@ -23,7 +23,7 @@ public class KeyValueList
 		}
 	}
 
-	public void AddPair(KeyValue pair)
+	public void AddPair(Pair pair)
 	{
 		lock (items)
 		{
@@ -35,11 +35,11 @@ public class KeyValueList
 	/// Matches by Name, not by reference, and removes only the first match; breaking out right
 	/// after Remove avoids modifying the list during enumeration.
 	/// </summary>
-	public void RemovePair(KeyValue pair)
+	public void RemovePair(Pair pair)
 	{
 		lock (items)
 		{
-			foreach (KeyValue item in items)
+			foreach (Pair item in items)
 			{
 				if (item.Name == pair.Name)
 				{
@@ -57,7 +57,7 @@ public class KeyValueList
 		stringBuilder.Append(StringTable.a(99214));
 		lock (items)
 		{
-			foreach (KeyValue item in items)
+			foreach (Pair item in items)
 			{
 				stringBuilder.Append(item.Serialize());
 			}
@@ -71,9 +71,9 @@ public class KeyValueList
 	/// An empty root or a missing or empty container element yields an empty list instead of an
 	/// error.
 	/// </summary>
-	public static KeyValueList Load(Stream stream)
+	public static PairList Load(Stream stream)
 	{
-		KeyValueList list = new KeyValueList();
+		PairList list = new PairList();
 		XmlDocument xmlDocument = new XmlDocument();
 		xmlDocument.XmlResolver = null;
 		xmlDocument.Load(stream);
@@ -91,7 +91,7 @@ public class KeyValueList
 		// pairs.
 		foreach (XmlNode childNode in xmlNode.ChildNodes)
 		{
-			list.AddPair(KeyValue.Parse(childNode));
+			list.AddPair(Pair.Parse(childNode));
 		}
 		return list;
 	}

@@ -107,7 +107,7 @@ internal sealed class Launcher
         }
 
         EntryBag bag = new EntryBag();
-        bag.Entries = new List<TransferTask>();
+        bag.Entries = new List<AsyncOperation>();
         if (arrGf.Length > 0)
         {
             CopyWorker ttt = new CopyWorker();
@@ -149,7 +149,7 @@ internal sealed class Launcher
         }
         if (arrGf.Length > 0)
         {
-            if (LicenseChecker.IsBasic)
+            if (LicenseActivator.IsTrial)
             {
                 System.Console.WriteLine("");
                 System.Console.WriteLine("Transfer completed! Checking results...");
@@ -163,7 +163,7 @@ internal sealed class Launcher
             System.Console.WriteLine("WARNING! Errors occurred while downloading objects:");
             System.Console.WriteLine("Timestamp            | Bucket                         | Object");
             System.Console.WriteLine("-------------------- + ------------------------------ + ------");
-            foreach (TransferTask item in bag.Entries)
+            foreach (AsyncOperation item in bag.Entries)
                 System.Console.WriteLine(StringTable.a(122023), item.BucketName, item.ObjectKey, item.AuxiliaryText, item.ErrorCode, item.ErrorMessage);
         }
         System.Console.ForegroundColor = color;
@@ -398,13 +398,13 @@ internal sealed class Launcher
     /// The original console colour is captured here so every coloured message can restore it. The
     /// mutex must exist before logging or prompting starts.
     /// </summary>
-    static Launcher() { Bootstrap.Initialize(); color = Console.ForegroundColor; _version = "s3browser-get 5.4.9.0"; mutex = new System.Threading.Mutex(); }
+    static Launcher() { BootstrapHelper.Initialize(); color = Console.ForegroundColor; _version = "s3browser-get 5.4.9.0"; mutex = new System.Threading.Mutex(); }
 
     private sealed class EntryBag
     {
-        public List<TransferTask> Entries;
+        public List<AsyncOperation> Entries;
 
-        public void Collect(TransferTask a)
+        public void Collect(AsyncOperation a)
         {
             Entries.Add(a);
         }

@@ -1,22 +1,22 @@
 /// <summary>
 /// Holds an identifier, a title and a path read from XML.
 /// </summary>
-public class LinkRef {
+public class Credentials {
     public string Id;
     public string Title;
     public string Path;
-    public LinkRef(string id, string title, string path) {
+    public Credentials(string id, string title, string path) {
         Id = id;
         Title = title;
         Path = path;
     }
-    private LinkRef() {
+    private Credentials() {
     }
     /// <summary>
     /// Elements that are absent leave the matching field null.
     /// </summary>
-    public static LinkRef FromXml(System.Xml.XmlNode node) {
-        LinkRef link = new LinkRef();
+    public static Credentials FromXml(System.Xml.XmlNode node) {
+        Credentials link = new Credentials();
         if (node[StringTable.a(107431)] != null) {
             link.Id = node[StringTable.a(107431)].InnerText;
         }

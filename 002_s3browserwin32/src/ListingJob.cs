@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 
-public class ListingJob : TransferTask
+public class ListingJob : AsyncOperation
 {
-    public TransferTask.FinishedHandler ListingCompleted;
+    public AsyncOperation.OperationHandler ListingCompleted;
     private string prefix;
     private string delimiter;
 

@@ -6,7 +6,7 @@ using System.Xml;
 /// A text entry holding its raw value in the base field along with an optional language tag; Text
 /// strips a fixed suffix that the one-argument constructor appends.
 /// </summary>
-public class LocalizedString : SerializableItem
+public class TextSetting : SerializableItem
 {
 	public String Language;
 
@@ -18,16 +18,16 @@ public class LocalizedString : SerializableItem
 		}
 	}
 
-	public LocalizedString()
+	public TextSetting()
 	{
 	}
 
-	public LocalizedString(String text)
+	public TextSetting(String text)
 	{
 		base.a = text + StringTable.a(57250);
 	}
 
-	public LocalizedString(XmlNode node)
+	public TextSetting(XmlNode node)
 	{
 		foreach (XmlNode child in node.ChildNodes)
 		{

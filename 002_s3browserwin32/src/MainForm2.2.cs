@@ -678,7 +678,7 @@ public partial class MainForm2 : BaseForm
         editionMenuItem.Text = StringTable.a(14530);
         // This flag is read only once, when the menu is built. If the license state changes later,
         // the item keeps its old visibility until someone sets Visible again.
-        editionMenuItem.Visible = LicenseChecker.IsBasic;
+        editionMenuItem.Visible = LicenseActivator.IsTrial;
         editionMenuItem.Click += OnEditionMenuItemClick;
 
         MenuStrip mainmenu = new MenuStrip();

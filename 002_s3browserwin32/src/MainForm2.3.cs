@@ -43,7 +43,7 @@ public partial class MainForm2 : BaseForm {
         // Both handlers are attached before the task is handed to the queue, so no early event is
         // missed.
         task.a += new DownloadTask.TaskProgressHandler(OnTransferCompleted);
-        ((TransferTask)task).a += new TransferTask.FinishedHandler(ShowSummary);
+        ((AsyncOperation)task).a += new AsyncOperation.OperationHandler(ShowSummary);
         hh2 = task;
         gf.Clear();
         ItemRegistry.Instance.QuinaryItem.h(task);
@@ -72,10 +72,10 @@ public partial class MainForm2 : BaseForm {
         cacheController.a(task, candidate);
         SetFileMenuEnabled(true);
     }
-    void ShowSummary(TransferTask finished) {
+    void ShowSummary(AsyncOperation finished) {
         // Same marshalling as OnTransferCompleted; the summary runs once on the UI thread.
         if (this.InvokeRequired) {
-            TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(ShowSummary);
+            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(ShowSummary);
             object[] args = new object[1];
             args[0] = finished;
             this.BeginInvoke(handler, args);
@@ -257,7 +257,7 @@ public partial class MainForm2 : BaseForm {
         if (!AccountStore.HasSelectedProvider)
             return;
         ChangeNotification notification = new ChangeNotification();
-        ((TransferTask)notification).a += new TransferTask.FinishedHandler(RefreshBrowser);
+        ((AsyncOperation)notification).a += new AsyncOperation.OperationHandler(RefreshBrowser);
         ItemRegistry.Instance.QuinaryItem.h(notification);
     }
 }

@@ -1,10 +1,10 @@
 public partial class MainForm2 : BaseForm {
 
-  private void RefreshBrowser(TransferTask a) {
+  private void RefreshBrowser(AsyncOperation a) {
     if (this.InvokeRequired) {
       // Completion can be raised off the UI thread; the call is re-posted with BeginInvoke so
       // every control access below runs on the form's thread, and the worker does not wait for it.
-      TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(this.RefreshBrowser);
+      AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.RefreshBrowser);
       this.BeginInvoke(handler, a);
       return;
     }
@@ -31,7 +31,7 @@ public partial class MainForm2 : BaseForm {
     // HandleCloudFrontStatus, so node images may update after this method has returned.
     if (AccountStore.SelectedProvider.CloudFrontSupported) {
       CompositeRequest request = new CompositeRequest();
-      request.a += new TransferTask.FinishedHandler(this.HandleCloudFrontStatus);
+      request.a += new AsyncOperation.OperationHandler(this.HandleCloudFrontStatus);
       ItemRegistry.Instance.QuinaryItem.h(request);
     }
     // Entries from the selected provider are added as leaf nodes on every call, in any state,
@@ -67,9 +67,9 @@ public partial class MainForm2 : BaseForm {
     this.objectListView.RestoreSelection();
   }
 
-  private void HandleCloudFrontStatus(TransferTask a) {
+  private void HandleCloudFrontStatus(AsyncOperation a) {
     if (this.InvokeRequired) {
-      TransferTask.FinishedHandler handler = new TransferTask.FinishedHandler(this.HandleCloudFrontStatus);
+      AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.HandleCloudFrontStatus);
       this.BeginInvoke(handler, a);
       return;
     }
@@ -198,7 +198,7 @@ public partial class MainForm2 : BaseForm {
     string s;
     // On the basic edition, the empty and multi-entry cases only offer an upgrade and never
     // transfer anything; a single entry continues to the normal path.
-    if (LicenseChecker.IsBasic && (flag1 || flag2)) {
+    if (LicenseActivator.IsTrial && (flag1 || flag2)) {
       s = flag1 ? s3browser_win32.Properties.Resources.fw : s3browser_win32.Properties.Resources.fz;
       s = s + StringTable.a(39072) + s3browser_win32.Properties.Resources.fv;
       if (System.Windows.Forms.MessageBox.Show(s, Endpoints.ReportUrl, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Asterisk) != System.Windows.Forms.DialogResult.Yes)

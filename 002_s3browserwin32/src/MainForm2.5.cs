@@ -343,7 +343,7 @@ public partial class MainForm2 : BaseForm
         // leaves them untouched.
         if (DialogResult.OK == new OpenOptionsDialog().ShowDialog())
         {
-            ays.Visible = LicenseChecker.IsBasic;
+            ays.Visible = LicenseActivator.IsTrial;
             UpdateTitle();
         }
     }

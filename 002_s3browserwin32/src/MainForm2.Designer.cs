@@ -49,7 +49,7 @@ public partial class MainForm2 : BaseForm
 
     private void OnAccountItemClicked(object sender, EventArgs args)
     {
-        if (LicenseChecker.IsBasic && AccountStore.Providers.Length > 2 && DialogResult.Yes == MessageBox.Show(s3browser_win32.Properties.Resources.fx + StringTable.a(34746) + s3browser_win32.Properties.Resources.fv, this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk))
+        if (LicenseActivator.IsTrial && AccountStore.Providers.Length > 2 && DialogResult.Yes == MessageBox.Show(s3browser_win32.Properties.Resources.fx + StringTable.a(34746) + s3browser_win32.Properties.Resources.fv, this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk))
             HelpLauncher.ShowHelp(Endpoints.ForUpdateUrl(StringTable.a(14349)));
         foreach (ToolStripItem toolStripItem in this.FileMenu.DropDownItems)
         {

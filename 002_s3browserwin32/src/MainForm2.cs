@@ -239,7 +239,7 @@ public partial class MainForm2 : BaseForm
         ProcessingFilter.KeyResolver += new ProcessingFilter.FileKeyResolver(this.ShowInputDialog);
         ConfigurableFilter.KeyResolver += new ConfigurableFilter.FileDecisionHandler(this.EditTextItem);
         ConfigurableFilter.SecondaryPrompt += new ConfigurableFilter.FileDecisionHandler(this.EditValueItem);
-        TransferTask.Headers += new TransferTask.ErrorTextHandler(this.PromptForText);
+        AsyncOperation.Headers += new AsyncOperation.ErrorTextHandler(this.PromptForText);
         this.WireFormEvents();
         // Shown fires once, the first time the form is displayed, so this handler runs after the
         // window is on screen rather than during construction.

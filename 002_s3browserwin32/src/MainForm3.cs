@@ -80,17 +80,17 @@ public class MainForm3 : BackgroundTaskForm
     private void ListFolder(string prefix)
     {
         DownloadTask task = new DownloadTask(bucketName, prefix, null, 0, 0, null);
-        ((TransferTask)task).a += new TransferTask.FinishedHandler(OnFolderListed);
+        ((AsyncOperation)task).a += new AsyncOperation.OperationHandler(OnFolderListed);
         Processor.h(task);
     }
 
-    private void OnFolderListed(TransferTask task)
+    private void OnFolderListed(AsyncOperation task)
     {
         // Completion handlers fire on worker threads; the call is re-posted to the UI thread
         // before any control is touched.
         if (InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(OnFolderListed), new object[] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(OnFolderListed), new object[] { task });
             return;
         }
         if (task.State != SucceededState)
@@ -134,15 +134,15 @@ public class MainForm3 : BackgroundTaskForm
             return;
         }
         CompositeRequest request = new CompositeRequest();
-        ((TransferTask)request).a += new TransferTask.FinishedHandler(OnDistributionsLoaded);
+        ((AsyncOperation)request).a += new AsyncOperation.OperationHandler(OnDistributionsLoaded);
         Processor.h(request);
     }
 
-    private void OnDistributionsLoaded(TransferTask task)
+    private void OnDistributionsLoaded(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(OnDistributionsLoaded), new object[] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(OnDistributionsLoaded), new object[] { task });
             return;
         }
         if (task.State == SucceededState)
@@ -182,7 +182,7 @@ public class MainForm3 : BackgroundTaskForm
         linkCount = linksTextBox.Lines.Length;
         // On the basic licence only the first 10 lines are converted, even when the user declines
         // the upgrade prompt.
-        if (LicenseChecker.IsBasic && linkCount > 10)
+        if (LicenseActivator.IsTrial && linkCount > 10)
         {
             DialogResult result = MessageBox.Show(string.Concat(StringTable.a(21880), Resources.fv), Endpoints.ReportUrl, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
             if (DialogResult.Yes == result)
@@ -194,7 +194,7 @@ public class MainForm3 : BackgroundTaskForm
         for (int i = 0; i < linkCount; i++)
         {
             LineItem item = new LineItem(linksTextBox.Lines[i]);
-            ((TransferTask)item).a += new TransferTask.FinishedHandler(OnLinkConverted);
+            ((AsyncOperation)item).a += new AsyncOperation.OperationHandler(OnLinkConverted);
             Processor.h(item);
         }
         // The box is cleared before results arrive; each completion appends one line, so the line
@@ -203,11 +203,11 @@ public class MainForm3 : BackgroundTaskForm
         progressBar.Visible = true;
     }
 
-    private void OnLinkConverted(TransferTask task)
+    private void OnLinkConverted(AsyncOperation task)
     {
         if (InvokeRequired)
         {
-            BeginInvoke(new TransferTask.FinishedHandler(OnLinkConverted), new object[] { task });
+            BeginInvoke(new AsyncOperation.OperationHandler(OnLinkConverted), new object[] { task });
             return;
         }
         // A failed conversion keeps the task's object key on that line so the line count still
@@ -363,7 +363,7 @@ public class MainForm3 : BackgroundTaskForm
     /// </summary>
     private bool ShowFeatureRestriction()
     {
-        if (!LicenseChecker.IsBasic)
+        if (!LicenseActivator.IsTrial)
         {
             return false;
         }

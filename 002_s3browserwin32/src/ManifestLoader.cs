@@ -11,12 +11,12 @@ using Ionic.Zlib;
 /// </summary>
 public class ManifestLoader : LoaderBase
 {
-	public event TransferTask.FinishedHandler ItemQueued;
+	public event AsyncOperation.OperationHandler ItemQueued;
 
-	private CacheItem GetCacheItem(String type)
+	private FilterContext GetCacheItem(String type)
 	{
-		CacheItem item;
-		Dictionary<String, CacheItem> items;
+		FilterContext item;
+		Dictionary<String, FilterContext> items;
 		// The dictionary is captured in a local so that Exit releases the same object Enter
 		// locked, even if the field were reassigned.
 		Monitor.Enter(items = cacheItems);
@@ -26,7 +26,7 @@ public class ManifestLoader : LoaderBase
 			{
 				// One cache item exists per type name and is shared by every job of that type;
 				// each lookup raises UseCount, so the count tracks how many jobs hold it.
-				cacheItems[type].UseCount++;
+				cacheItems[type].a++;
 				return cacheItems[type];
 			}
 			switch (type)
@@ -35,24 +35,24 @@ public class ManifestLoader : LoaderBase
 				case "S3Move":
 				case "S3Object":
 				case "DeleteBucket":
-					item = new ProcessingFilter();
+					item = new FileFilter2();
 					break;
-				// These settings-change types share the ProcessingFilter class but get Mode 3,
+				// These settings-change types share the FileFilter2 class but get Mode 3,
 				// which the transfer types do not.
 				case "EditPolicies":
 				case "SetVersioning":
 				case "EditEncryption":
-					item = new ProcessingFilter();
-					((ProcessingFilter)item).Mode = 3;
+					item = new FileFilter2();
+					((FileFilter2)item).ResultCode = 3;
 					break;
 				case "IndexFile":
-					item = new ConfigurableFilter();
+					item = new CallbackFileFilter();
 					break;
 				default:
-					item = new CacheItem();
+					item = new FilterContext();
 					break;
 			}
-			item.UseCount++;
+			item.a++;
 			cacheItems.Add(type, item);
 		}
 		finally
@@ -68,7 +68,7 @@ public class ManifestLoader : LoaderBase
 		Status = "fs_initializing";
 	}
 
-	private Dictionary<String, CacheItem> cacheItems = new Dictionary<String, CacheItem>();
+	private Dictionary<String, FilterContext> cacheItems = new Dictionary<String, FilterContext>();
 
 	public ManifestLoader()
 	{
@@ -109,13 +109,13 @@ public class ManifestLoader : LoaderBase
 				String localPath = null, bucket = null, key = null, storageClass = null, versionId = null;
 				long startTicks = 0;
 				String sourceBucket = null;
-				DocumentEntry entry = null;
-				NamedItem[] headers = null;
+				FileItem entry = null;
+				BucketItem[] headers = null;
 				Boolean batchFlag = false;
-				AccessControlList acl = null;
+				AccessControlPolicy acl = null;
 				Boolean isRequired = false;
 				Int32 code = 0;
-				DocumentEntry[] entries = null;
+				FileItem[] entries = null;
 				long partSize = 0;
 				String account = null, originalPath = null, label = null;
 				Boolean isCompressed = false;
@@ -167,12 +167,12 @@ public class ManifestLoader : LoaderBase
 						else if ("Url" == reader.Name)
 						{
 							reader.Read();
-							entry = DocumentEntry.Parse(reader.Value);
+							entry = FileItem.Parse(reader.Value);
 						}
 						else if ("Policies" == reader.Name)
 						{
 							reader.Read();
-							headers = BatchTask.ParseEntries(reader.Value);
+							headers = EntryStep.ParseXml(reader.Value);
 						}
 						else if ("IgnoreNextMappings" == reader.Name)
 						{
@@ -182,7 +182,7 @@ public class ManifestLoader : LoaderBase
 						else if ("Acl" == reader.Name)
 						{
 							reader.Read();
-							acl = AccessControlList.Parse(reader.Value);
+							acl = AccessControlPolicy.FromString(reader.Value);
 						}
 						else if ("VersioningEnabled" == reader.Name)
 						{
@@ -192,12 +192,12 @@ public class ManifestLoader : LoaderBase
 						else if ("UrlConnections" == reader.Name)
 						{
 							reader.Read();
-							code = ModeConverter.ParseModeCode(reader.Value);
+							code = StatusCodes.GetStatusCode(reader.Value);
 						}
 						else if ("Names" == reader.Name)
 						{
 							reader.Read();
-							entries = BulkDeleteTask.ParseItems(reader.Value);
+							entries = BulkUploadTask.ParseParameters(reader.Value);
 						}
 						else if ("BackupInterval" == reader.Name)
 						{
@@ -234,14 +234,14 @@ public class ManifestLoader : LoaderBase
 				// error is logged.
 				if (String.IsNullOrEmpty(account))
 				{
-					Logger.Instance.Error("no_bexeki_bucket");
-					account = AccountStore.SelectedProvider.Name;
+					Logger.Instance.LogError("no_bexeki_bucket");
+					account = AccountManager.SelectedAccount.Name;
 				}
 
 				// The provider lookup may return null. That case is logged below and the task
 				// keeps its default config.
-				ClientConfig config = AccountStore.FindProvider(account);
-				TransferTask task = null;
+				StorageProvider config = AccountManager.FindAccount(account);
+				AsyncOperation task = null;
 				if ("S3Object" == type)
 				{
 					try
@@ -253,7 +253,7 @@ public class ManifestLoader : LoaderBase
 						Boolean compressed = isCompressed
 							&& !String.IsNullOrEmpty(originalPath)
 							&& originalPath != localPath
-							&& FileSystemPaths.FileExists(localPath)
+							&& LongPathFileSystem.FileExists(localPath)
 							&& !String.IsNullOrEmpty(label);
 						if (!compressed)
 						{
@@ -262,26 +262,26 @@ public class ManifestLoader : LoaderBase
 							if (!String.IsNullOrEmpty(localPath) && !String.IsNullOrEmpty(originalPath))
 							{
 								if (localPath != originalPath)
-									PendingFileQueue.EnqueuePath(localPath);
+									PendingFileQueue.QueuePath(localPath);
 								localPath = originalPath;
 							}
 						}
 
-						CacheItem cacheItem = GetCacheItem(type);
-						long fileSize = FileSystemPaths.GetFileSize(localPath);
-						Boolean multipart = AppSettings.Current.MultipartUploadEnabled.BoolValue
-							&& fileSize > AppSettings.Current.MultipartUploadThreshold.LongValue;
+						FilterContext cacheItem = GetCacheItem(type);
+						long fileSize = LongPathFileSystem.GetFileSize(localPath);
+						Boolean multipart = AppSettings.Instance.UseCustomBufferSize.BoolValue
+							&& fileSize > AppSettings.Instance.BufferSize.LongValue;
 						// A single queued task is used only when the upload is not multipart and
 						// has no storage class. Otherwise FileOperations starts the upload itself.
 						if (!multipart && String.IsNullOrEmpty(storageClass))
 						{
-							task = new ZipEntryTransferTask(bucket, key, localPath);
-							task.Finished += new TransferTask.FinishedHandler(FileOperations.OnObjectChanged);
+							task = new ZipSaveJob(bucket, key, localPath);
+							task.Completed += new AsyncOperation.OperationHandler(AppController.OnChunkFinished);
 							if (compressed)
 							{
-								((TransferTask2)task).DisplayName2 = originalPath;
-								((TransferTask2)task).Label = label;
-								((TransferTask2)task).IsCompressed = isCompressed;
+								((ZipJobBase)task).FilePath = originalPath;
+								((ZipJobBase)task).SourceName = label;
+								((ZipJobBase)task).NeedsRefresh = isCompressed;
 							}
 						}
 						else
@@ -291,26 +291,26 @@ public class ManifestLoader : LoaderBase
 								Boolean firstRule, secondRule;
 								CompressionLevel level;
 								String rule;
-								RuleStore.Resolve(bucket, key, out firstRule, out secondRule, out level, out rule);
-								FileOperations.StartCompressedUpload(bucket, key, localPath, acl, config, cacheItem as ProcessingFilter, storageClass, isCompressed, originalPath, label, firstRule, secondRule, false);
+								DriverCollector.Resolve(bucket, key, out firstRule, out secondRule, out level, out rule);
+								AppController.QueueChunkedTransfer(bucket, key, localPath, acl, config, cacheItem as FileFilter2, storageClass, isCompressed, originalPath, label, firstRule, secondRule, false);
 							}
 							else
 							{
-								FileOperations.StartMultipartUpload(bucket, key, localPath, storageClass, acl, config, cacheItem as ProcessingFilter, false);
+								AppController.ProcessFileTransfer(bucket, key, localPath, storageClass, acl, config, cacheItem as FileFilter2, false);
 							}
 							// Uploads started through FileOperations never reach ItemQueued and
 							// are not counted as processed.
 							continue;
 						}
 
-						task.taskQueue = ItemRegistry.Instance.PrimaryItem;
+						task.taskQueue = ConnectionManager.TransferHubStore.Primary;
 						Object syncRoot;
 						// Single-request uploads raise UseCount a second time, under the item's
 						// own SyncRoot. The multipart path returns before this point.
-						Monitor.Enter(syncRoot = cacheItem.SyncRoot);
+						Monitor.Enter(syncRoot = cacheItem.b);
 						try
 						{
-							cacheItem.UseCount++;
+							cacheItem.a++;
 						}
 						finally
 						{
@@ -320,115 +320,115 @@ public class ManifestLoader : LoaderBase
 					}
 					catch (Exception ex)
 					{
-						Logger.Instance.Error(String.Format("wizard_cannot_check_file", localPath, ex.Message));
+						Logger.Instance.LogError(String.Format("wizard_cannot_check_file", localPath, ex.Message));
 						continue;
 					}
 				}
 				else if ("IndexFile" == type)
 				{
-					Boolean multipartDownload = AppSettings.Current.MultipartDownloadEnabled.BoolValue
-						&& entry.Size > AppSettings.Current.MultipartDownloadThreshold.LongValue;
+					Boolean multipartDownload = AppSettings.Instance.Overwrite.BoolValue
+						&& entry.Size > AppSettings.Instance.MaxFileSize.LongValue;
 					if (multipartDownload)
 					{
-						ICancellable download = new ICancellable(bucket, entry, localPath, partSize);
-						download.Finished += new TransferTask.FinishedHandler(FileOperations.OnDownloadFinished);
+						PageDownloadTask download = new PageDownloadTask(bucket, entry, localPath, partSize);
+						download.Completed += new AsyncOperation.OperationHandler(AppController.OnCompletion);
 						task = download;
 					}
 					else
 					{
-						ItemLoadRequest request = new ItemLoadRequest(bucket, entry, localPath);
+						FullFileTransfer request = new FullFileTransfer(bucket, entry, localPath);
 						request.StartTicks = startTicks;
 						task = request;
-						task.Finished += new TransferTask.FinishedHandler(FileOperations.OnDownloadFinished);
+						task.Completed += new AsyncOperation.OperationHandler(AppController.OnCompletion);
 					}
 					// Each job kind goes to a fixed queue. Downloads use TertiaryItem, single
 					// uploads PrimaryItem, and every other kind QuaternaryItem.
-					task.taskQueue = ItemRegistry.Instance.TertiaryItem;
+					task.taskQueue = ConnectionManager.TransferHubStore.Remote;
 					task.Context = GetCacheItem(type);
 				}
 				else if ("S3Copy" == type)
 				{
-					task = new UploadTask3(sourceBucket, entry, bucket, key);
-					((TransferTask2)task).Items.StorageClass = storageClass;
-					task.Finished += new TransferTask.FinishedHandler(FileOperations.OnCopyFinished);
-					task.taskQueue = ItemRegistry.Instance.QuaternaryItem;
+					task = new SignedRequest(sourceBucket, entry, bucket, key);
+					((ZipJobBase)task).Options.UploadUrl = storageClass;
+					task.Completed += new AsyncOperation.OperationHandler(AppController.OnTransferFinished);
+					task.taskQueue = ConnectionManager.TransferHubStore.Backup;
 					task.Context = GetCacheItem(type);
 				}
 				else if ("S3Move" == type)
 				{
-					task = new ValidatedOperation(sourceBucket, entry, bucket, key);
-					((TransferTask2)task).Items.StorageClass = storageClass;
-					task.Finished += new TransferTask.FinishedHandler(FileOperations.OnCopyFinished);
-					task.taskQueue = ItemRegistry.Instance.QuaternaryItem;
+					task = new SequenceStep(sourceBucket, entry, bucket, key);
+					((ZipJobBase)task).Options.UploadUrl = storageClass;
+					task.Completed += new AsyncOperation.OperationHandler(AppController.OnTransferFinished);
+					task.taskQueue = ConnectionManager.TransferHubStore.Backup;
 					task.Context = GetCacheItem(type);
 				}
 				else if ("EditPolicies" == type)
 				{
-					task = new BatchTask(sourceBucket, entry, headers, batchFlag);
-					task.taskQueue = ItemRegistry.Instance.QuaternaryItem;
+					task = new EntryStep(sourceBucket, entry, headers, batchFlag);
+					task.taskQueue = ConnectionManager.TransferHubStore.Backup;
 					task.Context = GetCacheItem(type);
 				}
 				else if ("SetVersioning" == type)
 				{
-					task = new OptionalTask(sourceBucket, entry, isRequired);
-					task.Finished += new TransferTask.FinishedHandler(FileOperations.OnOptionalTaskFinished);
-					task.taskQueue = ItemRegistry.Instance.QuaternaryItem;
+					task = new ToggleStep(sourceBucket, entry, isRequired);
+					task.Completed += new AsyncOperation.OperationHandler(AppController.OnCopyItemFinished);
+					task.taskQueue = ConnectionManager.TransferHubStore.Backup;
 					task.Context = GetCacheItem(type);
 				}
 				else if ("EditEncryption" == type)
 				{
-					task = new CodedTask(sourceBucket, entry, code);
-					task.Finished += new TransferTask.FinishedHandler(FileOperations.OnCodedTaskFinished);
-					task.taskQueue = ItemRegistry.Instance.QuaternaryItem;
+					task = new LabelStep(sourceBucket, entry, code);
+					task.Completed += new AsyncOperation.OperationHandler(AppController.OnMoveItemFinished);
+					task.taskQueue = ConnectionManager.TransferHubStore.Backup;
 					task.Context = GetCacheItem(type);
 				}
 				else if ("EditPermissions" == type)
 				{
-					task = new UploadTask2(bucket, new DocumentEntry(key), acl);
-					task.Finished += new TransferTask.FinishedHandler(FileOperations.OnPayloadTaskFinished);
-					task.taskQueue = ItemRegistry.Instance.QuaternaryItem;
+					task = new ResultUploadTask(bucket, new FileItem(key), acl);
+					task.Completed += new AsyncOperation.OperationHandler(AppController.OnQueueItemFinished);
+					task.taskQueue = ConnectionManager.TransferHubStore.Backup;
 					task.Context = GetCacheItem(type);
 				}
 				else if ("DeleteBucket" == type)
 				{
-					task = new DeleteTask(bucket, key);
-					task.Finished += new TransferTask.FinishedHandler(FileOperations.OnObjectChanged);
-					task.taskQueue = ItemRegistry.Instance.QuaternaryItem;
+					task = new SimpleRequestTask(bucket, key);
+					task.Completed += new AsyncOperation.OperationHandler(AppController.OnChunkFinished);
+					task.taskQueue = ConnectionManager.TransferHubStore.Backup;
 					task.Context = GetCacheItem(type);
 				}
 				else if ("VersioningCapability" == type)
 				{
-					task = new CacheProbeTask(bucket, new DocumentEntry(key, versionId));
-					task.Finished += new TransferTask.FinishedHandler(FileOperations.OnEntriesChanged);
-					task.taskQueue = ItemRegistry.Instance.QuaternaryItem;
+					task = new HeadRequestTask(bucket, new FileItem(key, versionId));
+					task.Completed += new AsyncOperation.OperationHandler(AppController.OnAttachFinished);
+					task.taskQueue = ConnectionManager.TransferHubStore.Backup;
 					task.Context = GetCacheItem(type);
 				}
 				else if ("IndexFileContents" == type)
 				{
-					task = new BulkDeleteTask(bucket, entries);
-					task.Finished += new TransferTask.FinishedHandler(FileOperations.OnEntriesChanged);
-					task.taskQueue = ItemRegistry.Instance.QuaternaryItem;
+					task = new BulkUploadTask(bucket, entries);
+					task.Completed += new AsyncOperation.OperationHandler(AppController.OnAttachFinished);
+					task.taskQueue = ConnectionManager.TransferHubStore.Backup;
 					task.Context = GetCacheItem(type);
 				}
 				else if ("CreateBucket" == type)
 				{
 					// CreateBucket is the only kind queued without a shared context item.
-					task = new BucketTask(bucket);
-					task.Finished += new TransferTask.FinishedHandler(FileOperations.OnBucketTaskFinished);
-					task.taskQueue = ItemRegistry.Instance.QuaternaryItem;
+					task = new VersionTask(bucket);
+					task.Completed += new AsyncOperation.OperationHandler(AppController.OnOpenRequested);
+					task.taskQueue = ConnectionManager.TransferHubStore.Backup;
 				}
 				else
 				{
 					// Unknown type names are logged and skipped. The rest of the manifest is still
 					// processed.
-					Logger.Instance.Error("wrong_operation" + type);
+					Logger.Instance.LogError("wrong_operation" + type);
 					continue;
 				}
 
 				if (config != null)
 					task.ClientConfig = config;
 				else
-					Logger.Instance.Error("settings_error_no_key");
+					Logger.Instance.LogError("settings_error_no_key");
 				// The state is set before subscribers see the task through ItemQueued.
 				task.State = 4;
 				if (ItemQueued != null)

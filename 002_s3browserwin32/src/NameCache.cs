@@ -1,4 +1,4 @@
-public class NameCache {
+public class TranslationCache {
     /// <summary>
     /// Looks up a type name per extension and caches it. Any exception is logged and gives
     /// DefaultName.
@@ -12,7 +12,7 @@ public class NameCache {
                     return BuildFallbackName(fileName);
                 }
             }
-            string extension = FileSystemPaths.GetExtension(fileName);
+            string extension = LongPathFileSystem.GetExtension(fileName);
             lock (Cache) {
                 if (Cache.ContainsKey(extension)) {
                     return Cache[extension];
@@ -20,28 +20,28 @@ public class NameCache {
             }
             // The native lookup runs outside the lock. Two threads can both miss for one
             // extension, and then the second Add throws; the catch turns that into DefaultName.
-            string typeName = NativeFileMethods.e(extension);
+            string typeName = NativeFileApi.e(extension);
             lock (Cache) {
                 Cache.Add(extension, typeName);
             }
             return typeName;
         } catch (System.Exception ex) {
-            Logger.Instance.Warn(StringTable.a(35567) + ex.ToString());
+            Logger.Instance.LogError(StringTable.a(35567) + ex.ToString());
             return DefaultName;
         }
     }
     private static string BuildFallbackName(string fileName) {
         try {
-            string extension = FileSystemPaths.GetExtension(fileName);
+            string extension = LongPathFileSystem.GetExtension(fileName);
             // Gives the extension without dots, in upper case, with a fixed suffix. Upper-casing
             // follows the current culture.
             return extension.Trim('.').ToUpper() + StringTable.a(35330);
         } catch (System.Exception ex) {
-            Logger.Instance.Warn(StringTable.a(35567) + ex.ToString());
+            Logger.Instance.LogError(StringTable.a(35567) + ex.ToString());
             return DefaultName;
         }
     }
-    public NameCache() {
+    public TranslationCache() {
     }
     private static readonly string DefaultName = StringTable.a(35332);
     private static System.Collections.Generic.Dictionary<string, string> Cache = new System.Collections.Generic.Dictionary<string, string>();

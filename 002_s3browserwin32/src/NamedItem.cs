@@ -3,7 +3,7 @@
 /// constructor. KnownNames and ReservedWords are loaded there, and the category map is built lazily
 /// on first read.
 /// </summary>
-public class NamedItem {
+public class BucketItem {
     public string Name;
     public string Title;
     private static readonly System.Collections.Generic.List<string> KnownNames;
@@ -20,7 +20,7 @@ public class NamedItem {
             return KnownNames.Contains(Name);
         }
     }
-    public NamedItem(string name, string title) {
+    public BucketItem(string name, string title) {
         Name = name;
         Title = title;
     }
@@ -28,7 +28,7 @@ public class NamedItem {
     /// Ordinal, case-sensitive comparison of Name only; Title is ignored. It throws if other is
     /// null, but two null names count as equal.
     /// </summary>
-    public bool NameEquals(NamedItem other) {
+    public bool NameEquals(BucketItem other) {
         return string.Equals(Name, other.Name);
     }
     /// <summary>
@@ -60,9 +60,9 @@ public class NamedItem {
                 StringTable.a(34444),
                 StringTable.a(34457)
             });
-            // This category shares the ContentTypeMap.AllTypes array itself, not a copy, so
+            // This category shares the MimeTypeMap.AllTypes array itself, not a copy, so
             // changes made through either one show in both.
-            Categories.Add(StringTable.a(34739), ContentTypeMap.AllTypes);
+            Categories.Add(StringTable.a(34739), MimeTypeMap.AllTypes);
             Categories.Add(StringTable.a(34766), new string[] {
                 StringTable.a(34770),
                 StringTable.a(34793)
@@ -80,7 +80,7 @@ public class NamedItem {
     /// Runs once, before first use of the type. DefaultPrefix and DefaultSuffix must be set before
     /// ReservedWords is built, because that list includes them.
     /// </summary>
-    static NamedItem() {
+    static BucketItem() {
         KnownNames = new System.Collections.Generic.List<string>(new string[] {
             StringTable.a(34304),
             StringTable.a(34333),

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 
-public class PackageFetchTask : TransferTask
+public class PackageFetchTask : AsyncOperation
 {
     /// <summary>
     /// Returns a copy of the collected files from all pages.

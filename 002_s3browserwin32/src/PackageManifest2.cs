@@ -2,15 +2,15 @@ using System;
 using System.IO;
 using System.Xml;
 
-public class PackageManifest2
+public class ResponseParser
 {
 	public String Name;
 	public String Version;
 	public String Author;
 
-	public SessionInfo Info;
+	public ItemList2 Info;
 
-	public PackageManifest2(Stream input)
+	public ResponseParser(Stream input)
 	{
 		XmlDocument document = new XmlDocument();
 		// With no resolver, external entities and DTDs are not fetched while loading.
@@ -41,7 +41,7 @@ public class PackageManifest2
 			}
 			else if (StringTable.a(118904) == child.Name)
 			{
-				this.Info = new SessionInfo(child);
+				this.Info = new ItemList2(child);
 			}
 		}
 	}

@@ -4,7 +4,7 @@ using System.Net;
 /// <summary>
 /// Downloads the bucket's name/value pair list; Pairs stays empty if nothing is fetched.
 /// </summary>
-public class PairsDownloadTask : TransferTask
+public class PairsDownloadTask : AsyncOperation
 {
 	private KeyValueList pairs = new KeyValueList();
 

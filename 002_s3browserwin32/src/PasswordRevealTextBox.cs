@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-public class PasswordRevealTextBox : TextBox
+public class PasswordTextBox : TextBox
 {
 	private bool isFocused;
 
@@ -9,7 +9,7 @@ public class PasswordRevealTextBox : TextBox
 	/// The timer polls every 100 ms, so masking follows focus within about a tenth of a second. The
 	/// text is unmasked only while focused.
 	/// </summary>
-	public PasswordRevealTextBox()
+	public PasswordTextBox()
 	{
 		UseSystemPasswordChar = true;
 		Timer timer = new Timer();

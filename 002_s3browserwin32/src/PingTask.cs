@@ -1,7 +1,7 @@
 /// <summary>
 /// Checks that a bucket answers by sending one request and discarding the response.
 /// </summary>
-public class PingTask : TransferTask
+public class PingTask : AsyncOperation
 {
 	protected override void AssignStatus()
 	{

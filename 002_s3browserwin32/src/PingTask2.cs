@@ -6,7 +6,7 @@ using System.Net;
 /// Runs one request against a bucket and keeps no response body; success means the request went
 /// through without throwing.
 /// </summary>
-public class PingTask2 : TransferTask
+public class PingTask2 : AsyncOperation
 
 {
 

@@ -7,7 +7,7 @@ using System.Web;
 /// <summary>
 /// Sends a single request for the bucket and reports success once ProcessResponse returns.
 /// </summary>
-public class PingTask3 : TransferTask
+public class PingTask3 : AsyncOperation
 {
 
     protected override void AssignStatus()

@@ -1,7 +1,7 @@
 /// <summary>
 /// Sends a POST whose body carries count, with MD5 and SHA-256 digests of the exact bytes sent.
 /// </summary>
-public class PostOperation : TransferTask {
+public class PostOperation : AsyncOperation {
     public override string Status {
         get {
             if (base.Status != null) {

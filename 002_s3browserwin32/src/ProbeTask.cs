@@ -5,7 +5,7 @@ using System.Net;
 /// <summary>
 /// Same request flow as PingTask2, but with a different query parameter and different status text.
 /// </summary>
-public class ProbeTask : TransferTask
+public class ProbeTask : AsyncOperation
 
 {
 

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-public class Resource : ItemBase
+public class CacheItem2 : BaseEntry
 {
 	public String Label;
 	public String Id;
@@ -10,14 +10,14 @@ public class Resource : ItemBase
 	public String Description;
 	public SerializableItem Content;
 
-	public Resource()
+	public CacheItem2()
 	{
 	}
 
 	/// <summary>
 	/// The code is stored in the inherited cgo field.
 	/// </summary>
-	public Resource(int code, String label)
+	public CacheItem2(int code, String label)
 	{
 		cgo = code;
 		Label = label;
@@ -26,9 +26,9 @@ public class Resource : ItemBase
 	/// <summary>
 	/// The stream is never read; the result always carries default field values.
 	/// </summary>
-	public static Resource FromStream(Stream input)
+	public static CacheItem2 FromStream(Stream input)
 	{
-		Resource resource = new Resource();
+		CacheItem2 resource = new CacheItem2();
 		return resource;
 	}
 }

@@ -11,8 +11,8 @@ using System.Xml;
 /// </summary>
 public class ResultQueryJob : TransferTask2
 {
-    public TransferTask.FinishedHandler UploadCompleted;
-    public TransferTask.FinishedHandler ProcessCompleted;
+    public AsyncOperation.OperationHandler UploadCompleted;
+    public AsyncOperation.OperationHandler ProcessCompleted;
     private string sourceBucket;
     private string sourceKey;
     private long rangeStart;
@@ -50,7 +50,7 @@ public class ResultQueryJob : TransferTask2
         BucketName = bucketName;
         ObjectKey = objectKey;
         this.headers = headers;
-        a += new TransferTask.FinishedHandler(OnPartFinished);
+        a += new AsyncOperation.OperationHandler(OnPartFinished);
     }
 
     public override bool Execute()
@@ -107,8 +107,8 @@ public class ResultQueryJob : TransferTask2
         LogStatus();
         AddParameter(StringTable.a(25164), StartOffset.ToString());
         AddParameterEncoded(StringTable.a(25138), Items.SessionId, 1 == ClientConfig.SupportedSignatureVersion);
-        AddHeaderIfAllowed(TransferTask.TokenHeader, string.Format(StringTable.a(111681), sourceBucket, sourceKey));
-        AddHeaderIfAllowed(TransferTask.SignatureVersionHeader, string.Format(StringTable.a(100447), rangeStart, rangeEnd));
+        AddHeaderIfAllowed(AsyncOperation.TokenHeader, string.Format(StringTable.a(111681), sourceBucket, sourceKey));
+        AddHeaderIfAllowed(AsyncOperation.SignatureVersionHeader, string.Format(StringTable.a(100447), rangeStart, rangeEnd));
         using (HttpWebResponse response = ProcessResponse(GetRequest(StringTable.a(104210))))
         {
             using (Stream stream = response.GetResponseStream())
@@ -176,7 +176,7 @@ public class ResultQueryJob : TransferTask2
         return new ItemEntry[0];
     }
 
-    private void OnPartFinished(TransferTask task)
+    private void OnPartFinished(AsyncOperation task)
     {
         // Only tasks that finish in state 7 record their part.
         if (7 != task.State)

@@ -4,22 +4,22 @@ using System.Text;
 using System.Xml;
 using Ionic.Zlib;
 
-public static class RuleStore
+public static class DriverCollector
 {
     /// <summary>
     /// Cache filled on the first Load and replaced by Save; it is null until then.
     /// </summary>
-    private static List<ArchiveRule> rules;
+    private static List<ArchiveSettings> rules;
 
     private static string RulesFilePath
     {
         get
         {
-            return FileSystemPaths.CombinePath(Directories.AppData, StringTable.Get(36224));
+            return LongPathFileSystem.ResolveRelativePath(XmlSettingsBase.SettingsFolder, StringTable.Get(36224));
         }
     }
 
-    public static string Serialize(ArchiveRule[] items)
+    public static string Serialize(ArchiveSettings[] items)
     {
         StringBuilder builder = new StringBuilder();
         builder.Append(StringTable.Get(36269));
@@ -31,18 +31,18 @@ public static class RuleStore
         return builder.ToString();
     }
 
-    public static ArchiveRule[] Deserialize(string xml)
+    public static ArchiveSettings[] Deserialize(string xml)
     {
         XmlDocument document = new XmlDocument();
         // No resolver, so loading the file never fetches external entities or DTDs.
         document.XmlResolver = null;
         document.LoadXml(xml);
-        List<ArchiveRule> result = new List<ArchiveRule>();
+        List<ArchiveSettings> result = new List<ArchiveSettings>();
         if (document.DocumentElement.HasChildNodes)
         {
             foreach (XmlNode node in document.DocumentElement)
             {
-                result.Add(ArchiveRule.FromXml(node));
+                result.Add(ArchiveSettings.FromXml(node));
             }
         }
         return result.ToArray();
@@ -52,27 +52,27 @@ public static class RuleStore
     /// Returns a copy, so callers editing the array do not change the cache; a missing file gives
     /// an empty list. Unreadable XML throws.
     /// </summary>
-    public static ArchiveRule[] Load()
+    public static ArchiveSettings[] Load()
     {
         if (rules == null)
         {
             if (File.Exists(RulesFilePath))
             {
-                rules = new List<ArchiveRule>(Deserialize(File.ReadAllText(RulesFilePath)));
+                rules = new List<ArchiveSettings>(Deserialize(File.ReadAllText(RulesFilePath)));
             }
             else
             {
-                rules = new List<ArchiveRule>();
+                rules = new List<ArchiveSettings>();
             }
         }
         return rules.ToArray();
     }
 
-    public static void Save(ArchiveRule[] items)
+    public static void Save(ArchiveSettings[] items)
     {
         // The cache is updated before the write, so a failed write still leaves the new rules in
         // effect until restart.
-        rules = new List<ArchiveRule>(items);
+        rules = new List<ArchiveSettings>(items);
         File.WriteAllText(RulesFilePath, Serialize(items));
     }
 
@@ -88,10 +88,10 @@ public static class RuleStore
         useFolder = false;
         folder = null;
         level = (CompressionLevel)0;
-        ArchiveRule[] items = Load();
+        ArchiveSettings[] items = Load();
         for (int i = 0; i < items.Length; i++)
         {
-            ArchiveRule rule = items[i];
+            ArchiveSettings rule = items[i];
             if (!rule.Enabled)
             {
                 continue;

@@ -21,17 +21,17 @@ public class ServerAddressDialog : BackgroundTaskForm
 	private void StartCreateTask(string bucketName, string region)
 	{
 		global::UploadJob job = new global::UploadJob(bucketName, region);
-		job.a += new global::TransferTask.FinishedHandler(this.OnTaskFinished);
+		job.a += new global::AsyncOperation.OperationHandler(this.OnTaskFinished);
 		base.Processor.h(job);
 	}
 
-	private void OnTaskFinished(global::TransferTask task)
+	private void OnTaskFinished(global::AsyncOperation task)
 	{
 		// The finished event may arrive on a worker thread, so this re-posts itself to the UI
 		// thread before touching any control.
 		if (this.InvokeRequired)
 		{
-			this.BeginInvoke(new global::TransferTask.FinishedHandler(this.OnTaskFinished), new object[]
+			this.BeginInvoke(new global::AsyncOperation.OperationHandler(this.OnTaskFinished), new object[]
 			{
 				task
 			});
@@ -39,7 +39,7 @@ public class ServerAddressDialog : BackgroundTaskForm
 		}
 		// Only a completed job closes the dialog with OK. Any other state leaves it open with the
 		// error in the status bar, so the user can edit and retry.
-		if (task.State == global::TransferTask.qo.Completed)
+		if (task.State == global::AsyncOperation.qo.Completed)
 		{
 			global::FileOperations.c();
 			this.DialogResult = DialogResult.OK;

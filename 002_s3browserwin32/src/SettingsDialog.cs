@@ -38,15 +38,15 @@ public class SettingsDialog : BackgroundTaskForm {
 
     private void LoadSettings(string name) {
         CacheDownloadTask task = new CacheDownloadTask(name);
-        ((TransferTask)task).a += this.OnSettingsLoaded;
+        ((AsyncOperation)task).a += this.OnSettingsLoaded;
         this.Processor.h(task);
     }
 
-    private void OnSettingsLoaded(TransferTask task) {
+    private void OnSettingsLoaded(AsyncOperation task) {
         // Completion can arrive on a worker thread. It is re-posted to the UI thread so that
         // controls are only touched there.
         if (this.InvokeRequired) {
-            this.BeginInvoke(new TransferTask.FinishedHandler(this.OnSettingsLoaded), new object[] { task });
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnSettingsLoaded), new object[] { task });
         } else {
             // Only state 7 counts as a successful load. Any other state leaves the checkboxes as
             // they are and shows the error.
@@ -64,13 +64,13 @@ public class SettingsDialog : BackgroundTaskForm {
     private void SaveSettings(string name, CacheEntry settings) {
         // The extra option flag is passed both inside the entry and as a separate argument.
         CacheUploadTask task = new CacheUploadTask(name, settings, settings.byn);
-        ((TransferTask)task).a += this.OnSettingsSaved;
+        ((AsyncOperation)task).a += this.OnSettingsSaved;
         this.Processor.h(task);
     }
 
-    private void OnSettingsSaved(TransferTask task) {
+    private void OnSettingsSaved(AsyncOperation task) {
         if (this.InvokeRequired) {
-            this.BeginInvoke(new TransferTask.FinishedHandler(this.OnSettingsSaved), new object[] { task });
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnSettingsSaved), new object[] { task });
         } else {
             // On failure the dialog stays open with the error shown, so the user can press OK
             // again or cancel.

@@ -495,7 +495,7 @@ public class SettingsForm : BaseForm
         // Basic licences are held at level 6: any other slider value shows the upgrade prompt and
         // then snaps back to 6 whatever the answer. The snap-back raises ValueChanged again, but
         // with the value at 6 this check does nothing, so the handlers do not loop.
-        if (LicenseChecker.IsBasic && this.trackBarLevel.Value != 6)
+        if (LicenseActivator.IsTrial && this.trackBarLevel.Value != 6)
         {
             DialogResult result = MessageBox.Show(s3browser_win32.Properties.Resources.gc + StringTable.a(34746) + s3browser_win32.Properties.Resources.fv, Endpoints.ReportUrl, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
             if (result == DialogResult.Yes)

@@ -2,7 +2,7 @@
 /// Builds query-string requests signed with HMAC-SHA256 over the method, fixed host and path parts,
 /// access key and all sorted parameters.
 /// </summary>
-public abstract class SignedApiRequest : TransferTask {
+public abstract class SignedApiRequest : AsyncOperation {
     /// <summary>
     /// The sorted dictionary fixes parameter order, so the string to sign and the URL list the
     /// parameters in the same order.

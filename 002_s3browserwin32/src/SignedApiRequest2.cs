@@ -4,7 +4,7 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Text;
 
-public abstract class SignedApiRequest2 : TransferTask {
+public abstract class SignedApiRequest2 : AsyncOperation {
 	protected string Label = "";
 
 	/// <summary>

@@ -9,7 +9,7 @@ public class DownloadListItem : ListViewItem
         get
         {
             // Tag must be set to a two-slot object[] before any access: slot 0 holds the progress
-            // bar, slot 1 the TransferTask.
+            // bar, slot 1 the AsyncOperation.
             ProgressBar b = (ProgressBar)((object[])Tag)[0];
             if (b == null)
             {
@@ -35,9 +35,9 @@ public class DownloadListItem : ListViewItem
     {
         get { return (null != ((object[])Tag)[0]) ? true : false; }
     }
-    public TransferTask Info
+    public AsyncOperation Info
     {
-        get { return (TransferTask)((object[])Tag)[1]; }
+        get { return (AsyncOperation)((object[])Tag)[1]; }
         set { ((object[])Tag)[1] = value; }
     }
     public string FileName
@@ -49,7 +49,7 @@ public class DownloadListItem : ListViewItem
     }
     private bool firstTime = true;
 
-    public DownloadListItem(TransferTask msi)
+    public DownloadListItem(AsyncOperation msi)
     {
         // A TimeoutTicks of -1 means the size is not yet known; the size column stays blank until
         // UpdateProgress sees another value.
@@ -272,7 +272,7 @@ public class InfoBanner : Panel
     public void ShowMessage(string msg)
     {
         // Premium users never see the banner.
-        if (LicenseChecker.IsPremium)
+        if (LicenseActivator.IsLicensed)
             return;
 
         // Don't flood users with such messages

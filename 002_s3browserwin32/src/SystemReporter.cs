@@ -6,7 +6,7 @@ using System.Management;
 using System.Reflection;
 using System.Xml;
 
-public static class SystemReporter
+public static class SystemReport
 { 
     /// <summary>
     /// Every read re-checks and creates the folder, so callers can write into it without checking
@@ -14,11 +14,11 @@ public static class SystemReporter
     /// </summary>
     static string ReportDirectory { get {
 
-        string df = Logger.EntriesWritten + Path.DirectorySeparatorChar + StringTable.a(42141);
+        string df = Logger.LogDirectory + Path.DirectorySeparatorChar + StringTable.a(42141);
 
         // make sure it exists
-        if (!FileSystemPaths.DirectoryExists(df))
-            FileSystemPaths.EnsureDirectoryExists(df);
+        if (!LongPathFileSystem.DirectoryExists(df))
+            LongPathFileSystem.EnsureDirectoryExists(df);
 
         return df;
     } }
@@ -31,7 +31,7 @@ public static class SystemReporter
     public static string GetOsInfo()
     {
         StringBuilder w = new StringBuilder();
-        w.AppendFormat(StringTable.a(42165), System.Environment.OSVersion, Endpoints.LanguageSuffix);
+        w.AppendFormat(StringTable.a(42165), System.Environment.OSVersion, AppStrings.PlatformSuffix);
 		w.AppendFormat(StringTable.a(42197), System.Environment.Version);
 	    return w.ToString();
     }
@@ -120,7 +120,7 @@ public static class SystemReporter
         foreach (EventLog el in EventLog.GetEventLogs())
         {
             // Only the two named logs and any log whose name contains the product name are read.
-            if (StringTable.a(43823) != el.Log && StringTable.a(43835) != el.Log && el.Log.Contains(Endpoints.ProductName) == false) continue;
+            if (StringTable.a(43823) != el.Log && StringTable.a(43835) != el.Log && el.Log.Contains(AppStrings.ProductName) == false) continue;
             w.AppendFormat(StringTable.a(43836), el.Log);
             foreach (EventLogEntry entry in el.Entries)
             {
@@ -131,8 +131,8 @@ public static class SystemReporter
                 if (EventLogEntryType.Information == entry.EntryType)
                     if (DateTime.Now.Day != entry.TimeGenerated.Day) continue;
                 // An entry stays only if its source or its message mentions the product name.
-                if (entry.Source.Contains(Endpoints.ProductName) == false)
-                    if (entry.Message.Contains(Endpoints.ProductName) == false)
+                if (entry.Source.Contains(AppStrings.ProductName) == false)
+                    if (entry.Message.Contains(AppStrings.ProductName) == false)
                         continue;
                 w.AppendFormat(StringTable.a(43828), entry.EntryType, entry.TimeGenerated, entry.Message.Replace(StringTable.a(34746), StringTable.a(39072)));
             }
@@ -145,7 +145,7 @@ public static class SystemReporter
     {
         StringBuilder sb = new StringBuilder();
         // files
-        foreach (string x in Directory.GetFiles(Logger.EntriesWritten))
+        foreach (string x in Directory.GetFiles(Logger.LogDirectory))
             sb.AppendFormat(StringTable.a(43836), x);
 
         return sb.ToString();
@@ -156,7 +156,7 @@ public static class SystemReporter
         XmlDocument x = new XmlDocument();
         // The first attribute of each top-level element is its reported value; elements without
         // attributes are skipped.
-        x.LoadXml(AppSettings.hc_.b());
+        x.LoadXml(AppSettings.Instance.ToXml());
         foreach (XmlNode el in x.DocumentElement.ChildNodes)
         {
             // These two element names are never written to the report.
@@ -172,11 +172,11 @@ public static class SystemReporter
     {
         // With no selected provider a fixed text is returned instead of the storage name and
         // endpoint.
-        if (!AccountStore.HasSelectedProvider) return StringTable.a(43879);
+        if (!AccountManager.HasSelectedAccount) return StringTable.a(43879);
         StringBuilder sb = new StringBuilder();
         // storage
-        sb.AppendFormat(StringTable.a(43836), StorageRegistry.GetStorageName(AccountStore.SelectedProvider.StorageType));
-        sb.AppendFormat(StringTable.a(43836), AccountStore.SelectedProvider.ApiEndpoint);
+        sb.AppendFormat(StringTable.a(43836), StorageTypeRegistry.GetName(AccountManager.SelectedAccount.StorageType));
+        sb.AppendFormat(StringTable.a(43836), AccountManager.SelectedAccount.ApiEndpoint);
 
         return sb.ToString();
     }
@@ -185,7 +185,7 @@ public static class SystemReporter
         StringBuilder sb = new StringBuilder();
 
         // endpoints
-        foreach (Endpoint x in EndpointStore.Load())
+        foreach (AuthEntry x in ItemStore.Load())
             sb.AppendFormat(StringTable.a(43891), x.Name, x.Label, x.Host, x.Port);
 
         return sb.ToString();
@@ -198,14 +198,14 @@ public static class SystemReporter
         sb.Append(StringTable.a(43655));
         // Active filters are read through the PageStore cast, staged ones through the shared
         // instance directly; both use the same line format.
-        FileFilter[] activePages = ((PageStore)SharedPageStore.Instance).ActivePages;
+        FileFilter[] activePages = AppRuleStore.Instance.Rules;
         for (int i = 0; i < activePages.Length; i++)
-            sb.AppendFormat(StringTable.a(43688), activePages[i].IsInclusive ? StringTable.a(36476) : StringTable.a(36453), activePages[i].FilterTypeName, activePages[i].ComparisonTypeName, activePages[i].HumanReadablePattern);
+            sb.AppendFormat(StringTable.a(43688), activePages[i].IsActive ? StringTable.a(36476) : StringTable.a(36453), activePages[i].FilterTypeName, activePages[i].ComparisonTypeName, activePages[i].HumanReadablePattern);
         sb.Append(StringTable.a(43722));
 
-        FileFilter[] stagedPages = SharedPageStore.Instance.StagedPages;
+        FileFilter[] stagedPages = AppRuleStore.Instance.FallbackRules;
         for (int i = 0; i < stagedPages.Length; i++)
-            sb.AppendFormat(StringTable.a(43688), stagedPages[i].IsInclusive ? StringTable.a(36476) : StringTable.a(36453), stagedPages[i].FilterTypeName, stagedPages[i].ComparisonTypeName, stagedPages[i].HumanReadablePattern);
+            sb.AppendFormat(StringTable.a(43688), stagedPages[i].IsActive ? StringTable.a(36476) : StringTable.a(36453), stagedPages[i].FilterTypeName, stagedPages[i].ComparisonTypeName, stagedPages[i].HumanReadablePattern);
 
         return sb.ToString();
     }
@@ -214,7 +214,7 @@ public static class SystemReporter
         StringBuilder sb = new StringBuilder();
 
         // rules
-        ArchiveRule[] rules = RuleStore.Load();
+        ArchiveSettings[] rules = DriverCollector.Load();
         for (int i = 0; i < rules.Length; i++)
             sb.AppendFormat(StringTable.a(43836), rules[i].ToString());
 
@@ -231,25 +231,25 @@ public static class SystemReporter
     public static string BuildReport(bool includeDiagnostics)
     {
         StringBuilder x = new StringBuilder();
-        try { x.AppendFormat(StringTable.a(43731), SystemReporter.GetOsInfo()); } catch (Exception e) { x.Append(e.ToString()); }
-        try { x.AppendFormat(StringTable.a(43768), SystemReporter.GetProcessInfo()); } catch (Exception e) { x.Append(e.ToString()); }
-        try { x.AppendFormat(StringTable.a(43524), SystemReporter.GetHardwareInfo()); } catch (Exception e) { x.Append(e.ToString()); }
-        try { x.AppendFormat(StringTable.a(43557), SystemReporter.GetXmlConfigSummary()); } catch (Exception e) { x.Append(e.ToString()); }
-        try { x.AppendFormat(StringTable.a(43572), SystemReporter.GetStorageConfig()); } catch (Exception e) { x.Append(e.ToString()); }
-        try { x.AppendFormat(StringTable.a(43615), SystemReporter.GetDetailSummary()); } catch (Exception e) { x.Append(e.ToString()); }
-        try { x.AppendFormat(StringTable.a(43642), SystemReporter.GetPatternSummary()); } catch (Exception e) { x.Append(e.ToString()); }
-        try { x.AppendFormat(StringTable.a(43402), SystemReporter.GetRuleSummary()); } catch (Exception e) { x.Append(e.ToString()); }
+        try { x.AppendFormat(StringTable.a(43731), SystemReport.GetOsInfo()); } catch (Exception e) { x.Append(e.ToString()); }
+        try { x.AppendFormat(StringTable.a(43768), SystemReport.GetProcessInfo()); } catch (Exception e) { x.Append(e.ToString()); }
+        try { x.AppendFormat(StringTable.a(43524), SystemReport.GetHardwareInfo()); } catch (Exception e) { x.Append(e.ToString()); }
+        try { x.AppendFormat(StringTable.a(43557), SystemReport.GetXmlConfigSummary()); } catch (Exception e) { x.Append(e.ToString()); }
+        try { x.AppendFormat(StringTable.a(43572), SystemReport.GetStorageConfig()); } catch (Exception e) { x.Append(e.ToString()); }
+        try { x.AppendFormat(StringTable.a(43615), SystemReport.GetDetailSummary()); } catch (Exception e) { x.Append(e.ToString()); }
+        try { x.AppendFormat(StringTable.a(43642), SystemReport.GetPatternSummary()); } catch (Exception e) { x.Append(e.ToString()); }
+        try { x.AppendFormat(StringTable.a(43402), SystemReport.GetRuleSummary()); } catch (Exception e) { x.Append(e.ToString()); }
 
         // Event log entries and the file listing are added only when diagnostics are requested;
         // GetFullReport always requests them.
         if (includeDiagnostics)
         {
-            try { x.AppendFormat(StringTable.a(43437), SystemReporter.GetRecentEventLogEntries()); } catch (Exception e) { x.Append(e.ToString()); }
-            try { x.AppendFormat(StringTable.a(43444), SystemReporter.ListReportFiles()); } catch (Exception e) { x.Append(e.ToString()); }
+            try { x.AppendFormat(StringTable.a(43437), SystemReport.GetRecentEventLogEntries()); } catch (Exception e) { x.Append(e.ToString()); }
+            try { x.AppendFormat(StringTable.a(43444), SystemReport.ListReportFiles()); } catch (Exception e) { x.Append(e.ToString()); }
         }
 
         // The application log goes last, after all other sections.
-        try { x.Append(string.Format(StringTable.a(43482), Logger.Instance.ReadLog())); } catch (Exception e) { x.Append(e.ToString()); }
+        try { x.Append(string.Format(StringTable.a(43482), Logger.Instance.ReadLogTail())); } catch (Exception e) { x.Append(e.ToString()); }
 
         return x.ToString();
     }

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-public class TextInputDialog : BaseForm
+public class InputDialog : LayoutForm
 {
    private IContainer components;
    private PictureBox iconPictureBox;
@@ -13,7 +13,7 @@ public class TextInputDialog : BaseForm
    private TextBox inputTextBox;
    private Button saveButton;
    private Button doneButton;
-   private BorderedUserControl separator;
+   private SunkenBorderControl separator;
    private HoverLinkLabel websiteLink;
    private Label noteLabel;
 
@@ -22,7 +22,7 @@ public class TextInputDialog : BaseForm
    /// InitializeComponent so saved bounds override the designer layout, and StartPosition is Manual
    /// so Windows does not reposition it.
    /// </summary>
-   public TextInputDialog() : base(new Size(520, 265)) 
+   public InputDialog() : base(new Size(520, 265)) 
    {
       InitializeComponent();
       RestoreSizeAndPosition();
@@ -59,7 +59,7 @@ public class TextInputDialog : BaseForm
       this.inputTextBox = new TextBox();
       this.saveButton = new Button();
       this.doneButton = new Button();
-      this.separator = new BorderedUserControl();
+      this.separator = new SunkenBorderControl();
       this.websiteLink = new HoverLinkLabel();
       this.noteLabel = new Label();
       ((ISupportInitialize)(this.iconPictureBox)).BeginInit();
@@ -67,7 +67,7 @@ public class TextInputDialog : BaseForm
       // 
       // e
       // 
-      this.iconPictureBox.Image = s3browser_win32.Properties.Resources.dh;
+      this.iconPictureBox.Image = s3browser_win32.Properties.Resources.Image95;
       this.iconPictureBox.Location = new Point(16, 15);
       this.iconPictureBox.Margin = new Padding(4);
       this.iconPictureBox.Name = "e";
@@ -118,7 +118,7 @@ public class TextInputDialog : BaseForm
       // k
       // 
       this.saveButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-      this.saveButton.Image = s3browser_win32.Properties.Resources.gj;
+      this.saveButton.Image = s3browser_win32.Properties.Resources.Image138;
       this.saveButton.ImageAlign = ContentAlignment.MiddleRight;
       this.saveButton.Location = new Point(258, 178);
       this.saveButton.Margin = new Padding(4);
@@ -134,7 +134,7 @@ public class TextInputDialog : BaseForm
       // 
       this.doneButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
       this.doneButton.DialogResult = DialogResult.Cancel;
-      this.doneButton.Image = s3browser_win32.Properties.Resources.ao;
+      this.doneButton.Image = s3browser_win32.Properties.Resources.Image29;
       this.doneButton.Location = new Point(391, 178);
       this.doneButton.Margin = new Padding(4);
       this.doneButton.Name = "l";
@@ -225,6 +225,6 @@ public class TextInputDialog : BaseForm
 
    private static void OnWebsiteLinkClick(object sender, EventArgs e) 
    {
-      HelpLauncher.ShowHelp(Endpoints.ProfileEditUrl);
+      HelpLauncher.ShowHelpTopic(AppStrings.Message11);
    }
 }

@@ -23,12 +23,12 @@ public class TextViewerDialog : Form {
         InitializeComponent();
         // Constructor text overrides the designer placeholders set in InitializeComponent, so it
         // must run after that call or the placeholders would show.
-        productLabel.Text = string.Format(Resources.ch, Endpoints.ProductName);
+        productLabel.Text = string.Format(Resources.Text14, AppStrings.ProductName);
         Text = StringTable.a(34709);
-        descriptionLabel.Text = string.Format(Resources.cf, StringTable.a(955));
+        descriptionLabel.Text = string.Format(Resources.Text12, StringTable.a(955));
         // Null text leaves the box empty.
         resultTextBox.Text = text;
-        titleLabel.Text = Resources.cg;
+        titleLabel.Text = Resources.Text13;
     }
 
     private void OnCancelClick(object sender, EventArgs e) {
@@ -45,7 +45,7 @@ public class TextViewerDialog : Form {
     /// Opens help at the CDN address; this does not close the dialog.
     /// </summary>
     private void OnSupportLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-        HelpLauncher.ShowHelp(Endpoints.CdnUrl);
+        HelpLauncher.ShowHelpTopic(AppStrings.Message47);
     }
 
     /// <summary>
@@ -74,7 +74,7 @@ public class TextViewerDialog : Form {
         // okButton
         //
         okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        okButton.Image = Resources.gj;
+        okButton.Image = Resources.Image138;
         okButton.Location = new Point(469, 513);
         okButton.Margin = new Padding(4);
         okButton.Name = StringTable.a(853);
@@ -88,7 +88,7 @@ public class TextViewerDialog : Form {
         // cancelButton
         //
         cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        cancelButton.Image = Resources.ao;
+        cancelButton.Image = Resources.Image29;
         cancelButton.Location = new Point(577, 513);
         cancelButton.Margin = new Padding(4);
         cancelButton.Name = StringTable.a(55756);

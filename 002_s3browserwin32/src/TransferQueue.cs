@@ -8,14 +8,14 @@ using Properties = s3browser_win32.Properties;
 /// tasks by TaskId; listItems holds only the rows that pass the current filter, so the two can
 /// differ in size.
 /// </summary>
-static public class TransferQueue
+static public class Flusher
 {
 	public delegate void ChangedHandler();
 
-	private static FileListView listView = null;
-	private static Dictionary<int, TransferTask> tasks = new Dictionary<int, TransferTask>();
-	private static Dictionary<int, DownloadListItem> listItems = new Dictionary<int, DownloadListItem>();
-	private static AccountController controller = null;
+	private static BufferedListView listView = null;
+	private static Dictionary<int, AsyncOperation> tasks = new Dictionary<int, AsyncOperation>();
+	private static Dictionary<int, TransferListItem> listItems = new Dictionary<int, TransferListItem>();
+	private static WorkerPool controller = null;
 	private static InfoBanner infoBanner = null;
 
 	public static bool AutoRefresh = true;
@@ -51,14 +51,14 @@ static public class TransferQueue
 	/// Created on first use with its update event wired to OnTaskUpdated, so tasks it reports get
 	/// added to the queue.
 	/// </summary>
-	private static AccountController Controller 
+	private static WorkerPool Controller 
 	{
 		get
 		{
 			if (null == controller) 
 			{
-				controller = new AccountController(1);
-				controller.b += new AccountController.JobUpdateHandler(OnTaskUpdated);
+				controller = new WorkerPool(1);
+				controller.ItemQueued += new WorkerPool.TaskCallback(OnTaskUpdated);
 			}
 
 			return controller;
@@ -68,15 +68,15 @@ static public class TransferQueue
 	/// Returns a copy of the tasks whose rows are visible right now, taken under the listItems
 	/// lock, so callers can clear the list while they loop over it.
 	/// </summary>
-	private static TransferTask[] DisplayedTasks
+	private static AsyncOperation[] DisplayedTasks
 	{
 		get 
 		{
-			TransferTask[] result;
+			AsyncOperation[] result;
 			lock (listItems)
 			{
-				List<TransferTask> list = new List<TransferTask>(listItems.Values.Count);
-				foreach (DownloadListItem item in listItems.Values)
+				List<AsyncOperation> list = new List<AsyncOperation>(listItems.Values.Count);
+				foreach (TransferListItem item in listItems.Values)
 					list.Add(item.Info);
 				result = list.ToArray();
 			}
@@ -92,7 +92,7 @@ static public class TransferQueue
 	/// Only the first call does anything; later calls with another view are ignored. The context
 	/// menu must be built after listView is set, because CreateContextMenu attaches it to listView.
 	/// </summary>
-	public static void Initialize(FileListView view)
+	public static void Initialize(BufferedListView view)
 	{
 		if (null == listView) 
 		{
@@ -103,12 +103,12 @@ static public class TransferQueue
 
 			// The setting is in seconds; for example a value of 5 gives an interval of 5000 ms. A
 			// value of 0 or less makes the Interval setter throw.
-			refreshTimer.Interval = AppSettings.hc_.z.IntValue * 1000;
+			refreshTimer.Interval = AppSettings.Instance.Channel.IntValue * 1000;
 			refreshTimer.Enabled = true;
 			refreshTimer.Tick += new EventHandler(OnTimerTick);
-			AppSettings.hc_.z.a += new ConfigNode.ChangedHandler(OnRefreshIntervalChanged);
+			AppSettings.Instance.Channel.Changed += new SettingEntry.ChangedHandler(OnRefreshIntervalChanged);
 
-			ItemRegistry.Instance.a += new ItemRegistry.ItemChangedHandler(OnControllerAdded);
+			ConnectionManager.TransferHubStore.ItemCreated += new ConnectionManager.ItemChangedHandler(OnControllerAdded);
 			CreateContextMenu();
 			LoadManifest();
 		}
@@ -139,20 +139,20 @@ static public class TransferQueue
 
 		refreshInProgress = true;
 
-		if (!Controller.c)
-			Controller.g();
+		if (!Controller.IsIdle)
+			Controller.StopAll();
 
 		// The tasks are copied under the lock, so the batch works on a fixed array while tasks can
 		// keep changing.
-		TransferTask[] snapshot;
+		AsyncOperation[] snapshot;
 		lock (tasks)
 		{
-			snapshot = new TransferTask[tasks.Count];
+			snapshot = new AsyncOperation[tasks.Count];
 			tasks.Values.CopyTo(snapshot, 0);
 		}
 		TransferBatch batch = new TransferBatch(snapshot);
-		batch.a += new TransferTask.FinishedHandler(OnRefreshFinished);
-		Controller.h(batch);
+		batch.Completed += new AsyncOperation.OperationHandler(OnRefreshFinished);
+		Controller.Enqueue(batch);
 	}
 
 	/// <summary>
@@ -164,22 +164,22 @@ static public class TransferQueue
 		manifestLoading = true;
 
 		ManifestLoader loader = new ManifestLoader();
-		loader.ItemQueued += new TransferTask.FinishedHandler(OnTaskUpdated);
-		((TransferTask)loader).a += new TransferTask.FinishedHandler(OnManifestLoaded);
+		loader.ItemQueued += new AsyncOperation.OperationHandler(OnTaskUpdated);
+		((AsyncOperation)loader).Completed += new AsyncOperation.OperationHandler(OnManifestLoaded);
 
-		Controller.h(loader);
+		Controller.Enqueue(loader);
 	}
 	private static void CreateContextMenu()
 	{
 		startStopMenuItem = new ToolStripMenuItem(StringTable.a(30046));
 		startStopMenuItem.ShortcutKeys = Keys.Control | Keys.S;
-		startStopMenuItem.Image = Properties.Resources.hl;
+		startStopMenuItem.Image = Properties.Resources.Image164;
 		startStopMenuItem.Enabled = false;
 		startStopMenuItem.Click += new EventHandler(OnStartStopClick);
 
 		cancelMenuItem = new ToolStripMenuItem(StringTable.a(30059));
 		cancelMenuItem.ShortcutKeys = Keys.Control | Keys.Z;
-		cancelMenuItem.Image = Properties.Resources.ao;
+		cancelMenuItem.Image = Properties.Resources.Image29;
 		cancelMenuItem.Enabled = false;
 		cancelMenuItem.Click += new EventHandler(OnCancelClick);
 
@@ -188,17 +188,17 @@ static public class TransferQueue
 		startAllMenuItem = new ToolStripMenuItem(StringTable.a(30055));
 		startAllMenuItem.Click += new EventHandler(OnStartAllClick);
 		startAllMenuItem.ShortcutKeys = Keys.Control | Keys.Shift | Keys.S;
-		startAllMenuItem.Image = Properties.Resources.go;
+		startAllMenuItem.Image = Properties.Resources.Image143;
 		startAllMenuItem.Enabled = false;
 
 		stopAllMenuItem = new ToolStripMenuItem(StringTable.a(29839));
-		stopAllMenuItem.Image = Properties.Resources.hm;
+		stopAllMenuItem.Image = Properties.Resources.Image165;
 		stopAllMenuItem.Click += new EventHandler(OnStopAllClick);
 		stopAllMenuItem.ShortcutKeys = Keys.Control | Keys.Shift | Keys.T;
 		stopAllMenuItem.Enabled = false;
 
 		cancelAllMenuItem = new ToolStripMenuItem(StringTable.a(29840));
-		cancelAllMenuItem.Image = Properties.Resources.an;
+		cancelAllMenuItem.Image = Properties.Resources.Image28;
 		cancelAllMenuItem.Enabled = false;
 		cancelAllMenuItem.Click += new EventHandler(OnCancelAllClick);
 		cancelAllMenuItem.ShortcutKeys = Keys.Control | Keys.Shift | Keys.Z;
@@ -207,7 +207,7 @@ static public class TransferQueue
 
 		openFolderMenuItem = new ToolStripMenuItem(StringTable.a(29887));
 		openFolderMenuItem.ShortcutKeys = Keys.Control | Keys.O;
-		openFolderMenuItem.Image = Properties.Resources.dv;
+		openFolderMenuItem.Image = Properties.Resources.Image109;
 		openFolderMenuItem.Enabled = false;
 		openFolderMenuItem.Click += new EventHandler(OnOpenFolderClick);
 
@@ -215,12 +215,12 @@ static public class TransferQueue
 
 		selectAllMenuItem = new ToolStripMenuItem(StringTable.a(29894));
 		selectAllMenuItem.ShortcutKeys = Keys.Control | Keys.A;
-		selectAllMenuItem.Image = Properties.Resources.hh;
+		selectAllMenuItem.Image = Properties.Resources.Image160;
 		selectAllMenuItem.Click += new EventHandler(OnSelectAllClick);
 
 		invertSelectionMenuItem = new ToolStripMenuItem(StringTable.a(29909));
 		invertSelectionMenuItem.ShortcutKeys = Keys.Control | Keys.I;
-		invertSelectionMenuItem.Image = Properties.Resources.hi;
+		invertSelectionMenuItem.Image = Properties.Resources.Image161;
 		invertSelectionMenuItem.Click += new EventHandler(OnInvertSelectionClick);
 
 		contextMenu.Items.AddRange(new ToolStripItem[] { startStopMenuItem, cancelMenuItem, firstSeparator, startAllMenuItem, stopAllMenuItem, cancelAllMenuItem, secondSeparator, openFolderMenuItem, thirdSeparator, selectAllMenuItem, invertSelectionMenuItem });
@@ -233,7 +233,7 @@ static public class TransferQueue
 	{
 		get
 		{
-			foreach (DownloadListItem item in listView.SelectedItems)
+			foreach (TransferListItem item in listView.SelectedItems)
 				if (2 != item.Info.State)
 					return false;
 
@@ -244,7 +244,7 @@ static public class TransferQueue
 	{
 		get
 		{
-			foreach (DownloadListItem item in listView.SelectedItems)
+			foreach (TransferListItem item in listView.SelectedItems)
 				if (3 != item.Info.State)
 					return false;
 
@@ -255,7 +255,7 @@ static public class TransferQueue
 	{
 		get
 		{
-			foreach (DownloadListItem item in listView.SelectedItems)
+			foreach (TransferListItem item in listView.SelectedItems)
 				if (4 != item.Info.State)
 					return false;
 
@@ -266,7 +266,7 @@ static public class TransferQueue
 	{
 		get
 		{
-			foreach (DownloadListItem item in listView.SelectedItems)
+			foreach (TransferListItem item in listView.SelectedItems)
 				if (6 != item.Info.State)
 					return false;
 
@@ -306,14 +306,14 @@ static public class TransferQueue
 		{
 			startStopMenuItem.Enabled = true;
 			startStopMenuItem.Text = StringTable.a(29924);
-			startStopMenuItem.Image = Properties.Resources.hl;
+			startStopMenuItem.Image = Properties.Resources.Image164;
 			return;
 		}
 
 		if (AllSelectedFailed || AllSelectedPaused)
 		{
 			startStopMenuItem.Enabled = true;
-			startStopMenuItem.Image = Properties.Resources.gm;
+			startStopMenuItem.Image = Properties.Resources.Image141;
 			startStopMenuItem.Text = StringTable.a(29938);
 			return;
 		}
@@ -322,7 +322,7 @@ static public class TransferQueue
 		{
 			startStopMenuItem.Enabled = true;
 			startStopMenuItem.Text = StringTable.a(29711);
-			startStopMenuItem.Image = Properties.Resources.gr;
+			startStopMenuItem.Image = Properties.Resources.Image145;
 		}
 	}
 	/// <summary>
@@ -333,12 +333,12 @@ static public class TransferQueue
 	{
 		if (AllSelectedRunning)
 		{
-			foreach (DownloadListItem item in listView.SelectedItems)
+			foreach (TransferListItem item in listView.SelectedItems)
 				StopTask(item.Info);
 		}
 		else if (AllSelectedFailed || AllSelectedCancelled)
 		{
-			foreach (DownloadListItem item in listView.SelectedItems)
+			foreach (TransferListItem item in listView.SelectedItems)
 				StartTask(item.Info);
 		}
 
@@ -346,15 +346,15 @@ static public class TransferQueue
 	}
 	private static void CancelSelected()
 	{
-		foreach (DownloadListItem item in listView.SelectedItems)
+		foreach (TransferListItem item in listView.SelectedItems)
 		{
-			TransferTask task = item.Info;
+			AsyncOperation task = item.Info;
 
-			SubmitJob job = null;
+			FileUploadTask job = null;
 			CancelTask(task, out job);
 
 			if (null != job)
-				ItemRegistry.Instance.PrimaryItem.h(job);
+				ConnectionManager.TransferHubStore.Primary.Enqueue(job);
 		}
 
 		ClearList(true);
@@ -367,14 +367,14 @@ static public class TransferQueue
 	private static void StartAll()
 	{
 		// The flag is reset so that access keys are decrypted again on this start.
-		TransferTask.accessKeysDecryptFailed = false;
-		TransferTask[] snapshot = DisplayedTasks;
+		AsyncOperation.accessKeysDecryptFailed = false;
+		AsyncOperation[] snapshot = DisplayedTasks;
 
 		ClearList(false);
 
 		for (int index = 0; index < snapshot.Length; ++index)
 		{
-			TransferTask task = snapshot[index];
+			AsyncOperation task = snapshot[index];
 			StartTask(task);
 		}
 
@@ -382,13 +382,13 @@ static public class TransferQueue
 	}
 	private static void StopAll()
 	{
-		TransferTask[] snapshot = DisplayedTasks;
+		AsyncOperation[] snapshot = DisplayedTasks;
 
 		ClearList(false);
 
 		for (int index = 0; index < snapshot.Length; ++index)
 		{
-			TransferTask task = snapshot[index];
+			AsyncOperation task = snapshot[index];
 			StopTask(task);
 		}
 
@@ -396,21 +396,21 @@ static public class TransferQueue
 	}
 	private static void CancelAllDisplayed()
 	{
-		TransferTask[] snapshot = DisplayedTasks;
+		AsyncOperation[] snapshot = DisplayedTasks;
 
 		ClearList(false);
 
 		for (int index = 0; index < snapshot.Length; ++index)
 		{
-			TransferTask task = snapshot[index];
+			AsyncOperation task = snapshot[index];
 
-			SubmitJob job = null;
+			FileUploadTask job = null;
 			CancelTask(task, out job);
 
 			if (null == job)
 				continue;
 
-			ItemRegistry.Instance.PrimaryItem.h(job);
+			ConnectionManager.TransferHubStore.Primary.Enqueue(job);
 		}
 
 		ClearList(true);
@@ -420,13 +420,13 @@ static public class TransferQueue
 	{
 		if (null == listView.SelectedItems || 0 == listView.SelectedItems.Count)
 		{
-			Logger.Instance.Error(StringTable.a(29700));
+			Logger.Instance.LogError(StringTable.a(29700));
 			return;
 		}
 
 		// Only the first selected row is used; the string prefix is joined directly to the file
 		// name.
-		string fileName = ((DownloadListItem)listView.SelectedItems[0]).FileName;
+		string fileName = ((TransferListItem)listView.SelectedItems[0]).InfoKey;
 
 		System.Diagnostics.Process.Start(StringTable.a(29768), StringTable.a(29787) + fileName);
 	}
@@ -445,7 +445,7 @@ static public class TransferQueue
 	/// Does nothing until Initialize has set the list view. Batches are never queued. A task whose
 	/// TaskId is already present is ignored, but its start is still recorded in the statistics.
 	/// </summary>
-	public static void AddTask(TransferTask task)
+	public static void AddTask(AsyncOperation task)
 	{
 		if (!IsListViewReady)
 			return;
@@ -459,10 +459,10 @@ static public class TransferQueue
 				tasks.Add(task.TaskId, task);
 		}
 
-		if (null != task as TransferTask2)
+		if (null != task as ZipJobBase)
 			infoBanner.ShowMessage(StringTable.a(29778));
 
-		TransferStatistics.RecordTransferStart(task);
+		TaskbarProgress.RegisterTransfer(task);
 	}
 
 	public static void SetFilter(int mode)
@@ -475,21 +475,21 @@ static public class TransferQueue
     }
 	public static void StartAllTasks()
 	{
-		TransferTask.accessKeysDecryptFailed = false;
+		AsyncOperation.accessKeysDecryptFailed = false;
 
 		ClearList(false);
 
-		TransferTask[] snapshot = null;
+		AsyncOperation[] snapshot = null;
 		lock (tasks)
 		{
-			snapshot = new TransferTask[tasks.Count];
+			snapshot = new AsyncOperation[tasks.Count];
 			tasks.Values.CopyTo(snapshot, 0);
 		}
 
-		TransferTask[] pending = snapshot;
+		AsyncOperation[] pending = snapshot;
 		for (int index = 0; index < pending.Length; ++index)
 		{
-			TransferTask task = pending[index];
+			AsyncOperation task = pending[index];
 			StartTask(task);
 		}
 	}
@@ -514,17 +514,17 @@ static public class TransferQueue
 	{
 		ClearList(false);
 
-		TransferTask[] snapshot = null;
+		AsyncOperation[] snapshot = null;
 		lock (tasks)
 		{
-			snapshot = new TransferTask[tasks.Count];
+			snapshot = new AsyncOperation[tasks.Count];
 			tasks.Values.CopyTo(snapshot, 0);
 		}
 
-		List<SubmitJob> jobs = new List<SubmitJob>();
+		List<FileUploadTask> jobs = new List<FileUploadTask>();
 
-		TransferTask task = null;
-		TransferTask[] pending = snapshot;
+		AsyncOperation task = null;
+		AsyncOperation[] pending = snapshot;
 		for (int index = 0; index < pending.Length; ++index)
 		{
 			task = pending[index];
@@ -534,19 +534,19 @@ static public class TransferQueue
 			if( 5 == task.State)
 				continue;
 
-			SubmitJob job = null;
+			FileUploadTask job = null;
 			CancelTask(task, out job);
 
 			if(null != job)
 				jobs.Add(job);
 		}
 
-		foreach (SubmitJob job in jobs)
-			ItemRegistry.Instance.PrimaryItem.h(job);
+		foreach (FileUploadTask job in jobs)
+			ConnectionManager.TransferHubStore.Primary.Enqueue(job);
 
-		ItemRegistry.Instance.PrimaryItem.i();
-		ItemRegistry.Instance.TertiaryItem.i();
-		ItemRegistry.Instance.QuaternaryItem.i();
+		ConnectionManager.TransferHubStore.Primary.PurgeFinished();
+		ConnectionManager.TransferHubStore.Remote.PurgeFinished();
+		ConnectionManager.TransferHubStore.Backup.PurgeFinished();
 		UpdateList();
 		RefreshTasks();
 	}
@@ -556,11 +556,11 @@ static public class TransferQueue
 	/// the shared collections and the view are touched. When no view is set yet, the call runs
 	/// directly and AddTask then returns.
 	/// </summary>
-	private static void OnTaskUpdated(TransferTask task)
+	private static void OnTaskUpdated(AsyncOperation task)
 	{
 		if (null != listView && listView.InvokeRequired)
 		{
-			listView.BeginInvoke(new TransferTask.FinishedHandler(OnTaskUpdated), task);
+			listView.BeginInvoke(new AsyncOperation.OperationHandler(OnTaskUpdated), task);
 			return;
 		}
 		AddTask(task);
@@ -572,15 +572,15 @@ static public class TransferQueue
 		// rebuild, and it is started again at the end.
 		refreshTimer.Stop();
 
-		List<DownloadListItem> newItems = new List<DownloadListItem>();
+		List<TransferListItem> newItems = new List<TransferListItem>();
 		ResetCounters();
 		lock(tasks)
 		{
-			List<TransferTask> finished = new List<TransferTask>();
+			List<AsyncOperation> finished = new List<AsyncOperation>();
 
 			foreach(int taskId in tasks.Keys)
 			{
-				TransferTask task = tasks[taskId];
+				AsyncOperation task = tasks[taskId];
 
 				// The byte totals are summed before the finished and filter checks, so they cover
 				// every task in the dictionary, including ones removed below and ones hidden by
@@ -616,7 +616,7 @@ static public class TransferQueue
 					RemoveListItem(task);
 					continue;
 				}
-				DownloadListItem newItem = null;
+				TransferListItem newItem = null;
 
 				lock (listItems)
 				{
@@ -625,16 +625,16 @@ static public class TransferQueue
 						// Only filter mode 0 refreshes progress; the other modes refresh the
 						// status text only.
 						if(0 == filterMode)
-							listItems[task.TaskId].UpdateProgress();
+							listItems[task.TaskId].UpdateDisplay();
 						else
-							listItems[task.TaskId].UpdateStatusText();
+							listItems[task.TaskId].UpdateDetails();
 
 						// This continue leaves the lock and goes to the next task, so existing
 						// rows are never added twice.
 						continue;
 					}
 
-					DownloadListItem item = new DownloadListItem(task);
+					TransferListItem item = new TransferListItem(task);
 					listItems.Add(task.TaskId, item);
 					newItem = item;
 				}
@@ -647,7 +647,7 @@ static public class TransferQueue
 			{
 				listView.BeginUpdate();
 
-				foreach (TransferTask finishedTask in finished)
+				foreach (AsyncOperation finishedTask in finished)
 					RemoveTask(finishedTask);
 
 				listView.EndUpdate();
@@ -676,21 +676,21 @@ static public class TransferQueue
 			{
 				if (7 == tasks[taskId].State)
 				{
-					TransferStatistics.RecordTransferEnd(tasks[taskId]);
+					TaskbarProgress.UpdateTotalBytes(tasks[taskId]);
 					continue;
 				}
 
 				if (2 == tasks[taskId].State)
 				{
 					runningCount++;
-					TransferStatistics.RecordTransferProgress(tasks[taskId]);
+					TaskbarProgress.UpdateTransferredBytes(tasks[taskId]);
 					continue;
 				}
 			}
 		}
 
 		if(runningCount < 1)
-			TransferStatistics.ResetTransferSamples();
+			TaskbarProgress.ClearTransfers();
 
 		refreshTimer.Start();
 	}
@@ -699,24 +699,24 @@ static public class TransferQueue
 	/// The end is recorded even when the id was not in the dictionary. The samples are reset once
 	/// no task is left.
 	/// </summary>
-	private static void RemoveTask(TransferTask task)
+	private static void RemoveTask(AsyncOperation task)
 	{
 		lock (tasks)
 		{
 			if (tasks.ContainsKey(task.TaskId))
 				tasks.Remove(task.TaskId);
 
-			TransferStatistics.RecordTransferEnd(task);
+			TaskbarProgress.UpdateTotalBytes(task);
 
 			if (tasks.Count < 1)
-				TransferStatistics.ResetTransferSamples();
+				TaskbarProgress.ClearTransfers();
 		}
 
 		RemoveListItem(task);
 	}
-	private static void RemoveListItem(TransferTask task)
+	private static void RemoveListItem(AsyncOperation task)
 	{
-		DownloadListItem item = null;
+		TransferListItem item = null;
 		lock (listItems)
 		{
 			if (!listItems.TryGetValue(task.TaskId, out item))
@@ -775,7 +775,7 @@ static public class TransferQueue
 		RemainingBytes = 0;
 	}
 
-	private static void CountTask(TransferTask task)
+	private static void CountTask(AsyncOperation task)
 	{
 		TotalCount++;
 
@@ -795,32 +795,32 @@ static public class TransferQueue
 	/// The job is null unless the task is an upload or result query whose items still hold a value
 	/// after c(); that value is then handed off to the job and cleared, so it is sent only once.
 	/// </summary>
-	private static void CancelTask(TransferTask task, out SubmitJob job)
+	private static void CancelTask(AsyncOperation task, out FileUploadTask job)
 	{
 		job = null;
 
 		task.Cancel();
 
-		if (task is UploadJob2 || task is ResultQueryJob)
+		if (task is UploadTask || task is RangedTransferTask)
 		{
-			TransferTask2 transfer = task as TransferTask2;
-			transfer.Items.c();
+			ZipJobBase transfer = task as ZipJobBase;
+			transfer.Options.ReleaseSubscriptions();
 
-			if (!string.IsNullOrEmpty(transfer.Items.cec))
+			if (!string.IsNullOrEmpty(transfer.Options.UploadUrl))
 			{
-				job = new SubmitJob(transfer.BucketName, transfer.ObjectKey, transfer.Items.cec);
-				transfer.Items.cec = null;
+				job = new FileUploadTask(transfer.BucketName, transfer.ObjectKey, transfer.Options.UploadUrl);
+				transfer.Options.UploadUrl = null;
 			}
 		}
 
 		if (null != task.parentTask)
 		{
-			if (task.parentTask is ICancellable)
-				(task.parentTask as ICancellable).Cancel();
+			if (task.parentTask is PageDownloadTask)
+				(task.parentTask as PageDownloadTask).Cancel();
 		}
 	}
 
-	private static void StopTask(TransferTask task)
+	private static void StopTask(AsyncOperation task)
 	{
 		task.Stop();
 
@@ -831,7 +831,7 @@ static public class TransferQueue
 	/// Tasks in states 1 and 2 are left alone. Tasks in state 3 resume; any other state restarts
 	/// from the beginning.
 	/// </summary>
-	private static void StartTask(TransferTask task)
+	private static void StartTask(AsyncOperation task)
 	{
 		if (2 == task.State)
 			return;
@@ -860,7 +860,7 @@ static public class TransferQueue
 		}
 		catch(Exception ex)
 		{
-			Logger.Instance.Error(StringTable.a(31639) + ex.ToString());
+			Logger.Instance.LogError(StringTable.a(31639) + ex.ToString());
 		}
 
 		if(AutoRefresh)
@@ -870,18 +870,18 @@ static public class TransferQueue
 	}
 	private static void OnRefreshIntervalChanged()
 	{
-		refreshTimer.Interval = AppSettings.hc_.z.IntValue * 1000;
+		refreshTimer.Interval = AppSettings.Instance.Channel.IntValue * 1000;
 	}
-	private static void OnControllerAdded(AccountController account)
+	private static void OnControllerAdded(WorkerPool account)
 	{
-		account.b += new AccountController.JobUpdateHandler(OnTaskUpdated);
+		account.ItemQueued += new WorkerPool.TaskCallback(OnTaskUpdated);
 	}
 
 	/// <summary>
 	/// Recording the time on completion means the 10 s gap is counted from when the batch finished,
 	/// not from when it was sent.
 	/// </summary>
-	private static void OnRefreshFinished(TransferTask task)
+	private static void OnRefreshFinished(AsyncOperation task)
 	{
 		lastRefreshTicks = Environment.TickCount;
 		refreshInProgress = false;
@@ -889,7 +889,7 @@ static public class TransferQueue
 		if (null != TransferFinished)
 			TransferFinished();
 	}
-	private static void OnManifestLoaded(TransferTask task)
+	private static void OnManifestLoaded(AsyncOperation task)
 	{
 		manifestLoading = false;
 	}

@@ -10,13 +10,13 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 
-public abstract class TransferTask
+public abstract class AsyncOperation
 {
-    public delegate void FinishedHandler(TransferTask task);
+    public delegate void OperationHandler(AsyncOperation task);
 
     public delegate void ErrorTextHandler(out string _mfa_code);
 
-    public event FinishedHandler Completed;
+    public event OperationHandler Completed;
 
     public static event ErrorTextHandler ErrorTextRequested;
 
@@ -62,10 +62,10 @@ public abstract class TransferTask
     public bool skipAclInherit;
     public bool parentAclLoaded;
     public bool aclInherited;
-    public AccessControlList parentAcl;
+    public AccessControlPolicy parentAcl;
     private int _TaskStatus;
     private readonly object _PerObjectLock3 = new object();
-    public AccountController taskQueue;
+    public WorkerPool taskQueue;
 
     private byte[] _BucketBytes;
     private byte[] _KeyBytes;
@@ -78,15 +78,22 @@ public abstract class TransferTask
     private int _idx2;
     public bool isCancelled;
     protected bool isLocked;
-    private ClientConfig _provider;
+    private StorageProvider _provider;
     private string _errorCode;
     private string _errorMessage;
-    public TransferTask parentTask;
-    private CacheItem _context;
+    public AsyncOperation parentTask;
+    private FilterContext _context;
     private long _startTicks;
     private long _endTicks;
     private long _timeoutTicks;
     private string _status;
+
+    protected AsyncOperation()
+    {
+        _firstUse();
+        _idx2 = Interlocked.Increment(ref s_taskCounter);
+        isLocked = true;
+    }
 
     protected abstract void AssignStatus();
 
@@ -174,7 +181,7 @@ public abstract class TransferTask
         }
         catch (Exception ex)
         {
-            Logger.Instance.Error(
+            Logger.Instance.LogWarning(
                 "_firstUse failed\n"
                 + ex.ToString());
         }
@@ -196,7 +203,7 @@ public abstract class TransferTask
 
     ////////////////////////////////////////////////////////////////////////
 
-    public virtual bool Execute()
+    public virtual bool Do()
     {
         while (isSuspended)
         {
@@ -233,7 +240,7 @@ public abstract class TransferTask
 
         if (null == ClientConfig)
         {
-            ClientConfig = AccountStore.SelectedProvider;
+            ClientConfig = AccountManager.SelectedAccount;
 
             if (null == ClientConfig)
             {
@@ -242,7 +249,7 @@ public abstract class TransferTask
             }
         }
 
-        if (false == ClientConfig.c_)
+        if (false == ClientConfig.CredentialsMissing)
         {
             return true;
         }
@@ -302,7 +309,7 @@ public abstract class TransferTask
     {
         if (false == string.IsNullOrEmpty(_value))
         {
-            _value = LinkHelper.EncodeSegment(_value, _willUrlEncode);
+            _value = ApiContext.UrlEncode(_value, _willUrlEncode);
         }
 
         if (Parameters.ContainsKey(_name))
@@ -344,12 +351,12 @@ public abstract class TransferTask
     }
 
     /// <summary>
-    /// Names that NamedItem reports as known are skipped silently. SetHeader bypasses this check,
+    /// Names that BucketItem reports as known are skipped silently. SetHeader bypasses this check,
     /// while AddHeader and SetContentMd5Header go through it.
     /// </summary>
     public void AddHeaderIfAllowed(string _name, string _value)
     {
-        if (new NamedItem(_name, null).IsKnown)
+        if (new BucketItem(_name, null).IsKnown)
         {
             return;
         }
@@ -369,7 +376,7 @@ public abstract class TransferTask
         }
     }
 
-    public void AddHeader(NamedItem _header)
+    public void AddHeader(BucketItem _header)
     {
         AddHeaderIfAllowed(_header.Name, _header.Title);
     }
@@ -391,7 +398,7 @@ public abstract class TransferTask
     {
         AddHeaderIfAllowed
         (
-            NamedItem.DefaultPrefix,
+            BucketItem.DefaultPrefix,
             Convert.ToBase64String(MD5.Create().ComputeHash(_bytes))
         );
     }
@@ -435,12 +442,12 @@ public abstract class TransferTask
 
         // The same timestamp feeds both the date header and the signature under version 1, so the
         // two always agree.
-        var _datetime = DateFormatter.b(DateTime.Now);
+        var _datetime = DateTimeHelper.ApplyOffset(DateTime.Now);
 
         var _HTTP_Date_Header_Value =
             (0 == ClientConfig.SupportedSignatureVersion)
-                ? DateFormatter.c(_datetime)
-                : DateFormatter.g(_datetime);
+                ? DateTimeHelper.FormatAsUtc(_datetime)
+                : DateTimeHelper.FormatLocalAsUtc(_datetime);
 
         AddHeaderIfAllowed(DateHeader, _HTTP_Date_Header_Value);
 
@@ -458,7 +465,7 @@ public abstract class TransferTask
             }
         }
 
-        if (SyncStringList.Contains(BucketName))
+        if (StringRegistry.Contains(BucketName))
         {
             AddHeaderIfAllowed(StringTable.a(31385), StringTable.a(31405));
         }
@@ -471,7 +478,7 @@ public abstract class TransferTask
         {
             AddHeader
             (
-                RequestSigner.BuildSignedRequest
+                RequestSigner.BuildSignedHeader
                 (
                     ClientConfig,
                     BucketName,
@@ -491,39 +498,39 @@ public abstract class TransferTask
         }
         else if (1 == ClientConfig.SupportedSignatureVersion)
         {
-            var _region = ClientConfig.k_;
+            var _region = ClientConfig.DefaultRegionName;
 
             // For AclRequest, UploadJob, and buckets whose names contain uppercase letters, the
             // bucket is moved into the key and the bucket is set to null. For other buckets, the
             // bucket name is prefixed to the host instead.
-            var _isAclOrUpload = (this is AclRequest) || (this is UploadJob);
+            var _isAclOrUpload = (this is PathMessage) || (this is PostRequestTask);
 
-            if (ClientConfig.l_ && (false == _isAclOrUpload) && (false == string.IsNullOrEmpty(BucketName)))
+            if (ClientConfig.HasMultipleRegions && (false == _isAclOrUpload) && (false == string.IsNullOrEmpty(BucketName)))
             {
                 // A region is looked up per bucket, and on a cache miss it is fetched once with an
                 // AclRequest and stored in SyncStringMap. If that fetch fails, the account's
                 // default region is used and an error is logged.
-                _region = SyncStringMap.GetValue(BucketName);
+                _region = StringMap.Get(BucketName);
 
                 if (string.IsNullOrEmpty(_region))
                 {
-                    var _aclRequest = new AclRequest(BucketName);
+                    var _aclRequest = new PathMessage(BucketName);
                     _aclRequest.ClientConfig = ClientConfig;
 
-                    if (AccountController.d(_aclRequest))
+                    if (WorkerPool.ProcessWithRetry(_aclRequest))
                     {
                         _region = _aclRequest.a;
-                        SyncStringMap.SetValue(BucketName, _aclRequest.a);
+                        StringMap.Set(BucketName, _aclRequest.a);
                     }
                     else
                     {
-                        _region = ClientConfig.k_;
+                        _region = ClientConfig.DefaultRegionName;
                         LogError(StringTable.a(31419));
                     }
                 }
             }
 
-            var _host = ClientConfig.g(_region);
+            var _host = ClientConfig.GetApiEndpoint(_region);
             var _key = ObjectKey;
             var _bucket = BucketName;
 
@@ -533,7 +540,7 @@ public abstract class TransferTask
                 {
                     // Example: bucket "MyBucket" with key "a.txt" becomes a null bucket with key
                     // "MyBucket" + Delimiter + "a.txt".
-                    _key = string.Concat(BucketName, LinkHelper.Delimiter, ObjectKey);
+                    _key = string.Concat(BucketName, ApiContext.ApiSuffix, ObjectKey);
                     _bucket = null;
                 }
                 else
@@ -546,7 +553,7 @@ public abstract class TransferTask
             // right after signing, before the headers are copied onto the request.
             SetHeader(StringTable.a(34533), _host);
 
-            SetHeader(StringTable.a(34544), Endpoints.ContactUrl);
+            SetHeader(StringTable.a(34544), AppStrings.SummaryText);
 
             AddHeaderIfAllowed(StringTable.a(31472), _linear_sha256_payload_hash);
 
@@ -557,7 +564,7 @@ public abstract class TransferTask
 
             AddHeader
             (
-                SignatureUtil.CreateAuthorization
+                SignatureHelper.BuildAWSAuthorizationV4PayloadFromString
                 (
                     ClientConfig,
                     _region,
@@ -575,7 +582,7 @@ public abstract class TransferTask
 
             _path = form_url_path
             (
-                ClientConfig.g(_region),
+                ClientConfig.GetApiEndpoint(_region),
                 _bucket,
                 _key
             );
@@ -587,7 +594,7 @@ public abstract class TransferTask
 
         // The query string is built from the same sorted Parameters collection that was signed, so
         // the two keep the same order.
-        var _query = SignatureUtil.BuildQueryString(Parameters);
+        var _query = SignatureHelper.ToQueryString(Parameters);
 
         if (false == string.IsNullOrEmpty(_query))
         {
@@ -600,7 +607,7 @@ public abstract class TransferTask
 
         _request = (HttpWebRequest)WebRequest.Create(_uri);
 
-        ProxyConfigurator.ApplyProxy(_request);
+        ProxyHelper.ApplyProxy(_request);
 
         // ContentLength is set to 0 and write buffering is turned off. A subclass that sends a
         // body must set ContentLength itself before writing.
@@ -618,7 +625,7 @@ public abstract class TransferTask
 
         _request.Method = _method;
 
-        _request.UserAgent = Endpoints.ContactUrl;
+        _request.UserAgent = AppStrings.SummaryText;
 
         // Content-Type has to be set through the ContentType property, since
         // HttpWebRequest.Headers.Add rejects that restricted header. It is also removed from
@@ -667,9 +674,9 @@ public abstract class TransferTask
         // IsSucceeded is true.
         get
         {
-            var _secure = AppSettings.hc_.aw.hb_;
+            var _secure = AppSettings.Instance.Compressed.BoolValue;
 
-            var _cacheTask = this as CacheTask;
+            var _cacheTask = this as VersionedResourceTask;
 
             if (null != _cacheTask)
             {
@@ -696,27 +703,27 @@ public abstract class TransferTask
     {
         if (string.IsNullOrEmpty(_bucket))
         {
-            return string.Format(ShortUrlFormat, url_scheme, _endpoint, LinkHelper.UrlEncode(_key1));
+            return string.Format(ShortUrlFormat, url_scheme, _endpoint, ApiContext.UrlEncodeSegment(_key1));
         }
 
         if (_bucket.ToLower() != _bucket)
         {
-            return string.Format(VirtualHostUrlFormat, url_scheme, _endpoint, _bucket, LinkHelper.UrlEncode(_key1));
+            return string.Format(VirtualHostUrlFormat, url_scheme, _endpoint, _bucket, ApiContext.UrlEncodeSegment(_key1));
         }
 
         var _host = Preferences.Lookup(_bucket, _endpoint);
 
-        if (HostAddressCheck.IsIpAddress(_host) || (false == ClientConfig.VirtualHostedPathStyleSupported))
+        if (HostValidator.IsIpAddress(_host) || (false == ClientConfig.VirtualHostedPathStyleSupported))
         {
-            return string.Format(VirtualHostUrlFormat, url_scheme, _host, _bucket, LinkHelper.UrlEncode(_key1));
+            return string.Format(VirtualHostUrlFormat, url_scheme, _host, _bucket, ApiContext.UrlEncodeSegment(_key1));
         }
 
         if (_endpoint == _host)
         {
-            return string.Format(PathStyleUrlFormat, url_scheme, _host, _bucket, LinkHelper.UrlEncode(_key1));
+            return string.Format(PathStyleUrlFormat, url_scheme, _host, _bucket, ApiContext.UrlEncodeSegment(_key1));
         }
 
-        return string.Format(DefaultUrlFormat, url_scheme, _host, LinkHelper.UrlEncode(_key1));
+        return string.Format(DefaultUrlFormat, url_scheme, _host, ApiContext.UrlEncodeSegment(_key1));
     }
 
     /// <summary>
@@ -869,7 +876,7 @@ public abstract class TransferTask
             {
                 if (null != _doc.DocumentElement["BucketName"])
                 {
-                    SyncStringMap.SetValue(BucketName, _doc.DocumentElement["BucketName"].InnerText);
+                    StringMap.Set(BucketName, _doc.DocumentElement["BucketName"].InnerText);
                 }
             }
         }
@@ -889,7 +896,7 @@ public abstract class TransferTask
             {
                 LogInfo(StringTable.a(31050));
 
-                DateFormatter.a(e.Response.Headers[StringTable.a(34383)]);
+                DateTimeHelper.ParseOffset(e.Response.Headers[StringTable.a(34383)]);
             }
         }
     }
@@ -907,11 +914,11 @@ public abstract class TransferTask
 
         if (null != taskQueue)
         {
-            taskQueue.h(this);
+            taskQueue.Enqueue(this);
             return;
         }
 
-        ItemRegistry.Instance.QuaternaryItem.h(this);
+        ConnectionManager.TransferHubStore.Backup.Enqueue(this);
     }
 
     /// <summary>
@@ -964,7 +971,7 @@ public abstract class TransferTask
             LogInfo(string.Format(StringTable.a(31086)));
         }
 
-        if (6 == State && AccountController.f(ErrorCode))
+        if (6 == State && WorkerPool.IsRetryableError(ErrorCode))
         {
             LogError(string.Format(StringTable.a(30870), ErrorCode, ErrorMessage));
         }
@@ -981,7 +988,7 @@ public abstract class TransferTask
     {
         get
         {
-            return (false == skipAclInherit) && AppSettings.hc_.au.hb_;
+            return (false == skipAclInherit) && AppSettings.Instance.Indexed.BoolValue;
         }
     }
 
@@ -1002,10 +1009,10 @@ public abstract class TransferTask
             return;
         }
 
-        var _fetch = new FetchTask(BucketName, null);
+        var _fetch = new ResultDownloadTask(BucketName, null);
         _fetch.ClientConfig = ClientConfig;
 
-        if (false == AccountController.d(_fetch))
+        if (false == WorkerPool.ProcessWithRetry(_fetch))
         {
             ErrorCode = _fetch.ErrorCode;
             ErrorMessage = _fetch.ErrorMessage;
@@ -1016,15 +1023,15 @@ public abstract class TransferTask
 
     protected void FetchAcl()
     {
-        if (false == AppSettings.hc_.av.hb_)
+        if (false == AppSettings.Instance.Cached.BoolValue)
         {
             return;
         }
 
-        var _fetch = new FetchTask(BucketName, new DocumentEntry(ObjectKey));
+        var _fetch = new ResultDownloadTask(BucketName, new FileItem(ObjectKey));
         _fetch.ClientConfig = ClientConfig;
 
-        if (AccountController.d(_fetch))
+        if (WorkerPool.ProcessWithRetry(_fetch))
         {
             parentAcl = _fetch.Result;
         }
@@ -1042,7 +1049,7 @@ public abstract class TransferTask
             return;
         }
 
-        var _header = new RuleSet(parentAcl).Validate();
+        var _header = new ProxyManager(parentAcl).Validate();
 
         if (null == _header)
         {
@@ -1080,18 +1087,18 @@ public abstract class TransferTask
             return;
         }
 
-        var _fetch = new FetchTask(BucketName, new DocumentEntry(ObjectKey));
+        var _fetch = new ResultDownloadTask(BucketName, new FileItem(ObjectKey));
         _fetch.ClientConfig = ClientConfig;
 
-        if (AccountController.d(_fetch))
+        if (WorkerPool.ProcessWithRetry(_fetch))
         {
-            parentAcl.bza = _fetch.Result.bza;
+            parentAcl.Owner = _fetch.Result.Owner;
         }
 
-        var _upload = new UploadTask2(BucketName, new DocumentEntry(ObjectKey), parentAcl);
+        var _upload = new ResultUploadTask(BucketName, new FileItem(ObjectKey), parentAcl);
         _upload.ClientConfig = ClientConfig;
 
-        AccountController.d(_upload);
+        WorkerPool.ProcessWithRetry(_upload);
     }
 
     ////////////////////////////////////////////////////////////////////////
@@ -1295,7 +1302,7 @@ public abstract class TransferTask
         }
     }
 
-    public ClientConfig ClientConfig
+    public StorageProvider ClientConfig
     {
         get
         {
@@ -1313,7 +1320,7 @@ public abstract class TransferTask
         {
             if (null != _provider)
             {
-                return _provider.px;
+                return _provider.Name;
             }
 
             return null;
@@ -1344,7 +1351,7 @@ public abstract class TransferTask
         }
     }
 
-    public virtual CacheItem Context
+    public virtual FilterContext Context
     {
         get
         {
@@ -1406,29 +1413,29 @@ public abstract class TransferTask
 
     protected void LogInfo(string _message)
     {
-        Logger.Instance.Info(_message + "; Index: " + TaskId);
+        Logger.Instance.LogInfo(_message + "; Index: " + TaskId);
     }
 
     protected void LogError(string _message)
     {
-        Logger.Instance.Error(_message + "; Index: " + TaskId);
+        Logger.Instance.LogWarning(_message + "; Index: " + TaskId);
     }
 
     protected void LogStatus()
     {
-        Logger.Instance.Info(Status + "; Index: " + TaskId);
+        Logger.Instance.LogInfo(Status + "; Index: " + TaskId);
     }
 
     protected void SetStatusAndLogInfo(string _message)
     {
         Status = _message;
-        Logger.Instance.Info(Status + "; Index: " + TaskId);
+        Logger.Instance.LogInfo(Status + "; Index: " + TaskId);
     }
 
     protected void SetStatusAndLogError(string _message)
     {
         Status = _message;
-        Logger.Instance.Error(Status + "; Index: " + TaskId);
+        Logger.Instance.LogWarning(Status + "; Index: " + TaskId);
     }
 
     /// <summary>
@@ -1438,14 +1445,14 @@ public abstract class TransferTask
     public void SetStatusAndLogFatal(string _message)
     {
         Status = "[" + Status + "] " + _message;
-        Logger.Instance.Warn(Status + "; Index: " + TaskId);
+        Logger.Instance.LogError(Status + "; Index: " + TaskId);
     }
 
     private void msg_verbose_log_status_code_in_progress()
     {
         if (2 == State)
         {
-            Logger.Instance.Info("Status code after performing network operation: "
+            Logger.Instance.LogInfo("Status code after performing network operation: "
                 + Status + "; Index: " + TaskId);
         }
     }
@@ -1454,7 +1461,7 @@ public abstract class TransferTask
     {
         if (2 == State)
         {
-            Logger.Instance.Info("Status code while cancel requested: "
+            Logger.Instance.LogInfo("Status code while cancel requested: "
                 + Status + "; Index: " + TaskId);
         }
     }
@@ -1479,3 +1486,5 @@ public abstract class TransferTask
         return _mfa_code;
     }
 }
+
+public class RequestRetryException : Exception { }

@@ -178,7 +178,7 @@ abstract public class TransferTask2 : TransferTaskBase
 
         if (AppSettings.hc_.i.hb_)
         {
-            this.AddHeaderIfAllowed(TransferTask.ContentSha256Header, StringTable.a(34523));
+            this.AddHeaderIfAllowed(AsyncOperation.ContentSha256Header, StringTable.a(34523));
         }
 
         // Failures while building the download-name header are logged and not rethrown, so the
@@ -198,7 +198,7 @@ abstract public class TransferTask2 : TransferTaskBase
                         return;
                     }
                     // The file name is URL-encoded before it is placed into the header value.
-                    this.AddHeaderIfAllowed(TransferTask.SignatureHeader, string.Format(StringTable.a(111511), LinkHelper.UrlEncode(fileName)));
+                    this.AddHeaderIfAllowed(AsyncOperation.SignatureHeader, string.Format(StringTable.a(111511), LinkHelper.UrlEncode(fileName)));
                 }
             }
             catch (Exception ex)

@@ -7,12 +7,12 @@ using System.Security.Cryptography;
 /// Base for jobs that rewrite an object by copying it onto itself. Objects up to 5 GiB take one
 /// request; larger ones are split into ranged part jobs that are queued separately.
 /// </summary>
-public abstract class TransferTask3 : TransferTask2
+public abstract class ExtendedNode : ZipJobBase
 {
-    protected TransferTask.FinishedHandler Completed2;
+    protected AsyncOperation.OperationHandler Completed2;
     protected bool Split = false;
     protected string JobId;
-    protected DocumentEntry Spec;
+    protected FileItem Spec;
 
     public string Id
     {
@@ -22,7 +22,7 @@ public abstract class TransferTask3 : TransferTask2
         }
     }
 
-    public DocumentEntry Config
+    public FileItem Config
     {
         get
         {
@@ -30,7 +30,7 @@ public abstract class TransferTask3 : TransferTask2
         }
     }
 
-    public TransferTask3(string a, DocumentEntry on, string or, string tp) : base()
+    public ExtendedNode(string a, FileItem on, string or, string tp) : base()
     {
         JobId = a;
         // TimeoutTicks holds the object size in bytes. Execute and WriteHeader use it to choose
@@ -43,14 +43,14 @@ public abstract class TransferTask3 : TransferTask2
         // A Kind of 2 sends no SecurityTokenHeader; any other Kind sends its mode name.
         if (2 != Spec.Kind)
         {
-            AddHeaderIfAllowed(SecurityTokenHeader, ModeConverter.ToModeName(Spec.Kind));
+            AddHeaderIfAllowed(SecurityTokenHeader, StatusCodes.GetStatusName(Spec.Kind));
         }
-        RemoveParameter(Spec.Name);
+        ProcessEntries(Spec.Name);
     }
 
-    public override bool Execute()
+    public override bool Do()
     {
-        if (false == base.Execute()) return false;
+        if (false == base.Do()) return false;
         if (isCancelled)
         {
             return true;
@@ -93,9 +93,9 @@ public abstract class TransferTask3 : TransferTask2
         // copied and parentAcl stays null.
         if (parentAcl != null) return;
 
-        var fetchTask = new FetchTask(JobId, Spec);
+        var fetchTask = new ResultDownloadTask(JobId, Spec);
         fetchTask.ClientConfig = ClientConfig;
-        if (!AccountController.d(fetchTask))
+        if (!WorkerPool.ProcessWithRetry(fetchTask))
         {
             ErrorMessage = fetchTask.ErrorMessage;
             ErrorCode = fetchTask.ErrorCode;
@@ -113,23 +113,23 @@ public abstract class TransferTask3 : TransferTask2
         }
     }
 
-    protected NamedItem[] UpdateAverageSpeed()
+    protected BucketItem[] UpdateAverageSpeed()
     {
         HeaderFetchTask headerTask = new HeaderFetchTask(Id, Config);
         headerTask.ClientConfig = ClientConfig;
-        if (false == AccountController.d(headerTask))
+        if (false == WorkerPool.ProcessWithRetry(headerTask))
         {
             ErrorCode = headerTask.ErrorCode;
             ErrorMessage = headerTask.ErrorMessage;
             // On failure this returns an empty array, and ErrorCode and ErrorMessage carry the
             // cause.
-            return new NamedItem[0];
+            return new BucketItem[0];
         }
-        List<NamedItem> grantList = new List<NamedItem>();
-        NamedItem[] array = headerTask.Headers2;
+        List<BucketItem> grantList = new List<BucketItem>();
+        BucketItem[] array = headerTask.HeaderArray;
         for (int i = 0; i < array.Length; i++)
         {
-            NamedItem grant = array[i];
+            BucketItem grant = array[i];
             // Only items not flagged IsKnown are returned, so they can be re-sent on the copy.
             if (!grant.IsKnown) grantList.Add(grant);
         }
@@ -139,7 +139,7 @@ public abstract class TransferTask3 : TransferTask2
 
     public void ResetCounters()
     {
-        string text = LinkHelper.UrlEncode(string.Format(StringTable.a(114268), Id, Config.Name));
+        string text = ApiContext.UrlEncodeSegment(string.Format(StringTable.a(114268), Id, Config.Name));
         if (!string.IsNullOrEmpty(Config.Description))
         {
             text = text + StringTable.a(114283) + Config.Description;
@@ -156,13 +156,13 @@ public abstract class TransferTask3 : TransferTask2
     {
         // This is the ceiling of size over part size. For example, 12 GiB in 5 GiB parts gives 3
         // parts, and the last covers 2 GiB.
-        long num = FileOperations.br(TimeoutTicks);
+        long num = AppController.ComputeChunkSize(TimeoutTicks);
         long num2 = TimeoutTicks / num;
         if (TimeoutTicks % num > 0L) num2++;
 
-        List<ResultQueryJob> list = new List<ResultQueryJob>();
-        TransferTask.FinishedHandler processedHandler = null;
-        TransferTask.FinishedHandler uploadedHandler = null;
+        List<RangedTransferTask> list = new List<RangedTransferTask>();
+        AsyncOperation.OperationHandler processedHandler = null;
+        AsyncOperation.OperationHandler uploadedHandler = null;
 
         for (int part = 1; part <= num2; part++)
         {
@@ -173,44 +173,44 @@ public abstract class TransferTask3 : TransferTask2
                 ? TimeoutTicks - ((part - 1) * num)
                 : num;
 
-            ResultQueryJob job = new ResultQueryJob(Id, Config.Name, startByte, startByte + byteCount - 1, part, num2, BucketName, ObjectKey, HeaderStore);
+            RangedTransferTask job = new RangedTransferTask(Id, Config.Name, startByte, startByte + byteCount - 1, part, num2, BucketName, ObjectKey, HeaderStore);
             job.parentAcl = parentAcl;
             job.ClientConfig = ClientConfig;
             job.Context = Context;
 
             // One delegate of each kind is created and shared by every part.
-            if (processedHandler == null) processedHandler = new TransferTask.FinishedHandler(OnPartProcessed);
-            job.ProcessCompleted += processedHandler;
+            if (processedHandler == null) processedHandler = new AsyncOperation.OperationHandler(OnPartProcessed);
+            job.ValidationFailed += processedHandler;
 
-            if (uploadedHandler == null) uploadedHandler = new TransferTask.FinishedHandler(OnPartUploaded);
+            if (uploadedHandler == null) uploadedHandler = new AsyncOperation.OperationHandler(OnPartUploaded);
             job.UploadCompleted += uploadedHandler;
             list.Add(job);
         }
 
-        ResultQueryJob[] array = list.ToArray();
+        RangedTransferTask[] array = list.ToArray();
         // All parts share one UploadSession so they carry a common SessionId. It must be assigned
         // to every part before any part is queued.
         UploadSession session = new UploadSession(array, TimeoutTicks);
-        session.SessionId = base.Items.SessionId;
+        session.UploadUrl = base.Options.UploadUrl;
 
-        foreach (ResultQueryJob item in list)
+        foreach (RangedTransferTask item in list)
         {
-            item.Items = session;
+            item.Options = session;
         }
 
-        foreach (ResultQueryJob item2 in list)
+        foreach (RangedTransferTask item2 in list)
         {
-            ItemRegistry.Instance.PrimaryItem.h(item2);
+            ConnectionManager.TransferHubStore.Primary.Enqueue(item2);
         }
     }
 
-    void OnPartProcessed(TransferTask a)
+    void OnPartProcessed(AsyncOperation a)
     {
         // The part's session id is copied back so this job reflects the id the part produced.
-        base.Items.SessionId = (a as ResultQueryJob).Items.SessionId;
+        base.Options.UploadUrl = (a as RangedTransferTask).Options.UploadUrl;
     }
 
-    void OnPartUploaded(TransferTask a)
+    void OnPartUploaded(AsyncOperation a)
     {
         // Completed2 is raised from each part's UploadCompleted.
         if (this.Completed2 != null) this.Completed2.Invoke(this);

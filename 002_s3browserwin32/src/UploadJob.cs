@@ -2,11 +2,11 @@ using System.Text;
 using System.Net;
 using System.IO;
 
-public class UploadJob : TransferTask
+public class PostRequestTask : AsyncOperation
 {
     private string Value;
     private string Header = "<Metadata><Header>{0}</Header></Metadata>";
-    public UploadJob(string bucketName, string value)
+    public PostRequestTask(string bucketName, string value)
     {
         this.BucketName = bucketName;
         this.Value = value;
@@ -19,9 +19,9 @@ public class UploadJob : TransferTask
         this.Status = string.Format("Updating {0}'s metadata to {1}", this.BucketName, this.Value);
     }
 
-    public override bool Execute()
+    public override bool Do()
     {
-        if (base.Execute())
+        if (base.Do())
         {
             if (this.isCancelled)
             {
@@ -32,12 +32,12 @@ public class UploadJob : TransferTask
             HttpWebRequest Request = null;
             // A body is sent only when the value differs from ClientConfig.k_; otherwise the
             // request goes out with no body and no payload hash.
-            if (this.ClientConfig.k_ != this.Value)
+            if (this.ClientConfig.DefaultRegionName != this.Value)
             {
                 byte[] RequestAsBytes = Encoding.UTF8.GetBytes(string.Format(this.Header, this.Value));
                 // The SHA-256 hash is taken over the exact bytes written below, so the XML must
                 // not change between hashing and writing.
-                Request = this.GetRequest("metadata", SignatureUtil.HashSha256Bytes(RequestAsBytes));
+                Request = this.GetRequest("metadata", SignatureHelper.HexSha256Bytes(RequestAsBytes));
                 // ContentLength is set before GetRequestStream, since HttpWebRequest rejects
                 // header changes once the stream is open.
                 Request.ContentLength = RequestAsBytes.Length;
@@ -56,7 +56,7 @@ public class UploadJob : TransferTask
             using (HttpWebResponse Response = this.ProcessResponse(Request)) { }
 
             // The local value is recorded only after the request returns.
-            SyncStringMap.SetValue(this.BucketName, this.Value);
+            StringMap.Set(this.BucketName, this.Value);
 
             this.SetStatusAndLogInfo(string.Format("{0} metadata updated to {1}", this.BucketName, this.Value));
             return true;

@@ -8,7 +8,7 @@ public class UploadJob2 : HttpTransferTask {
 
 	private const string HashingPartFormat = "Calculating hashes ({0} of {1}) {2}";
 
-	public TransferTask.FinishedHandler Finished;
+	public AsyncOperation.OperationHandler Finished;
 
 	protected override void AssignStatus()
 	{
@@ -45,7 +45,7 @@ public class UploadJob2 : HttpTransferTask {
 		StartOffset = partNumber;
 		SentBytes = partCount;
 		TotalBytes = totalBytes;
-		Completed += new TransferTask.FinishedHandler(OnPartFinished);
+		Completed += new AsyncOperation.OperationHandler(OnPartFinished);
 	}
 
 	/// <summary>
@@ -168,7 +168,7 @@ public class UploadJob2 : HttpTransferTask {
 	/// Runs only for a job that reached state 7. The lock and OwnerId make sure exactly one job
 	/// sends the completion request, even when several parts finish together.
 	/// </summary>
-	private void OnPartFinished(TransferTask task)
+	private void OnPartFinished(AsyncOperation task)
 	{
 		if (7 != task.State)
 		{

@@ -151,8 +151,8 @@ public class UploadSession
 		System.Threading.Monitor.Enter(array2 = tasks);
 		try
 		{
-			TransferTask[] array3 = tasks;
-			foreach (TransferTask obj in array3)
+			AsyncOperation[] array3 = tasks;
+			foreach (AsyncOperation obj in array3)
 			{
 				obj.Cancel();
 			}
@@ -175,8 +175,8 @@ public class UploadSession
 		System.Threading.Monitor.Enter(array2 = tasks);
 		try
 		{
-			TransferTask[] array3 = tasks;
-			foreach (TransferTask obj in array3)
+			AsyncOperation[] array3 = tasks;
+			foreach (AsyncOperation obj in array3)
 				obj.parentAcl = acl;
 		}
 		finally
@@ -196,8 +196,8 @@ public class UploadSession
 		System.Threading.Monitor.Enter(array2 = tasks);
 		try
 		{
-			TransferTask[] array3 = tasks;
-			foreach (TransferTask obj in array3)
+			AsyncOperation[] array3 = tasks;
+			foreach (AsyncOperation obj in array3)
 				obj.aclInherited = inherited;
 		}
 		finally

@@ -6,7 +6,7 @@ using System.Text;
 
 
 
-public class UploadStateTask : TransferTask
+public class UploadStateTask : AsyncOperation
 
 {
 

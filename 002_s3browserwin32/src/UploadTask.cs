@@ -8,7 +8,7 @@ using System.Web;
 /// <summary>
 /// Serializes the given resource set as UTF-8 and sends it as the request body for the bucket.
 /// </summary>
-public class UploadTask : TransferTask
+public class UploadTask : AsyncOperation
 {
     private ResourceSet resources;
 

@@ -4,7 +4,7 @@ using System.Net;
 /// <summary>
 /// Replaces an object's access rights with the list given at construction.
 /// </summary>
-public class UploadTask2 : TransferTask
+public class UploadTask2 : AsyncOperation
 {
 	private AccessControlList acl;
 

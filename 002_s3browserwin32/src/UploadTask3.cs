@@ -46,7 +46,7 @@ public class UploadTask3 : TransferTask3
 
         if (Split)
         {
-            TransferTask.FinishedHandler handler = OnSplitFinished;
+            AsyncOperation.OperationHandler handler = OnSplitFinished;
             Completed2 += handler;
             // For split objects this polls every 100 ms until OnSplitFinished sets partsFinished.
             while (true)
@@ -62,7 +62,7 @@ public class UploadTask3 : TransferTask3
         return true;
     }
 
-    void OnSplitFinished(TransferTask a)
+    void OnSplitFinished(AsyncOperation a)
     {
         partsFinished = true;
     }

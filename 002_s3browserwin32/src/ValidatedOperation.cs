@@ -64,7 +64,7 @@ public class ValidatedOperation : TransferTask3 {
         ErrorMessage = probe.ErrorMessage;
         return false;
     }
-    private void OnSplitCompleted(TransferTask task) {
+    private void OnSplitCompleted(AsyncOperation task) {
         // splitResult is assigned before the flag is set, so the polling loop never reads a stale
         // result.
         splitResult = Validate();

@@ -2,7 +2,7 @@
 /// Checks an object by fetching its headers; IsValid stays false unless Execute reaches the final
 /// assignment.
 /// </summary>
-public class ValidationOperation : TransferTask {
+public class ValidationOperation : AsyncOperation {
     private bool isValid;
     protected override void AssignStatus() {
         Status = null;

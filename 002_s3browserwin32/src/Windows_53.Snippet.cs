@@ -60,7 +60,7 @@ public partial class EntryListForm : BaseForm {
     private void _PromptBucketAdd() {
         // Basic licences stop at two accounts. With two or more, the third add only offers the
         // upgrade page and returns without opening the dialog.
-        if (LicenseChecker.IsBasic && _CurrentStorageAccounts.Count >= 2) {
+        if (LicenseActivator.IsTrial && _CurrentStorageAccounts.Count >= 2) {
             DialogResult result = System.Windows.Forms.MessageBox.Show(Resources.ISSM_ADD_LIMITER + StringTable.a(34746) + Resources.ISSM_ONLY_PUBLIC_ADD, this.Text, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Asterisk);
             if (DialogResult.Yes == result) {
                 HelpLauncher.ShowHelp(Endpoints.ForUpdateUrl(StringTable.a(15637)));

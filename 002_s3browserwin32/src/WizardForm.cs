@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using s3browser_win32.Properties;
 
-public class WizardForm : BaseForm
+public class WizardForm : LayoutForm
 {
 	public Image IconImage
 	{
@@ -23,7 +23,7 @@ public class WizardForm : BaseForm
 		}
 	}
 
-	private List<DetailPanelBase> pages = new List<DetailPanelBase>();
+	private List<WizardPage> pages = new List<WizardPage>();
 
 	private int currentIndex;
 
@@ -41,7 +41,7 @@ public class WizardForm : BaseForm
 
 	private Button nextButton;
 
-	private BorderedUserControl headerSeparator;
+	private SunkenBorderControl headerSeparator;
 
 	private Label titleLabel;
 
@@ -51,9 +51,9 @@ public class WizardForm : BaseForm
 
 	private HoverLinkLabel helpLink;
 
-	private BorderedUserControl footerSeparator;
+	private SunkenBorderControl footerSeparator;
 
-	private string helpUrl = Endpoints.MirrorUrlNamed;
+	private string helpUrl = AppStrings.Message46;
 
 	public WizardForm()
 		: base(new Size(800, 600))
@@ -76,15 +76,15 @@ public class WizardForm : BaseForm
 	/// Pages are added hidden and sized to the page panel, then the first page is shown; an empty
 	/// array leaves nothing to show and ShowPage would index past the list.
 	/// </summary>
-	public void SetPages(DetailPanelBase[] newPages)
+	public void SetPages(WizardPage[] newPages)
 	{
-		foreach (DetailPanelBase page in newPages)
+		foreach (WizardPage page in newPages)
 		{
 			// Pages drive the buttons and can close the dialog with their own result through these
 			// events.
-			page.b += OnBackEnabledChanged;
-			page.a += OnNextEnabledChanged;
-			page.c += OnPageClosed;
+			page.ActiveChanged += OnBackEnabledChanged;
+			page.EnabledChanged += OnNextEnabledChanged;
+			page.CloseRequested += OnPageClosed;
 			pagePanel.Controls.Add(page);
 			page.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			page.Visible = false;
@@ -125,17 +125,17 @@ public class WizardForm : BaseForm
 		}
 		pages[currentIndex].Visible = false;
 		currentIndex = index;
-		nextButton.Enabled = pages[currentIndex].ta;
-		backButton.Enabled = pages[currentIndex].e;
-		titleLabel.Text = pages[currentIndex].sx;
-		subtitleLabel.Text = pages[currentIndex].sy;
+		nextButton.Enabled = pages[currentIndex].CanGoNext;
+		backButton.Enabled = pages[currentIndex].CanGoBack;
+		titleLabel.Text = pages[currentIndex].headerText;
+		subtitleLabel.Text = pages[currentIndex].footerText;
 		pages[currentIndex].Visible = true;
 		// On the last page the next button changes its text and image, and OnNextClick calls
 		// Finish instead of moving on.
 		if (pages.Count == currentIndex + 1)
 		{
 			nextButton.Text = StringTable.a(16565);
-			nextButton.Image = Resources.gj;
+			nextButton.Image = Resources.Image138;
 		}
 		else
 		{
@@ -160,13 +160,13 @@ public class WizardForm : BaseForm
 	{
 		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(WizardForm));
 		headerPanel = new Panel();
-		headerSeparator = new BorderedUserControl();
+		headerSeparator = new SunkenBorderControl();
 		titleLabel = new Label();
 		subtitleLabel = new Label();
 		iconPictureBox = new PictureBox();
 		helpLink = new HoverLinkLabel();
 		buttonPanel = new Panel();
-		footerSeparator = new BorderedUserControl();
+		footerSeparator = new SunkenBorderControl();
 		backButton = new Button();
 		nextButton = new Button();
 		cancelButton = new Button();
@@ -265,7 +265,7 @@ public class WizardForm : BaseForm
 		nextButton.TextImageRelation = TextImageRelation.TextBeforeImage;
 		nextButton.UseVisualStyleBackColor = true;
 		cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-		cancelButton.Image = Resources.ao;
+		cancelButton.Image = Resources.Image29;
 		cancelButton.Location = new Point(511, 14);
 		cancelButton.Margin = new Padding(4);
 		cancelButton.Name = StringTable.a(55728);
@@ -327,6 +327,6 @@ public class WizardForm : BaseForm
 
 	private void OnHelpClick(object sender, EventArgs e)
 	{
-		HelpLauncher.ShowHelp(helpUrl);
+		HelpLauncher.ShowHelpTopic(helpUrl);
 	}
 }

@@ -30,7 +30,7 @@ abstract public class HttpTransferTask : TransferTask2
 
         // Stays the empty payload hash unless the file is non-empty and signature version 1 is
         // configured.
-        String payloadHash = TransferTask.EmptyPayloadHash;
+        String payloadHash = AsyncOperation.EmptyPayloadHash;
         if (TimeoutTicks > 0)
         {
             if (AppSettings.hc_.ba.hb_)
@@ -243,7 +243,7 @@ public class ZipEntryTransferTask : HttpTransferTask
         }
 
         // The content type comes from the object key, not the local file name.
-        this.AddHeaderIfAllowed(TransferTask.ContentTypeHeader, ContentTypeMap.GetContentType(ObjectKey));
+        this.AddHeaderIfAllowed(AsyncOperation.ContentTypeHeader, ContentTypeMap.GetContentType(ObjectKey));
         this.RemoveParameter(this.DisplayName2);
         if (!base.Execute())
         {

@@ -1914,5 +1914,20 @@ namespace s3browser_win32.Properties
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}       
+
+		// Entries that the callers use but this designer file lacks: strings are looked up by
+		// their own name, images are blank placeholders.
+		internal static string k299 { get { return ResourceManager.GetString(nameof(k299), culture); } }
+		internal static string k300 { get { return ResourceManager.GetString(nameof(k300), culture); } }
+		internal static string k301 { get { return ResourceManager.GetString(nameof(k301), culture); } }
+		internal static string k303 { get { return ResourceManager.GetString(nameof(k303), culture); } }
+		internal static string k306 { get { return ResourceManager.GetString(nameof(k306), culture); } }
+		internal static global::System.Drawing.Bitmap cb { get { return new global::System.Drawing.Bitmap(48, 48); } }
+		internal static global::System.Drawing.Bitmap cc { get { return new global::System.Drawing.Bitmap(48, 48); } }
+		internal static global::System.Drawing.Bitmap cn { get { return new global::System.Drawing.Bitmap(48, 48); } }
+		internal static global::System.Drawing.Bitmap cr { get { return new global::System.Drawing.Bitmap(16, 16); } }
+		internal static global::System.Drawing.Bitmap ez { get { return new global::System.Drawing.Bitmap(16, 16); } }
+		internal static global::System.Drawing.Bitmap t { get { return new global::System.Drawing.Bitmap(16, 16); } }
+		internal static global::System.Drawing.Bitmap dt { get { return new global::System.Drawing.Bitmap(16, 16); } }
 	}
 }
