@@ -87,7 +87,7 @@ public class UpdateSubmitter : ZipJobBase
                 return true;
             }
 
-            this.AddHeaderIfAllowed(AsyncOperation.ContentTypeHeader, MimeTypeMap.GetMimeType(ObjectKey));
+            this.AddHeaderIfAllowed(AsyncOperation.ContentTypeHeader, MimeTypeMap.GetContentType(ObjectKey));
             this.ProcessEntries(this.FilePath);
             HttpWebResponse hw = ProcessResponse(GetRequest(StringTable.a(113298)));
 

@@ -70,7 +70,7 @@ public class ZipSaveJob : TransferJob
         }
 
         // The content type comes from the object key, not from the local file name.
-        SetHeader(AsyncOperation.ContentTypeHeader, MimeTypeMap.GetMimeType(ObjectKey));
+        SetHeader(AsyncOperation.ContentTypeHeader, MimeTypeMap.GetContentType(ObjectKey));
         ProcessEntries(FilePath);
 
         // The base step adds the size limit, the hashes and the upload itself.

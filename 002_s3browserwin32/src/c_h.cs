@@ -6,7 +6,7 @@ using System.Security;
 using System.Text;
 using System.Xml;
 
-public class ContentTypeMap
+public class MimeTypeMap
 {
 	private static readonly string DefaultType;
 
@@ -360,7 +360,7 @@ public class ContentTypeMap
 	{
 		try
 		{
-			string extension = FileSystemPaths.GetExtension(fileName);
+			string extension = LongPathFileSystem.GetExtension(fileName);
 			if (!string.IsNullOrEmpty(extension))
 			{
 				// Keys are compared exactly, so the extension is lower-cased and its dot trimmed
@@ -374,7 +374,7 @@ public class ContentTypeMap
 		}
 		catch (Exception ex)
 		{
-			Logger.Instance.Error(StringTable.a(36260) + ex.ToString());
+			Logger.Instance.LogWarning(StringTable.a(36260) + ex.ToString());
 			return DefaultType;
 		}
 	}
@@ -383,7 +383,7 @@ public class ContentTypeMap
 	/// DefaultType is set here, before any lookup can run, so the fallback paths in GetContentType
 	/// always have a value.
 	/// </summary>
-	static ContentTypeMap()
+	static MimeTypeMap()
 	{
 		DefaultType = StringTable.a(46763);
 		SyncRoot = new object();
@@ -395,7 +395,7 @@ public class ContentTypeMap
 /// One saved network endpoint. Port is kept as text exactly as entered and is not checked for being
 /// a number.
 /// </summary>
-public class Endpoint
+public class AuthEntry
 {
 	public string Name;
 
@@ -409,11 +409,11 @@ public class Endpoint
 	/// Builds a new pair from Host and Port on every read, so it always reflects the current field
 	/// values.
 	/// </summary>
-	public NamedItem Address
+	public BucketItem Address
 	{
 		get
 		{
-			return new NamedItem(Host, Port);
+			return new BucketItem(Host, Port);
 		}
 	}
 
@@ -423,7 +423,7 @@ public class Endpoint
 	/// </summary>
 	public bool Enabled = true;
 
-	public Endpoint(string name, string label, string host, string port)
+	public AuthEntry(string name, string label, string host, string port)
 	{
 		Name = name;
 		Label = label;
@@ -454,9 +454,9 @@ public class Endpoint
 	/// its indexer returns null and reading InnerText throws, which stops the whole Deserialize
 	/// call.
 	/// </summary>
-	public static Endpoint FromXml(XmlNode node)
+	public static AuthEntry FromXml(XmlNode node)
 	{
-		Endpoint result = new Endpoint(node[StringTable.a(42302)].InnerText, node[StringTable.a(42315)].InnerText, node[StringTable.a(42307)].InnerText, node[StringTable.a(42328)].InnerText);
+		AuthEntry result = new AuthEntry(node[StringTable.a(42302)].InnerText, node[StringTable.a(42315)].InnerText, node[StringTable.a(42307)].InnerText, node[StringTable.a(42328)].InnerText);
 		// The enabled child is optional so that elements without it still load, staying enabled by
 		// default.
 		XmlElement enabledNode = node[StringTable.a(36476)];
@@ -473,15 +473,15 @@ public class Endpoint
 /// Keeps the endpoint list in memory after the first Load and writes it to an XML file in the
 /// application data folder on Save.
 /// </summary>
-public static class EndpointStore
+public static class ItemStore
 {
-	private static List<Endpoint> endpoints;
+	private static List<AuthEntry> endpoints;
 
 	private static string FilePath
 	{
 		get
 		{
-			return FileSystemPaths.CombinePath(Directories.AppData, StringTable.a(42324));
+			return LongPathFileSystem.ResolveRelativePath(XmlSettingsBase.SettingsFolder, StringTable.a(42324));
 		}
 	}
 
@@ -489,11 +489,11 @@ public static class EndpointStore
 	/// Wraps each endpoint's element in one root element; an empty array gives a root with no
 	/// children, which Deserialize reads back as an empty list.
 	/// </summary>
-	public static string Serialize(Endpoint[] items)
+	public static string Serialize(AuthEntry[] items)
 	{
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.Append(StringTable.a(42336));
-		foreach (Endpoint endpoint in items)
+		foreach (AuthEntry endpoint in items)
 		{
 			stringBuilder.Append(endpoint.ToXml());
 		}
@@ -501,14 +501,14 @@ public static class EndpointStore
 		return stringBuilder.ToString();
 	}
 
-	public static Endpoint[] Deserialize(string xml)
+	public static AuthEntry[] Deserialize(string xml)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
 		// With no resolver, external entities and DTDs named in the file are not fetched while
 		// loading.
 		xmlDocument.XmlResolver = null;
 		xmlDocument.LoadXml(xml);
-		List<Endpoint> list = new List<Endpoint>();
+		List<AuthEntry> list = new List<AuthEntry>();
 		// Every child of the root is treated as an endpoint, including comments or whitespace
 		// nodes if present; these lack the required children and make FromXml throw.
 		if (xmlDocument.DocumentElement.HasChildNodes)
@@ -521,7 +521,7 @@ public static class EndpointStore
 				while (enumerator.MoveNext())
 				{
 					XmlNode node = (XmlNode)enumerator.Current;
-					list.Add(Endpoint.FromXml(node));
+					list.Add(AuthEntry.FromXml(node));
 				}
 			}
 			finally
@@ -541,21 +541,21 @@ public static class EndpointStore
 	/// changes made to the file since. A missing file gives an empty list, but an unreadable or
 	/// malformed file throws, leaves the cache null, and is read again on the next call.
 	/// </summary>
-	public static Endpoint[] Load()
+	public static AuthEntry[] Load()
 	{
 		if (endpoints == null)
 		{
 			if (File.Exists(FilePath))
 			{
-				endpoints = new List<Endpoint>(Deserialize(File.ReadAllText(FilePath)));
+				endpoints = new List<AuthEntry>(Deserialize(File.ReadAllText(FilePath)));
 			}
 			else
 			{
-				endpoints = new List<Endpoint>();
+				endpoints = new List<AuthEntry>();
 			}
 		}
 		// Returns a copy of the list, so callers cannot change the cache by editing the array; the
-		// Endpoint objects themselves are shared.
+		// AuthEntry objects themselves are shared.
 		return endpoints.ToArray();
 	}
 
@@ -563,9 +563,9 @@ public static class EndpointStore
 	/// Replaces the cache before writing, so if the write fails, Load still returns the new items
 	/// although the file keeps the old ones. The file is overwritten in full each time.
 	/// </summary>
-	public static void Save(Endpoint[] items)
+	public static void Save(AuthEntry[] items)
 	{
-		endpoints = new List<Endpoint>(items);
+		endpoints = new List<AuthEntry>(items);
 		File.WriteAllText(FilePath, Serialize(items));
 	}
 }
