@@ -1,5 +1,10 @@
 using System;
+using System.IO;
+using s3browser_win32;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using Xunit;
 
 public class UploadToolTests
@@ -7,12 +12,46 @@ public class UploadToolTests
     private static int RunPut(params string[] args)
     {
         MethodInfo main = Assembly.Load("Put").GetType("Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-        return (int)main.Invoke(null, new object[] { args });
+        Task<int> run = Task.Run(() => (int)main.Invoke(null, new object[] { args }));
+        Assert.True(run.Wait(TimeSpan.FromMinutes(3)), "the upload tool did not end");
+        return run.Result;
+    }
+
+    private static int ClosedPort()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
     }
 
     [Fact]
     public void FewerThanThreeArgumentsPrintUsageAndExit31()
     {
         Assert.Equal(31, RunPut("account", "file"));
+    }
+
+    [Fact]
+    public void UploadsMatchingFilesOfASavedAccountAndListsTheFailures()
+    {
+        StorageProvider account = StorageProvider.Create(StorageType.S3Compatible);
+        account.Name = account.AccountLabel = "upload-test";
+        account.MasterKey = "secret password";
+        account.AccessKey = "AKIDEXAMPLE";
+        account.SecretKey = "secret-key";
+        account.ApiEndpoint = "127.0.0.1:" + ClosedPort();
+        AccountManager.AddAccount(account);
+
+        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "a.txt"), "a");
+        File.WriteAllText(Path.Combine(folder, "b.txt"), "b");
+        File.WriteAllText(Path.Combine(folder, "c.log"), "c");
+
+        // The endpoint refuses every connection: each upload ends in its own error path, is listed, and the tool exits 31.
+        Assert.Equal(31, RunPut("upload-test:secret password", Path.Combine(folder, "*.txt"), "bucket/path"));
+        // A mask that matches no file gives the tool's own message and nothing fails.
+        Assert.Equal(0, RunPut("upload-test:secret password", Path.Combine(folder, "*.none"), "bucket/path"));
     }
 }

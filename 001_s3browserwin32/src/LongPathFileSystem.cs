@@ -29,12 +29,12 @@ public static class LongPathFileSystem {
     public static string ResolveRelativePath( string a_Path1Str, string a_Path2Str ) {
         // Convert the paths into OS native ones.
         var path1Str = NormalizePath(a_Path1Str);
-        // Process all separator chars from both ends of the path.
-        var path1ProcessedStr = path1Str.Trim(Path.DirectorySeparatorChar);
+        // Process all separator chars from the end of the path; a leading one roots it.
+        var path1ProcessedStr = path1Str.TrimEnd(Path.DirectorySeparatorChar);
 
-        // Combine the paths and process all separator chars from both ends of the result.
+        // Combine the paths and process all separator chars from the end of the result.
         var path2Str = NormalizePath(path1ProcessedStr + Path.DirectorySeparatorChar + a_Path2Str);
-        var resultStr = path2Str.Trim(Path.DirectorySeparatorChar);
+        var resultStr = path2Str.TrimEnd(Path.DirectorySeparatorChar);
         // The trim above would strip the leading separators of an extended prefix, so the prefix
         // is put back when the first path carried it and the result no longer does.
         if ( a_Path1Str.StartsWith( s_LongPathPrefix ) &&
