@@ -3,11 +3,18 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// Holder of the window message another starting copy sends to bring the main window forward
 /// (MainForm3.WndProc; 002 calls it WindowMessages.ShowInstance). Absent from both parts, and
-/// nothing in the sources sends it; registered under the product name.
+/// nothing in the sources sends it; registered under the product name. Where user32 has no
+/// RegisterWindowMessage (Mono on Linux), it is the first id of the registered range.
 /// </summary>
 internal static class ha
 {
-    public static readonly int cau = RegisterWindowMessage(AppStrings.ProductName);
+    public static readonly int cau = Register(AppStrings.ProductName);
+
+    private static int Register(string name)
+    {
+        try { return RegisterWindowMessage(name); }
+        catch (System.TypeLoadException) { return 0xC000; }
+    }
 
     [DllImport("user32.dll", CharSet = CharSet.Unicode)]
     private static extern int RegisterWindowMessage(string name);

@@ -61,7 +61,7 @@ public partial class CredentialsDialog3 : LayoutForm
             // keeps the defaults in the content box.
             if (7 == operation.State)
             {
-                this.txt_SourceURLList.Text = ((XmlRequest) operation).Source.c;
+                this.txt_SourceURLList.Text = ((XmlRequest) operation).Source.Path;
             }
             else
             {

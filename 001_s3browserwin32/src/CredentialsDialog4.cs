@@ -82,7 +82,7 @@ public class CredentialsDialog4 : LayoutForm
 		// which sets busy again and clears it when it finishes.
 		if (7 == operation.State)
 		{
-			this.LoadRecord(((AccountCreateRequest)operation).a);
+			this.LoadRecord(((AccountCreateRequest)operation).Key);
 			return;
 		}
 		this.SetBusy(false);

@@ -1,6 +1,6 @@
 public class MainForm : BaseTaskForm {
     private OutputBox outputBox;
-    private ItemRegistry itemRegistry;
+    private ItemRegistry itemRegistry = new ItemRegistry();
     private System.ComponentModel.IContainer components;
     private System.Windows.Forms.PictureBox logoPictureBox;
     private System.Windows.Forms.Label descriptionLabel;

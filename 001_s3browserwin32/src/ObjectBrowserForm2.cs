@@ -434,7 +434,7 @@ public class ObjectBrowserForm2 : LayoutForm
             return;
         }
         XmlRequest request = (XmlRequest)a;
-        tagsGrid.Rows.Add(request.Source.Id, request.Source.Value);
+        tagsGrid.Rows.Add(request.Source.Title, request.Source.Path);
     }
 
     private void CreateTag()
@@ -510,7 +510,7 @@ public class ObjectBrowserForm2 : LayoutForm
         DataGridViewRow found = null;
         foreach (DataGridViewRow item in tagsGrid.Rows)
         {
-            if (item.Cells[0].Value.ToString() == ((DeleteRequest)a).Source.Id)
+            if (item.Cells[0].Value.ToString() == ((DeleteRequest)a).Source.Title)
             {
                 found = item;
                 break;

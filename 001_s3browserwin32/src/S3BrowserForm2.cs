@@ -145,7 +145,7 @@ public class S3BrowserForm2 : LayoutForm
                 browser.Width = entryList.Width;
                 browser.Height = splitContainer.Panel2.Height - browser.Top * 2 - toolStrip.Height;
                 browser.TabIndex = 0;
-                browser.Url = new Uri(StringTable.a(54792), UriKind.Absolute);
+                browser.Url = new Uri(StringTable.a(54792), UriKind.RelativeOrAbsolute);
                 splitContainer.Panel2.Controls.Add(browser);
             }
             return browser;

@@ -60,8 +60,13 @@ public class S3SettingsDialog : LayoutForm
         if (account != null)
         {
             nameTextBox.Text = account.AccountLabel;
-            accessKeyTextBox.Text = account.AccessKey;
-            secretKeyTextBox.Text = account.SecretKey;
+            // An IAM-role account's key getters fetch temporary keys from the metadata service;
+            // it has no keys of its own to edit.
+            if (account.StorageType != StorageType.AmazonS3ViaIAMRole)
+            {
+                accessKeyTextBox.Text = account.AccessKey;
+                secretKeyTextBox.Text = account.SecretKey;
+            }
             endpointTextBox.Text = account.StorageType == StorageType.S3Compatible ? account.ApiEndpoint : null;
             encryptCheckBox.Checked = account.HasCustomMasterKey;
             passwordTextBox.Text = account.HasCustomMasterKey ? account.MasterKey : null;
@@ -84,6 +89,7 @@ public class S3SettingsDialog : LayoutForm
         accessKeyTextBox.Enabled = keys;
         secretKeyTextBox.Enabled = keys;
         endpointTextBox.Enabled = SelectedType == StorageType.S3Compatible;
+        encryptCheckBox.Enabled = keys;
         passwordTextBox.Enabled = keys && encryptCheckBox.Checked;
     }
 

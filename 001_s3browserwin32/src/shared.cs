@@ -392,6 +392,12 @@ public class SettingEntry
             RawValue = node.Attributes[0].InnerText;
             return;
         }
+        // An element that holds only text, as ToXmlString writes a value, gets that text back.
+        if (node.ChildNodes.Count == 1 && node.FirstChild is XmlText)
+        {
+            RawValue = node.InnerText;
+            return;
+        }
         if (node.ChildNodes != null)
         {
             foreach (XmlNode n in node.ChildNodes)
@@ -494,6 +500,14 @@ public sealed class AppSettings : XmlSettingsBase
     public SettingEntry RootPath = new SettingEntry("logFileLocation", (string)null);
     public SettingEntry UseCustomBufferSize = new SettingEntry("UseCustomBufferSize", true);
     public SettingEntry UseCustomThreadCount = new SettingEntry("UseCustomThreadCount", false);
+    // The link generator's options (ApplyExtendedMode).
+    public SettingEntry LinkHttps = new SettingEntry("LinkHttps", true);
+    public SettingEntry LinkExpireIn = new SettingEntry("LinkExpireIn", false);
+    public SettingEntry LinkExpireAt = new SettingEntry("LinkExpireAt", false);
+    public SettingEntry LinkMinutes = new SettingEntry("LinkMinutes", 1);
+    public SettingEntry LinkExpiryDate = new SettingEntry("LinkExpiryDate", (string)null);
+    public SettingEntry LinkHost = new SettingEntry("LinkHost", (string)null);
+    public SettingEntry LinkUseDistribution = new SettingEntry("LinkUseDistribution", false);
 
     public int Mode
     {
@@ -649,9 +663,9 @@ public sealed class AppSettings : XmlSettingsBase
         string result;
         if (string.IsNullOrEmpty(tempPath))
         {
-            // An empty setting falls back to the product folder under the machine-level
-            // ProgramData variable.
-            result = Path.Combine(Environment.GetEnvironmentVariable("ProgramData", EnvironmentVariableTarget.Machine), AppStrings.ProductName);
+            // An empty setting falls back to the product folder under the common application
+            // data folder (ProgramData).
+            result = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), AppStrings.ProductName);
         }
         else if (tempPath.Trim(new char[] { Path.DirectorySeparatorChar }).EndsWith(AppStrings.ProductName))
         {

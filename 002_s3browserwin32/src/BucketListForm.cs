@@ -30,7 +30,7 @@ public partial class BucketListForm : BackgroundTaskForm {
   /// Starts downloading the accounts list
   /// </summary>
   private void StartAccountsDownload() {
-    PairsDownloadTask awResult = new PairsDownloadTask(account);
+    PairListFetchTask awResult = new PairListFetchTask(account);
     ((AsyncOperation)awResult).a += new AsyncOperation.OperationHandler(WorkerDone);
     base.Processor.h(awResult);
   }
@@ -52,7 +52,7 @@ public partial class BucketListForm : BackgroundTaskForm {
       TransferErrorReporter.ShowTransferErrorInLabel(awr, statusLabel);
       return;
     }
-    accounts = (awr as PairsDownloadTask).Pairs;
+    accounts = (awr as PairListFetchTask).Pairs;
     // Clearing first keeps rows from doubling if the download completes more than once.
     listAccounts.Items.Clear();
     UpdateToolsAndMenu();
@@ -92,7 +92,7 @@ public partial class BucketListForm : BackgroundTaskForm {
   }
 
   private void StartAccountDownload() {
-    PingTask2 awResult = new PingTask2(account);
+    HeartbeatTask awResult = new HeartbeatTask(account);
     awResult.a += new AsyncOperation.OperationHandler(WorkerDoneInfo);
     base.Processor.h(awResult);
   }

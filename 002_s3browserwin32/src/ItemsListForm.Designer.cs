@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using s3browser_win32.Properties;
 
-public partial class ItemsListForm
+public partial class MainForm4
 {
     private ContextMenuStrip contextMenu;
     private ToolStripMenuItem exportMenuItem;
@@ -14,8 +14,8 @@ public partial class ItemsListForm
     private Button refreshButton;
     private Button deleteButton;
     private ColumnHeader detailsColumnHeader;
-    private FileListView itemsListView;
-    private BorderedUserControl headerBorder;
+    private BufferedListView itemsListView;
+    private SunkenBorderControl headerBorder;
     private Label titleLabel;
     private Label descriptionLabel;
     private PictureBox headerPictureBox;
@@ -33,14 +33,14 @@ public partial class ItemsListForm
         "rms.HorizontalAlignment)")]
     private void InitializeComponent()
     {
-        ComponentResourceManager resources = new ComponentResourceManager(typeof(ItemsListForm));
+        ComponentResourceManager resources = new ComponentResourceManager(typeof(MainForm4));
         closeButton = new Button();
         refreshButton = new Button();
         deleteButton = new Button();
         detailsColumnHeader = new ColumnHeader();
-        itemsListView = new FileListView();
+        itemsListView = new BufferedListView();
         nameColumnHeader = new ColumnHeader();
-        headerBorder = new BorderedUserControl();
+        headerBorder = new SunkenBorderControl();
         titleLabel = new Label();
         descriptionLabel = new Label();
         headerPictureBox = new PictureBox();
@@ -55,7 +55,7 @@ public partial class ItemsListForm
         SuspendLayout();
 
         closeButton.Anchor = (AnchorStyles) ((AnchorStyles.Bottom | AnchorStyles.Right));
-        closeButton.Image = Resources.gj;
+        closeButton.Image = Resources.Image138;
         closeButton.Location = new Point(580, 459);
         closeButton.Margin = new Padding(4);
         closeButton.Name = "closeButton";
@@ -171,7 +171,7 @@ public partial class ItemsListForm
         statusLabel.TextAlign = ContentAlignment.MiddleLeft;
 
         busyAnimation.Anchor = (AnchorStyles) ((AnchorStyles.Bottom | AnchorStyles.Right));
-        busyAnimation.Image = Resources.ik;
+        busyAnimation.Image = Resources.Image189;
         busyAnimation.Location = new Point(548, 464);
         busyAnimation.Name = "ExplorerAnimation";
         busyAnimation.Size = new Size(25, 25);

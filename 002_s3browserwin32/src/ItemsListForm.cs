@@ -5,9 +5,9 @@ using System.Text;
 using System.Windows.Forms;
 using s3browser_win32.Properties;
 
-public partial class ItemsListForm : BackgroundTaskForm
+public partial class MainForm4 : BaseTaskForm
 {
-    public ItemsListForm(System.Drawing.Size size)
+    public MainForm4(System.Drawing.Size size)
       : base(size)
     {
         InitializeComponent();
@@ -22,9 +22,9 @@ public partial class ItemsListForm : BackgroundTaskForm
     private void RefreshList()
     {
         itemsListView.Items.Clear();
-        var notification = new ChangeNotification();
-        ((AsyncOperation) notification).a += OnChangeNotificationFinished;
-        Processor.h(notification);
+        var notification = new FeedDownloadTask();
+        ((AsyncOperation) notification).Completed += OnChangeNotificationFinished;
+        TaskProcessor.Enqueue(notification);
     }
 
     private void OnChangeNotificationFinished(AsyncOperation task)
@@ -41,18 +41,18 @@ public partial class ItemsListForm : BackgroundTaskForm
             switch (state)
             {
                 case 7:
-                    var notification = task as ChangeNotification;
+                    var notification = task as FeedDownloadTask;
                     {
-                        var values = notification.hd_;
-                        FetchTask fetch = null;
+                        var values = notification.Items;
+                        ResultDownloadTask fetch = null;
 
                         for (var i = 0; i < values.Length; i++)
                         {
                             var value = values[i];
-                            fetch = new FetchTask(value.a, null);
-                            ((AsyncOperation) fetch).a += OnFetchFinished;
+                            fetch = new ResultDownloadTask(value.Name, null);
+                            ((AsyncOperation) fetch).Completed += OnFetchFinished;
 
-                            Processor.h(fetch);
+                            TaskProcessor.Enqueue(fetch);
                         }
 
                         // Only the last fetch started gets this extra handler, added after
@@ -60,13 +60,13 @@ public partial class ItemsListForm : BackgroundTaskForm
                         // If there are no values, fetch stays null and no message is shown.
                         if (fetch != null)
                         {
-                            ((AsyncOperation) fetch).a += OnLastFetchFinished;
+                            ((AsyncOperation) fetch).Completed += OnLastFetchFinished;
                         }
 
                         break;
                     }
                 default:
-                    TransferErrorReporter.ShowTransferErrorInLabel(task, statusLabel);
+                    ErrorReporter.ShowErrorReportWithStatus(task, statusLabel);
                     break;
             }
         }
@@ -82,11 +82,11 @@ public partial class ItemsListForm : BackgroundTaskForm
             switch (state)
             {
                 case 7:
-                    var rules = new RuleSet(((FetchTask) task).Result);
+                    var rules = new ProxyManager(((ResultDownloadTask) task).Result);
                     AddItem(task.BucketName, rules);
                     break;
                 default:
-                    TransferErrorReporter.ShowTransferErrorInLabel(task, statusLabel);
+                    ErrorReporter.ShowErrorReportWithStatus(task, statusLabel);
                     break;
             }
         }
@@ -103,7 +103,7 @@ public partial class ItemsListForm : BackgroundTaskForm
             if (itemsListView.Items.Count < 1)
             {
                 System.Windows.Forms.MessageBox.Show
-                    (StringTable.a(20481), Endpoints.ReportUrl, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+                    (StringTable.a(20481), AppStrings.DetailsText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
             }
         }
     }
@@ -121,17 +121,17 @@ public partial class ItemsListForm : BackgroundTaskForm
         foreach (ListViewItem lvi in itemsListView.SelectedItems)
         {
             // Every row gets its Tag in AddItem, so the cast matches for rows this form adds.
-            RuleSet rules = lvi.Tag as RuleSet;
+            ProxyManager rules = lvi.Tag as ProxyManager;
 
             // Empty groups are removed from the stored rules before they are turned into the
             // uploaded configuration.
-            rules.RemoveEmptyGroups();
+            rules.RemoveEmptyEntries();
 
-            UploadTask2 upload = new UploadTask2(lvi.Text, null, rules.ToConfig());
+            ResultUploadTask upload = new ResultUploadTask(lvi.Text, null, rules.ToSettings());
 
-            ((AsyncOperation) upload).a += OnUploadFinished;
+            ((AsyncOperation) upload).Completed += OnUploadFinished;
 
-            Processor.h(upload);
+            TaskProcessor.Enqueue(upload);
         }
     }
 
@@ -148,10 +148,10 @@ public partial class ItemsListForm : BackgroundTaskForm
                 case 7:
                     // The bucket name is looked up in the first column. The row can be missing,
                     // for example if a refresh cleared the list while the upload ran.
-                    var lvi = BaseForm.h(task.BucketName, itemsListView, 0);
+                    var lvi = LayoutForm.FindListViewItem(task.BucketName, itemsListView, 0);
                     if (lvi == null)
                     {
-                        Logger.Instance.Error(StringTable.a(20550) + task.BucketName);
+                        Logger.Instance.LogWarning(StringTable.a(20550) + task.BucketName);
                         return;
                     }
 
@@ -161,7 +161,7 @@ public partial class ItemsListForm : BackgroundTaskForm
                     lvi.BackColor = System.Drawing.Color.PaleGreen;
                     break;
                 default:
-                    TransferErrorReporter.ShowTransferErrorInLabel(task, statusLabel);
+                    ErrorReporter.ShowErrorReportWithStatus(task, statusLabel);
                     break;
             }
         }
@@ -174,7 +174,7 @@ public partial class ItemsListForm : BackgroundTaskForm
 
     protected override void BindToGuiEvents()
     {
-        itemsListView.SelectedIndexChanged += delegate { deleteButton.Enabled = itemsListView.InfoDismissed; };
+        itemsListView.SelectedIndexChanged += delegate { deleteButton.Enabled = itemsListView.HasSelected; };
         itemsListView.SizeChanged += delegate
         {
             // 20 pixels are held back from the list width before it is split 25/75. For example, a
@@ -186,7 +186,7 @@ public partial class ItemsListForm : BackgroundTaskForm
         refreshButton.Click += delegate { RefreshList(); };
         deleteButton.Click += delegate { DeleteSelected(); };
         closeButton.Click += delegate { Close(); };
-        billingInfoLinkLabel.Click += delegate { HelpLauncher.ShowHelp(Endpoints.CdnUrlNamed); };
+        billingInfoLinkLabel.Click += delegate { HelpLauncher.ShowHelpTopic(AppStrings.Message48); };
     }
 
     protected override void UpdateStatusBar(string text)
@@ -203,9 +203,9 @@ public partial class ItemsListForm : BackgroundTaskForm
         busyAnimation.Visible = animate;
     }
 
-    private void AddItem(string name, RuleSet rules)
+    private void AddItem(string name, ProxyManager rules)
     {
-        string s = rules.Describe();
+        string s = rules.ToText();
         if (string.IsNullOrEmpty(s))
             return;
         var lvi = new ListViewItem(name);

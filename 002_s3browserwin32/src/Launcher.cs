@@ -37,7 +37,7 @@ internal sealed class Launcher
         // The handler is created once and cached in a static field.
         if (logHandler == null)
             logHandler = new Logger.LogEntriesHandler(WriteLogEntries);
-        Logger.Instance.EntriesWritten += logHandler;
+        Logger.Instance.EntriesLogged += logHandler;
 
         string host = null;
         try
@@ -48,7 +48,7 @@ internal sealed class Launcher
         {
             host = StringTable.a(43386);
         }
-        Logger.Instance.InfoWithArgs(StringTable.a(122549), Endpoints.ReportUrl, host);
+        Logger.Instance.LogWithArgs(StringTable.a(122549), AppStrings.DetailsText, host);
 
         string commandLine = StringTable.a(122582);
         for (int i = 0; i < args.Length; i++)
@@ -67,43 +67,43 @@ internal sealed class Launcher
             }
             commandLine = string.Concat(commandLine, StringTable.a(39072), argument);
         }
-        Logger.Instance.Info(commandLine);
+        Logger.Instance.LogInfo(commandLine);
 
-        ProcessingFilter.KeyResolver += new ProcessingFilter.FileKeyResolver(PromptRetry);
+        FileFilter2.Resolving += new FileFilter2.PathResolver(PromptRetry);
 
         string user = null, pass = null;
         ParseAccountArgument(args[0], out user, out pass);
-        foreach (ClientConfig provider in AccountStore.Providers)
+        foreach (StorageProvider provider in AccountManager.Accounts)
         {
-            if (user == provider.AccountName)
+            if (user == provider.AccountLabel)
             {
-                AccountStore.SelectedProvider = provider;
-                AccountStore.SelectedProvider.Password = pass;
+                AccountManager.SelectedAccount = provider;
+                AccountManager.SelectedAccount.MasterKey = pass;
                 break;
             }
         }
 
         // If no provider matched the account name, or its keys cannot be decrypted, the tool exits
         // with 31 before any transfer starts.
-        if (!AccountStore.TryDecryptSelectedKeys())
+        if (!AccountManager.CanDecryptCredentials())
         {
-            Logger.Instance.Warn("Failed to connect to S3 Browser!");
+            Logger.Instance.LogError("Failed to connect to S3 Browser!");
             return 31;
         }
 
-        NameValuePair pair = new NameValuePair(args[1]);
-        DocumentEntry listing = new DocumentEntry(pair.RawValue);
+        Credential pair = new Credential(args[1]);
+        FileItem listing = new FileItem(pair.EncodedPassword);
         //if "mask" is a literal object (not a mask), it is added to file array automatically
-        DocumentEntry[] arrGf;
+        FileItem[] arrGf;
         // Only a name ending in the delimiter or in the checked pattern goes through a listing.
         // Any other name is downloaded directly as one literal object.
-        if (listing.Name.EndsWith(LinkHelper.Delimiter) || listing.Name.EndsWith(StringTable.a(36361)))
+        if (listing.Name.EndsWith(ApiContext.ApiSuffix) || listing.Name.EndsWith(StringTable.a(36361)))
         {
             arrGf = ListMatchingEntries(pair);
         }
         else
         {
-            arrGf = new DocumentEntry[] { listing };
+            arrGf = new FileItem[] { listing };
         }
 
         EntryBag bag = new EntryBag();
@@ -114,22 +114,22 @@ internal sealed class Launcher
             ttt.Collector = bag;
             // Failures are collected through this event during the transfer and are counted
             // afterwards to choose the exit code.
-            FileOperations.TransferFailed += new FileOperations.ProgressHandler(bag.Collect);
+            AppController.TaskStarted += new AppController.TaskHandler(bag.Collect);
             ttt.IsDone = false;
-            ItemRegistry.Instance.TertiaryItem.BusyCleared += new AccountController.ClearBusyHandler(ttt.MarkDone);
+            ConnectionManager.TransferHubStore.Remote.Idle += new WorkerPool.IdleCallback(ttt.MarkDone);
             string dir = args[2].TrimEnd(Path.DirectorySeparatorChar);
-            ConfigurableFilter lex = new ConfigurableFilter();
-            foreach (DocumentEntry file in arrGf)
+            CallbackFileFilter lex = new CallbackFileFilter();
+            foreach (FileItem file in arrGf)
             {
-                string target = FileSystemPaths.CombinePath(dir, file.Name);
+                string target = LongPathFileSystem.ResolveRelativePath(dir, file.Name);
                 // A key that contains ".." segments could combine into a path outside the target
                 // folder. Such objects are skipped with a warning rather than written.
                 if (!IsInsideDirectory(args[2], target))
                 {
-                    Logger.Instance.Warn(string.Format("Skipping object outside the target folder: {0}", file.Name));
+                    Logger.Instance.LogError(string.Format("Skipping object outside the target folder: {0}", file.Name));
                     continue;
                 }
-                FileOperations.DownloadFile(pair.Name, file, target, lex, AccountStore.SelectedProvider);
+                AppController.QueueTransfer(pair.UserName, file, target, lex, AccountManager.SelectedAccount);
             }
             // The downloads run asynchronously. Main polls every 500 ms until BusyCleared calls
             // MarkDone, and only then shuts the item down and reads the collected failures.
@@ -137,7 +137,7 @@ internal sealed class Launcher
             {
                 System.Threading.Thread.Sleep(500);
             } while (!ttt.IsDone);
-            ItemRegistry.Instance.TertiaryItem.Shutdown();
+            ConnectionManager.TransferHubStore.Remote.StopAll();
         }
         else
         {
@@ -232,28 +232,28 @@ internal sealed class Launcher
     /// <returns>   Array of matching entries. </returns>
     ///-------------------------------------------------------------------------------------------------
 
-    private static DocumentEntry[] ListMatchingEntries(NameValuePair a)
+    private static FileItem[] ListMatchingEntries(Credential a)
     {
-        List<DocumentEntry> vre = new List<DocumentEntry>();
+        List<FileItem> vre = new List<FileItem>();
         // A wildcard mask lists from the literal prefix before the first '*' or '?'. The full mask
         // is then matched against each listed name.
-        bool pointToFile = a.Value.Contains(StringTable.a(36361));
-        bool match = pointToFile || a.Value.Contains(StringTable.a(35550));
+        bool pointToFile = a.Password.Contains(StringTable.a(36361));
+        bool match = pointToFile || a.Password.Contains(StringTable.a(35550));
 
-        string obj = a.Value;
+        string obj = a.Password;
         if (match)
         {
             // string will contain a host string without a * or ?
-            int index = a.Value.IndexOfAny(new char[] { '*', '?' });
+            int index = a.Password.IndexOfAny(new char[] { '*', '?' });
             // The match flag is true only if one of the tested strings was found. If neither '*'
             // nor '?' is present, IndexOfAny returns -1 and Substring throws.
-            obj = a.Value.Substring(0, index);
+            obj = a.Password.Substring(0, index);
         }
 
-        DownloadTask hostAsKnownObj = new DownloadTask(a.Name, obj, null, 0, 0, null);
+        XmlPageCrawler hostAsKnownObj = new XmlPageCrawler(a.UserName, obj, null, 0, 0, null);
         // If the listing fails, its HTTP status is printed and an empty array is returned. Main
         // then reports that no files match.
-        if (!AccountController.RunListing(hostAsKnownObj))
+        if (!WorkerPool.ProcessWithRetry(hostAsKnownObj))
         {
             System.Console.ForegroundColor = ConsoleColor.Yellow;
             System.Console.WriteLine("HTTP status code: {0} ({1})", hostAsKnownObj.ErrorCode, hostAsKnownObj.ErrorMessage);
@@ -261,9 +261,9 @@ internal sealed class Launcher
             return vre.ToArray();
         }
 
-        foreach (Candidate candidate in hostAsKnownObj.Results)
+        foreach (ItemRecord candidate in hostAsKnownObj.Pages)
         {
-            foreach (DocumentEntry kno in candidate.Entries)
+            foreach (FileItem kno in candidate.Children)
             {
                 // Entries with HasSuffix set are excluded before any mask test is applied.
                 if (kno.HasSuffix)
@@ -274,7 +274,7 @@ internal sealed class Launcher
                 if (match)
                 {
                     // The trailing delimiter is trimmed from the mask before matching.
-                    if (new WildcardRegex(a.Value.TrimEnd(LinkHelper.Delimiter[0])).IsMatch(kno.Name))
+                    if (new WildcardRegex(a.Password.TrimEnd(ApiContext.ApiSuffix[0])).IsMatch(kno.Name))
                     {
                         vre.Add(kno);
                     }

@@ -10,7 +10,7 @@ using s3browser_win32.Properties;
 /// Dialog that turns a set of storage entries into one link per file, regenerating the list
 /// whenever an option changes. Folders are expanded through listing tasks before links are built.
 /// </summary>
-public class MainForm3 : BackgroundTaskForm
+public class ApplyExtendedMode : BaseTaskForm
 {
     /// <summary>
     /// Task state value that marks a finished, successful transfer; every completion handler
@@ -21,7 +21,7 @@ public class MainForm3 : BackgroundTaskForm
     private string bucketName;
     private string region;
     private string distributionHost;
-    private List<DocumentEntry> files;
+    private List<FileItem> files;
     private bool hasSeveralDistributions;
     private int linkCount;
     private IContainer components;
@@ -45,12 +45,32 @@ public class MainForm3 : BackgroundTaskForm
     private StatusStrip statusStrip;
     private ToolStripStatusLabel statusLabel;
     private CheckBox distributionCheckBox;
-    private BorderedUserControl separator;
+    private SunkenBorderControl separator;
     private TextBox linksTextBox;
     private Button convertButton;
     private ProgressBar progressBar;
 
-    private void AddEntries(DocumentEntry[] entries)
+    /// <summary>
+    /// entries are the chosen files and folders; null (or none) makes links for the whole bucket.
+    /// They are added once the window is shown, so listing callbacks can post to its handle.
+    /// </summary>
+    public ApplyExtendedMode(string bucket, FileItem[] entries) : base(new Size(715, 698))
+    {
+        InitializeComponent();
+        RestoreSizeAndPosition();
+        bucketName = bucket;
+        // The bucket's cached region, else the account's default, as the tasks pick it.
+        region = StringMap.Get(bucket) ?? AccountManager.SelectedAccount.DefaultRegionName;
+        files = new List<FileItem>();
+        InitGuiControls();
+        BindToGuiEvents();
+        EventRelay relay = new EventRelay();
+        relay.owner = this;
+        relay.files = entries;
+        Shown += new EventHandler(relay.HandleEvent);
+    }
+
+    private void AddEntries(FileItem[] entries)
     {
         // With no entries given, the whole bucket is listed from its root (null prefix) instead of
         // showing an empty dialog.
@@ -59,7 +79,7 @@ public class MainForm3 : BackgroundTaskForm
             ListFolder(null);
             return;
         }
-        foreach (DocumentEntry entry in entries)
+        foreach (FileItem entry in entries)
         {
             // Entries with a suffix are treated as folders and listed asynchronously; their files
             // arrive later in OnFolderListed.
@@ -79,9 +99,9 @@ public class MainForm3 : BackgroundTaskForm
 
     private void ListFolder(string prefix)
     {
-        DownloadTask task = new DownloadTask(bucketName, prefix, null, 0, 0, null);
-        ((AsyncOperation)task).a += new AsyncOperation.OperationHandler(OnFolderListed);
-        Processor.h(task);
+        XmlPageCrawler task = new XmlPageCrawler(bucketName, prefix, null, 0, 0, null);
+        ((AsyncOperation)task).Completed += new AsyncOperation.OperationHandler(OnFolderListed);
+        TaskProcessor.Enqueue(task);
     }
 
     private void OnFolderListed(AsyncOperation task)
@@ -95,21 +115,21 @@ public class MainForm3 : BackgroundTaskForm
         }
         if (task.State != SucceededState)
         {
-            TransferErrorReporter.ShowTransferErrorInLabel(task, statusLabel);
+            ErrorReporter.ShowErrorReportWithStatus(task, statusLabel);
             return;
         }
-        DownloadTask listing = task as DownloadTask;
-        if (listing.a == null || listing.a.Length == 0)
+        XmlPageCrawler listing = task as XmlPageCrawler;
+        if (listing.Pages == null || listing.Pages.Length == 0)
         {
             return;
         }
-        foreach (Candidate candidate in listing.a)
+        foreach (ItemRecord candidate in listing.Pages)
         {
-            if (candidate.g == null || candidate.g.Length == 0)
+            if (candidate.Children == null || candidate.Children.Length == 0)
             {
                 continue;
             }
-            foreach (DocumentEntry entry in candidate.g)
+            foreach (FileItem entry in candidate.Children)
             {
                 // Nested folder entries are skipped, so only files directly returned by the
                 // listing become links.
@@ -128,14 +148,14 @@ public class MainForm3 : BackgroundTaskForm
     {
         // Providers without distribution support skip the request and go straight to rebuilding
         // links.
-        if (!AccountStore.SelectedProvider.CloudFrontSupported)
+        if (!AccountManager.SelectedAccount.CloudFrontSupported)
         {
             UpdateHost();
             return;
         }
-        CompositeRequest request = new CompositeRequest();
-        ((AsyncOperation)request).a += new AsyncOperation.OperationHandler(OnDistributionsLoaded);
-        Processor.h(request);
+        SearchTask request = new SearchTask();
+        ((AsyncOperation)request).Completed += new AsyncOperation.OperationHandler(OnDistributionsLoaded);
+        TaskProcessor.Enqueue(request);
     }
 
     private void OnDistributionsLoaded(AsyncOperation task)
@@ -147,14 +167,14 @@ public class MainForm3 : BackgroundTaskForm
         }
         if (task.State == SucceededState)
         {
-            List<Resource> matches = new List<Resource>();
-            Resource[] results = ((CompositeRequest)task).Results;
+            List<CacheItem2> matches = new List<CacheItem2>();
+            CacheItem2[] results = ((SearchTask)task).Results;
             for (int i = 0; i < results.Length; i++)
             {
-                Resource resource = results[i];
+                CacheItem2 resource = results[i];
                 // A distribution matches when its content text equals the bucket name; the first
                 // match supplies the host.
-                if (resource.Content is LocalizedString && bucketName == ((LocalizedString)resource.Content).Text)
+                if (resource.Content is TextSetting && bucketName == ((TextSetting)resource.Content).Text)
                 {
                     matches.Add(resource);
                 }
@@ -170,7 +190,7 @@ public class MainForm3 : BackgroundTaskForm
         }
         else if (StringTable.a(56467) != task.ErrorCode)
         {
-            TransferErrorReporter.ShowTransferErrorInLabel(task, statusLabel);
+            ErrorReporter.ShowErrorReportWithStatus(task, statusLabel);
         }
         // Runs on success and failure alike so the link list is still rebuilt with whatever host
         // is known.
@@ -184,18 +204,18 @@ public class MainForm3 : BackgroundTaskForm
         // the upgrade prompt.
         if (LicenseActivator.IsTrial && linkCount > 10)
         {
-            DialogResult result = MessageBox.Show(string.Concat(StringTable.a(21880), Resources.fv), Endpoints.ReportUrl, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
+            DialogResult result = MessageBox.Show(string.Concat(StringTable.a(21880), Resources.Text44), AppStrings.DetailsText, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
             if (DialogResult.Yes == result)
             {
-                HelpLauncher.ShowHelp(Endpoints.ForUpdateUrl(StringTable.a(21695)));
+                HelpLauncher.ShowHelpTopic(AppStrings.BuildLink(StringTable.a(21695)));
             }
             linkCount = 10;
         }
         for (int i = 0; i < linkCount; i++)
         {
             LineItem item = new LineItem(linksTextBox.Lines[i]);
-            ((AsyncOperation)item).a += new AsyncOperation.OperationHandler(OnLinkConverted);
-            Processor.h(item);
+            ((AsyncOperation)item).Completed += new AsyncOperation.OperationHandler(OnLinkConverted);
+            TaskProcessor.Enqueue(item);
         }
         // The box is cleared before results arrive; each completion appends one line, so the line
         // count doubles as progress.
@@ -256,16 +276,16 @@ public class MainForm3 : BackgroundTaskForm
         // designer's Indeterminate state, so CheckedChanged handlers run and dependent controls
         // follow it.
         httpsCheckBox.CheckState = CheckState.Checked;
-        httpsCheckBox.Checked = AppSettings.hc_.ak.BoolValue;
+        httpsCheckBox.Checked = AppSettings.Instance.LinkHttps.BoolValue;
         expireAtCheckBox.CheckState = CheckState.Checked;
-        expireAtCheckBox.Checked = AppSettings.hc_.am.BoolValue;
+        expireAtCheckBox.Checked = AppSettings.Instance.LinkExpireAt.BoolValue;
         expireInCheckBox.CheckState = CheckState.Checked;
-        expireInCheckBox.Checked = AppSettings.hc_.al.BoolValue;
-        minutesUpDown.Value = (decimal)AppSettings.hc_.an.IntValue;
+        expireInCheckBox.Checked = AppSettings.Instance.LinkExpireIn.BoolValue;
+        minutesUpDown.Value = (decimal)AppSettings.Instance.LinkMinutes.IntValue;
         DateTime now;
         expireAtPicker.Value = now = DateTime.Now;
         DateTime expires = now;
-        string savedDate = AppSettings.hc_.ao.a;
+        string savedDate = AppSettings.Instance.LinkExpiryDate.Value;
         // An unparsable saved date falls back to the current time.
         if (DateTime.TryParse(savedDate, out expires))
         {
@@ -277,24 +297,24 @@ public class MainForm3 : BackgroundTaskForm
         }
         // Until a distribution is found, the distribution host defaults to the bucket name.
         distributionHost = bucketName;
-        hostTextBox.Text = AppSettings.hc_.ap.a;
-        distributionCheckBox.Checked = AppSettings.hc_.aq.BoolValue;
+        hostTextBox.Text = AppSettings.Instance.LinkHost.Value;
+        distributionCheckBox.Checked = AppSettings.Instance.LinkUseDistribution.BoolValue;
     }
 
     private void SaveSettings()
     {
-        AppSettings.hc_.ak.BoolValue = httpsCheckBox.Checked;
-        AppSettings.hc_.am.BoolValue = expireAtCheckBox.Checked;
-        AppSettings.hc_.al.BoolValue = expireInCheckBox.Checked;
-        AppSettings.hc_.an.IntValue = (int)minutesUpDown.Value;
-        AppSettings.hc_.ao.a = expireAtPicker.Value.ToString();
+        AppSettings.Instance.LinkHttps.BoolValue = httpsCheckBox.Checked;
+        AppSettings.Instance.LinkExpireAt.BoolValue = expireAtCheckBox.Checked;
+        AppSettings.Instance.LinkExpireIn.BoolValue = expireInCheckBox.Checked;
+        AppSettings.Instance.LinkMinutes.IntValue = (int)minutesUpDown.Value;
+        AppSettings.Instance.LinkExpiryDate.Value = expireAtPicker.Value.ToString();
         // A host filled in from a distribution is not saved as the custom host, so the custom
         // entry is preserved.
         if (!distributionCheckBox.Checked)
         {
-            AppSettings.hc_.ap.a = hostTextBox.Text;
+            AppSettings.Instance.LinkHost.Value = hostTextBox.Text;
         }
-        AppSettings.hc_.aq.BoolValue = distributionCheckBox.Checked;
+        AppSettings.Instance.LinkUseDistribution.BoolValue = distributionCheckBox.Checked;
     }
 
     private void GenerateLinks()
@@ -311,27 +331,27 @@ public class MainForm3 : BackgroundTaskForm
             expires = expireAtPicker.Value;
         }
         string scheme = httpsCheckBox.Checked ? Uri.UriSchemeHttps : Uri.UriSchemeHttp;
-        ClientConfig provider = AccountStore.SelectedProvider;
+        StorageProvider provider = AccountManager.SelectedAccount;
         List<string> links = new List<string>();
-        foreach (DocumentEntry entry in files)
+        foreach (FileItem entry in files)
         {
             StringBuilder link = new StringBuilder();
             // An empty host uses the default share URL; otherwise the link is built from scheme,
             // host and encoded name.
             if (string.IsNullOrEmpty(hostTextBox.Text))
             {
-                link.Append(LinkHelper.BuildShareUrl(bucketName, entry));
+                link.Append(ApiContext.BuildUrl(bucketName, entry));
             }
             else
             {
-                link.AppendFormat(StringTable.a(21687), scheme, hostTextBox.Text, LinkHelper.UrlEncode(entry.Name));
+                link.AppendFormat(StringTable.a(21687), scheme, hostTextBox.Text, ApiContext.UrlEncodeSegment(entry.Name));
             }
             if (DateTime.MinValue != expires)
             {
-                int signatureVersion = provider.i(region);
+                int signatureVersion = provider.GetSignatureVersion(region);
                 if (signatureVersion == 0)
                 {
-                    link.Append(RequestSigner2.CreateSignature(bucketName, LinkHelper.UrlEncode(entry.Name), expires));
+                    link.Append(RequestSigner2.CreateSignature(bucketName, ApiContext.UrlEncodeSegment(entry.Name), expires));
                 }
                 else if (signatureVersion == 1)
                 {
@@ -340,7 +360,7 @@ public class MainForm3 : BackgroundTaskForm
                     // and stops the loop, so this and later files get no link.
                     if (lifetime.TotalSeconds > 604800d)
                     {
-                        MessageBox.Show(string.Format(StringTable.a(21697), 7, 10080), Endpoints.ReportUrl, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBox.Show(string.Format(StringTable.a(21697), 7, 10080), AppStrings.DetailsText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         break;
                     }
                     // The signature is built from the host already placed in the link, so host and
@@ -349,7 +369,7 @@ public class MainForm3 : BackgroundTaskForm
                 }
                 else
                 {
-                    Logger.Instance.Error(StringTable.a(21750));
+                    Logger.Instance.LogWarning(StringTable.a(21750));
                 }
             }
             links.Add(link.ToString());
@@ -367,10 +387,10 @@ public class MainForm3 : BackgroundTaskForm
         {
             return false;
         }
-        DialogResult result = MessageBox.Show(Resources.gc + StringTable.a(34746) + Resources.fv, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
+        DialogResult result = MessageBox.Show(Resources.Text51 + StringTable.a(34746) + Resources.Text44, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
         if (DialogResult.Yes == result)
         {
-            HelpLauncher.ShowHelp(Endpoints.ForUpdateUrl(StringTable.a(21566)));
+            HelpLauncher.ShowHelpTopic(AppStrings.BuildLink(StringTable.a(21566)));
         }
         return true;
     }
@@ -457,7 +477,7 @@ public class MainForm3 : BackgroundTaskForm
         statusStrip = new StatusStrip();
         statusLabel = new ToolStripStatusLabel();
         distributionCheckBox = new CheckBox();
-        separator = new BorderedUserControl();
+        separator = new SunkenBorderControl();
         linksTextBox = new TextBox();
         convertButton = new Button();
         progressBar = new ProgressBar();
@@ -490,7 +510,7 @@ public class MainForm3 : BackgroundTaskForm
         titleLabel.TabIndex = 14;
         titleLabel.Text = StringTable.a(23084);
         closeButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        closeButton.Image = (Image)Resources.gj;
+        closeButton.Image = (Image)Resources.Image138;
         closeButton.Location = new Point(602, 636);
         closeButton.Margin = new Padding(4);
         closeButton.Name = StringTable.a(55739);
@@ -581,7 +601,7 @@ public class MainForm3 : BackgroundTaskForm
         hostLabel.Text = StringTable.a(23108);
         copyButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
         copyButton.Enabled = false;
-        copyButton.Image = (Image)Resources.bz;
+        copyButton.Image = (Image)Resources.Image64;
         copyButton.Location = new Point(423, 636);
         copyButton.Margin = new Padding(4);
         copyButton.Name = StringTable.a(23146);
@@ -591,7 +611,7 @@ public class MainForm3 : BackgroundTaskForm
         copyButton.TextImageRelation = TextImageRelation.ImageBeforeText;
         copyButton.UseVisualStyleBackColor = true;
         busyPictureBox.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        busyPictureBox.Image = (Image)Resources.ik;
+        busyPictureBox.Image = (Image)Resources.Image189;
         busyPictureBox.Location = new Point(388, 641);
         busyPictureBox.Name = StringTable.a(22963);
         busyPictureBox.Size = new Size(25, 25);
@@ -767,7 +787,7 @@ public class MainForm3 : BackgroundTaskForm
         // matched the bucket.
         if (distributionCheckBox.Checked && hasSeveralDistributions)
         {
-            MessageBox.Show(StringTable.a(22821), Endpoints.ReportUrl, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            MessageBox.Show(StringTable.a(22821), AppStrings.DetailsText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
         UpdateHost();
     }
@@ -805,8 +825,8 @@ public class MainForm3 : BackgroundTaskForm
     /// </summary>
     private sealed class EventRelay
     {
-        public MainForm3 owner;
-        public DocumentEntry[] files;
+        public ApplyExtendedMode owner;
+        public FileItem[] files;
 
         public void HandleEvent(object sender, EventArgs e)
         {

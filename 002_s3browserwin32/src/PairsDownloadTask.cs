@@ -4,27 +4,27 @@ using System.Net;
 /// <summary>
 /// Downloads the bucket's name/value pair list; Pairs stays empty if nothing is fetched.
 /// </summary>
-public class PairsDownloadTask : AsyncOperation
+public class PairListFetchTask : AsyncOperation
 {
-	private KeyValueList pairs = new KeyValueList();
+	private PairList pairs = new PairList();
 
-	public KeyValueList Pairs => pairs;
+	public PairList Pairs => pairs;
 
 	protected override void AssignStatus()
 	{
 		Status = string.Format(StringTable.a(99233), BucketName);
 	}
 
-	public PairsDownloadTask(string bucketName)
+	public PairListFetchTask(string bucketName)
 	{
 		BucketName = bucketName;
 		AssignStatus();
 		this.AddEmptyParameter(StringTable.a(25146));
 	}
 
-	public override bool Execute()
+	public override bool Do()
 	{
-		if (!base.Execute())
+		if (!base.Do())
 		{
 			return false;
 		}
@@ -32,7 +32,7 @@ public class PairsDownloadTask : AsyncOperation
 		{
 			return true;
 		}
-		// When base.Execute leaves this error code, the request is skipped and a count of zero is
+		// When base.Do leaves this error code, the request is skipped and a count of zero is
 		// reported.
 		if (StringTable.a(99277) != ErrorCode)
 		{
@@ -41,7 +41,7 @@ public class PairsDownloadTask : AsyncOperation
 			{
 				using (Stream stream = httpWebResponse.GetResponseStream())
 				{
-					pairs = KeyValueList.Load(stream);
+					pairs = PairList.Load(stream);
 				}
 				httpWebResponse.Close();
 			}

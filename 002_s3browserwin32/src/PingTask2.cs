@@ -6,7 +6,7 @@ using System.Net;
 /// Runs one request against a bucket and keeps no response body; success means the request went
 /// through without throwing.
 /// </summary>
-public class PingTask2 : AsyncOperation
+public class HeartbeatTask : AsyncOperation
 
 {
 
@@ -20,7 +20,7 @@ public class PingTask2 : AsyncOperation
 
 
 
-	public PingTask2(string bucketName)
+	public HeartbeatTask(string bucketName)
 
 	{
 
@@ -34,11 +34,11 @@ public class PingTask2 : AsyncOperation
 
 
 
-	public override bool Execute()
+	public override bool Do()
 
 	{
 
-		bool flag = base.Execute();
+		bool flag = base.Do();
 
 		bool result;
 

@@ -1011,6 +1011,9 @@ public abstract class AsyncOperation
 
         var _fetch = new ResultDownloadTask(BucketName, null);
         _fetch.ClientConfig = ClientConfig;
+        // The fetch builds its request through this same method: it must not fetch a parent ACL
+        // of its own, or every request recurses until the stack overflows.
+        _fetch.skipAclInherit = true;
 
         if (false == WorkerPool.ProcessWithRetry(_fetch))
         {

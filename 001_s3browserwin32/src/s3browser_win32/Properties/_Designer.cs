@@ -1929,5 +1929,10 @@ namespace s3browser_win32.Properties
 		internal static global::System.Drawing.Bitmap ez { get { return new global::System.Drawing.Bitmap(16, 16); } }
 		internal static global::System.Drawing.Bitmap t { get { return new global::System.Drawing.Bitmap(16, 16); } }
 		internal static global::System.Drawing.Bitmap dt { get { return new global::System.Drawing.Bitmap(16, 16); } }
+		internal static global::System.Drawing.Bitmap ip { get { return new global::System.Drawing.Bitmap(48, 48); } }
+		internal static global::System.Drawing.Bitmap hs { get { return new global::System.Drawing.Bitmap(16, 16); } }
+		internal static global::System.Drawing.Bitmap @is { get { return new global::System.Drawing.Bitmap(16, 16); } }
+		internal static global::System.Drawing.Bitmap hg { get { return new global::System.Drawing.Bitmap(16, 16); } }
+		internal static global::System.Drawing.Bitmap hf { get { return new global::System.Drawing.Bitmap(48, 48); } }
 	}
 }

@@ -1,0 +1,42 @@
+using System;
+using System.Net;
+
+/// <summary>
+/// Renames a user and sets its path (CredentialsDialog4 in edit mode).
+/// Missing in both parts; written from its callers and the sibling requests (RecordLoader,
+/// TagListLoader). The ids of its own strings (action, parameters, status texts) appear in no
+/// copy; they are ids that no other code uses.
+/// </summary>
+public class QueryRequest : SignedApiRequest
+{
+	private readonly string name;
+	private readonly string newName;
+	private readonly string newPath;
+	protected override void AssignStatus()
+	{
+		Status = string.Format(StringTable.Get(109204), name);
+	}
+	public QueryRequest(string name, string newName, string newPath) : base(StringTable.Get(109208))
+	{
+		this.name = name;
+		this.newName = newName;
+		this.newPath = newPath;
+		AssignStatus();
+	}
+	public override bool Do()
+	{
+		if (!base.Do())
+			return false;
+		if (isCancelled)
+			return true;
+		LogStatus();
+		string q = StringTable.Get(109420) + name + StringTable.Get(109212) + newName + StringTable.Get(109216) + newPath;
+		// The reply carries nothing the callers read; the response is only closed.
+		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
+		{
+			resp.Close();
+		}
+		SetStatusAndLogInfo(String.Format(StringTable.Get(109220), name));
+		return true;
+	}
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Net;
+
+/// <summary>
+/// Sets a new password on the existing login profile of a user (EntryEditDialog).
+/// Missing in both parts; written from its callers and the sibling requests (RecordLoader,
+/// TagListLoader). The ids of its own strings (action, parameters, status texts) appear in no
+/// copy; they are ids that no other code uses.
+/// </summary>
+public class UpdateRequest : SignedApiRequest
+{
+	private readonly string name;
+	private readonly string password;
+	protected override void AssignStatus()
+	{
+		Status = string.Format(StringTable.Get(109224), name);
+	}
+	public UpdateRequest(string name, string password) : base(StringTable.Get(109228))
+	{
+		this.name = name;
+		this.password = password;
+		AssignStatus();
+	}
+	public override bool Do()
+	{
+		if (!base.Do())
+			return false;
+		if (isCancelled)
+			return true;
+		LogStatus();
+		string q = StringTable.Get(109420) + name + StringTable.Get(109232) + password;
+		// The reply carries nothing the callers read; the response is only closed.
+		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
+		{
+			resp.Close();
+		}
+		SetStatusAndLogInfo(String.Format(StringTable.Get(109236), name));
+		return true;
+	}
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using s3browser_win32;
+using Xunit;
+
+public class AccountTests
+{
+    private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+    private static object Field(object o, string name) => o.GetType().GetField(name, Private).GetValue(o);
+
+    private static void Click(EntryListForm form, string handler) =>
+        typeof(EntryListForm).GetMethod(handler, Private).Invoke(form, new object[] { null, EventArgs.Empty });
+
+    /// <summary>Calls the handler; a timer fills in the add-or-edit dialog it opens and saves it, and closes any other modal window.</summary>
+    private static void ClickWithDialog(EntryListForm form, string handler, Action<S3SettingsDialog> fill)
+    {
+        using (Timer timer = new Timer { Interval = 100 })
+        {
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                {
+                    timer.Stop();
+                    if (open is S3SettingsDialog dialog)
+                    {
+                        fill(dialog);
+                        typeof(S3SettingsDialog).GetMethod("Save", Private).Invoke(dialog, null);
+                    }
+                    if (open.Visible) open.Close();
+                }
+            };
+            timer.Start();
+            Click(form, handler);
+        }
+    }
+
+    private static void Fill(S3SettingsDialog dialog, StorageType type, string label, string endpoint = null)
+    {
+        ((ComboBox)Field(dialog, "typeComboBox")).SelectedItem = type;
+        ((TextBox)Field(dialog, "nameTextBox")).Text = label;
+        ((TextBox)Field(dialog, "accessKeyTextBox")).Text = "AKID" + label;
+        ((TextBox)Field(dialog, "secretKeyTextBox")).Text = "secret" + label;
+        ((TextBox)Field(dialog, "endpointTextBox")).Text = endpoint;
+    }
+
+    private static EntryListForm ShowManager(int selected)
+    {
+        EntryListForm form = new EntryListForm();
+        form.Show();
+        if (selected >= 0) ((ListView)Field(form, "listViewAccounts")).Items[selected].Selected = true;
+        return form;
+    }
+
+    [Fact]
+    public void TheAccountManagerAddsEditsAndDeletesAccounts()
+    {
+        AccountManager.SaveAccounts(new StorageProvider[0]);
+        EntryListForm form = ShowManager(-1);
+        ClickWithDialog(form, "ButtonAdd_Click", d => Fill(d, StorageType.S3Compatible, "compatible", "127.0.0.1:9000"));
+        ClickWithDialog(form, "ButtonAdd_Click", d => Fill(d, StorageType.AmazonS3, "amazon"));
+        Click(form, "ButtonOk_Click");
+        Assert.Equal(new[] { "compatible", "amazon" }, AccountManager.Accounts.Select(a => a.AccountLabel));
+
+        form = ShowManager(0);
+        ClickWithDialog(form, "ButtonEdit_Click", d => ((TextBox)Field(d, "nameTextBox")).Text = "compatible 2");
+        ((ListView)Field(form, "listViewAccounts")).Items[1].Selected = true;
+        ((ListView)Field(form, "listViewAccounts")).Items[0].Selected = false;
+        Click(form, "ButtonDelete_Click");
+        Click(form, "ButtonOk_Click");
+
+        StorageProvider account = Assert.Single(AccountManager.Accounts);
+        Assert.Equal("compatible 2", account.AccountLabel);
+        Assert.Equal("127.0.0.1:9000", account.ApiEndpoint);
+        Assert.Equal("AKIDcompatible", account.AccessKey);
+        Assert.Equal("compatible", AccountManager.SelectedAccount.Name);
+    }
+
+    [Fact]
+    public void AnIamRoleAccountGetsItsKeysFromTheMetadataServiceThroughTheProxySetting()
+    {
+        using (MetadataService metadata = new MetadataService())
+        {
+            AppSettings.Instance.Sandboxed.BoolValue = true;
+            AppSettings.Instance.ProxyHost.Value = "127.0.0.1";
+            AppSettings.Instance.ServerPort.IntValue = metadata.Port;
+            try
+            {
+                StorageProvider account = StorageProvider.Create(StorageType.AmazonS3ViaIAMRole);
+                Assert.True(account.TryToDecryptAccessKeys());
+                Assert.Equal(new[] { metadata.AccessKeyId, metadata.SecretAccessKey, metadata.Token }, new[] { account.AccessKey, account.SecretKey, account.Token });
+            }
+            finally
+            {
+                AppSettings.Instance.Sandboxed.BoolValue = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using s3browser_win32;
+using Xunit;
+
+// The Buckets menu's dialogs, opened through the main window's own handlers, against an account whose endpoint refuses connections.
+public class BucketMenuTests
+{
+    private static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+    private static void SelectAccountWithClosedEndpoint()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        StorageProvider account = StorageProvider.Create(StorageType.S3Compatible);
+        account.Name = account.AccountLabel = "bucket-menu-test";
+        account.AccessKey = "AKIDEXAMPLE";
+        account.SecretKey = "secret-key";
+        account.ApiEndpoint = "127.0.0.1:" + port;
+        AccountManager.AddAccount(account);
+        AccountManager.SelectedAccount = account;
+        ApiContext.EndpointUrl = "bucket-one";
+    }
+
+    // Runs a menu handler of MainForm3; while its dialog is open, closes each error message box and, once the dialog's
+    // status bar shows text starting with `until`, closes the dialog and returns that text.
+    private static string RunHandler(string handler, string until, Action<Form> onOpen = null)
+    {
+        SelectAccountWithClosedEndpoint();
+        string seen = null;
+        // Mono's Form finalizer lays out the controls again and fails, so each closed form is disposed here.
+        System.Collections.Generic.List<Form> closed = new System.Collections.Generic.List<Form>();
+        DateTime deadline = DateTime.Now.AddSeconds(60);
+        Timer timer = new Timer { Interval = 200 };
+        timer.Tick += delegate {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray())
+            {
+                // A task's error report may come from the worker thread that ran the task: it is closed on its own thread.
+                if (f.GetType().Name == "MessageBoxForm") { seen = seen ?? (until == null ? f.Text : null); closed.Add(f); f.BeginInvoke(new Action(f.Close)); return; }
+                if (onOpen != null && !closed.Contains(f)) { closed.Add(f); onOpen(f); return; }
+                string status = f.Controls.OfType<StatusStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Select(i => i.Text).FirstOrDefault(t => t != null && until != null && t.StartsWith(until));
+                if (status != null || DateTime.Now > deadline) { seen = status; closed.Add(f); f.Close(); return; }
+            }
+        };
+        timer.Start();
+        typeof(MainForm3).GetMethod(handler, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { null, EventArgs.Empty });
+        // Waits for a form shown without ShowDialog, or for the report of a task that ends after the handler returned.
+        while ((seen == null && DateTime.Now < deadline) || Application.OpenForms.Count > 0) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+        timer.Stop();
+        closed.ForEach(f => f.Dispose());
+        return seen;
+    }
+
+    // Buckets>1 (new bucket) and Buckets>7 (add an external bucket) refuse an invalid bucket name in their own label.
+    [Theory]
+    [InlineData(typeof(UrlInputDialog), "localPath", "browse", "errorLable")]
+    [InlineData(typeof(UrlEntryDialog), "urlTextBox", "okButton", "errorLabel")]
+    public void BucketNameDialogRefusesAnInvalidName(Type type, string box, string button, string label)
+    {
+        SelectAccountWithClosedEndpoint();
+        Form dialog = (Form)Activator.CreateInstance(type);
+        dialog.Show();
+        ((TextBox)Field(dialog, box)).Text = "Bad_Name!";
+        ((Button)Field(dialog, button)).PerformClick();
+        Assert.True(((Label)Field(dialog, label)).Visible);
+        Assert.True(dialog.Visible); // no request was started and the dialog stays open
+        dialog.Dispose();
+    }
+
+    [Fact]
+    public void NewBucketRequestEndsInItsErrorPathAndTheDialogStaysOpen()
+    {
+        // Buckets>1: the suggested name is valid, Upload queues the create request, which the closed endpoint refuses.
+        Assert.NotNull(RunHandler("OnShowAbout", StringTable.Get(35983), f => ((Button)Field(f, "browse")).PerformClick()));
+    }
+
+    [Fact]
+    public void DeleteBucketRequestEndsInItsErrorReport()
+    {
+        // Buckets>2: once the confirmation is accepted, the delete request is queued and the closed endpoint refuses it.
+        Assert.NotNull(RunHandler("OnRunProfile", null, f => f.DialogResult = DialogResult.OK));
+    }
+
+    // Each item loads the selected bucket's settings with its own task; the task ends in its error path and the dialog shows it.
+    [Theory]
+    [InlineData("OnOptionsClicked")]   // SelectionDialog
+    [InlineData("OnScheduleClicked")]  // CredentialsDialog, web hosting
+    [InlineData("OnHistoryClicked")]   // ConnectionDialog
+    [InlineData("OnSupportClicked")]   // BookmarkEditorForm
+    [InlineData("ShowAboutDialog")]    // AuthenticationDialog
+    [InlineData("OnBackupClicked")]    // PageEditorForm
+    public void BucketDialogShowsItsFailedTaskInTheStatusBar(string handler)
+    {
+        Assert.NotNull(RunHandler(handler, StringTable.Get(35983)));
+    }
+}
