@@ -17,6 +17,8 @@ public class AccountTests
     /// <summary>Calls the handler; a timer fills in the add-or-edit dialog it opens and saves it, and closes any other modal window.</summary>
     private static void ClickWithDialog(EntryListForm form, string handler, Action<S3SettingsDialog> fill)
     {
+        // Mono's Form finalizer fails on a closed modal form, so each one is disposed here.
+        System.Collections.Generic.List<Form> closed = new System.Collections.Generic.List<Form>();
         using (Timer timer = new Timer { Interval = 100 })
         {
             timer.Tick += (sender, e) =>
@@ -30,11 +32,13 @@ public class AccountTests
                         typeof(S3SettingsDialog).GetMethod("Save", Private).Invoke(dialog, null);
                     }
                     if (open.Visible) open.Close();
+                    closed.Add(open);
                 }
             };
             timer.Start();
             Click(form, handler);
         }
+        closed.ForEach(f => f.Dispose());
     }
 
     private static void Fill(S3SettingsDialog dialog, StorageType type, string label, string endpoint = null)

@@ -8,8 +8,12 @@ using s3browser_win32;
 using Xunit;
 
 // The Buckets menu's dialogs, opened through the main window's own handlers, against an account whose endpoint refuses connections.
-public class BucketMenuTests
+public class BucketMenuTests : IDisposable
 {
+    // The selected bucket is program-wide: each test gives back the one it found (other tests expect none).
+    private readonly Credential selectedBucket = ApiContext.Config;
+    public void Dispose() => typeof(ApiContext).GetField("credential", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, selectedBucket);
+
     private static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
     private static void SelectAccountWithClosedEndpoint()

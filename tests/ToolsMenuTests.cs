@@ -126,6 +126,16 @@ public class ToolsMenuTests
         }
     }
 
+    private static ServerSelectionForm FindPage(Control parent)
+    {
+        foreach (Control child in parent.Controls)
+        {
+            ServerSelectionForm page = child as ServerSelectionForm ?? FindPage(child);
+            if (page != null) return page;
+        }
+        return null;
+    }
+
     [Fact]
     public void TaskWizardRefusesToGoOnWithoutAServer()
     {
@@ -133,6 +143,9 @@ public class ToolsMenuTests
         OnDialog<WizardForm>(w =>
         {
             Field<Button>(w, "nextButton").PerformClick();
+            // The server page starts from the selected bucket: the test clears it.
+            ServerSelectionForm page = FindPage(w);
+            Field<ComboBox>(page, "bucketComboBox").Text = "";
             refused = !Field<Button>(w, "nextButton").Enabled;
             Field<Button>(w, "cancelButton").PerformClick();
         });

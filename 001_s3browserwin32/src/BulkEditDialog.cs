@@ -41,7 +41,7 @@ public class BulkEditDialog : LayoutForm
         }
 
         okButton.Image = s3browser_win32.Properties.Resources.Image138;
-        okButton.Text = "OK";
+        okButton.Text = StringTable.a(54330);
         okButton.TextImageRelation = TextImageRelation.ImageBeforeText;
         okButton.Size = new Size(100, 36);
         okButton.Location = new Point(364, 313);
@@ -50,7 +50,7 @@ public class BulkEditDialog : LayoutForm
         okButton.Click += OnOkClick;
 
         cancelButton.Image = s3browser_win32.Properties.Resources.Image29;
-        cancelButton.Text = "Cancel";
+        cancelButton.Text = StringTable.a(54572);
         cancelButton.TextImageRelation = TextImageRelation.ImageBeforeText;
         cancelButton.Size = new Size(100, 36);
         cancelButton.Location = new Point(472, 313);

@@ -30,7 +30,7 @@ public class FeedDownloadTask : AsyncOperation
 		{
 			return false;
 		}
-		if (!isCancelled)
+		if (isCancelled)
 		{
 			return true;
 		}

@@ -13,10 +13,11 @@ public static class ListViewSortHelper
 
     /// <summary>
     /// Sets the arrow on columnIndex and clears it on every other column; SortOrder.None or an
-    /// out-of-range index clears all of them.
+    /// out-of-range index clears all of them. Outside Windows the native header has no arrows, so nothing is set.
     /// </summary>
     public static void SetSortOrder(ListView listView, int columnIndex, SortOrder order)
     {
+        if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
         IntPtr columnHeader = NativeFileApi.v(listView.Handle, LVM_GETHEADER, IntPtr.Zero, IntPtr.Zero);
         for (int columnNumber = 0; columnNumber <= listView.Columns.Count - 1; columnNumber++)
         {

@@ -176,7 +176,7 @@ public partial class MainForm3 : LayoutForm
   private ToolStripMenuItem menuItem103;
   private ToolStripMenuItem menuItem104;
   private XmlPageCrawler clientState;
-  private List<FileItem> plugins;
+  private List<FileItem> plugins = new List<FileItem>();
   private System.ComponentModel.IContainer components;
   private SplitContainer mainSplitter;
   private SplitContainer innerSplitter;

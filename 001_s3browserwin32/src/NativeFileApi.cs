@@ -125,9 +125,10 @@ public static class NativeFileApi
 
     // SHGFI_ICON | SHGFI_SMALLICON | SHGFI_USEFILEATTRIBUTES, and SHGFI_TYPENAME | SHGFI_USEFILEATTRIBUTES;
     // 0x80 = FILE_ATTRIBUTE_NORMAL, so the file itself need not exist.
-    /// <summary>The small shell icon of a file extension, or null.</summary>
+    /// <summary>The small shell icon of a file extension, or null (always null outside Windows, which has no shell32).</summary>
     public static System.Drawing.Icon d(string extension)
     {
+        if (Environment.OSVersion.Platform != PlatformID.Win32NT) return null;
         ShellFileInfo info = new ShellFileInfo();
         if (SHGetFileInfo(extension, 0x80, ref info, (uint)Marshal.SizeOf(info), 0x100 | 0x1 | 0x10) == IntPtr.Zero || info.Icon == IntPtr.Zero) return null;
         System.Drawing.Icon icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(info.Icon).Clone();
