@@ -18,17 +18,7 @@ public class BucketMenuTests : IDisposable
 
     private static void SelectAccountWithClosedEndpoint()
     {
-        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        StorageProvider account = StorageProvider.Create(StorageType.S3Compatible);
-        account.Name = account.AccountLabel = "bucket-menu-test";
-        account.AccessKey = "AKIDEXAMPLE";
-        account.SecretKey = "secret-key";
-        account.ApiEndpoint = "127.0.0.1:" + port;
-        AccountManager.AddAccount(account);
-        AccountManager.SelectedAccount = account;
+        AccountManager.SelectedAccount = TestAccounts.SaveWithClosedEndpoint("bucket-menu-test");
         ApiContext.EndpointUrl = "bucket-one";
     }
 

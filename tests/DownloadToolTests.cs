@@ -26,17 +26,7 @@ public class DownloadToolTests
     [Fact]
     public void ListsAFolderOfASavedAccountAndExits31WhenTheListingFails()
     {
-        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        StorageProvider account = StorageProvider.Create(StorageType.S3Compatible);
-        account.Name = account.AccountLabel = "download-test";
-        account.MasterKey = "secret password";
-        account.AccessKey = "AKIDEXAMPLE";
-        account.SecretKey = "secret-key";
-        account.ApiEndpoint = "127.0.0.1:" + port;
-        AccountManager.AddAccount(account);
+        TestAccounts.SaveWithClosedEndpoint("download-test", "secret password");
 
         // A path ending in the delimiter goes through the listing task; it ends in its own error
         // path, so nothing matches and the tool exits 31.

@@ -17,15 +17,6 @@ public class UploadToolTests
         return run.Result;
     }
 
-    private static int ClosedPort()
-    {
-        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
-    }
-
     [Fact]
     public void FewerThanThreeArgumentsPrintUsageAndExit31()
     {
@@ -35,13 +26,7 @@ public class UploadToolTests
     [Fact]
     public void UploadsMatchingFilesOfASavedAccountAndListsTheFailures()
     {
-        StorageProvider account = StorageProvider.Create(StorageType.S3Compatible);
-        account.Name = account.AccountLabel = "upload-test";
-        account.MasterKey = "secret password";
-        account.AccessKey = "AKIDEXAMPLE";
-        account.SecretKey = "secret-key";
-        account.ApiEndpoint = "127.0.0.1:" + ClosedPort();
-        AccountManager.AddAccount(account);
+        TestAccounts.SaveWithClosedEndpoint("upload-test", "secret password");
 
         string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Directory.CreateDirectory(folder);

@@ -1,0 +1,23 @@
+using System.Net;
+using System.Net.Sockets;
+using s3browser_win32;
+
+/// <summary>Saves an S3-compatible account through the program's own account code, whose endpoint is a closed port on this machine.</summary>
+internal static class TestAccounts
+{
+    public static StorageProvider SaveWithClosedEndpoint(string label, string masterKey = null)
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        StorageProvider account = StorageProvider.Create(StorageType.S3Compatible);
+        account.Name = account.AccountLabel = label;
+        if (masterKey != null) account.MasterKey = masterKey;
+        account.AccessKey = "AKIDEXAMPLE";
+        account.SecretKey = "secret-key";
+        account.ApiEndpoint = "127.0.0.1:" + port;
+        AccountManager.AddAccount(account);
+        return account;
+    }
+}
