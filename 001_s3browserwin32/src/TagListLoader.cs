@@ -14,12 +14,21 @@ public class TagListLoader : SignedApiRequest
 	public List<string> Tags { get { return tags; } }
 	protected override void AssignStatus()
 	{
-		Status = string.Format(StringTable.Get(109395), name);
+		Status = string.Format(statusFormat, name);
 	}
 	private readonly List<string> tags = new List<string>();
-	public TagListLoader(string name) : base(StringTable.Get(109437)) 
+	// The strings of the request and reply; ItemBatch lists a role's policy names with its own.
+	private readonly string statusFormat, nameParameter, resultElement, doneFormat;
+	public TagListLoader(string name) : this(name, StringTable.Get(109437), StringTable.Get(109395), StringTable.Get(109420), StringTable.Get(109457), StringTable.Get(109490))
+	{
+	}
+	protected TagListLoader(string name, string action, string statusFormat, string nameParameter, string resultElement, string doneFormat) : base(action)
 	{
 		this.name = name;
+		this.statusFormat = statusFormat;
+		this.nameParameter = nameParameter;
+		this.resultElement = resultElement;
+		this.doneFormat = doneFormat;
 		AssignStatus();
 	}
 	public override bool Do()
@@ -34,7 +43,7 @@ public class TagListLoader : SignedApiRequest
 		while (true)
 		{
 			// Each page repeats the name parameter, and the token is appended after it.
-			string q = StringTable.Get(109420) + name;
+			string q = nameParameter + name;
 			if (!String.IsNullOrEmpty(continueToken))
 			{
 				q += StringTable.Get(108748) + continueToken;
@@ -46,7 +55,7 @@ public class TagListLoader : SignedApiRequest
 					XmlDocument xmlDoc = new XmlDocument();
 					xmlDoc.XmlResolver = null;
 					xmlDoc.Load(s);
-					XmlNode node = xmlDoc.DocumentElement[StringTable.Get(109457)];
+					XmlNode node = xmlDoc.DocumentElement[resultElement];
 					if (node != null)
 					{
 						if (node[StringTable.Get(109454)] != null)
@@ -82,7 +91,7 @@ public class TagListLoader : SignedApiRequest
 			if (String.IsNullOrEmpty(continueToken))
 				break;
 		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109490), name, tags.Count));
+		SetStatusAndLogInfo(String.Format(doneFormat, name, tags.Count));
 
 		return true;
 	}
