@@ -6,7 +6,7 @@ using System.Windows.Forms;
 /// Dialog showing an item's address; Apply stays disabled until the checkbox is ticked, and the
 /// caller reads DialogResult OK or Cancel.
 /// </summary>
-public class AgreementDialog : BaseForm
+public class AgreementDialog : LayoutForm
 {
     public AgreementDialog(string path) : base(new Size(500, 290))
     {
@@ -44,7 +44,7 @@ public class AgreementDialog : BaseForm
         this.Notice_LB = new System.Windows.Forms.Label();
         this.Apply_BT = new System.Windows.Forms.Button();
         this.Cancel_BT = new System.Windows.Forms.Button();
-        this.Groupping1_GB = new BorderedUserControl();
+        this.Groupping1_GB = new SunkenBorderControl();
         this.PublicReadHelp_LK = new HoverLinkLabel();
         this.Temp_TB = new System.Windows.Forms.TextBox();
         this.ExpireOn_CB = new System.Windows.Forms.CheckBox();
@@ -96,7 +96,7 @@ public class AgreementDialog : BaseForm
         // 
         this.Apply_BT.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
         this.Apply_BT.Enabled = false;
-        this.Apply_BT.Image = global::s3browser_win32.Properties.Resources.gj;
+        this.Apply_BT.Image = global::s3browser_win32.Properties.Resources.Image138;
         this.Apply_BT.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
         this.Apply_BT.Location = new System.Drawing.Point(223, 203);
         this.Apply_BT.Margin = new System.Windows.Forms.Padding(4);
@@ -112,7 +112,7 @@ public class AgreementDialog : BaseForm
         // 
         this.Cancel_BT.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
         this.Cancel_BT.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-        this.Cancel_BT.Image = global::s3browser_win32.Properties.Resources.ao;
+        this.Cancel_BT.Image = global::s3browser_win32.Properties.Resources.Image29;
         this.Cancel_BT.Location = new System.Drawing.Point(371, 203);
         this.Cancel_BT.Margin = new System.Windows.Forms.Padding(4);
         this.Cancel_BT.Name = "Cancel_BT";
@@ -201,7 +201,7 @@ public class AgreementDialog : BaseForm
     private System.Windows.Forms.Label Notice_LB;
     private System.Windows.Forms.Button Apply_BT;
     private System.Windows.Forms.Button Cancel_BT;
-    private BorderedUserControl Groupping1_GB;
+    private SunkenBorderControl Groupping1_GB;
     private HoverLinkLabel PublicReadHelp_LK;
     private System.Windows.Forms.TextBox Temp_TB;
     private System.Windows.Forms.CheckBox ExpireOn_CB;
@@ -231,6 +231,6 @@ public class AgreementDialog : BaseForm
     /// </summary>
     private static void PublicReadHelp_LK_Click( object sender, EventArgs e )
     {
-        HelpLauncher.ShowHelp( Endpoints.ApiKeyUrl );
+        HelpLauncher.ShowHelpTopic( AppStrings.Message44 );
     }
 }

@@ -19,13 +19,13 @@ public class CatalogDownloadTask : AsyncOperation
 	{
 		BucketName = bucketName;
 		AssignStatus();
-		MaxRetryCount = AppSettings.hc_.ae.gz_;
+		MaxRetryCount = AppSettings.Instance.RetryLimit.UintValue;
 		this.AddEmptyParameter(StringTable.a(25314));
 	}
 
-	public override bool Execute()
+	public override bool Do()
 	{
-		if (!base.Execute())
+		if (!base.Do())
 		{
 			return false;
 		}
@@ -33,7 +33,7 @@ public class CatalogDownloadTask : AsyncOperation
 		{
 			return true;
 		}
-		// When base.Execute leaves this error code, the download is skipped and the empty catalog
+		// When base.Do leaves this error code, the download is skipped and the empty catalog
 		// is reported as a count of zero.
 		if (StringTable.a(105794) != ErrorCode)
 		{

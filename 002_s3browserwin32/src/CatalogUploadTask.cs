@@ -22,9 +22,9 @@ public class CatalogUploadTask : AsyncOperation
 		Catalog = catalog;
 	}
 
-	public override bool Execute()
+	public override bool Do()
 	{
-		if (!base.Execute())
+		if (!base.Do())
 		{
 			return false;
 		}
@@ -37,7 +37,7 @@ public class CatalogUploadTask : AsyncOperation
 		// ContentLength all describe the same bytes.
 		byte[] array = Encoding.UTF8.GetBytes(Catalog.ToText());
 		SetContentMd5Header(array);
-		HttpWebRequest httpWebRequest = GetRequest(StringTable.a(104210), SignatureUtil.HashSha256Bytes(array));
+		HttpWebRequest httpWebRequest = GetRequest(StringTable.a(104210), SignatureHelper.HexSha256Bytes(array));
 		httpWebRequest.ContentLength = array.Length;
 		using (Stream stream = httpWebRequest.GetRequestStream())
 		{

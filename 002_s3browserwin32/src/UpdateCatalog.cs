@@ -9,9 +9,9 @@ using System.Xml;
 /// </summary>
 public class UpdateCatalog
 {
-	private List<UpdateEntry> entries = new List<UpdateEntry>();
+	private List<FileEntry> entries = new List<FileEntry>();
 
-	public UpdateEntry[] Entries
+	public FileEntry[] Entries
 	{
 		get
 		{
@@ -19,7 +19,7 @@ public class UpdateCatalog
 		}
 	}
 
-	public void Add(UpdateEntry entry)
+	public void Add(FileEntry entry)
 	{
 		lock (entries)
 		{
@@ -39,7 +39,7 @@ public class UpdateCatalog
 		{
 			if (StringTable.a(105953) == xmlNode.Name)
 			{
-				catalog.Add(UpdateEntry.Parse(xmlNode));
+				catalog.Add(FileEntry.Parse(xmlNode));
 			}
 		}
 		return catalog;
@@ -51,9 +51,9 @@ public class UpdateCatalog
 		stringBuilder.Append(StringTable.a(105956));
 		lock (entries)
 		{
-			foreach (UpdateEntry item in entries)
+			foreach (FileEntry item in entries)
 			{
-				stringBuilder.Append(item.ToText());
+				stringBuilder.Append(item.Describe());
 			}
 		}
 		stringBuilder.Append(StringTable.a(105731));

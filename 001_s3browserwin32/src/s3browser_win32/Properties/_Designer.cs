@@ -1934,5 +1934,6 @@ namespace s3browser_win32.Properties
 		internal static global::System.Drawing.Bitmap @is { get { return new global::System.Drawing.Bitmap(16, 16); } }
 		internal static global::System.Drawing.Bitmap hg { get { return new global::System.Drawing.Bitmap(16, 16); } }
 		internal static global::System.Drawing.Bitmap hf { get { return new global::System.Drawing.Bitmap(48, 48); } }
+		internal static global::System.Drawing.Bitmap y { get { return new global::System.Drawing.Bitmap(48, 48); } }
 	}
 }
