@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Deletes the login profile (console password) of a user (ObjectBrowserForm2).
@@ -21,18 +20,6 @@ public class CloseRequest : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109420) + name;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109156), name));
-		return true;
+		return SendCommand(StringTable.Get(109420) + name, String.Format(StringTable.Get(109156), name));
 	}
 }

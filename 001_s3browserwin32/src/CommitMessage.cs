@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Deletes a role (BookmarkEditorForm, after its inline policies are deleted).
@@ -21,18 +20,6 @@ public class CommitMessage : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109260) + roleName;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109288), roleName));
-		return true;
+		return SendCommand(StringTable.Get(109260) + roleName, String.Format(StringTable.Get(109288), roleName));
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Deletes a user (ObjectBrowserForm2); Name is the deleted user, for the caller to find its row.
@@ -22,18 +21,6 @@ public class DeleteOperation : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109420) + name;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109144), name));
-		return true;
+		return SendCommand(StringTable.Get(109420) + name, String.Format(StringTable.Get(109144), name));
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Deletes an inline policy of a user (ObjectBrowserForm2): Source.Id is the user, Source.Title
@@ -22,18 +21,6 @@ public class DeleteRequest : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109420) + Source.Id + StringTable.Get(109180) + Source.Title;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109184), Source.Title, Source.Id));
-		return true;
+		return SendCommand(StringTable.Get(109420) + Source.Id + StringTable.Get(109180) + Source.Title, String.Format(StringTable.Get(109184), Source.Title, Source.Id));
 	}
 }

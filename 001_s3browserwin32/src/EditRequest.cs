@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Creates the login profile of a user with a password (EntryEditDialog, when none exists).
@@ -23,18 +22,6 @@ public class EditRequest : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109420) + name + StringTable.Get(109232) + password;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109248), name));
-		return true;
+		return SendCommand(StringTable.Get(109420) + name + StringTable.Get(109232) + password, String.Format(StringTable.Get(109248), name));
 	}
 }

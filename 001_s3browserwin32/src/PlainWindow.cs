@@ -5,7 +5,7 @@ using System.Windows.Forms;
 /// <summary>
 /// The shared body of the windows that neither part declares and whose callers show no more than
 /// what they are opened for (BrowserForm2, TextPromptDialog, ConnectionDialog3, MainForm2,
-/// ObjectBrowserForm): a window with the name it is opened for, if any, and Close.
+/// ObjectBrowserForm, S3BrowserForm): a window with the name it is opened for, if any, and Close.
 /// </summary>
 public class PlainWindow : LayoutForm
 {

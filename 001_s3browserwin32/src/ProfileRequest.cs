@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Writes an inline policy of a user (CredentialsDialog3, MainForm): Id is the user, Title the
@@ -22,18 +21,6 @@ public class ProfileRequest : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109420) + source.Id + StringTable.Get(109180) + source.Title + StringTable.Get(109196) + source.Path;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109200), source.Title, source.Id));
-		return true;
+		return SendCommand(StringTable.Get(109420) + source.Id + StringTable.Get(109180) + source.Title + StringTable.Get(109196) + source.Path, String.Format(StringTable.Get(109200), source.Title, source.Id));
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Renames a user and sets its path (CredentialsDialog4 in edit mode).
@@ -25,18 +24,6 @@ public class QueryRequest : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109420) + name + StringTable.Get(109212) + newName + StringTable.Get(109216) + newPath;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109220), name));
-		return true;
+		return SendCommand(StringTable.Get(109420) + name + StringTable.Get(109212) + newName + StringTable.Get(109216) + newPath, String.Format(StringTable.Get(109220), name));
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Writes an inline policy of a role (BookmarkEditorForm): the info names the role, the policy
@@ -22,18 +21,6 @@ public class RenameMessage : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109260) + info.roleName + StringTable.Get(109180) + info.policyName + StringTable.Get(109196) + info.document;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109264), info.policyName, info.roleName));
-		return true;
+		return SendCommand(StringTable.Get(109260) + info.roleName + StringTable.Get(109180) + info.policyName + StringTable.Get(109196) + info.document, String.Format(StringTable.Get(109264), info.policyName, info.roleName));
 	}
 }

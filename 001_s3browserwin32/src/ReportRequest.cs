@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Deletes an inline policy of a role (BookmarkEditorForm, before the role is deleted).
@@ -21,18 +20,6 @@ public class ReportRequest : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109260) + info.roleName + StringTable.Get(109180) + info.policyName;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109276), info.policyName, info.roleName));
-		return true;
+		return SendCommand(StringTable.Get(109260) + info.roleName + StringTable.Get(109180) + info.policyName, String.Format(StringTable.Get(109276), info.policyName, info.roleName));
 	}
 }

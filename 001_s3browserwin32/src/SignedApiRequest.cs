@@ -18,6 +18,23 @@ public abstract class SignedApiRequest : AsyncOperation {
 		this.parameters.Add(StringTable.a(109053), StringTable.a(109028));
 	}
 
+	/// <summary>
+	/// One call whose reply carries nothing the caller reads: the response is only closed, and
+	/// doneText is logged.
+	/// </summary>
+	protected bool SendCommand(string query, string doneText) {
+		if (!base.Do())
+			return false;
+		if (isCancelled)
+			return true;
+		LogStatus();
+		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), query))) {
+			resp.Close();
+		}
+		SetStatusAndLogInfo(doneText);
+		return true;
+	}
+
 	protected override System.Net.HttpWebRequest GetRequest(string method, string parameters) {
 		if(null != parameters) {
 			// Caller parameters come in as name=value pairs joined by '&'; a repeated name

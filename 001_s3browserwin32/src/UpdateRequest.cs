@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Sets a new password on the existing login profile of a user (EntryEditDialog).
@@ -23,18 +22,6 @@ public class UpdateRequest : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109420) + name + StringTable.Get(109232) + password;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109236), name));
-		return true;
+		return SendCommand(StringTable.Get(109420) + name + StringTable.Get(109232) + password, String.Format(StringTable.Get(109236), name));
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Sets the state of one access key of a user (ObjectListForm toggle): the entry holds the user
@@ -22,18 +21,6 @@ public class kt : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109420) + entry.Name + StringTable.Get(109112) + entry.Value + StringTable.Get(109116) + entry.Category;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109120), entry.Value, entry.Category));
-		return true;
+		return SendCommand(StringTable.Get(109420) + entry.Name + StringTable.Get(109112) + entry.Value + StringTable.Get(109116) + entry.Category, String.Format(StringTable.Get(109120), entry.Value, entry.Category));
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 /// <summary>
 /// Deletes one access key of a user (ObjectListForm); a keeps the entry so the caller can find
@@ -22,18 +21,6 @@ public class ku : SignedApiRequest
 	}
 	public override bool Do()
 	{
-		if (!base.Do())
-			return false;
-		if (isCancelled)
-			return true;
-		LogStatus();
-		string q = StringTable.Get(109420) + a.Name + StringTable.Get(109112) + a.Value;
-		// The reply carries nothing the callers read; the response is only closed.
-		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
-		{
-			resp.Close();
-		}
-		SetStatusAndLogInfo(String.Format(StringTable.Get(109132), a.Value));
-		return true;
+		return SendCommand(StringTable.Get(109420) + a.Name + StringTable.Get(109112) + a.Value, String.Format(StringTable.Get(109132), a.Value));
 	}
 }
