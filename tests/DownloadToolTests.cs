@@ -1,20 +1,13 @@
 using System;
 using System.IO;
 using s3browser_win32;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading.Tasks;
 using Xunit;
 
 public class DownloadToolTests
 {
     private static int RunGet(params string[] args)
     {
-        MethodInfo main = Assembly.Load("Get").GetType("Launcher").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-        Task<int> run = Task.Run(() => (int)main.Invoke(null, new object[] { args }));
-        Assert.True(run.Wait(TimeSpan.FromMinutes(3)), "the download tool did not end");
-        return run.Result;
+        return ConsoleTool.Run("Get", "Launcher", "the download tool", args);
     }
 
     [Fact]

@@ -9,13 +9,7 @@ public class HelpAndLicenceTests
 {
     private static void SelectAccount()
     {
-        StorageProvider account = StorageProvider.Create(StorageType.S3Compatible);
-        account.Name = account.AccountLabel = "help-test";
-        account.AccessKey = "AKIDEXAMPLE";
-        account.SecretKey = "secret-key";
-        account.ApiEndpoint = "127.0.0.1:9";
-        AccountManager.AddAccount(account);
-        AccountManager.SelectedAccount = account;
+        AccountManager.SelectedAccount = TestAccounts.SaveWithClosedEndpoint("help-test");
     }
 
     [Fact]

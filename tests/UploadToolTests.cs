@@ -1,20 +1,13 @@
 using System;
 using System.IO;
 using s3browser_win32;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading.Tasks;
 using Xunit;
 
 public class UploadToolTests
 {
     private static int RunPut(params string[] args)
     {
-        MethodInfo main = Assembly.Load("Put").GetType("Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-        Task<int> run = Task.Run(() => (int)main.Invoke(null, new object[] { args }));
-        Assert.True(run.Wait(TimeSpan.FromMinutes(3)), "the upload tool did not end");
-        return run.Result;
+        return ConsoleTool.Run("Put", "Program", "the upload tool", args);
     }
 
     [Fact]
