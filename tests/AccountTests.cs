@@ -14,8 +14,10 @@ public class AccountTests
     private static void Click(EntryListForm form, string handler) =>
         typeof(EntryListForm).GetMethod(handler, Private).Invoke(form, new object[] { null, EventArgs.Empty });
 
-    /// <summary>Calls the handler; a timer fills in the add-or-edit dialog it opens and saves it, and closes any other modal window.</summary>
-    private static void ClickWithDialog(EntryListForm form, string handler, Action<S3SettingsDialog> fill)
+    private static void ClickWithDialog(EntryListForm form, string handler, Action<S3SettingsDialog> fill) => WithDialog(() => Click(form, handler), fill);
+
+    /// <summary>Runs the call; a timer fills in the add-or-edit dialog it opens and saves it, and closes any other modal window.</summary>
+    private static void WithDialog(Action call, Action<S3SettingsDialog> fill)
     {
         // Mono's Form finalizer fails on a closed modal form, so each one is disposed here.
         System.Collections.Generic.List<Form> closed = new System.Collections.Generic.List<Form>();
@@ -36,7 +38,7 @@ public class AccountTests
                 }
             };
             timer.Start();
-            Click(form, handler);
+            call();
         }
         closed.ForEach(f => f.Dispose());
     }
@@ -80,6 +82,24 @@ public class AccountTests
         Assert.Equal("127.0.0.1:9000", account.ApiEndpoint);
         Assert.Equal("AKIDcompatible", account.AccessKey);
         Assert.Equal("compatible", AccountManager.SelectedAccount.Name);
+    }
+
+    [Fact]
+    public void TheAccountAddedAtFirstStartIsInTheAccountsMenuAndTheTitle()
+    {
+        AccountManager.SaveAccounts(new StorageProvider[0]);
+        AccountManager.SelectedAccount = null;
+        BootstrapHelper.Initialize();
+        using (MainForm3 window = new MainForm3())
+        {
+            // The window's Shown handler: with no account, the add-account dialog opens on this thread.
+            WithDialog(() => typeof(MainForm3).GetMethod("OnRefreshAll", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, EventArgs.Empty }),
+                d => Fill(d, StorageType.S3Compatible, "first", "127.0.0.1:9"));
+            ToolStripMenuItem accounts = (ToolStripMenuItem)window.MainMenuStrip.Items[0];
+            Assert.Equal("first", accounts.DropDownItems[0].Text);
+            Assert.EndsWith("first", window.Text);
+            MainWindowTests.Unsubscribe(window);
+        }
     }
 
     [Fact]

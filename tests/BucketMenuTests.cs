@@ -51,6 +51,32 @@ public class BucketMenuTests : IDisposable
         return seen;
     }
 
+    [Fact]
+    public void TheBucketPickerGivesThePathOfTheNodeChosenOnOk()
+    {
+        // Buckets>4 and copy or move to another bucket open the picker this way and read SelectedPath after OK.
+        SelectAccountWithClosedEndpoint();
+        using (BrowserForm picker = new BrowserForm(null, true))
+        {
+            string chosen = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate {
+                // The bucket listing ends in its error path: its report is closed, then a bucket and its folder are chosen and OK is pressed.
+                Form report = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (report != null) { report.Close(); return; }
+                if (!((ToolStripStatusLabel)Field(picker, "lblStatus")).Text.StartsWith(StringTable.Get(35983))) return;
+                timer.Stop();
+                TreeView tree = (TreeView)Field(picker, "treeView1");
+                tree.SelectedNode = tree.Nodes.Add("bucket-two").Nodes.Add("folder");
+                chosen = tree.SelectedNode.FullPath;
+                typeof(BrowserForm).GetMethod("btnOk_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(picker, new object[] { null, EventArgs.Empty });
+            };
+            timer.Start();
+            Assert.Equal(DialogResult.OK, picker.ShowDialog());
+            Assert.Equal(chosen, picker.SelectedPath);
+        }
+    }
+
     // Buckets>1 (new bucket) and Buckets>7 (add an external bucket) refuse an invalid bucket name in their own label.
     [Theory]
     [InlineData(typeof(UrlInputDialog), "localPath", "browse", "errorLable")]

@@ -37,7 +37,7 @@ public class FilesMenuTests
     }
 
     [Fact]
-    public void UploadAndDownloadTasksFailInTheTransferListWhereRetryAndClearActOnThem()
+    public void UploadAndDownloadTasksFailInTheTransferListWhereRetryResumeAndClearActOnThem()
     {
         SelectBucket("files-menu-transfers");
         TransferListTab transfers = new TransferListTab(); // the main window's transfer tab; it shows the tasks of the hubs
@@ -55,6 +55,15 @@ public class FilesMenuTests
         foreach (AsyncOperation task in Tasks("files-menu-transfers")) task.Completed += t => { if (6 == t.State) System.Threading.Interlocked.Increment(ref ranAgain); };
         Call(typeof(TransferListTab), "OnStartButton", null, EventArgs.Empty);
         WaitFor(() => ranAgain == 3);
+        // Pause All pauses them; with only paused rows selected, the list's start item, enabled as its menu opens, resumes them.
+        Call(typeof(TransferListTab), "OnStopButton", null, EventArgs.Empty);
+        Flusher.SetFilter(4); // the tab's fifth filter button, which lists paused rows
+        ListView rows = (ListView)typeof(Flusher).GetField("listView", Any).GetValue(null);
+        IntPtr onScreen = rows.Handle; // Mono's ListView keeps a selection only once its handle exists, as it does on screen
+        foreach (ListViewItem row in rows.Items) row.Selected = true;
+        Call(typeof(Flusher), "OnContextMenuOpened", null, EventArgs.Empty);
+        ((ToolStripMenuItem)typeof(Flusher).GetField("startStopMenuItem", Any).GetValue(null)).PerformClick();
+        Assert.DoesNotContain(Tasks("files-menu-transfers"), t => 3 == t.State);
         // Clear All cancels them and the next update of the list drops them.
         Call(typeof(TransferListTab), "OnClearButton", null, EventArgs.Empty);
         Assert.Empty(Tasks("files-menu-transfers"));

@@ -53,7 +53,7 @@ public class MainWindowTests
 
     // The program has one main window for its whole run, but the tests go on in the same process: the handlers that the
     // window and its controls put on the static events of the controller, the filters, the tasks, the log and the pool are taken off.
-    private static void Unsubscribe(Control window)
+    internal static void Unsubscribe(Control window)
     {
         HashSet<object> targets = new HashSet<object>(Controls(window));
         foreach (object holder in new object[] { typeof(AppController), typeof(FileFilter2), typeof(CallbackFileFilter), typeof(AsyncOperation), typeof(Flusher), Logger.Instance, ConnectionManager.TransferHubStore.Backup })

@@ -91,6 +91,16 @@ public class ToolsMenuTests
     }
 
     [Fact]
+    public void SettingsWrittenAfterTheProjectListSavedItsLayoutAreReadBack()
+    {
+        AppSettings.Instance.ProxyHost.Value = "proxy.example";
+        OpenTool<ItemListForm>("RunThirdTool").Close();
+        AppSettings.Instance.WriteToDisk();
+        AppSettings next = (AppSettings)Activator.CreateInstance(typeof(AppSettings), true);
+        Assert.Equal("proxy.example", next.ProxyHost.Value);
+    }
+
+    [Fact]
     public void OptionsSaveTheProxyWhichTheNextStartReadsAndRequestsUse()
     {
         AppSettings.Instance.Directory = Path.GetTempPath();

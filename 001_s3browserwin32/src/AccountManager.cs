@@ -37,7 +37,8 @@ public static class AccountManager
             lock (selectionLock)
             {
                 // Selection order is the saved default name, then the first account, then a dialog
-                // asking for a new account. A cancelled dialog leaves the selection null.
+                // asking for a new account, on the UI thread only (the workers are background threads
+                // and get null). A cancelled dialog leaves the selection null.
                 if (selectedAccount == null)
                 {
                     var all = Accounts;
@@ -48,7 +49,7 @@ public static class AccountManager
                     }
                     if (selectedAccount == null && all.Length > 0)
                         SelectedAccount = all[0];
-                    if (selectedAccount == null)
+                    if (selectedAccount == null && !System.Threading.Thread.CurrentThread.IsBackground)
                     {
                         var dialog = new S3SettingsDialog(null);
                         if (DialogResult.OK == dialog.ShowDialog())

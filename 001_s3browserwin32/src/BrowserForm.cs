@@ -28,11 +28,14 @@ public class BrowserForm : BaseTaskForm {
   private PictureBox pictureBoxProgress;
   private ImageList imageList;
 
+  private string pathOnOk;
+
   public string SelectedPath {
     get {
-      // Throws if no node is selected; callers rely on OK and Create Folder being disabled until
-      // there is a selection.
-      return treeView1.SelectedNode.FullPath;
+      // After OK, the path taken on OK: the tree may have dropped its selection with its handle.
+      // While open, the selected node's path; callers rely on OK and Create Folder being disabled
+      // until there is a selection.
+      return pathOnOk ?? treeView1.SelectedNode.FullPath;
     }
   }
 
@@ -462,6 +465,7 @@ public class BrowserForm : BaseTaskForm {
   }
 
   private void btnOk_Click(object sender, EventArgs e) {
+    pathOnOk = treeView1.SelectedNode.FullPath;
     this.DialogResult = DialogResult.OK;
     this.Close();
   }

@@ -185,7 +185,7 @@ public class ItemListForm : LayoutForm {
         projectListView.View = System.Windows.Forms.View.Details;
         projectIdColumn.Text = ("Google Project ID");
         projectIdColumn.Width = 30;
-        keyColumn.Name = ("Client Id");
+        keyColumn.Name = ("clientid");
         keyColumn.Text = ("Key");
         keyColumn.Width = 150;
         statusColumn.Name = ("clientsecret");

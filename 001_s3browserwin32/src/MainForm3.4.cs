@@ -397,7 +397,7 @@ public partial class MainForm3 : LayoutForm {
 
 	/// <summary>
 	/// AppController.Changed (account switched or added, bucket list changed) can come from a worker
-	/// thread: the title and the whole session are rebuilt on the UI thread.
+	/// thread: the title, the accounts menu and the whole session are rebuilt on the UI thread.
 	/// </summary>
 	private void RefreshView() {
 		if (InvokeRequired) {
@@ -405,6 +405,7 @@ public partial class MainForm3 : LayoutForm {
 			return;
 		}
 		CreateMainTopMenu();
+		PrepareMenu();
 		ClearSession();
 	}
 

@@ -177,8 +177,9 @@ public partial class MainForm3 : LayoutForm
     }
 
     /// <summary>
-    /// Runs when the entry list dialog returns OK. The session is always cleared before it is
-    /// reloaded, so the reload starts from an empty state. If the dialog is cancelled, the session
+    /// Runs when the entry list dialog returns OK. The title is rebuilt, since the selected account
+    /// may have been renamed, and the session is always cleared before it is reloaded, so the
+    /// reload starts from an empty state. If the dialog is cancelled, the session
     /// is left as it is.
     /// </summary>
     private void ApplyCloseFlow(object a, EventArgs on)
@@ -187,6 +188,7 @@ public partial class MainForm3 : LayoutForm
             new EntryListForm().ShowDialog();
         if (DialogResult.OK != result)
             return;
+        CreateMainTopMenu();
         ClearSession();
         PrepareMenu();
     }

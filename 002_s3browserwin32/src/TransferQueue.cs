@@ -325,10 +325,6 @@ static public class Flusher
 			startStopMenuItem.Image = Properties.Resources.Image145;
 		}
 	}
-	/// <summary>
-	/// Paused rows enable the menu item, but no branch here handles them, so clicking it with only
-	/// paused rows just rebuilds the list.
-	/// </summary>
 	private static void StartStopSelected()
 	{
 		if (AllSelectedRunning)
@@ -336,7 +332,7 @@ static public class Flusher
 			foreach (TransferListItem item in listView.SelectedItems)
 				StopTask(item.Info);
 		}
-		else if (AllSelectedFailed || AllSelectedCancelled)
+		else if (AllSelectedFailed || AllSelectedPaused || AllSelectedCancelled)
 		{
 			foreach (TransferListItem item in listView.SelectedItems)
 				StartTask(item.Info);
