@@ -93,4 +93,30 @@ public class BucketMenuTests : IDisposable
     {
         Assert.NotNull(RunHandler(handler, StringTable.Get(35983)));
     }
+
+    [Fact]
+    public void OpeningABucketOfAnAmazonS3AccountWithTheDefaultOptionsEndsInTheListingsErrorPath()
+    {
+        StorageProvider account = StorageProvider.Create(StorageType.AmazonS3);
+        account.AccessKey = "AKIDEXAMPLE";
+        account.SecretKey = "secret-key";
+        AccountManager.SelectedAccount = account;
+        // The options as they come, but for the proxy setting: every request goes to a closed port on this machine.
+        AppSettings.Instance.Sandboxed.BoolValue = true;
+        AppSettings.Instance.ProxyHost.Value = "127.0.0.1";
+        AppSettings.Instance.ServerPort.IntValue = TestAccounts.ClosedPort();
+        try
+        {
+            // The listing of the opened bucket, queued as MainForm3.StartDownload does; it fetches the bucket's ACL and region first.
+            XmlPageCrawler listing = new XmlPageCrawler("amazon-bucket", null, null, 0, 0, ApiContext.ApiSuffix);
+            ConnectionManager.TransferHubStore.Instance.Enqueue(listing);
+            DateTime deadline = DateTime.Now.AddSeconds(60);
+            while (6 != listing.State && DateTime.Now < deadline) System.Threading.Thread.Sleep(20);
+            Assert.Equal(6, listing.State);
+        }
+        finally
+        {
+            AppSettings.Instance.Sandboxed.BoolValue = false;
+        }
+    }
 }

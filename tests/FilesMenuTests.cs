@@ -114,4 +114,16 @@ public class FilesMenuTests
         Call(list, "OnColumnClick", new ColumnClickEventArgs(1));
         Assert.Equal(new[] { folder, "small.txt", "big.txt" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
     }
+
+    [Fact]
+    public void TheBatchCommandOfFilesItem23RunsItsRequestAndEndsInItsError()
+    {
+        // Files>23 with one file selected, once an entry is picked and confirmed (the body of RunOnProfiles after its dialogs).
+        SelectBucket("files-menu-batch");
+        AsyncOperation command = null;
+        ConnectionManager.TransferHubStore.Backup.ItemQueued += t => command = command ?? t as BatchSubmitCommand;
+        AppController.StartBatchOperation("entry", "files-menu-batch", new[] { new FileItem("one.txt") });
+        WaitFor(() => command != null && 6 == command.State);
+        Assert.False(string.IsNullOrEmpty(command.ErrorMessage));
+    }
 }

@@ -2,21 +2,26 @@ using System.Net;
 using System.Net.Sockets;
 using s3browser_win32;
 
-/// <summary>Saves an S3-compatible account through the program's own account code, whose endpoint is a closed port on this machine.</summary>
+/// <summary>A closed port on this machine, and an S3-compatible account saved through the program's own account code whose endpoint is one.</summary>
 internal static class TestAccounts
 {
-    public static StorageProvider SaveWithClosedEndpoint(string label, string masterKey = null)
+    public static int ClosedPort()
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
+        return port;
+    }
+
+    public static StorageProvider SaveWithClosedEndpoint(string label, string masterKey = null)
+    {
         StorageProvider account = StorageProvider.Create(StorageType.S3Compatible);
         account.Name = account.AccountLabel = label;
         if (masterKey != null) account.MasterKey = masterKey;
         account.AccessKey = "AKIDEXAMPLE";
         account.SecretKey = "secret-key";
-        account.ApiEndpoint = "127.0.0.1:" + port;
+        account.ApiEndpoint = "127.0.0.1:" + ClosedPort();
         AccountManager.AddAccount(account);
         return account;
     }

@@ -26,8 +26,8 @@ public class XmlSubmitCommand : SignedRequestTask {
       return false;
 
     // The loop runs at most once because every path ends in break; it only lets the body be
-    // skipped when isCancelled is false, and Do still returns true in that case.
-    while (isCancelled) {
+    // skipped when the task is cancelled, and Do still returns true in that case.
+    while (!isCancelled) {
       LogStatus();
     
       byte[] body = Encoding.UTF8.GetBytes(Context.Render());
@@ -81,7 +81,7 @@ public class ProfileUpdateCommand : SignedRequestTask {
     if (! base.Do())
       return false;
 
-    while (isCancelled) {
+    while (!isCancelled) {
       LogStatus();
 
       byte[] body = Encoding.UTF8.GetBytes(data.f.Render());
@@ -136,7 +136,7 @@ public class ResourceFetchCommand : SignedRequestTask {
     if (! base.Do())
       return false;
 
-    while (isCancelled) {
+    while (!isCancelled) {
       // Object metadata is fetched first through a separate task with its own retries, because the
       // request below needs the object's key and label from that reply.
       ItemDetailTask op = new ItemDetailTask (context);
@@ -196,7 +196,7 @@ public class ItemListLoadCommand : SignedRequestTask {
     if (! base.Do())
       return false;
 
-    while (isCancelled) {
+    while (!isCancelled) {
       LogStatus();
 
       using (HttpWebResponse httpResp = ProcessResponse(GetRequest (StringTable.a(37369), this.path + StringTable.a(122562)))) {
@@ -265,7 +265,7 @@ public class SessionOpenCommand : SignedRequestTask {
     if (! base.Do())
       return false;
 
-    while (isCancelled) {
+    while (!isCancelled) {
       LogStatus();
 
       string path = container + StringTable.a(119137) + name;
@@ -317,7 +317,7 @@ public class BatchSubmitCommand : SignedRequestTask {
     if (! base.Do())
       return false;
 
-    while (isCancelled) {
+    while (!isCancelled) {
       LogStatus();
 
       byte[] body = Encoding.UTF8.GetBytes(items.ToXml());
@@ -375,7 +375,7 @@ public class RawBodyCommand : NoRetryCommand {
     if (! base.Do())
       return false;
 
-    while (isCancelled) {
+    while (!isCancelled) {
       WebRequest request = WebRequest.Create (AppStrings.Message52);
 
       request.Method = StringTable.a(113298);

@@ -516,6 +516,7 @@ public abstract class AsyncOperation
                 {
                     var _aclRequest = new PathMessage(BucketName);
                     _aclRequest.ClientConfig = ClientConfig;
+                    _aclRequest.skipAclInherit = true;
 
                     if (WorkerPool.ProcessWithRetry(_aclRequest))
                     {
