@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using s3browser_win32;
@@ -13,17 +15,35 @@ public class HelpAndLicenceTests
     }
 
     [Fact]
-    public void ActivationWithAKeyOfTheRightFormIsRefused()
+    public void ActivationWithAKeyOfTheRightFormIsRefusedAndTheTrialStays()
     {
-        // As ActivationForm.StartRegistration runs it: the typed key goes to LicenseActivator(1, key) on
-        // a one-worker pool; any state but 7 sends the form to its error report and keeps it open.
-        WorkerPool pool = new WorkerPool(1);
-        LicenseActivator operation = new LicenseActivator(1, StringTable.Get(50363).PadRight(24, 'A'));
-        ManualResetEventSlim done = new ManualResetEventSlim();
-        operation.Completed += o => done.Set();
-        pool.Enqueue(operation);
-        Assert.True(done.Wait(TimeSpan.FromMinutes(1)));
-        Assert.NotEqual(7, operation.State);
+        // As the Help menu opens it (MainForm3.UpdateTrayVisibility): a key of the right form is typed and Register
+        // pressed; the refusal's error report is closed, and the window is still open after it.
+        bool reported = false, openAfterReport = false;
+        using (ActivationForm form = new ActivationForm())
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += delegate {
+                Form report = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (report != null) { reported = true; report.Close(); return; }
+                TextBox key = (TextBox)typeof(ActivationForm).GetField("keyTextBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                if (key.Text.Length == 0)
+                {
+                    key.Text = StringTable.Get(50363).PadRight(24, 'A');
+                    ((Button)typeof(ActivationForm).GetField("registerButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).PerformClick();
+                    return;
+                }
+                if (!reported) return;
+                timer.Stop();
+                openAfterReport = form.Visible;
+                form.Close();
+            };
+            timer.Start();
+            Assert.Equal(DialogResult.Cancel, form.ShowDialog());
+        }
+        Assert.True(reported);
+        Assert.True(openAfterReport);
+        Assert.True(LicenseActivator.IsTrial);
     }
 
     [Fact]

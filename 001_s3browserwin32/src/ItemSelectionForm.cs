@@ -128,7 +128,7 @@ public class ItemSelectionForm : LayoutForm
         lvi.SubItems.Add(f.IsEnabled ? "Public" : "Private");
         lvi.SubItems.Add(f.Id);
 
-        // Items whose d flag is false are shown greyed but remain selectable.
+        // Items whose IsEnabled is false are shown greyed but remain selectable.
         lvi.ForeColor = f.IsEnabled ? SystemColors.WindowText : SystemColors.GrayText;
 
         lvBuckets.Items.Add(lvi);

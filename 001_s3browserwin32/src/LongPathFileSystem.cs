@@ -35,8 +35,8 @@ public static class LongPathFileSystem {
         // Combine the paths and process all separator chars from the end of the result.
         var path2Str = NormalizePath(path1ProcessedStr + Path.DirectorySeparatorChar + a_Path2Str);
         var resultStr = path2Str.TrimEnd(Path.DirectorySeparatorChar);
-        // The trim above would strip the leading separators of an extended prefix, so the prefix
-        // is put back when the first path carried it and the result no longer does.
+        // The extended prefix is put back when the first path carried it and the result no longer
+        // does.
         if ( a_Path1Str.StartsWith( s_LongPathPrefix ) &&
              ( !resultStr.StartsWith( s_LongPathPrefix ) ) ) {
             resultStr = resultStr.Insert( 0, s_LongPathPrefix );

@@ -95,11 +95,11 @@ public partial class WorkerPool {
 	public static bool ProcessWithRetry(AsyncOperation operation)
 	{
 		bool succeeded = false;
-		// Attempt starts at zero, so up to MaxAttempts + 1 tries run; a cancelled operation stops
-		// before its next try.
+		// RetryCount starts at zero, so up to MaxRetryCount + 1 tries run; a cancelled operation
+		// stops before its next try.
 		while ((operation.RetryCount <= operation.MaxRetryCount) && !succeeded && !operation.isCancelled)
 		{
-			// Every try after the first waits RetryDelaySeconds first.
+			// Every try after the first waits the Format setting's number of seconds first.
 			if (operation.RetryCount > 0)
 				Thread.Sleep(AppSettings.Instance.Format.IntValue * 1000);
 
@@ -125,8 +125,8 @@ public partial class WorkerPool {
 
 				if (StringTable.Get(62244) == operation.ErrorCode)
 				{
-					// This error type gets one free retry: continue skips the Attempt increment,
-					// and RetryOncePending is cleared so it cannot repeat.
+					// This error type gets one free retry: continue skips the RetryCount increment,
+					// and parentAclLoaded is cleared so it cannot repeat.
 					if (operation.skipAclInherit && operation.parentAclLoaded)
 					{
 						operation.parentAclLoaded = false;
@@ -203,7 +203,7 @@ public partial class WorkerPool {
 			errorType == StringTable.Get(120195) ||
 			errorType == StringTable.Get(120252))
 		{
-			// Pushing Attempt to int.MaxValue - 1 ends the loop after the increment that follows,
+			// Pushing RetryCount to int.MaxValue - 1 ends the loop after the increment that follows,
 			// without reaching overflow.
 			operation.RetryCount = int.MaxValue - 1;
 		}
