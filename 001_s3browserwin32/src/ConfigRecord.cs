@@ -1,4 +1,6 @@
 using System;
+using System.Text;
+using System.Xml;
 
 public class ConfigRecord
 {
@@ -31,16 +33,54 @@ public class ConfigRecord
 
 	public String Label;
 
+	/// <summary>
+	/// The caller reference of a distribution read back (ItemDetail); an update must send the one
+	/// the distribution was created with.
+	/// </summary>
+	public String Reference;
+
 	public ConfigRecord(int mode)
 	{
 		Mode = mode;
 	}
 
 	/// <summary>
-	/// The body of this method exists in neither part; it returns an empty document.
+	/// The distribution configuration document (Mode 1: a streaming one) with the fields the
+	/// distribution dialog and its wizard set. The element names that ListFetchTask2 and TextSetting
+	/// read are theirs; the default root object and the HTTPS-only flag apply to Mode 0 only.
 	/// </summary>
 	public String Render()
 	{
-		return String.Empty;
+		StringBuilder builder = new StringBuilder();
+		XmlWriterSettings settings = new XmlWriterSettings();
+		settings.OmitXmlDeclaration = true;
+		using (XmlWriter writer = XmlWriter.Create(builder, settings))
+		{
+			writer.WriteStartElement(0 == Mode ? "DistributionConfig" : "StreamingDistributionConfig");
+			writer.WriteRaw(Body.Serialize());
+			// A new distribution gets a new reference.
+			writer.WriteElementString("CallerReference", Reference ?? DateTime.Now.Ticks.ToString());
+			foreach (String line in Lines)
+				writer.WriteElementString("CNAME", line);
+			writer.WriteElementString(StringTable.a(53282), Title);
+			writer.WriteElementString(StringTable.a(34607), XmlConvert.ToString(Visible));
+			if (0 == Mode)
+				writer.WriteElementString("DefaultRootObject", Caption);
+			if (Details != null)
+			{
+				writer.WriteStartElement("Logging");
+				writer.WriteElementString("Bucket", Details.cgi);
+				writer.WriteElementString("Prefix", Details.b);
+				writer.WriteEndElement();
+			}
+			if (0 == Mode && Locked)
+			{
+				writer.WriteStartElement("RequiredProtocols");
+				writer.WriteElementString("Protocol", "https");
+				writer.WriteEndElement();
+			}
+			writer.WriteEndElement();
+		}
+		return builder.ToString();
 	}
 }

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml;
+using Xunit;
+
+// What the program writes for a later run or for the service, read back by its own reader.
+public class ReadBackTests
+{
+    [Fact]
+    public void TransferListWrittenByTheRefreshIsQueuedAgainByTheNextStart()
+    {
+        StorageProvider account = TestAccounts.SaveWithClosedEndpoint("transfer-list-test");
+        string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "one.txt"), "x");
+        File.WriteAllText(Path.Combine(dir, "two.txt"), "x");
+        AsyncOperation[] uploads = { new ZipSaveJob("bucket-one", "one.txt", Path.Combine(dir, "one.txt")), new ZipSaveJob("bucket-two", "dir/two.txt", Path.Combine(dir, "two.txt")) };
+        foreach (AsyncOperation upload in uploads) upload.ClientConfig = account;
+        Assert.True(new TransferBatch(uploads).Do());
+
+        List<AsyncOperation> queued = new List<AsyncOperation>();
+        ManifestLoader loader = new ManifestLoader();
+        loader.ItemQueued += queued.Add;
+        Assert.True(loader.Do());
+        Assert.Equal(uploads.Select(t => t.BucketName + "|" + t.ObjectKey + "|" + t.AuxiliaryText), queued.Select(t => t.BucketName + "|" + t.ObjectKey + "|" + t.AuxiliaryText));
+        Assert.All(queued, t => Assert.Same(account, t.ClientConfig));
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void WebsiteSettingsReadBackTheDocumentsOrTheRedirectTheyWrite()
+    {
+        ConnectionSettings documents = new ConnectionSettings("index.html", "errors/404 & more.html", null);
+        documents.d = "<RoutingRules><RoutingRule><Condition><KeyPrefixEquals>docs/</KeyPrefixEquals></Condition><Redirect><ReplaceKeyPrefixWith>documents/</ReplaceKeyPrefixWith></Redirect></RoutingRule></RoutingRules>";
+        foreach (ConnectionSettings written in new[] { documents, new ConnectionSettings(null, null, "www.example.com") })
+        {
+            ConnectionSettings read = ConnectionSettings.b(new MemoryStream(Encoding.UTF8.GetBytes(written.a())));
+            Assert.Equal(new object[] { written.cbp, written.cbq, written.c, written.hh_, written.d }, new object[] { read.cbp, read.cbq, read.c, read.hh_, read.d });
+        }
+    }
+
+    [Fact]
+    public void DistributionDetailReadsBackTheConfigurationRenderWrites()
+    {
+        SizedSetting origin = new SizedSetting(new XmlDocument().CreateElement("origin")) { a = "origin.example.com", Size = 8080, Offset = 8443, Enabled = 1 };
+        ConfigRecord written = new ConfigRecord(0)
+        {
+            Body = origin, Lines = new[] { "cdn.example.com", "static.example.com" }, Title = "site <main>", Visible = true, Locked = true,
+            Caption = "index.html", Details = new ConfigRecord.DetailsInfo { cgi = "logs", b = "cdn/" },
+        };
+        XmlDocument reply = new XmlDocument();
+        reply.LoadXml("<Distribution>" + written.Render() + "</Distribution>");
+        ConfigRecord read = new ItemDetail(0, reply).f;
+
+        SizedSetting readOrigin = Assert.IsType<SizedSetting>(read.Body);
+        Assert.Equal(new object[] { origin.a, origin.Size, origin.Offset, origin.Enabled }, new object[] { readOrigin.a, readOrigin.Size, readOrigin.Offset, readOrigin.Enabled });
+        Assert.Equal(written.Lines, read.Lines);
+        Assert.Equal(new object[] { written.Title, written.Visible, written.Locked, written.Caption, written.Details.cgi, written.Details.b },
+            new object[] { read.Title, read.Visible, read.Locked, read.Caption, read.Details.cgi, read.Details.b });
+    }
+}
