@@ -136,6 +136,36 @@ public class ToolsMenuTests
         }
     }
 
+    [Fact]
+    public void TheFirstRequestsErrorReportOfTheToolsMenuWindowOpensOnTheUiThreadOnceItIsShown()
+    {
+        // As Tools>6 (MainForm3.OpenProfile) makes it with no cached items; its first request fails at once.
+        AccountManager.SelectedAccount = TestAccounts.SaveWithClosedEndpoint("tools-menu-test");
+        using (S3BrowserForm2 form = new S3BrowserForm2(null))
+        {
+            System.Threading.Thread.Sleep(2000);
+            // Mono's driver freezes when a worker thread pumps a message box beside the UI thread.
+            Form early = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+            early?.BeginInvoke(new Action(early.Close));
+            Assert.Null(early);
+            bool shown = false;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form report = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (report == null) return;
+                shown = !report.InvokeRequired;
+                report.Close();
+                timer.Dispose();
+            };
+            timer.Start();
+            form.Show();
+            DateTime deadline = DateTime.Now.AddSeconds(20);
+            while (!shown && DateTime.Now < deadline) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+            Assert.True(shown, "no error report opened on the UI thread");
+        }
+    }
+
     private static ServerSelectionForm FindPage(Control parent)
     {
         foreach (Control child in parent.Controls)

@@ -54,6 +54,8 @@ public class EntryEditDialog : LayoutForm
 		keyTextBox.KeyPress += new KeyPressEventHandler(OnTextBoxKeyPress);
 		valueTextBox.KeyPress += new KeyPressEventHandler(OnTextBoxKeyPress);
 		UpdateSaveButton();
+		// The handle comes first, so the first request's completion is posted to this thread.
+		CreateHandle();
 		StartLoad();
 		linkTextBox.Text = string.Format(StringTable.a(21232), (object)linkValue);
 		openLinkButton.Click += new EventHandler(OnOpenLinkClick);

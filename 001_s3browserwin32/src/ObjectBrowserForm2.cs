@@ -123,6 +123,8 @@ public class ObjectBrowserForm2 : LayoutForm
         InitializeImageList();
         InitializeEntriesMenu();
         InitializeTagsMenu();
+        // The handle comes first, so the first request's completion is posted to this thread.
+        CreateHandle();
         // Runs after the menus exist, because the completion handler enables their items.
         LoadEntries();
         entriesListView.DoubleClick += OnEntriesDoubleClick;

@@ -130,6 +130,8 @@ public class ObjectListForm : LayoutForm
         // placeholder 0.
         this.captionLabel.Text = string.Format(this.captionLabel.Text, this.ownerName);
         this.HookEvents();
+        // The handle comes first, so the first request's completion is posted to this thread.
+        this.CreateHandle();
         // Loading starts at construction, so the list fills in the background while the dialog is
         // shown.
         this.LoadEntries();

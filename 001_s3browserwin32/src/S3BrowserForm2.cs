@@ -63,6 +63,8 @@ public class S3BrowserForm2 : LayoutForm
         InitializeComponent();
         RestoreSizeAndPosition();
         HookEvents();
+        // The handle comes first, so the first request's completion is posted to this thread.
+        CreateHandle();
         RefreshEntries();
         entryList.SmallImageList = KindImages;
         BuildContextMenus();
