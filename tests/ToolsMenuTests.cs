@@ -141,18 +141,19 @@ public class ToolsMenuTests
     {
         // As Tools>6 (MainForm3.OpenProfile) makes it with no cached items; its first request fails at once.
         AccountManager.SelectedAccount = TestAccounts.SaveWithClosedEndpoint("tools-menu-test");
+        Form OpenReport() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
         using (S3BrowserForm2 form = new S3BrowserForm2(null))
         {
             System.Threading.Thread.Sleep(2000);
             // Mono's driver freezes when a worker thread pumps a message box beside the UI thread.
-            Form early = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+            Form early = OpenReport();
             early?.BeginInvoke(new Action(early.Close));
             Assert.Null(early);
             bool shown = false;
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                Form report = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                Form report = OpenReport();
                 if (report == null) return;
                 shown = !report.InvokeRequired;
                 report.Close();
