@@ -85,6 +85,17 @@ public class AccountTests
     }
 
     [Fact]
+    public void ADamagedEntryOfTheAccountFileKeepsTheAccountsAfterIt()
+    {
+        // The account file as a later start reads it, its element names being the hidden strings; the middle entry has no name.
+        string Element(int id, string text) => "<" + StringTable.a(id) + ">" + text + "</" + StringTable.a(id) + ">";
+        string Entry(string name) => "<account>" + (name == null ? "" : Element(39482, name)) + Element(39463, "") + Element(39465, "") + Element(39502, name ?? "damaged") + Element(39493, "") + "</account>";
+        System.IO.File.WriteAllText(System.IO.Path.Combine(XmlSettingsBase.SettingsFolder, "accounts.xml"), "<accounts>" + Entry("first") + Entry(null) + Entry("third") + "</accounts>");
+        typeof(AccountManager).GetField("accounts", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Assert.Equal(new[] { "first", "third" }, AccountManager.Accounts.Select(a => a.Name));
+    }
+
+    [Fact]
     public void TheAccountAddedAtFirstStartIsInTheAccountsMenuAndTheTitle()
     {
         AccountManager.SaveAccounts(new StorageProvider[0]);

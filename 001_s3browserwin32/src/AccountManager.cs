@@ -112,13 +112,21 @@ public static class AccountManager
                 defaultAccountName = xd.DocumentElement.Attributes[@"DefaultAccountName"].InnerText;
 
             foreach (XmlNode n in xd.DocumentElement)
-                accs.Add(StorageProvider.FromXml(n));
+            {
+                try
+                {
+                    accs.Add(StorageProvider.FromXml(n));
+                }
+                catch (Exception ex)
+                {
+                    Logger.Instance.LogWarning(@"Fail to read account informaions." + ex.ToString());
+                    ShowDamagedMessage();
+                }
+            }
         }
         catch (Exception ex)
         {
             Logger.Instance.LogWarning(@"Fail to read account informaions." + ex.ToString());
-            // A bad entry discards nothing already parsed, and the accounts read before the
-            // failure are still returned.
             ShowDamagedMessage();
         }
         return accs.ToArray();
@@ -176,11 +184,12 @@ public static class AccountManager
             // selection survives edits.
             accounts = new List<StorageProvider>(accountList);
             foreach (var ac in accounts)
-            {
                 sb.Append(ac.ToXml());
-                if (SelectedAccount.Name == ac.Name)
-                { changed = true; SelectedAccount = ac; }
-            }
+        }
+        foreach (var ac in accountList)
+        {
+            if (SelectedAccount.Name == ac.Name)
+            { changed = true; SelectedAccount = ac; }
         }
         // If the selected name is gone, selection falls back to the first account, or to none when
         // the list is empty.
