@@ -125,6 +125,17 @@ public class FilesMenuTests
     }
 
     [Fact]
+    public void DeletingFilesWithAFolderSelectedLastQueuesTheFilesDeleteToo()
+    {
+        // Files>Delete once confirmed (the body of AppController.ConfirmDelete).
+        SelectBucket("files-menu-delete");
+        AsyncOperation delete = null;
+        ConnectionManager.TransferHubStore.Backup.ItemQueued += t => delete = delete ?? (t.ObjectKey == "one.txt" ? t : null);
+        AppController.StartBatchTransfer("files-menu-delete", new[] { new FileItem("one.txt"), new FileItem("dir" + ApiContext.ApiSuffix) });
+        WaitFor(() => delete != null && 6 == delete.State);
+    }
+
+    [Fact]
     public void TheBatchCommandOfFilesItem23RunsItsRequestAndEndsInItsError()
     {
         // Files>23 with one file selected, once an entry is picked and confirmed (the body of RunOnProfiles after its dialogs).

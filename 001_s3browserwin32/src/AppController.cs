@@ -827,14 +827,13 @@ public static class AppController
 		List<FileItem> batch = new List<FileItem>();
 		for (int i = 0; i < items.Length; i++)
 		{
-			if (items[i].HasSuffix)
+			if (!items[i].HasSuffix)
 			{
-				continue;
+				batch.Add(items[i]);
 			}
-			batch.Add(items[i]);
 			// Non-folder items are sent in groups of up to 1000; the group is also closed at the
 			// last index.
-			if (batch.Count == 1000 || i == items.Length - 1)
+			if (batch.Count > 0 && (batch.Count == 1000 || i == items.Length - 1))
 			{
 				AsyncOperation batchOperation = null;
 				// A group of one uses a single-item request rather than a bulk one.
