@@ -140,8 +140,8 @@ public class BookmarkEditorForm : BaseTaskForm
 	}
 	
 	/// <summary>
-	/// This handler fills the dialog from the saved ValueSet. Every later UpdateUploadButton call
-	/// reads selection, so it expects this load to have succeeded.
+	/// This handler fills the dialog from the saved ValueSet. Until this load succeeds, selection
+	/// is null and UpdateUploadButton keeps Upload disabled.
 	/// </summary>
 	private void SelectionLoaded(AsyncOperation operation)
 	{
@@ -633,7 +633,9 @@ public class BookmarkEditorForm : BaseTaskForm
 		
 		// With a saved selection, Upload is enabled only when the current choices differ from it
 		// by ValueSet's != operator. Without one, auto-select must be on.
-		if(selection.HasItems)
+		if((object)selection == null)
+			enabled = false;
+		else if(selection.HasItems)
 			enabled = enabled & selection != CurrentSelection;
 		else
 			enabled &= ckAutoSelect.Checked;
@@ -733,6 +735,8 @@ public class BookmarkEditorForm : BaseTaskForm
 		// an empty result leaves it unchanged.
 		if(!String.IsNullOrEmpty(n.Password))
 			li.Text = n.Password;
+		
+		UpdateUploadButton(true);
 	}
 	
 	protected override void Dispose( bool disposing )
