@@ -99,8 +99,8 @@ public class BrowserForm : BaseTaskForm {
       AddBookmarkNode(bookmark.UserName);
     }
 
-    // OK and Create Folder stay enabled only while the tree has at least one root node.
-    bool flag = treeView1.Nodes.Count > 0;
+    // OK and Create Folder stay enabled only while a node is selected.
+    bool flag = treeView1.Nodes.Count > 0 && treeView1.SelectedNode != null;
     btnOk.Enabled = flag;
     btnCreateFolder.Enabled = flag;
     if (treeView1.SelectedNode != null) {
@@ -194,8 +194,8 @@ public class BrowserForm : BaseTaskForm {
     treeView1.Enabled = !animate;
 
     txtPath.Enabled = !animate;
-    btnCreateFolder.Enabled = !animate;
-    btnOk.Enabled = !animate;
+    btnCreateFolder.Enabled = !animate && treeView1.SelectedNode != null;
+    btnOk.Enabled = !animate && treeView1.SelectedNode != null;
 
     if (btnOk.Enabled) {
       if (!expandOnSelect) {
@@ -497,6 +497,11 @@ public class BrowserForm : BaseTaskForm {
       treeView1.SelectedNode = e.Node.Parent;
     } else {
       txtPath.Text = SelectedPath;
+
+      if (treeView1.Enabled) {
+        btnCreateFolder.Enabled = true;
+        btnOk.Enabled = true;
+      }
 
       if (!expandOnSelect) {
         // Same rule as when controls are re-enabled: a root selection keeps OK disabled unless
