@@ -730,9 +730,11 @@ this.statusLabel} );
     return;}
   void RadioButton7CheckedChanged(object sender, System.EventArgs e) {
     this.UpdateLengthGroup();
+    this.UpdateOkButton();
     return;}
   void RadioButton8CheckedChanged(object sender, System.EventArgs e) {
     this.UpdateCompressedGroup();
+    this.UpdateOkButton();
     return;}
   void RadioButton2Click(object sender, System.EventArgs e) {
     this.SelectLengthOption();
