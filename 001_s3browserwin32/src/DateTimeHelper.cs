@@ -22,9 +22,9 @@ public static class DateTimeHelper
             DateTime ct = DateTime.Now;
             HasOffset = true;
             ServerTime = now;
-            // Hours and minutes are subtracted separately. Example: server 10:05 and local 09:55
-            // give +1 hour and -50 minutes.
-            HourOffset = now.Hour - ct.Hour;
+            // Hours (a day apart counting as 24) and minutes are subtracted separately. Example:
+            // server 10:05 and local 09:55 give +1 hour and -50 minutes.
+            HourOffset = (int)(now.Date - ct.Date).TotalHours + now.Hour - ct.Hour;
             MinuteOffset = now.Minute - ct.Minute;
         }
         catch (Exception ex)
@@ -41,13 +41,13 @@ public static class DateTimeHelper
         if (!HasOffset)
             return time;
 
-        DateTime now = ServerTime;
+        DateTime now = new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, 0).AddHours(HourOffset).AddMinutes(MinuteOffset);
 
-        int hour = time.Hour + HourOffset;
-        int minute = time.Minute + MinuteOffset;
+        int hour = now.Hour;
+        int minute = now.Minute;
 
-        // If the shifted hour leaves 0..23 the offset is dropped for good, and later calls stop
-        // adjusting it. The same applies to minutes.
+        // The offset is applied with carry across minutes, hours and days, so the shifted hour
+        // and minute stay within 0..23 and 0..59.
         if (hour < 0 || hour > 23)
         {
             hour = time.Hour;
@@ -60,7 +60,7 @@ public static class DateTimeHelper
             MinuteOffset = 0;
         }
 
-        // The date comes from the stored server time, not from the input, and seconds are always
+        // The date comes from the shifted input time, and seconds are always
         // zero.
         return new DateTime(now.Year, now.Month, now.Day, hour, minute, 0);
     }
