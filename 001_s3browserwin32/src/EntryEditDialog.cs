@@ -124,9 +124,9 @@ public class EntryEditDialog : LayoutForm
 			return;
 		}
 		ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
-		// A failed save leaves the dialog open with Cancel as its pending result, so the user can
+		// A failed save leaves the dialog open with no pending result, so the user can
 		// correct the value and retry.
-		DialogResult = System.Windows.Forms.DialogResult.Cancel;
+		DialogResult = System.Windows.Forms.DialogResult.None;
 	}
 
 	private void StartEdit()
@@ -153,7 +153,7 @@ public class EntryEditDialog : LayoutForm
 			return;
 		}
 		ErrorReporter.ShowErrorReportWithStatus(operation, statusLabel);
-		DialogResult = System.Windows.Forms.DialogResult.Cancel;
+		DialogResult = System.Windows.Forms.DialogResult.None;
 	}
 
 	private void UpdateSaveButton()
