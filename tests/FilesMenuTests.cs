@@ -125,6 +125,17 @@ public class FilesMenuTests
     }
 
     [Fact]
+    public void ADoubleClickBelowTheFileListsRowsOpensNothing()
+    {
+        FileListView list = new FileListView();
+        list.CreateControl();
+        string opened = null;
+        list.ItemsChanged += path => opened = path;
+        Call(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 200, 0));
+        Assert.Null(opened);
+    }
+
+    [Fact]
     public void DeletingFilesWithAFolderSelectedLastQueuesTheFilesDeleteToo()
     {
         // Files>Delete once confirmed (the body of AppController.ConfirmDelete).

@@ -520,11 +520,11 @@ internal sealed class FileListView : BufferedListView
 			return;
 		}
 		// The trailing suffix character is trimmed first so LastIndexOf finds the separator before
-		// the current folder's name. Everything from that separator on is then cut. A separator
+		// the current folder's name. Everything after that separator is then cut. A separator
 		// found at index 0, or none found, gives null, which means the top level.
 		string text = ApiContext.ApiKey.TrimEnd(ApiContext.ApiSuffix[0]);
 		int index = text.LastIndexOf(ApiContext.ApiSuffix);
-		text = ((index > 0) ? text.Remove(index, text.Length - index) : null);
+		text = ((index > 0) ? text.Remove(index + ApiContext.ApiSuffix.Length) : null);
 		if (itemsChanged != null)
 		{
 			itemsChanged(text);
@@ -564,7 +564,11 @@ internal sealed class FileListView : BufferedListView
 	protected override void OnMouseDoubleClick(MouseEventArgs e)
 	{
 		base.OnMouseDoubleClick(e);
-		OpenItem(GetItemAt(e.X, e.Y));
+		ListViewItem item = GetItemAt(e.X, e.Y);
+		if (item != null)
+		{
+			OpenItem(item);
+		}
 	}
 
 	protected override void OnKeyDown(KeyEventArgs e)
@@ -624,6 +628,11 @@ internal sealed class FileListView : BufferedListView
 	protected override void OnDragOver(DragEventArgs drgevent)
 	{
 		base.OnDragOver(drgevent);
+		if (string.IsNullOrEmpty(ApiContext.EndpointUrl))
+		{
+			drgevent.Effect = DragDropEffects.None;
+			return;
+		}
 		// KeyState bit 4 is Shift, 8 is Ctrl and 1 is the left mouse button. Shift asks for a
 		// move; Ctrl or a plain drag asks for a copy, and only if the source allows it.
 		if ((drgevent.KeyState & 4) == 4 && (drgevent.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move)
