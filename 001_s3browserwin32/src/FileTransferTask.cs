@@ -119,14 +119,16 @@ public abstract class FileTransferTask : AsyncOperation
             // used.
             length = inStream.Read(buf, 0, 32768);
 
+            if (length <= 0)
+                break;
+
             outStream.Write(buf, 0, length);
 
             //bytes processed calculation
             StartTicks += length;
 
-            // The loop ends only when the running total reaches TimeoutTicks or the task is aborted. It
-            // does not check for end of stream, because a read of 0 bytes adds nothing to the
-            // total.
+            // The loop ends when the running total reaches TimeoutTicks or the task is aborted. A
+            // read of 0 bytes marks the end of the stream and stops the loop above.
             if (StartTicks >= TimeoutTicks || isCancelled)
                 break;
         }
@@ -167,7 +169,7 @@ public abstract class FileTransferTask : AsyncOperation
                     if (isCancelled)
                         return new byte[0];
 
-                    bytesRead = fs.Read(buf, 0, ONE_MB);
+                    bytesRead = fs.Read(buf, 0, (int)Math.Min(ONE_MB, length - _fs_length));
 
                     // Zero-byte reads are counted, and the loop gives up after 101 of them, so a
                     // stream that ends early cannot loop forever.
@@ -189,6 +191,9 @@ public abstract class FileTransferTask : AsyncOperation
                     else
                         md5.TransformBlock(buf, 0, bytesRead, buf, 0);
                 }
+
+                if (length <= 0)
+                    md5.TransformFinalBlock(buf, 0, 0);
 
                 return md5.Hash;
             }
@@ -227,7 +232,7 @@ public abstract class FileTransferTask : AsyncOperation
                     if (isCancelled)
                         return new byte[0];
 
-                    bytesRead = fs.Read(buf, 0, ONE_MB);
+                    bytesRead = fs.Read(buf, 0, (int)Math.Min(ONE_MB, length - _fs_length));
 
                     if (bytesRead < 1)
                         read_failures++;
@@ -244,6 +249,9 @@ public abstract class FileTransferTask : AsyncOperation
                     else
                         sha256.TransformBlock(buf, 0, bytesRead, buf, 0);
                 }
+
+                if (length <= 0)
+                    sha256.TransformFinalBlock(buf, 0, 0);
 
                 return sha256.Hash;
             }
