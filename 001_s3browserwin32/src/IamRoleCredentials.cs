@@ -33,8 +33,8 @@ public class IamRoleCredentials : AmazonS3Provider
     /// </summary>
     private void checkExpiration()
     {
-        var now = DateTime.Now;
-        if (now.AddMinutes(1) < expiration) return;
+        var now = DateTime.UtcNow;
+        if (now.AddMinutes(1) < expiration.ToUniversalTime()) return;
         // If either request fails, refreshCredentials gets null and leaves the old values in
         // place, so the next read tries again.
         refreshCredentials(getCredentialsFromIamRoleName(getIamRoleName()));
