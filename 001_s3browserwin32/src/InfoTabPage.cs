@@ -151,6 +151,10 @@ public class InfoTabPage : TabPage
 				this.SelectedPath = null;
 				this.SelectedRecord = null;
 				this.logStrip.AddItems(ApiContext.EndpointUrl, ApiContext.SelectedServers);
+				if (!this.Pool.IsIdle)
+				{
+					this.Pool.StopAll();
+				}
 				this.ShowSelectionSummary(ApiContext.SelectedServers);
 				return;
 			}
@@ -484,10 +488,10 @@ public class InfoTabPage : TabPage
 					dictionary.Add(StringTable.Get(17112), task.Channel.XsiType);
 					dictionary.Add(StringTable.Get(39502), context.Name);
 					dictionary.Add(StringTable.Get(17436), context.Timestamp.ToString());
-					// The dictionary is kept after this UpdateRows. If ContainsHeader below also
-					// succeeds, adding the same keys again throws.
+					// The owner found in the listing is shown; the header rows below are not put
+					// over it.
 					this.UpdateRows(dictionary);
-					break;
+					return;
 				}
 			}
 			if (AccountManager.SelectedAccount.ContainsHeader(credential.UserName))
