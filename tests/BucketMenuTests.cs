@@ -23,8 +23,8 @@ public class BucketMenuTests : IDisposable
     }
 
     // Runs a menu handler of MainForm3; while its dialog is open, closes each error message box and, once the dialog's
-    // status bar shows text starting with `until`, closes the dialog and returns that text.
-    private static string RunHandler(string handler, string until, Action<Form> onOpen = null)
+    // status bar shows text starting with `until`, runs atUntil on it, closes the dialog and returns that text.
+    private static string RunHandler(string handler, string until, Action<Form> onOpen = null, Action<Form> atUntil = null)
     {
         SelectAccountWithClosedEndpoint();
         string seen = null;
@@ -39,6 +39,7 @@ public class BucketMenuTests : IDisposable
                 if (f.GetType().Name == "MessageBoxForm") { seen = seen ?? (until == null ? f.Text : null); closed.Add(f); f.BeginInvoke(new Action(f.Close)); return; }
                 if (onOpen != null && !closed.Contains(f)) { closed.Add(f); onOpen(f); return; }
                 string status = f.Controls.OfType<StatusStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Select(i => i.Text).FirstOrDefault(t => t != null && until != null && t.StartsWith(until));
+                if (status != null) atUntil?.Invoke(f);
                 if (status != null || DateTime.Now > deadline) { seen = status; closed.Add(f); f.Close(); return; }
             }
         };
@@ -118,6 +119,18 @@ public class BucketMenuTests : IDisposable
     public void BucketDialogShowsItsFailedTaskInTheStatusBar(string handler)
     {
         Assert.NotNull(RunHandler(handler, StringTable.Get(35983)));
+    }
+
+    // Once the dialog's settings failed to load, its OK (the tag list) or its auto-select box (replication) acts on nothing.
+    [Theory]
+    [InlineData("ShowViewerDialog", "okButton")]     // ItemListDialog
+    [InlineData("OnSupportClicked", "ckAutoSelect")] // BookmarkEditorForm
+    public void ADialogWhoseSettingsFailedToLoadTakesAClickWithoutFailing(string handler, string control)
+    {
+        Exception error = null;
+        MethodInfo click = typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic);
+        Assert.NotNull(RunHandler(handler, StringTable.Get(35983), null, f => error = Record.Exception(() => click.Invoke(Field(f, control), new object[] { EventArgs.Empty }))));
+        Assert.Null(error);
     }
 
     [Fact]

@@ -141,6 +141,10 @@ public class ItemListDialog : BaseTaskForm
 
 	private void AddPair()
 	{
+		if (pairs == null)
+		{
+			return;
+		}
 		LoginDialog dialog = new(null);
 		// Cancelling the entry dialog leaves both the list and the view unchanged.
 		if (System.Windows.Forms.DialogResult.OK != dialog.ShowDialog())
@@ -535,6 +539,10 @@ public class ItemListDialog : BaseTaskForm
 	{
 		// Non-empty lists are uploaded. An emptied list that had entries when fetched runs the
 		// heartbeat task. A list that was empty from the start closes with OK and no task.
+		if (pairs == null)
+		{
+			return;
+		}
 		if (pairs.Items.Length > 0)
 		{
 			StartUpload(pairs);

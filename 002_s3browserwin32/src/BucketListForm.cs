@@ -115,6 +115,7 @@ public partial class BucketListForm : BackgroundTaskForm {
   }
 
   private void AddAccount() {
+    if (accounts == null) return;
     CredentialsDialog awAddBuckets = new CredentialsDialog(null);
     // A cancelled credentials dialog leaves both the list and the view unchanged.
     if (DialogResult.OK != awAddBuckets.ShowDialog()) return;
@@ -295,6 +296,7 @@ public partial class BucketListForm : BackgroundTaskForm {
   private void okButton_Click(object sender, EventArgs e) {
     // A non-empty list is saved. A list the user emptied is reset through StartAccountDownload. A
     // list that was empty from the start closes with OK and sends no request.
+    if (accounts == null) return;
     if (accounts.Items.Length > 0) {
       StartAccountsUpload(accounts);
       return;
