@@ -243,7 +243,7 @@ public class LayoutForm : System.Windows.Forms.Form
             }
             if (control is DataGridView)
             {
-                foreach (DataGridViewTextBoxColumn column in (control as DataGridView).Columns)
+                foreach (DataGridViewColumn column in (control as DataGridView).Columns)
                 {
                     if (!String.IsNullOrEmpty(column.Name))
                     {
@@ -336,7 +336,7 @@ public class LayoutForm : System.Windows.Forms.Form
             }
             if (control is DataGridView)
             {
-                foreach (DataGridViewTextBoxColumn column in (control as DataGridView).Columns)
+                foreach (DataGridViewColumn column in (control as DataGridView).Columns)
                 {
                     if (!String.IsNullOrEmpty(column.Name))
                     {
