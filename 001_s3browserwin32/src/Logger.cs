@@ -147,34 +147,24 @@ public sealed class Logger
                 {
                     continue;
                 }
-                if (this.entriesHandler != null)
+                System.Collections.Generic.List<Logger.LogEntry> obj;
+                System.Threading.Monitor.Enter(obj = this.entries);
+                try
                 {
-                    System.Collections.Generic.List<Logger.LogEntry> obj;
-                    System.Threading.Monitor.Enter(obj = this.entries);
-                    try
+                    if (this.entriesHandler != null)
                     {
                         // Subscribers are called while the entries lock is held, so any Log call
                         // from another thread blocks until every handler returns.
                         this.entriesHandler.Invoke(this.entries.ToArray());
                     }
-                    finally
-                    {
-                        System.Threading.Monitor.Exit(obj);
-                    }
-                }
-                // Between the copy passed to handlers, this write and the Clear below, the lock is
-                // released; entries added in those gaps can be cleared without reaching handlers
-                // or the file.
-                this.WriteToFile();
-                System.Collections.Generic.List<Logger.LogEntry> list;
-                System.Threading.Monitor.Enter(list = this.entries);
-                try
-                {
+                    // The entries lock is held across the handlers, this write and the Clear
+                    // below, so every cleared entry has reached handlers and the file.
+                    this.WriteToFile();
                     this.entries.Clear();
                 }
                 finally
                 {
-                    System.Threading.Monitor.Exit(list);
+                    System.Threading.Monitor.Exit(obj);
                 }
             }
             catch (System.Exception ex)
@@ -199,8 +189,8 @@ public sealed class Logger
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
             System.Collections.Generic.List<Logger.LogEntry> obj;
             // The text is built under the entries lock, but the disk write happens afterwards
-            // under a separate fileLock, so callers that are logging are never held up by file
-            // I/O.
+            // under a separate fileLock; the worker holds the entries lock for its whole pass, so
+            // logging callers wait for that pass's file I/O.
             System.Threading.Monitor.Enter(obj = this.entries);
             try
             {
@@ -305,8 +295,9 @@ public sealed class Logger
     public string ReadLogTail()
     {
         // Returns at most the last 16384 bytes. The cut can land inside a multi-byte UTF-8
-        // character, and when the file is shorter the unused zero bytes decode as NUL characters.
+        // character; when the file is shorter only the bytes actually read are decoded.
         byte[] array = new byte[16384];
+        int count = 0;
         object obj;
         System.Threading.Monitor.Enter(obj = this.fileLock);
         try
@@ -320,7 +311,7 @@ public sealed class Logger
                 {
                     fileStream.Seek((long)(-1 * array.Length), System.IO.SeekOrigin.End);
                 }
-                fileStream.Read(array, 0, array.Length);
+                count = fileStream.Read(array, 0, array.Length);
                 fileStream.Close();
             }
             finally
@@ -335,7 +326,7 @@ public sealed class Logger
         {
             System.Threading.Monitor.Exit(obj);
         }
-        return new System.Text.UTF8Encoding().GetString(array);
+        return new System.Text.UTF8Encoding().GetString(array, 0, count);
     }
 
     public void LogInfo(string message)

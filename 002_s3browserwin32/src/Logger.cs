@@ -129,18 +129,14 @@ public sealed class Logger
 				// Copied to a local so a listener removed between the null check and the call
 				// cannot cause a null call.
 				LogEntriesHandler handler = EntriesWritten;
-				if (handler != null)
+				lock (pending)
 				{
-					lock (pending)
+					if (handler != null)
 					{
 						handler(pending.ToArray());
 					}
-				}
-				WriteToFile();
-				lock (pending)
-				{
-					// Entries added between the write and this clear are dropped without being
-					// written or raised.
+					// Held across the handlers, the write and the clear, so no entry is cleared unwritten.
+					WriteToFile();
 					pending.Clear();
 				}
 			}
