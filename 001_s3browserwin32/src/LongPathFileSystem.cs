@@ -96,7 +96,7 @@ public static class LongPathFileSystem {
             var parentPathStr = a_PathStr.Substring(0, separatorPos);
             // The parent must exist before the child is retried; the short-circuit skips the retry
             // when the parent could not be made.
-            return EnsureDirectoryExists( parentPathStr ) && EnsureDirectoryExists( a_PathStr );
+            return EnsureDirectoryExists( parentPathStr ) && CreateDirectory( a_PathStr );
         } catch ( IOException exception ) {
             Logger.Instance.LogError(StringTable.a(27066) + exception );
         }
@@ -167,7 +167,8 @@ public static class LongPathFileSystem {
             while ( itemPathStr.Length >= 248 ) {
                 // 16 is the directory bit of the file attributes, the same value as
                 // FileAttributes.Directory.
-                return 0L != ( NativeFileApi.g( PrepareLongPath( itemPathStr ) ) & 16L );
+                var attributes = NativeFileApi.g( PrepareLongPath( itemPathStr ) );
+                return ( attributes >= 0 ) && ( 0L != ( attributes & 16L ) );
             }
 
             return 0 != ( File.GetAttributes( itemPathStr ) & FileAttributes.Directory );
@@ -360,9 +361,9 @@ public static class LongPathFileSystem {
         }
 
         // A file time is two 32-bit halves; the high part is shifted left 32 and combined with the
-        // low part. The native branch returns UTC, while the short-path branch returns local time
-        // from FileInfo.
-        var dateTime = DateTime.FromFileTimeUtc(( ( long )fileLastWriteTime.b << 32 ) | fileLastWriteTime.a);
+        // low part. The native branch returns local time, matching the short-path branch's
+        // FileInfo result.
+        var dateTime = DateTime.FromFileTime(( ( long )fileLastWriteTime.b << 32 ) | fileLastWriteTime.a);
         handleFile.Close();
         return dateTime;
     } // GetLastWriteTime
@@ -389,9 +390,9 @@ public static class LongPathFileSystem {
             throw new Win32Exception( StringTable.a(26725) );
         }
 
-        // Same split file-time assembly as for the last write time, and likewise UTC here against
-        // local time for short paths.
-        var dateTime = DateTime.FromFileTimeUtc(((long)fileCreationTime.b << 32) | fileCreationTime.a);
+        // Same split file-time assembly as for the last write time, and likewise local time as for
+        // short paths.
+        var dateTime = DateTime.FromFileTime(((long)fileCreationTime.b << 32) | fileCreationTime.a);
         handleFile.Close();
         return dateTime;
     } // GetCreationTime
@@ -535,9 +536,14 @@ public static class LongPathFileSystem {
             return;
         }
 
-        // The native delete result is not checked, so a failed long-path delete raises no error
-        // here.
-        NativeFileApi.k(PrepareLongPath(parentPathStr));
+        // A failed long-path delete is raised as an IOException, like the managed delete; a file
+        // that is already gone (error 2) is no error, as for File.Delete.
+        if ( !NativeFileApi.k(PrepareLongPath(parentPathStr)) ) {
+            var error = new Win32Exception();
+            if ( 2 != error.NativeErrorCode ) {
+                throw new IOException( error.Message, error );
+            }
+        }
     } // DeleteFile
 
     /// <summary>
@@ -571,7 +577,10 @@ public static class LongPathFileSystem {
             return;
         }
 
-        NativeFileApi.m( PrepareLongPath( originPathStr ), PrepareLongPath( destPathStr ) );
+        if ( !NativeFileApi.m( PrepareLongPath( originPathStr ), PrepareLongPath( destPathStr ) ) ) {
+            var error = new Win32Exception();
+            throw new IOException( error.Message, error );
+        }
     } // MoveFile
 
     /// <summary>
