@@ -432,7 +432,7 @@ public class MainForm : BaseTaskForm {
         this.userNameTextBox.Size = new System.Drawing.Size(568, 22);
         this.userNameTextBox.TabIndex = 1;
         this.browseButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-        this.browseButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+        this.browseButton.DialogResult = System.Windows.Forms.DialogResult.None;
         this.browseButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image18;
         this.browseButton.Location = new System.Drawing.Point(569, 123);
         this.browseButton.Margin = new System.Windows.Forms.Padding(4);
