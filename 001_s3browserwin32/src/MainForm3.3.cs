@@ -90,6 +90,11 @@ public partial class MainForm3 : LayoutForm
             return;
         }
 
+        if (!object.ReferenceEquals(crawler, clientState))
+        {
+            return;
+        }
+
         ApiContext.ApiKey = record.Path;
 
         if (AppSettings.Instance.Encrypted.BoolValue)
@@ -115,6 +120,11 @@ public partial class MainForm3 : LayoutForm
         // Only XmlPageCrawler operations are subscribed to this handler, which is why the cast
         // result is used without a null check.
         XmlPageCrawler crawler = operation as XmlPageCrawler;
+
+        if (!object.ReferenceEquals(crawler, clientState))
+        {
+            return;
+        }
 
         footerPanel.FourthButtonEnabled = true;
         contentPanel.HideInfo();
