@@ -32,8 +32,8 @@ public class ManifestFetcher : ZipJobBase
 
     public ManifestFetcher(string BucketName, string ObjectKey, string Key)
     {
-        BucketName = BucketName;
-        ObjectKey = ObjectKey;
+        this.BucketName = BucketName;
+        this.ObjectKey = ObjectKey;
         Options.UploadUrl = Key;
     }
 
