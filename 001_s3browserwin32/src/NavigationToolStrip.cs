@@ -290,22 +290,33 @@ public class NavigationToolStrip : ToolStrip
         // than that.
         item.Width = TextRenderer.MeasureText(item.Text, item.Font).Width;
 
-        // The loop only ends once the target item leaves the overflow. If shrinking never frees
-        // enough room, it keeps going.
+        // The loop ends once the target item leaves the overflow, or once no button can shrink
+        // any further.
         while (ToolStripItemPlacement.Overflow == item.Placement)
         {
+            bool _shrunk = false;
             foreach (ToolStripItem _toolStripItem in _sortedItems)
             {
                 _toolStripItem.AutoSize = false;
                 _toolStripItem.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
                 // Each pass takes 10% plus one pixel off the width. A 100 px button becomes 89 px,
                 // then 80 px. The +1 keeps narrow buttons shrinking when 10% rounds down to zero.
-                _toolStripItem.Width -= (int)(_toolStripItem.Width * 0.1f) + 1;
+                int _newWidth = Math.Max(1, _toolStripItem.Width - ((int)(_toolStripItem.Width * 0.1f) + 1));
+                if (_newWidth < _toolStripItem.Width)
+                {
+                    _toolStripItem.Width = _newWidth;
+                    _shrunk = true;
+                }
 
                 if (ToolStripItemPlacement.Overflow != item.Placement)
                 {
                     break;
                 }
+            }
+
+            if (!_shrunk)
+            {
+                break;
             }
         }
     }
