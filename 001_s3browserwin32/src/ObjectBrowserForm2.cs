@@ -389,8 +389,8 @@ public class ObjectBrowserForm2 : LayoutForm
         SetStatus(a.Status);
         ShowLoading(null, false);
         // The selection may have changed while the listing ran. Results that arrive after it is no
-        // longer a single entry are dropped, so tags are never shown under another selection.
-        if (1 != selectedEntries.Count)
+        // longer the single entry that was listed are dropped, so tags are never shown under another selection.
+        if (1 != selectedEntries.Count || selectedEntries[0] != ((TagListLoader)a).Name)
         {
             return;
         }

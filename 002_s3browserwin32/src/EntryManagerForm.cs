@@ -388,9 +388,9 @@ public class EntryManagerForm : BaseForm
         this.SetStatus(task.Status);
         this.SetBusy(null, false);
 
-        // The selection can change while the name list is loading. If one entry is no longer
-        // selected when the result arrives, the result is dropped.
-        if (1 != selectedEntries.Count)
+        // The selection can change while the name list is loading. If the listed entry is no
+        // longer the single selection when the result arrives, the result is dropped.
+        if (1 != selectedEntries.Count || selectedEntries[0] != ((NameListTask)task).Name)
         {
             return;
         }
