@@ -221,10 +221,11 @@ public class ObjectListForm : LayoutForm
             return;
         }
         // Busy is not cleared here on success because LoadEntries sets it again straight away; on
-        // failure the buttons stay disabled.
+        // failure it is cleared before the error report is shown.
         this.SetStatus(operation.Status);
         if (7 != operation.State)
         {
+            this.SetBusy(false);
             ErrorReporter.ShowErrorReportWithStatus(operation, this.statusLabel);
             return;
         }
