@@ -27,6 +27,7 @@ public class PageDownloadTask : DownloadTransferTask {
 
     protected object syncRoot = new object();
     protected List<FileTransferTask> items = new List<FileTransferTask>();
+    private bool mergeStarted;
 
     /// <summary>
     /// Create new object
@@ -82,6 +83,12 @@ public class PageDownloadTask : DownloadTransferTask {
         }
 
         LastFileName = GetUploadID();
+
+        // Restored parts that do not fit the current part layout are dropped, so the list is
+        // rebuilt from the current part length.
+        lock (syncRoot) {
+            items.RemoveAll(t => ((RangeFileTransfer)t).Offset % TotalBytes != 0 || ((RangeFileTransfer)t).TimeoutTicks != Math.Min(TotalBytes, FileInfo.Size - ((RangeFileTransfer)t).Offset));
+        }
         // The part count is the ceiling of size over part length: a 250 MB object with 100 MB
         // parts gives 2 from the division and 1 more for the remainder, so 3 parts.
         long chunks = FileInfo.Size / TotalBytes;
@@ -97,8 +104,7 @@ public class PageDownloadTask : DownloadTransferTask {
             long thisChunkSize = (chunkNumber == chunks) ? FileInfo.Size - (chunkNumber - 1) * TotalBytes : TotalBytes;
 
             // Parts restored by Load are matched on both offset and size, so a resume creates only
-            // the missing ones; if the part length has changed since the progress file was
-            // written, no restored entry matches and new parts are added alongside the old ones.
+            // the missing ones; parts of an earlier part length were dropped above.
             if (!HasRange(offset, thisChunkSize)) {
                 lock (syncRoot) {
                     RangeFileTransfer tfer = new RangeFileTransfer(BucketName, FileInfo, AuxiliaryText, offset, thisChunkSize);
@@ -113,6 +119,8 @@ public class PageDownloadTask : DownloadTransferTask {
         Save();
 
         lock (syncRoot) {
+            mergeStarted = false;
+
             foreach (RangeFileTransfer tfer in items) {
                 tfer.parentTask = this;
 
@@ -140,11 +148,12 @@ public class PageDownloadTask : DownloadTransferTask {
 
         // This handler runs once per finished part, and possibly on different threads; only the
         // call that sees every part complete goes on to merge.
-        if (!IsCompleted) {
-            return;
-        }
-
         lock (syncRoot) {
+            if (mergeStarted || !IsCompleted) {
+                return;
+            }
+
+            mergeStarted = true;
             State = 2;
             Flusher.AddTask(this);
             LogInfo(string.Format(StringTable.a(100150), AuxiliaryText));
@@ -251,6 +260,7 @@ public class PageDownloadTask : DownloadTransferTask {
 
     private void CancelAndComplete(string status, string message, string details) {
         lock (syncRoot) {
+            mergeStarted = false;
             foreach (RangeFileTransfer tfer in items) {
                 tfer.StartTicks = 0L;
                 tfer.Status = status;
@@ -338,8 +348,8 @@ public class PageDownloadTask : DownloadTransferTask {
 
     public override void Cancel() {
         base.Cancel();
-        Clean();
         PrivateCancel();
+        Clean();
         UpdateSpeed();
     }
 
