@@ -13,4 +13,22 @@ internal static class ConsoleTool
         Assert.True(run.Wait(TimeSpan.FromMinutes(3)), name + " did not end");
         return run.Result;
     }
+
+    /// <summary>Calls a console tool's prompt for a target that already exists, with no input left, and returns its answer.</summary>
+    public static int PromptAtEndOfInput(string assembly, string type, string prompt)
+    {
+        MethodInfo method = Assembly.Load(assembly).GetType(type).GetMethod(prompt, BindingFlags.NonPublic | BindingFlags.Static);
+        System.IO.TextReader input = Console.In;
+        Console.SetIn(new System.IO.StringReader(""));
+        try
+        {
+            Task<int> run = Task.Run(() => (int)method.Invoke(null, new object[] { "bucket/a.txt" }));
+            Assert.True(run.Wait(TimeSpan.FromSeconds(30)), "the prompt did not end at the end of input");
+            return run.Result;
+        }
+        finally
+        {
+            Console.SetIn(input);
+        }
+    }
 }

@@ -17,6 +17,13 @@ public class UploadToolTests
     }
 
     [Fact]
+    public void TheOverwritePromptEndsAtTheEndOfInput()
+    {
+        // FileFilter2.Resolving asks about a target that exists; once input has ended, the upload goes on as by default.
+        Assert.Equal(0, ConsoleTool.PromptAtEndOfInput("Put", "Program", "ResolvePath"));
+    }
+
+    [Fact]
     public void UploadsMatchingFilesOfASavedAccountAndListsTheFailures()
     {
         TestAccounts.SaveWithClosedEndpoint("upload-test", "secret password");

@@ -194,7 +194,7 @@ internal sealed class Program
     /// <summary>
     /// Conflict callback raised by FileFilter2 for an existing target path. Holds consoleMutex for
     /// the whole prompt so log output from WriteLogEntries cannot interleave with the question; the
-    /// loop only exits on a recognised answer.
+    /// loop exits on a recognised answer or at end of input.
     /// </summary>
     private static int ResolvePath(string path)
     {
@@ -207,9 +207,9 @@ internal sealed class Program
             string answer = Console.ReadLine();
             if (answer == null)
             {
-                // ReadLine returns null at end of input; this retries rather than choosing a
-                // default, so with redirected empty stdin the prompt repeats without end.
-                continue;
+                // ReadLine returns null at end of input; no further answer can arrive, so the
+                // initial result is returned.
+                break;
             }
 
             // The answer table is built once on first use and cached in LookupTables.EntryIndex;
