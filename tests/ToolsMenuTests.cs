@@ -167,6 +167,37 @@ public class ToolsMenuTests
         }
     }
 
+    [Fact]
+    public void EnablingAnEntryWhoseDetailFailsToLoadQueuesNoSaveAndLeavesTheProgramRunning()
+    {
+        // Tools>6's enable command on one disabled entry: its detail is fetched first, and the closed endpoint refuses it on a worker thread.
+        AccountManager.SelectedAccount = TestAccounts.SaveWithClosedEndpoint("tools-menu-toggle");
+        using (S3BrowserForm2 form = new S3BrowserForm2(null))
+        {
+            WorkerPool workers = (WorkerPool)form.GetType().GetProperty("Workers", Any).GetValue(form);
+            System.Collections.Generic.List<AsyncOperation> queued = new System.Collections.Generic.List<AsyncOperation>();
+            workers.ItemQueued += t => { lock (queued) queued.Add(t); };
+            Call(form, "SetEntriesEnabled", new[] { new CacheItem2 { IsEnabled = false } }, true);
+            // The error reports of the window's first request and of the refresh open as the events are pumped; a timer closes them.
+            int reports = 0;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form report = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (report != null) { report.Close(); reports++; }
+            };
+            timer.Start();
+            DateTime deadline = DateTime.Now.AddSeconds(30);
+            // The detail fetch fails, and the list's refresh that follows the batch ends in its error path too.
+            bool Done() { lock (queued) return queued.Count >= 2 && workers.IsIdle && queued.All(t => t.State >= 6) && reports >= 2; }
+            do { Application.DoEvents(); System.Threading.Thread.Sleep(20); } while (!Done() && DateTime.Now < deadline);
+            timer.Dispose();
+            Assert.True(Done());
+            Assert.DoesNotContain(queued, t => t is ProfileUpdateCommand);
+            form.Close(); // as the user closes it: the pool's retries stop
+        }
+    }
+
     private static ServerSelectionForm FindPage(Control parent)
     {
         foreach (Control child in parent.Controls)

@@ -354,12 +354,15 @@ public class S3BrowserForm2 : LayoutForm
 
     /// <summary>
     /// Runs on a worker thread with no marshalling, because it touches no controls and only
-    /// enqueues the follow-up save. It does not check the operation's result code before reading
-    /// Detail.
+    /// enqueues the follow-up save. A failed fetch or a missing Detail queues no save.
     /// </summary>
     private void OnToggleDetailLoaded(AsyncOperation operation)
     {
         ItemDetail detail = (operation as ItemDetailTask).Detail;
+        if (7 != operation.State || detail == null)
+        {
+            return;
+        }
         detail.f.Visible = !detail.f.Visible;
         var update = new ProfileUpdateCommand(detail);
         Workers.Enqueue(update);
