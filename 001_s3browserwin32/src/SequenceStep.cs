@@ -39,13 +39,13 @@ public class SequenceStep : ExtendedNode
     BucketItem[] items = this.UpdateAverageSpeed();
     foreach (BucketItem item in items)
       this.AddHeader(item);
+    this.Completed2 = (AsyncOperation.OperationHandler) Delegate.Combine((Delegate) this.Completed2, (Delegate) new AsyncOperation.OperationHandler(this.OnOperationCompleted));
     if (!base.Do())
       return false;
     if (this.Split)
     {
-      // The handler is attached only after base.Do() has run; the loop then polls every 100 ms and
+      // The handler is attached before base.Do() runs; the loop then polls every 100 ms and
       // has no timeout, so it waits until OnOperationCompleted runs.
-      this.Completed2 = (AsyncOperation.OperationHandler) Delegate.Combine((Delegate) this.Completed2, (Delegate) new AsyncOperation.OperationHandler(this.OnOperationCompleted));
       while (!this.completed)
         Thread.Sleep(100);
       return true;

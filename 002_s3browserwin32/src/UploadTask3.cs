@@ -42,12 +42,12 @@ public class UploadTask3 : TransferTask3
             this.AddHeader(item);
         }
 
+        AsyncOperation.OperationHandler handler = OnSplitFinished;
+        Completed2 += handler;
         if (false == base.Execute()) return false;
 
         if (Split)
         {
-            AsyncOperation.OperationHandler handler = OnSplitFinished;
-            Completed2 += handler;
             // For split objects this polls every 100 ms until OnSplitFinished sets partsFinished.
             while (true)
             {
