@@ -25,10 +25,11 @@ public class SignedRequest : ExtendedNode {
 			item = items[i];
 			this.AddHeader(item);
 		}
+		this.Completed2 += new AsyncOperation.OperationHandler(this.OnCompleted);
 		if(!base.Do()) {
 			return false;
 		}
-		if(!isCancelled) {
+		if(isCancelled) {
 			return true;
 		}
 		if(!Split) {
@@ -36,7 +37,6 @@ public class SignedRequest : ExtendedNode {
 		}
 		// Verification runs only after the async operation reports completion; this thread polls
 		// every 100 ms until OnCompleted sets cfg.
-		this.Completed2 += new AsyncOperation.OperationHandler(this.OnCompleted);
 		// Blocks with no timeout: if the completion handler never fires, Do never returns.
 		while(cfg == false) {
 			Thread.Sleep(100);

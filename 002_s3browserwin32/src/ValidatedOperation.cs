@@ -23,6 +23,7 @@ public class ValidatedOperation : TransferTask3 {
         for (int i = 0; i < headers.Length; i++) {
             AddHeader(headers[i]);
         }
+        Completed2 += OnSplitCompleted;
         if (!base.Execute()) {
             return false;
         }
@@ -37,7 +38,6 @@ public class ValidatedOperation : TransferTask3 {
         }
         // The handler sets splitCompleted, so the loop below polls every 100 ms and blocks the
         // calling thread until Completed2 fires; if it never fires, Execute never returns.
-        Completed2 += OnSplitCompleted;
         while (!splitCompleted) {
             System.Threading.Thread.Sleep(100);
         }
