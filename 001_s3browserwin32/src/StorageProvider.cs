@@ -53,9 +53,9 @@ abstract public class StorageProvider
         set
         {
             // Null and empty values are stored unchanged and only other values are trimmed. The
-            // encrypted copy is always refreshed with version 2, whatever encryptionVersion holds.
+            // encrypted copy is always refreshed with the version held in encryptionVersion.
             accessKey = string.IsNullOrEmpty(value) ? value : value.Trim();
-            encryptedAccessKey = TextCipher.Encrypt(accessKey, MasterKey, 2);
+            encryptedAccessKey = TextCipher.Encrypt(accessKey, MasterKey, encryptionVersion);
         }
     }
 
@@ -68,7 +68,7 @@ abstract public class StorageProvider
         set
         {
             secretKey = string.IsNullOrEmpty(value) ? value : value.Trim();
-            encryptedSecretKey = TextCipher.Encrypt(secretKey, MasterKey, 2);
+            encryptedSecretKey = TextCipher.Encrypt(secretKey, MasterKey, encryptionVersion);
         }
     }
 
