@@ -18,7 +18,7 @@ public class TokenValidator : AsyncOperation {
 		if(!base.Do()) {
 			return false;
 		}
-		if(!isCancelled) {
+		if(isCancelled) {
 			return true;
 		}
 		HeaderFetchTask ret = new HeaderFetchTask(BucketName, new FileItem(ObjectKey));
