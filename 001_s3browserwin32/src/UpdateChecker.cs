@@ -32,7 +32,7 @@ public class UpdateChecker : AsyncOperation
 
     public UpdateChecker(string BucketName, string Key, string ObjectKey)
     {
-        BucketName = BucketName;
+        this.BucketName = BucketName;
         AddEmptyParameter(StringTable.a(27423));
         AddParameter(StringTable.a(105134), Key);
         AddParameter(StringTable.a(105180), ObjectKey);
