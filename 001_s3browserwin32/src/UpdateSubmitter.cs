@@ -11,8 +11,8 @@ public class UpdateSubmitter : ZipJobBase
 {
     public UpdateSubmitter(string BucketName, string ObjectKey, string LocalFilePath, string Key, long ContentLength)
     {
-        BucketName = BucketName;
-        ObjectKey = ObjectKey;
+        this.BucketName = BucketName;
+        this.ObjectKey = ObjectKey;
         AuxiliaryText = LocalFilePath;
         FilePath = Key;
         TimeoutTicks = ContentLength;
