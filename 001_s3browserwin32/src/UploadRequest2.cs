@@ -31,7 +31,7 @@ public class UploadRequest2 : AsyncOperation {
 		if(!base.Do()) {
 			return false;
 		}
-		if(!isCancelled) {
+		if(isCancelled) {
 			return true;
 		}
 		this.LogStatus();
