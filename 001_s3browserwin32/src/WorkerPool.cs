@@ -290,7 +290,8 @@ public partial class WorkerPool {
 
 					remaining.Enqueue(item);
 				}
-				queue = remaining;
+				queue.Clear();
+				foreach (var kept in remaining) queue.Enqueue(kept);
 			}
 
 		}
