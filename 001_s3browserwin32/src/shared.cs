@@ -28,13 +28,16 @@ public class ChunkedItemSet
             // Each read builds new arrays, so callers get a snapshot of the list at that moment.
             List<FileItem[]> out_ = new List<FileItem[]>();
 
-            int iter = this.list.Count;
+            FileItem[] items;
+            lock (list)
+                items = list.ToArray();
+            int iter = items.Length;
             int iterator = 0;
             // An empty set returns an empty array, never null.
             if (iter > iterator)
             {
                 List<FileItem> temp = new List<FileItem>();
-                foreach (FileItem obj in this.list)
+                foreach (FileItem obj in items)
                 {
                     // A full batch is flushed only when another item arrives. For example, 2500
                     // items give batches of 1000, 1000 and 500, and exactly 1000 items give one
