@@ -304,7 +304,11 @@ public partial class AccountController
                     remaining.Enqueue(task);
                 }
             }
-            this.queue = remaining;
+            this.queue.Clear();
+            foreach (AsyncOperation kept in remaining)
+            {
+                this.queue.Enqueue(kept);
+            }
         }
     }
 
