@@ -111,6 +111,7 @@ public class CredentialsDialog4 : LayoutForm
 		if (7 == operation.State)
 		{
 			this.ShowCompleted();
+			this.ShowError(null);
 			this.nameTextBox.Text = ((RecordLoader)operation).Record.Value;
 			this.keyTextBox.Text = ((RecordLoader)operation).Record.Note;
 			// Confirmed is set only after a create and reload both succeed; an update closes the

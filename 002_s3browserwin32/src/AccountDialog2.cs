@@ -126,6 +126,7 @@ public class AccountDialog2 : BaseForm
         if (task.State == 7)
         {
             ShowResult();
+            ShowError(null);
             // Setting the text raises TextChanged, which re-evaluates whether Apply is enabled.
             userName.Text = ((JobTask)task).Job.b;
             password.Text = ((JobTask)task).Job.d;
