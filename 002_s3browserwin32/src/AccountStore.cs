@@ -181,7 +181,15 @@ public static class AccountStore
 			}
 			foreach (XmlNode node in document.DocumentElement)
 			{
-				providers.Add(ClientConfig.FromXml(node));
+				try
+				{
+					providers.Add(ClientConfig.FromXml(node));
+				}
+				catch (Exception ex)
+				{
+					Logger.Instance.Error(StringTable.Get(39486) + ex.ToString());
+					ShowCorruptedFileMessage();
+				}
 			}
 		}
 		catch (Exception ex)
@@ -243,6 +251,7 @@ public static class AccountStore
 	{
 		StringBuilder builder = new StringBuilder();
 		bool selectionFound = false;
+		lock (selectionLock)
 		lock (providersLock)
 		{
 			providerList = new List<ClientConfig>(providers);
