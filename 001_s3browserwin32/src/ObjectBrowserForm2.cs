@@ -358,7 +358,7 @@ public class ObjectBrowserForm2 : LayoutForm
         }
         // Only the delete item is set here. It does not call UpdateEntryButtons, so the other
         // buttons keep their current state while the profile check runs.
-        profileDeleteMenuItem.Enabled = hasProfile;
+        profileDeleteMenuItem.Enabled = hasProfile && 1 == selectedEntries.Count;
     }
 
     private void LoadTags()
@@ -579,9 +579,8 @@ public class ObjectBrowserForm2 : LayoutForm
         deleteMenuItem.Enabled = a && flag;
         objectsMenuItem.Enabled = a && flag2;
         profileEditMenuItem.Enabled = a && flag2;
-        // Profile delete follows hasProfile rather than the selection count, so it reflects the
-        // last profile result.
-        profileDeleteMenuItem.Enabled = a && hasProfile;
+        // Profile delete needs exactly one entry selected and follows the last profile result.
+        profileDeleteMenuItem.Enabled = a && flag2 && hasProfile;
         profileMenuItem.Enabled = a && flag2;
         refreshMenuItem.Enabled = a;
         UpdateTagButtons(a);

@@ -353,7 +353,7 @@ public class EntryManagerForm : BaseForm
 
         // Only the delete item is set here. The other controls keep their state, because this
         // check does not show the busy indicator.
-        deleteProfileMenuItem.Enabled = profileExists;
+        deleteProfileMenuItem.Enabled = profileExists && 1 == selectedEntries.Count;
     }
 
     /// <summary>
@@ -572,8 +572,8 @@ public class EntryManagerForm : BaseForm
 
     /// <summary>
     /// Edit, browse, create-profile and the profile submenu need exactly one selected entry. Delete
-    /// needs at least one. Delete-profile depends only on profileExists, which is left from the
-    /// last check, so it can stay enabled while the profile submenu is disabled.
+    /// needs at least one. Delete-profile also needs exactly one selected entry and depends on
+    /// profileExists, which is left from the last check.
     /// </summary>
     private void UpdateEntryControls(bool enabled)
     {
@@ -589,7 +589,7 @@ public class EntryManagerForm : BaseForm
         deleteEntryMenuItem.Enabled = enabled && anySelected;
         browseEntryMenuItem.Enabled = enabled && singleSelected;
         createProfileMenuItem.Enabled = enabled && singleSelected;
-        deleteProfileMenuItem.Enabled = enabled && profileExists;
+        deleteProfileMenuItem.Enabled = enabled && singleSelected && profileExists;
         profileMenuItem.Enabled = enabled && singleSelected;
         refreshMenuItem.Enabled = enabled;
         this.UpdateDetailControls(enabled);
