@@ -351,9 +351,9 @@ sealed class ExplorerListView : FileListView
 		int
 			index = path.LastIndexOf( LinkHelper.Delimiter );
 		// An index of 0 or -1 means there is no higher level, and null is passed as the path. For
-		// example, "a/b/" trims to "a/b", cuts at index 1 and gives "a". "a/" trims to "a", finds
+		// example, "a/b/" trims to "a/b", cuts after index 1 and gives "a/". "a/" trims to "a", finds
 		// no delimiter and gives null.
-		path = 0 < index ? path.Remove( index, path.Length - index ) : null;
+		path = 0 < index ? path.Remove( index + LinkHelper.Delimiter.Length ) : null;
 
 		if ( null != DirectoryOpened )
 			DirectoryOpened( path );
@@ -397,7 +397,9 @@ sealed class ExplorerListView : FileListView
 	{
 		base.OnMouseDoubleClick( e );
 
-		OpenItem( GetItemAt( e.X, e.Y ) );
+		ListViewItem item = GetItemAt( e.X, e.Y );
+		if ( null != item )
+			OpenItem( item );
 	}
 
 	// Handle Enter and Insert key combinations.
@@ -477,6 +479,11 @@ sealed class ExplorerListView : FileListView
 	protected override void OnDragOver( DragEventArgs drgevent )
 	{
 		base.OnDragOver( drgevent );
+		if ( string.IsNullOrEmpty( LinkHelper.Endpoint ) )
+		{
+			drgevent.Effect = DragDropEffects.None;
+			return;
+		}
 
 		// Bits in KeyState: 4 is Shift, 8 is Ctrl and 1 is the left mouse button. Shift asks for a
 		// move, while Ctrl or a plain drag asks for a copy, each only if the source allows it.
@@ -585,6 +592,9 @@ sealed class ExplorerListView : FileListView
 			if ( ( lvi0.Tag as DocumentEntry ).HasSuffix )
 				if ( !( lvi1.Tag as DocumentEntry ).HasSuffix )
 					return -1;
+			if ( ( lvi1.Tag as DocumentEntry ).HasSuffix )
+				if ( !( lvi0.Tag as DocumentEntry ).HasSuffix )
+					return 1;
 
 			switch ( this.SortColumn )
 			{
