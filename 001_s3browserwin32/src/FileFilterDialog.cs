@@ -264,6 +264,7 @@ public class FileFilterDialog : LayoutForm
         filterUi.Width = cbRuleConstructor.Width;
 
         Controls.Add(filterUi);
+        btnRun.Enabled = CurrentFilterTypeUi.FilterIsReady;
     }
 
     private void FilterUi_FilterChanged(object sender, EventArgs e)

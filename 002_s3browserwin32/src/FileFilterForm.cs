@@ -248,6 +248,7 @@ public class FileFilterForm : BaseForm
         // valueHintLabel (332).
         this.filterControl.Top = this.comparisonLabel.Top + 118;
         this.Controls.Add(this.filterControl);
+        this.okButton.Enabled = this.CurrentFilterControl.FilterIsReady;
     }
 
     /// <summary>
