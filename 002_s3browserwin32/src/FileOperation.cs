@@ -276,10 +276,11 @@ public abstract class TransferTaskBase : AsyncOperation
                 milliseconds = Environment.TickCount;
             }
             bytesRead = source.Read(buffer, 0, 32768);
+            if (bytesRead < 1) break;
             target.Write(buffer, 0, bytesRead);
             this.StartTicks += bytesRead;
-            // The loop ends only when the byte count reaches TimeoutTicks or the task is
-            // cancelled; running out of source data alone does not end it.
+            // The loop ends when the byte count reaches TimeoutTicks, the source has no more
+            // data, or the task is cancelled.
             if (this.StartTicks >= this.TimeoutTicks) break;
             if (isCancelled)
             {
@@ -318,7 +319,7 @@ public abstract class TransferTaskBase : AsyncOperation
                     // still closed in finally.
                     if (isCancelled) return new Byte[0];
 
-                    bytesRead = source.Read(buffer, 0, _one_Mb);
+                    bytesRead = source.Read(buffer, 0, (Int32)Math.Min((Int64)_one_Mb, number_of_bytes_to_read - totalBytesRead));
                     if (bytesRead < 1) zero_returns_read++;
                     // Stops once more than 100 reads return nothing, so a file shorter than the
                     // requested length cannot loop forever.
@@ -329,9 +330,9 @@ public abstract class TransferTaskBase : AsyncOperation
 
                     totalBytesRead += bytesRead;
 
-                    // TransformFinalBlock has to be used for the read that reaches the length.
-                    // Otherwise Hash cannot be read, and if a read goes past the length the extra
-                    // bytes are hashed too.
+                    // TransformFinalBlock has to be used for the read that reaches the length,
+                    // otherwise Hash cannot be read. Reads are capped at the bytes left, so no byte
+                    // past the length is hashed.
                     if (totalBytesRead < number_of_bytes_to_read)
                     {
                         md5.TransformBlock(buffer, 0, bytesRead, buffer, 0);
@@ -342,6 +343,7 @@ public abstract class TransferTaskBase : AsyncOperation
                     }
                     StartTicks += bytesRead;
                 }
+                if (number_of_bytes_to_read <= 0) md5.TransformFinalBlock(buffer, 0, 0);
                 return md5.Hash;
             }
             finally
@@ -380,7 +382,7 @@ public abstract class TransferTaskBase : AsyncOperation
                     // the stream.
                     if (isCancelled) return new Byte[0];
 
-                    bytesRead = source.Read(buffer, 0, _one_Mb);
+                    bytesRead = source.Read(buffer, 0, (Int32)Math.Min((Int64)_one_Mb, number_of_bytes_to_read - totalBytesRead));
                     if (bytesRead < 1) zero_returns_read++;
                     // Gives up after more than 100 empty reads, so asking for more bytes than the
                     // file holds ends in an exception.
@@ -403,6 +405,7 @@ public abstract class TransferTaskBase : AsyncOperation
                     }
                     StartTicks += bytesRead;
                 }
+                if (number_of_bytes_to_read <= 0) sha256.TransformFinalBlock(buffer, 0, 0);
                 return sha256.Hash;
             }
             finally
