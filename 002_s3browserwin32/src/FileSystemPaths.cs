@@ -18,10 +18,10 @@ public static class FileSystemPaths {
     private const int ERROR_NO_MORE_FILES = 18;
 
     public static string CombinePath(string basePath, string relativePath) {
-        // Separators are trimmed at both ends so the join adds exactly one separator between the
+        // Trailing separators are trimmed so the join adds exactly one separator between the
         // parts.
-        string trimmedBase = NormalizePath(basePath).Trim(Path.DirectorySeparatorChar);
-        string combined = NormalizePath(trimmedBase + Path.DirectorySeparatorChar + relativePath).Trim(Path.DirectorySeparatorChar);
+        string trimmedBase = NormalizePath(basePath).TrimEnd(Path.DirectorySeparatorChar);
+        string combined = NormalizePath(trimmedBase + Path.DirectorySeparatorChar + relativePath).TrimEnd(Path.DirectorySeparatorChar);
         string result = combined;
         // Trimming separators and normalizing can change the start of the string, so the long-path
         // prefix is put back when the base had it.
@@ -62,7 +62,7 @@ public static class FileSystemPaths {
             if (separatorIndex > 0) {
                 string parent = path.Substring(0, separatorIndex);
                 // The recursion stops at the first existing ancestor or when no separator is left.
-                return EnsureDirectoryExists(parent) ? EnsureDirectoryExists(path) : false;
+                return EnsureDirectoryExists(parent) ? TryCreateDirectory(path) : false;
             }
         }
         catch (IOException ex) {
@@ -102,7 +102,8 @@ public static class FileSystemPaths {
             string normalized = NormalizePath(path);
             while (normalized.Length >= MAX_PATH)
             {
-                return (NativeFileMethods.GetFileAttributes(ToNativePath(normalized)) & FILE_ATTRIBUTE_DIRECTORY) != 0;
+                long attributes = NativeFileMethods.GetFileAttributes(ToNativePath(normalized));
+                return attributes >= 0 && (attributes & FILE_ATTRIBUTE_DIRECTORY) != 0;
             }
 
             return (File.GetAttributes(normalized) & FileAttributes.Directory) != 0;
@@ -232,11 +233,11 @@ public static class FileSystemPaths {
             // GetFileTime fills creation, last-access and last-write in that order; access is
             // skipped with IntPtr.Zero, so Atime holds the last-write time. The 64-bit FILETIME is
             // High shifted 32 bits OR Low, e.g. High 1, Low 5 gives 4294967301.
-            DateTime lastWriteTime = DateTime.FromFileTimeUtc(((long)Atime.High << 32) | Atime.Low);
+            DateTime lastWriteTime = DateTime.FromFileTime(((long)Atime.High << 32) | Atime.Low);
             fileHandle.Close();
             return lastWriteTime;
         }
-        // Short paths report local time, unlike the UTC value from the native branch above.
+        // Short paths report local time, as the native branch above does.
         return new FileInfo(safe_path).LastWriteTime;
     }
 
@@ -254,9 +255,8 @@ public static class FileSystemPaths {
             if (!NativeFileMethods.GetFileTime(fileHandle, ref Ctime, IntPtr.Zero, ref Atime))
                 throw new Win32Exception(StringTable.Get(25254));
 
-            // Ctime is the creation slot. The native path returns UTC, while the FileInfo path
-            // below returns local time.
-            DateTime lastWriteTime = DateTime.FromFileTimeUtc(((long)Ctime.High << 32) | Ctime.Low);
+            // Ctime is the creation slot; this and the FileInfo path below both return local time.
+            DateTime lastWriteTime = DateTime.FromFileTime(((long)Ctime.High << 32) | Ctime.Low);
             fileHandle.Close();
             return lastWriteTime;
         }
@@ -341,10 +341,15 @@ public static class FileSystemPaths {
 
     public static void DeleteFile(string path) {
         string normalized = NormalizePath(path);
-        // The native delete result is not checked, so long-path deletes fail silently.
-        if (normalized.Length >= MAX_PATH)
-            NativeFileMethods.DeleteFile(ToNativePath(normalized));
-        else
+        // A failed long-path delete raises an IOException, as File.Delete does; a file that is
+        // already gone (error 2) is no error.
+        if (normalized.Length >= MAX_PATH) {
+            if (!NativeFileMethods.DeleteFile(ToNativePath(normalized))) {
+                var error = new Win32Exception();
+                if (2 != error.NativeErrorCode)
+                    throw new IOException(error.Message, error);
+            }
+        } else
             File.Delete(normalized);
     }
 
@@ -375,11 +380,12 @@ public static class FileSystemPaths {
             DeleteFileWithRetry(destination);
         string sourcePath = NormalizePath(source);
         string destinationPath = NormalizePath(destination);
-        // A long source or a long destination sends the move through the native call. Its result
-        // is ignored.
+        // A long source or a long destination sends the move through the native call. A failed
+        // native move raises a Win32Exception.
         while (sourcePath.Length >= MAX_PATH || destinationPath.Length >= MAX_PATH)
         {
-            NativeFileMethods.MoveFile(ToNativePath(sourcePath), ToNativePath(destinationPath));
+            if (!NativeFileMethods.MoveFile(ToNativePath(sourcePath), ToNativePath(destinationPath)))
+                throw new Win32Exception();
             return;
         }
 
