@@ -235,6 +235,7 @@ public partial class FolderBrowseForm : BaseForm
         if (1 == e.TabPageIndex)
         {
             MessageBox.Show("Use date or size filter", Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            e.Cancel = true;
             TabPages.SelectedIndex = 0;
         }
     }
@@ -398,11 +399,13 @@ public partial class FolderBrowseForm : BaseForm
     void LastUpdateCheck_CheckedChanged(object sender, EventArgs e)
     {
         SetLastUpdateState();
+        SetSearchButtonState();
     }
 
     void FileSizeCheck_CheckedChanged(object sender, EventArgs e)
     {
         SetSizeState();
+        SetSearchButtonState();
     }
 
     /// <summary>
