@@ -95,17 +95,17 @@ public class Grantee
 		String typeName;
 		String value;
 
-		// The pattern decides which of the two user forms is written; Regex.IsMatch throws if
-		// Identifier is null.
-		if (regex.IsMatch(this.Identifier))
+		// The pattern decides which of the two user forms is written.
+		String identifier = this.Identifier ?? this.XsiType;
+		if (regex.IsMatch(identifier))
 		{
 			typeName = StringTable.a(27891);
-			value = String.Format(StringTable.a(27881), this.Identifier);
+			value = String.Format(StringTable.a(27881), identifier);
 		}
 		else
 		{
 			typeName = StringTable.a(28424);
-			value = String.Format(StringTable.a(39761), this.Identifier);
+			value = String.Format(StringTable.a(39761), identifier);
 		}
 		
 		StringBuilder str = new StringBuilder();

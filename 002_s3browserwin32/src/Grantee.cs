@@ -80,16 +80,17 @@ public class Grantee
         Regex regex = new Regex(StringTable.a(26293));
         string granteeKind = null;
         string idElement = null;
+        string identifier = Identifier ?? Id;
         // The pattern picks which grantee kind and identifier element are written for a user.
-        if (regex.IsMatch(Identifier))
+        if (regex.IsMatch(identifier))
         {
             granteeKind = StringTable.a(26152);
-            idElement = string.Format(StringTable.a(26162), Identifier);
+            idElement = string.Format(StringTable.a(26162), identifier);
         }
         else
         {
             granteeKind = StringTable.a(26193);
-            idElement = string.Format(StringTable.a(37248), Identifier);
+            idElement = string.Format(StringTable.a(37248), identifier);
         }
 
         StringBuilder strBuilder = new StringBuilder();
