@@ -75,10 +75,10 @@ public class IamRoleCredentialProvider : AmazonS3Provider
 
 	private void RefreshIfExpired()
 	{
-		DateTime now = DateTime.Now;
+		DateTime now = DateTime.UtcNow;
 		// Refreshes once less than one minute of validity remains, e.g. expiry at 10:05 triggers a
 		// fetch on any read from 10:04 on.
-		if (now.AddMinutes(1d) < expiration)
+		if (now.AddMinutes(1d) < expiration.ToUniversalTime())
 		{
 			return;
 		}
