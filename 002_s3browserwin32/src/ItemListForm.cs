@@ -638,7 +638,9 @@ public class ItemListForm : BackgroundTaskForm
       // With an existing rule the button needs a change from it; with none it needs the box
       // checked. Either way prefix mode needs at least one row past the add row, and a real target
       // bucket must be chosen.
-      if(currentConfiguration.HasValues)
+      if(currentConfiguration == null)
+         enabled = false;
+      else if(currentConfiguration.HasValues)
          enabled = enabled & currentConfiguration != EditedConfiguration;
       else
          enabled &= checkBoxEnabled.Checked;
@@ -726,6 +728,8 @@ public class ItemListForm : BackgroundTaskForm
       NameValuePair pair = new NameValuePair(dialog.br_);
       if(!string.IsNullOrEmpty(pair.Value))
          item.Text = pair.Value;
+
+      UpdateOkButton(true);
    }
 
    protected override void Dispose(bool disposing)
