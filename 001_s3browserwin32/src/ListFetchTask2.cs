@@ -69,7 +69,7 @@ public class ListFetchTask2 : SignedRequestTask
 			string parameters = null;
 			if (!string.IsNullOrEmpty(marker))
 			{
-				parameters = StringTable.a(122019) + marker;
+				parameters = StringTable.a(122019) + System.Uri.EscapeDataString(marker);
 			}
 			using (HttpWebResponse httpWebResponse = ProcessResponse(GetRequest(StringTable.a(37369), parameters)))
 			{
@@ -79,7 +79,7 @@ public class ListFetchTask2 : SignedRequestTask
 					xmlDocument.XmlResolver = null;
 					xmlDocument.Load(stream);
 					// A missing truncation flag keeps the previous page's value, and a missing
-					// marker keeps the old marker.
+					// marker clears the marker, which ends paging.
 					if (xmlDocument.DocumentElement[StringTable.a(27688)] != null)
 					{
 						truncated = bool.Parse(xmlDocument.DocumentElement[StringTable.a(27688)].InnerText);
@@ -87,6 +87,10 @@ public class ListFetchTask2 : SignedRequestTask
 					if (xmlDocument.DocumentElement[StringTable.a(105764)] != null)
 					{
 						marker = xmlDocument.DocumentElement[StringTable.a(105764)].InnerText;
+					}
+					else
+					{
+						marker = null;
 					}
 					XmlNode xmlNode = xmlDocument[rootElementName];
 					if (xmlNode != null && xmlNode.ChildNodes != null)

@@ -64,7 +64,7 @@ public class ItemListRequest : SignedApiRequest2 {
 		while (true) {
 			string parameters = null;
 			if (!string.IsNullOrEmpty(nextMarker)) {
-				parameters = "?marker=" + nextMarker;
+				parameters = "?marker=" + Uri.EscapeDataString(nextMarker);
 			}
 
 			using (System.Net.HttpWebResponse httpWebResponse = this.ProcessResponse(this.GetRequest("GET", parameters))) {
@@ -77,9 +77,11 @@ public class ItemListRequest : SignedApiRequest2 {
 						flag = bool.Parse(xmlDocument.DocumentElement["IsTruncated"].InnerText);
 					}
 
-					// A page without NextMarker leaves the earlier marker in place.
+					// A page without NextMarker clears the marker, which ends paging.
 					if (xmlDocument.DocumentElement["NextMarker"] != null) {
 						nextMarker = xmlDocument.DocumentElement["NextMarker"].InnerText;
+					} else {
+						nextMarker = null;
 					}
 
 					// Looks for the list as the document element named Buckets or Objects; when
