@@ -916,7 +916,7 @@ internal sealed class ObjectListTab : TabPage
                 }
                 if ((child.Tag as BaseRecord).Timestamp > (latest.Tag as BaseRecord).Timestamp)
                 {
-                    latest = groupItem;
+                    latest = child;
                 }
             }
             if (latest != null)

@@ -1065,7 +1065,7 @@ sealed class ItemsTab: TabPage
 
 				if((child.Tag as EntryBase).Created > (latest.Tag as EntryBase).Created)
 				{
-					latest = item;
+					latest = child;
 				}
 			}
 
