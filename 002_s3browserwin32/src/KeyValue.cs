@@ -1,3 +1,4 @@
+using System.Security;
 using System.Text;
 using System.Xml;
 
@@ -17,14 +18,14 @@ public class Pair
 	}
 
 	/// <summary>
-	/// Name and Value are formatted into the text without escaping.
+	/// Name and Value are XML-escaped before being formatted into the text.
 	/// </summary>
 	public string Serialize()
 	{
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.Append(StringTable.a(105573));
-		stringBuilder.AppendFormat(StringTable.a(24593), Name);
-		stringBuilder.AppendFormat(StringTable.a(105552), Value);
+		stringBuilder.AppendFormat(StringTable.a(24593), SecurityElement.Escape(Name));
+		stringBuilder.AppendFormat(StringTable.a(105552), SecurityElement.Escape(Value));
 		stringBuilder.Append(StringTable.a(105599));
 		return stringBuilder.ToString();
 	}
