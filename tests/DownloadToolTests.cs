@@ -17,6 +17,13 @@ public class DownloadToolTests
     }
 
     [Fact]
+    public void TheRetryPromptEndsAtTheEndOfInput()
+    {
+        // FileFilter2.Resolving asks about a target that exists; once input has ended, the download goes on as by default.
+        Assert.Equal(0, ConsoleTool.PromptAtEndOfInput("Get", "Launcher", "PromptRetry"));
+    }
+
+    [Fact]
     public void ListsAFolderOfASavedAccountAndExits31WhenTheListingFails()
     {
         TestAccounts.SaveWithClosedEndpoint("download-test", "secret password");

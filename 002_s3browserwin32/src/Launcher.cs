@@ -95,9 +95,9 @@ internal sealed class Launcher
         FileItem listing = new FileItem(pair.EncodedPassword);
         //if "mask" is a literal object (not a mask), it is added to file array automatically
         FileItem[] arrGf;
-        // Only a name ending in the delimiter or in the checked pattern goes through a listing.
+        // Only a name ending in the delimiter or containing a checked pattern goes through a listing.
         // Any other name is downloaded directly as one literal object.
-        if (listing.Name.EndsWith(ApiContext.ApiSuffix) || listing.Name.EndsWith(StringTable.a(36361)))
+        if (listing.Name.EndsWith(ApiContext.ApiSuffix) || listing.Name.Contains(StringTable.a(36361)) || listing.Name.Contains(StringTable.a(35550)))
         {
             arrGf = ListMatchingEntries(pair);
         }
@@ -299,7 +299,8 @@ internal sealed class Launcher
     private static int PromptRetry(string a)
     {
         // The prompt and log output share one mutex, so log lines cannot interleave with the
-        // question while it waits for input. The mutex is held until a recognised answer is read.
+        // question while it waits for input. The mutex is held until a recognised answer is read
+        // or input ends.
         mutex.WaitOne();
         int on = 0;
         bool answered = false;
@@ -307,11 +308,11 @@ internal sealed class Launcher
         {
             System.Console.Write("{0}. Retry? (Yes/No/Retry for Everything/Skip for Everything) ", a);
             string tp = System.Console.ReadLine();
-            // ReadLine returns null once input ends. Because the loop then continues, this method
-            // keeps asking and never returns after end of input.
+            // ReadLine returns null once input ends. The loop then stops and the default result
+            // is returned.
             if (tp == null)
             {
-                continue;
+                break;
             }
 
             // The answer table is built on first use and cached in LookupTables.EntryIndex. The
