@@ -65,6 +65,8 @@ public partial class MainForm2 : BaseForm {
             this.BeginInvoke(handler, args);
             return;
         };
+        if (task != hh2)
+            return;
         string key = candidate.b;
         if (AppSettings.hc_.ax.hb_)
             UpdateHistory(task.cbe);
@@ -82,6 +84,8 @@ public partial class MainForm2 : BaseForm {
             return;
         };
         DownloadTask task = finished as DownloadTask;
+        if (task != hh2)
+            return;
         ave.FourthButtonEnabled = true;
         cacheController.g();
         long fileCount = 0L;
