@@ -260,7 +260,7 @@ public class ApplyExtendedMode : BaseTaskForm
         }
         else
         {
-            hostTextBox.Text = null;
+            hostTextBox.Text = AppSettings.Instance.LinkHost.Value;
         }
         // When the text did not change no TextChanged fires, so links are generated here
         // explicitly.
@@ -365,7 +365,7 @@ public class ApplyExtendedMode : BaseTaskForm
                     }
                     // The signature is built from the host already placed in the link, so host and
                     // signature always agree.
-                    link.Append(RequestSigner2.BuildSignedParameters(region, bucketName, entry.Name, 120, new Uri(link.ToString()).Host));
+                    link.Append(RequestSigner2.BuildSignedParameters(region, bucketName, entry.Name, (int)lifetime.TotalSeconds, new Uri(link.ToString()).Host));
                 }
                 else
                 {
