@@ -13,7 +13,7 @@ public class NativeMethods
 	{
 		public static bool IsKeyUp(int key)
 		{
-			return (NativeMethods.GetAsyncKeyState(key) & 0x800) == 0;
+			return (NativeMethods.GetAsyncKeyState(key) & 0x8000) == 0;
 		}
 	}
 
