@@ -24,6 +24,7 @@ public class PackageInfo
     public static PackageInfo Parse(Stream stream)
     {
         XmlDocument xml = new XmlDocument();
+        xml.XmlResolver = null;
         xml.Load(stream);
         XmlElement el = xml.DocumentElement;
         PackageInfo v = new PackageInfo();
