@@ -15,6 +15,7 @@ public class PasswordTextBox : TextBox
 		Timer timer = new Timer();
 		timer.Interval = 100;
 		timer.Tick += UpdatePasswordMasking;
+		Disposed += (s, e) => timer.Dispose();
 		timer.Start();
 	}
 
