@@ -233,17 +233,31 @@ public class PathToolStrip : ToolStrip
 			// buttons shrinking even when 10 percent rounds to zero.
 			while (ToolStripItemPlacement.Overflow == item.Placement)
 			{
+				bool shrunk = false;
 				foreach (ToolStripItem current in list)
 				{
+					if (current.Width <= 0)
+					{
+						continue;
+					}
+					int before = current.Width;
 					current.AutoSize = false;
 					current.TextAlign = ContentAlignment.MiddleLeft;
 					current.Width -= (int)(current.Width * 0.1f) + 1;
+					if (current.Width < before)
+					{
+						shrunk = true;
+					}
 					if (ToolStripItemPlacement.Overflow != item.Placement)
 					{
 						// Stop as soon as the current button moves out of overflow, so the
 						// narrower ones keep their width.
 						break;
 					}
+				}
+				if (!shrunk)
+				{
+					break;
 				}
 			}
 		}
