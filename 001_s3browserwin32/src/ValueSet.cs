@@ -104,14 +104,14 @@ public class ValueSet
     {
         var builder = new StringBuilder();
         builder.Append(StringTable.Get(101826));
-        builder.AppendFormat(StringTable.Get(101863), location);
+        builder.AppendFormat(StringTable.Get(101863), System.Security.SecurityElement.Escape(location));
 
         foreach (var item in items)
         {
             builder.Append(StringTable.Get(103517));
             builder.Append(StringTable.Get(101398));
-            builder.AppendFormat(StringTable.Get(103444), item);
-            builder.AppendFormat(StringTable.Get(101385), qualifiedName);
+            builder.AppendFormat(StringTable.Get(103444), System.Security.SecurityElement.Escape(item));
+            builder.AppendFormat(StringTable.Get(101385), System.Security.SecurityElement.Escape(qualifiedName));
             builder.Append(StringTable.Get(104368));
         }
 

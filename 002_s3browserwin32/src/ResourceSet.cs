@@ -2,6 +2,8 @@ using System;
 
 using System.Collections.Generic;
 
+using System.Security;
+
 using System.Text;
 
 using System.Xml;
@@ -225,10 +227,10 @@ public class ResourceSet
 
 		stringBuilder.Append(StringTable.a(100127));
 
-		stringBuilder.AppendFormat(StringTable.a(100132), this.Location);
+		stringBuilder.AppendFormat(StringTable.a(100132), SecurityElement.Escape(this.Location));
 
-		// Each value is written together with the same QualifiedName; values and Location are not
-		// escaped for XML.
+		// Each value is written together with the same QualifiedName; values, Location and
+		// QualifiedName are escaped for XML.
 		foreach (string text in this.values)
 
 		{
@@ -237,9 +239,9 @@ public class ResourceSet
 
 			stringBuilder.Append(StringTable.a(100171));
 
-			stringBuilder.AppendFormat(StringTable.a(106328), text);
+			stringBuilder.AppendFormat(StringTable.a(106328), SecurityElement.Escape(text));
 
-			stringBuilder.AppendFormat(StringTable.a(100178), this.QualifiedName);
+			stringBuilder.AppendFormat(StringTable.a(100178), SecurityElement.Escape(this.QualifiedName));
 
 			stringBuilder.Append(StringTable.a(105961));
 
