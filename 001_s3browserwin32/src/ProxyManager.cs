@@ -35,6 +35,7 @@ public class ProxyManager
     {
         this.DefaultAddress = owner;
         this.AddDefaultSelections();
+        this.sourcePolicy = this.ToSettings();
     }
 
     /// <summary>
@@ -63,8 +64,8 @@ public class ProxyManager
     }
 
     /// <summary>
-    /// Checks the policy passed to the constructor, not the current selections. It throws if this
-    /// instance was built from a grantee alone, because then there is no source policy.
+    /// Checks the policy passed to the constructor, not the current selections. One built from a
+    /// grantee alone checks an empty policy.
     /// </summary>
     public BucketItem Validate()
     {

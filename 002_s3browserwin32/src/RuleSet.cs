@@ -96,6 +96,7 @@ public class RuleSet
 	{
 		Key = a;
 		AddDefaultGrantees();
+		acl = ToConfig();
 	}
 
 	public AccessControlList ToConfig()
