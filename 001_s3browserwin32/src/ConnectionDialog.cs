@@ -77,8 +77,8 @@ public class ConnectionDialog : BaseTaskForm
 
         DownloadTask fs = (DownloadTask)operation;
 
-        // currentSetting stays unset until this load succeeds, and ProceedWithPut reads it, so the
-        // dialog expects the load to finish before OK is pressed.
+        // currentSetting stays unset until this load succeeds; without it ProceedWithPut saves the
+        // chosen setting.
         modeCheckBox.Checked = fs.Result.IsModeZero;
         currentSetting = fs.Result;
         keyCheckBox.Checked = fs.Result.Flag;
@@ -245,7 +245,7 @@ public class ConnectionDialog : BaseTaskForm
         ModeSetting proxyCred = new ModeSetting(modeCheckBox.Checked ? 0 : 1, keyCheckBox.Checked);
         // Choosing mode 1 while the stored setting is mode 2 closes without saving, so a stored
         // mode 2 is not overwritten just because the check box is off.
-        if (proxyCred.IsModeOne && currentSetting.IsModeTwo)
+        if (proxyCred.IsModeOne && currentSetting != null && currentSetting.IsModeTwo)
         {
             DialogResult = DialogResult.OK;
             Close();

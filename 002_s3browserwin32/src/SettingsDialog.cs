@@ -167,7 +167,7 @@ public class SettingsDialog : BackgroundTaskForm {
         CacheEntry settings = new CacheEntry(this.enabledCheckBox.Checked ? 0 : 1, this.extraOptionCheckBox.Checked);
         // The upload is also skipped when both entries report these flags. This path closes the
         // dialog the same way an unchanged result does.
-        bool nothingToSave = settings.go_ && this.currentSettings.gp_;
+        bool nothingToSave = settings.go_ && this.currentSettings != null && this.currentSettings.gp_;
         if (this.currentSettings == settings || nothingToSave) {
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.Close();
