@@ -37,7 +37,7 @@ public class InputDialog : LayoutForm
 
    private void InitializeEvents() 
    {
-      inputTextBox.KeyUp += OnInputKeyUp;
+      inputTextBox.KeyDown += OnInputKeyUp;
       saveButton.Click += OnSaveClick;
       doneButton.Click += OnDoneClick;
       websiteLink.Click += OnWebsiteLinkClick;
@@ -204,7 +204,7 @@ public class InputDialog : LayoutForm
    
    private void OnInputKeyUp(object sender, KeyEventArgs e) 
    {
-      // Handled on KeyUp, so the Enter press that opened the dialog cannot trigger a save; routing
+      // Handled on KeyDown, so releasing the Enter press that opened the dialog cannot trigger a save; routing
       // through PerformClick keeps one confirm path.
       if (Keys.Return == e.KeyCode)
          saveButton.PerformClick();
