@@ -795,7 +795,7 @@ public abstract class AsyncOperation
 
     /// <summary>
     /// This fills ErrorCode and ErrorMessage from a failed response. With no response it does
-    /// nothing. ErrorCode first gets the HTTP status name and is then overwritten by HostId
+    /// nothing. ErrorCode first gets the HTTP status name and is then overwritten by Code
     /// elements when the HTML body contains them.
     /// </summary>
     public void HandleWebError(WebException e)
@@ -836,9 +836,9 @@ public abstract class AsyncOperation
             _doc.Load(_rs);
             _rs.Close();
 
-            if (null != _doc.DocumentElement["HostId"])
+            if (null != _doc.DocumentElement["Code"])
             {
-                ErrorCode = _doc.DocumentElement["HostId"].InnerText;
+                ErrorCode = _doc.DocumentElement["Code"].InnerText;
             }
 
             if (null != _doc.DocumentElement["RequestId"])
@@ -848,9 +848,9 @@ public abstract class AsyncOperation
 
             if (null != _doc.DocumentElement["Error"])
             {
-                if (null != _doc.DocumentElement["Error"]["HostId"])
+                if (null != _doc.DocumentElement["Error"]["Code"])
                 {
-                    ErrorCode = _doc.DocumentElement["Error"]["HostId"].InnerText;
+                    ErrorCode = _doc.DocumentElement["Error"]["Code"].InnerText;
                 }
 
                 if (null != _doc.DocumentElement["Error"]["RequestId"])
