@@ -114,9 +114,9 @@ public class FileEntry
     {
         System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
         stringBuilder.Append(StringTable.a(103517));
-        stringBuilder.AppendFormat(StringTable.a(39761), (object) this.Name);
-        stringBuilder.AppendFormat(StringTable.a(103444), (object) this.Description);
-        stringBuilder.AppendFormat(StringTable.a(28022), (object) this.Flag);
+        stringBuilder.AppendFormat(StringTable.a(39761), (object) System.Security.SecurityElement.Escape(this.Name));
+        stringBuilder.AppendFormat(StringTable.a(103444), (object) System.Security.SecurityElement.Escape(this.Description));
+        stringBuilder.AppendFormat(StringTable.a(28022), (object) System.Security.SecurityElement.Escape(this.Flag));
         // Length and Modified are exclusive here: when the length is known the date is left out
         // even if it was set.
         if (-1L != this.Length)

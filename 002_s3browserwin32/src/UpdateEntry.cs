@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Security;
 using System.Text;
 using System.Xml;
 
@@ -108,15 +109,15 @@ public class UpdateEntry
 	}
 
 	/// <summary>
-	/// Builds the XML text by string formatting, so values are inserted without escaping.
+	/// Builds the XML text by string formatting; text values are escaped before insertion.
 	/// </summary>
 	public string ToText()
 	{
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.Append(StringTable.a(106339));
-		stringBuilder.AppendFormat(StringTable.a(37248), Name);
-		stringBuilder.AppendFormat(StringTable.a(106328), Path);
-		stringBuilder.AppendFormat(StringTable.a(26545), State);
+		stringBuilder.AppendFormat(StringTable.a(37248), SecurityElement.Escape(Name));
+		stringBuilder.AppendFormat(StringTable.a(106328), SecurityElement.Escape(Path));
+		stringBuilder.AppendFormat(StringTable.a(26545), SecurityElement.Escape(State));
 		// Version number wins over its date; the date is written only when no number is set.
 		if (-1 != Version)
 		{
