@@ -115,11 +115,11 @@ public class WizardForm : LayoutForm
 
 	/// <summary>
 	/// The page being left must accept via Next() before any switch, and this applies to Back as
-	/// well as Next. On the first call currentIndex is 0, so page 0 is asked to accept itself.
+	/// well as Next. On the first call currentIndex and index are both 0, so no page is left and none is asked.
 	/// </summary>
 	private void ShowPage(int index)
 	{
-		if (!pages[currentIndex].Next())
+		if (index != currentIndex && !pages[currentIndex].Next())
 		{
 			return;
 		}
