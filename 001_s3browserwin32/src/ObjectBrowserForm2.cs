@@ -358,7 +358,7 @@ public class ObjectBrowserForm2 : LayoutForm
         }
         // Only the delete item is set here. It does not call UpdateEntryButtons, so the other
         // buttons keep their current state while the profile check runs.
-        profileDeleteMenuItem.Enabled = hasProfile;
+        profileDeleteMenuItem.Enabled = hasProfile && 1 == selectedEntries.Count;
     }
 
     private void LoadTags()
@@ -389,8 +389,8 @@ public class ObjectBrowserForm2 : LayoutForm
         SetStatus(a.Status);
         ShowLoading(null, false);
         // The selection may have changed while the listing ran. Results that arrive after it is no
-        // longer a single entry are dropped, so tags are never shown under another selection.
-        if (1 != selectedEntries.Count)
+        // longer the single entry that was listed are dropped, so tags are never shown under another selection.
+        if (1 != selectedEntries.Count || selectedEntries[0] != ((TagListLoader)a).Name)
         {
             return;
         }
@@ -579,9 +579,8 @@ public class ObjectBrowserForm2 : LayoutForm
         deleteMenuItem.Enabled = a && flag;
         objectsMenuItem.Enabled = a && flag2;
         profileEditMenuItem.Enabled = a && flag2;
-        // Profile delete follows hasProfile rather than the selection count, so it reflects the
-        // last profile result.
-        profileDeleteMenuItem.Enabled = a && hasProfile;
+        // Profile delete needs exactly one entry selected and follows the last profile result.
+        profileDeleteMenuItem.Enabled = a && flag2 && hasProfile;
         profileMenuItem.Enabled = a && flag2;
         refreshMenuItem.Enabled = a;
         UpdateTagButtons(a);
