@@ -253,7 +253,7 @@ public partial class MainForm3 : LayoutForm
   /// </summary>
   protected override void WndProc(ref Message message)
   {
-    if (message.Msg == ha.cau)
+    if (message.Msg == WindowMessages.ShowInstance)
     {
       // Show comes first so a window hidden to the tray is visible again before it is activated
       // and restored.

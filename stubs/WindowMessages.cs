@@ -2,13 +2,13 @@ using System.Runtime.InteropServices;
 
 /// <summary>
 /// Holder of the window message another starting copy sends to bring the main window forward
-/// (MainForm3.WndProc; 002 calls it WindowMessages.ShowInstance). Absent from both parts, and
+/// (MainForm3.WndProc, and MainForm2 in 002). Absent from both parts, and
 /// nothing in the sources sends it; registered under the product name. Where user32 has no
 /// RegisterWindowMessage (Mono on Linux), it is the first id of the registered range.
 /// </summary>
-internal static class ha
+internal static class WindowMessages
 {
-    public static readonly int cau = Register(AppStrings.ProductName);
+    public static readonly int ShowInstance = Register(AppStrings.ProductName);
 
     private static int Register(string name)
     {
