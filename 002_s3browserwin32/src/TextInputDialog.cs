@@ -37,7 +37,7 @@ public class InputDialog : LayoutForm
 
    private void InitializeEvents() 
    {
-      inputTextBox.KeyDown += OnInputKeyUp;
+      inputTextBox.KeyDown += OnInputKeyDown;
       saveButton.Click += OnSaveClick;
       doneButton.Click += OnDoneClick;
       websiteLink.Click += OnWebsiteLinkClick;
@@ -202,7 +202,7 @@ public class InputDialog : LayoutForm
       this.PerformLayout();
    }
    
-   private void OnInputKeyUp(object sender, KeyEventArgs e) 
+   private void OnInputKeyDown(object sender, KeyEventArgs e) 
    {
       // Handled on KeyDown, so releasing the Enter press that opened the dialog cannot trigger a save; routing
       // through PerformClick keeps one confirm path.
