@@ -46,7 +46,7 @@ public static class TaskbarProgress
         }
     }
 
-    public static void UpdateTotalBytes(AsyncOperation operation)
+    public static void RecordTransferEnd(AsyncOperation operation)
     {
         lock(Transfers)
         {

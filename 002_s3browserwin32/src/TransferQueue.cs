@@ -672,7 +672,7 @@ static public class Flusher
 			{
 				if (7 == tasks[taskId].State)
 				{
-					TaskbarProgress.UpdateTotalBytes(tasks[taskId]);
+					TaskbarProgress.RecordTransferEnd(tasks[taskId]);
 					continue;
 				}
 
@@ -702,7 +702,7 @@ static public class Flusher
 			if (tasks.ContainsKey(task.TaskId))
 				tasks.Remove(task.TaskId);
 
-			TaskbarProgress.UpdateTotalBytes(task);
+			TaskbarProgress.RecordTransferEnd(task);
 
 			if (tasks.Count < 1)
 				TaskbarProgress.ClearTransfers();
