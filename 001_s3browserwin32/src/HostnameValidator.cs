@@ -20,7 +20,7 @@ public class HostnameValidator
     {
         // Names in the selected account's default region may contain uppercase letters and
         // underscores; other regions reject both.
-        bool allowLegacyChars = AccountManager.SelectedAccount.DefaultRegionName == region;
+        bool allowLegacyChars = AccountManager.SelectedAccount.DefaultRegionCode == region;
         if (string.IsNullOrEmpty(name))
         {
             return 3;

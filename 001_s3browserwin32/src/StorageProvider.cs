@@ -313,7 +313,7 @@ abstract public class StorageProvider
         }
     }
 
-    public string DefaultRegionCode
+    public string DefaultRegionName
     {
         get
         {
@@ -322,11 +322,11 @@ abstract public class StorageProvider
         }
     }
 
-    public string DefaultRegionName
+    public string DefaultRegionCode
     {
         get
         {
-            return GetRegionCodeByName(DefaultRegionCode);
+            return GetRegionCodeByName(DefaultRegionName);
         }
     }
 
@@ -367,8 +367,8 @@ abstract public class StorageProvider
                 return code;
             }
         }
-        // An unknown name falls back to the default region's name, not to a code.
-        return DefaultRegionName;
+        // An unknown name falls back to the default region's code.
+        return DefaultRegionCode;
     }
 
     public string GetRegionName(string regionCode)
@@ -376,7 +376,7 @@ abstract public class StorageProvider
         // Membership is checked against the endpoint map, yet the lookup uses the name map. A code
         // must be in both, or the indexer throws.
         if (string.IsNullOrEmpty(regionCode) || false == ApiEndpointMap.ContainsKey(regionCode))
-            return DefaultRegionCode;
+            return DefaultRegionName;
         return RegionNameMap[regionCode];
     }
 

@@ -57,7 +57,7 @@ public class UrlEntryDialog : LayoutForm
     {
         // Region check runs before the duplicate check; a nonzero code is shown in the error label
         // and the dialog stays open.
-        int error = HostnameValidator.ValidateHostname(this.EnteredUrl.UserName, AccountManager.SelectedAccount.DefaultRegionName);
+        int error = HostnameValidator.ValidateHostname(this.EnteredUrl.UserName, AccountManager.SelectedAccount.DefaultRegionCode);
         if (error != 0)
         {
             this.errorLabel.Text = HostnameValidator.GetErrorMessage(error);

@@ -60,7 +60,7 @@ public class ApplyExtendedMode : BaseTaskForm
         RestoreSizeAndPosition();
         bucketName = bucket;
         // The bucket's cached region, else the account's default, as the tasks pick it.
-        region = StringMap.Get(bucket) ?? AccountManager.SelectedAccount.DefaultRegionName;
+        region = StringMap.Get(bucket) ?? AccountManager.SelectedAccount.DefaultRegionCode;
         files = new List<FileItem>();
         InitGuiControls();
         BindToGuiEvents();

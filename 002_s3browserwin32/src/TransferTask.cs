@@ -498,7 +498,7 @@ public abstract class AsyncOperation
         }
         else if (1 == ClientConfig.SupportedSignatureVersion)
         {
-            var _region = ClientConfig.DefaultRegionName;
+            var _region = ClientConfig.DefaultRegionCode;
 
             // For AclRequest, UploadJob, and buckets whose names contain uppercase letters, the
             // bucket is moved into the key and the bucket is set to null. For other buckets, the
@@ -525,7 +525,7 @@ public abstract class AsyncOperation
                     }
                     else
                     {
-                        _region = ClientConfig.DefaultRegionName;
+                        _region = ClientConfig.DefaultRegionCode;
                         LogError(StringTable.a(31419));
                     }
                 }

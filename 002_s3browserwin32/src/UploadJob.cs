@@ -32,7 +32,7 @@ public class PostRequestTask : AsyncOperation
             HttpWebRequest Request = null;
             // A body is sent only when the value differs from ClientConfig.k_; otherwise the
             // request goes out with no body and no payload hash.
-            if (this.ClientConfig.DefaultRegionName != this.Value)
+            if (this.ClientConfig.DefaultRegionCode != this.Value)
             {
                 byte[] RequestAsBytes = Encoding.UTF8.GetBytes(string.Format(this.Header, this.Value));
                 // The SHA-256 hash is taken over the exact bytes written below, so the XML must
