@@ -18,14 +18,14 @@ public static class ListViewSortHelper
     public static void SetSortOrder(ListView listView, int columnIndex, SortOrder order)
     {
         if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
-        IntPtr columnHeader = NativeFileApi.v(listView.Handle, LVM_GETHEADER, IntPtr.Zero, IntPtr.Zero);
+        IntPtr columnHeader = NativeFileApi.SendMessage(listView.Handle, LVM_GETHEADER, IntPtr.Zero, IntPtr.Zero);
         for (int columnNumber = 0; columnNumber <= listView.Columns.Count - 1; columnNumber++)
         {
             IntPtr columnPtr = new IntPtr(columnNumber);
             NativeFileApi.HeaderItem headerItem = new NativeFileApi.HeaderItem();
             // Only the format field is read and written, so other header item data stays as it is.
-            headerItem.a = HDI_FORMAT;
-            if (NativeFileApi.w(columnHeader, HDM_GETITEM, columnPtr, ref headerItem) == IntPtr.Zero)
+            headerItem.mask = HDI_FORMAT;
+            if (NativeFileApi.SendMessage(columnHeader, HDM_GETITEM, columnPtr, ref headerItem) == IntPtr.Zero)
             {
                 // Win32Exception picks up the last Win32 error from the failed send.
                 throw new Win32Exception();
@@ -33,7 +33,7 @@ public static class ListViewSortHelper
             if (order == SortOrder.None || columnNumber != columnIndex)
             {
                 // Both arrow bits are cleared, while all other format flags are kept.
-                headerItem.f &= ~HDF_SORTDOWN & ~HDF_SORTUP;
+                headerItem.fmt &= ~HDF_SORTDOWN & ~HDF_SORTUP;
             }
             else
             {
@@ -41,16 +41,16 @@ public static class ListViewSortHelper
                 {
                     case SortOrder.Ascending:
                         // The opposite bit is cleared first so a column never shows both arrows.
-                        headerItem.f &= ~HDF_SORTDOWN;
-                        headerItem.f |= HDF_SORTUP;
+                        headerItem.fmt &= ~HDF_SORTDOWN;
+                        headerItem.fmt |= HDF_SORTUP;
                         break;
                     case SortOrder.Descending:
-                        headerItem.f &= ~HDF_SORTUP;
-                        headerItem.f |= HDF_SORTDOWN;
+                        headerItem.fmt &= ~HDF_SORTUP;
+                        headerItem.fmt |= HDF_SORTDOWN;
                         break;
                 }
             }
-            if (NativeFileApi.w(columnHeader, HDM_SETITEM, columnPtr, ref headerItem) == IntPtr.Zero)
+            if (NativeFileApi.SendMessage(columnHeader, HDM_SETITEM, columnPtr, ref headerItem) == IntPtr.Zero)
             {
                 throw new Win32Exception();
             }

@@ -118,7 +118,7 @@ public static class LongPathFileSystem {
         // Paths of 248 characters or more go to the native call with the long-path prefix; shorter
         // ones use Directory.CreateDirectory. The loop returns on its first pass.
         while ( dirPathStr.Length >= 248 ) {
-            return NativeFileApi.f( PrepareLongPath( dirPathStr ), IntPtr.Zero );
+            return NativeFileApi.CreateDirectory( PrepareLongPath( dirPathStr ), IntPtr.Zero );
         }
 
         return null != Directory.CreateDirectory( dirPathStr );
@@ -134,7 +134,7 @@ public static class LongPathFileSystem {
         // The native attribute lookup returns a negative value when the item is missing, so any
         // non-negative result counts as existing, whether it is a file or a directory.
         while ( dirPathStr.Length >= 248 ) {
-            return NativeFileApi.g( PrepareLongPath( dirPathStr ) ) >= 0;
+            return NativeFileApi.GetFileAttributes( PrepareLongPath( dirPathStr ) ) >= 0;
         }
 
         return Directory.Exists( dirPathStr );
@@ -150,7 +150,7 @@ public static class LongPathFileSystem {
         // This test accepts any existing item, including a directory, unlike File.Exists for short
         // paths.
         while ( filePathStr.Length >= 248 ) {
-            return NativeFileApi.g( PrepareLongPath( filePathStr ) ) >= 0;
+            return NativeFileApi.GetFileAttributes( PrepareLongPath( filePathStr ) ) >= 0;
         }
 
         return File.Exists( filePathStr );
@@ -167,7 +167,7 @@ public static class LongPathFileSystem {
             while ( itemPathStr.Length >= 248 ) {
                 // 16 is the directory bit of the file attributes, the same value as
                 // FileAttributes.Directory.
-                var attributes = NativeFileApi.g( PrepareLongPath( itemPathStr ) );
+                var attributes = NativeFileApi.GetFileAttributes( PrepareLongPath( itemPathStr ) );
                 return ( attributes >= 0 ) && ( 0L != ( attributes & 16L ) );
             }
 
@@ -230,7 +230,7 @@ public static class LongPathFileSystem {
         }
 
         NativeFileApi.FindData findData;
-        var findHandlePtr = NativeFileApi.n( PrepareLongPath( parentPathStr + Path.DirectorySeparatorChar + a_Filter ), out findData );
+        var findHandlePtr = NativeFileApi.FindFirstFile( PrepareLongPath( parentPathStr + Path.DirectorySeparatorChar + a_Filter ), out findData );
         if ( findHandlePtr.IsInvalid ) {
             throw new Win32Exception();
         }
@@ -244,7 +244,7 @@ public static class LongPathFileSystem {
                      !findData.FileName.Equals( StringTable.a(26949) ) ) {
                     directoriesList.Add( parentPathStr + Path.DirectorySeparatorChar + findData.FileName );
                 }
-            } while ( NativeFileApi.o( findHandlePtr, out findData ) );
+            } while ( NativeFileApi.FindNextFile( findHandlePtr, out findData ) );
 
             // Enumeration stops when the next-file call returns false. Error 18 marks the normal
             // end of the list, so only other nonzero codes throw.
@@ -322,7 +322,7 @@ public static class LongPathFileSystem {
             return new FileInfo(parentPathStr).Length;
         }
 
-        var handleFile = NativeFileApi.h( PrepareLongPath( parentPathStr ), GenericRead, FileShare.Read, IntPtr.Zero, FileMode.Open, FileAttributes.Normal, IntPtr.Zero );
+        var handleFile = NativeFileApi.CreateFile( PrepareLongPath( parentPathStr ), GenericRead, FileShare.Read, IntPtr.Zero, FileMode.Open, FileAttributes.Normal, IntPtr.Zero );
         if ( handleFile.IsInvalid ) {
             throw new Win32Exception( StringTable.a(26704) );
         }
@@ -330,7 +330,7 @@ public static class LongPathFileSystem {
         long fileLogicalSize = 0;
         // The size is read through the open handle; the handle is closed only on success, since
         // both checks throw before reaching the close.
-        if (!NativeFileApi.i(handleFile, out fileLogicalSize)) {
+        if (!NativeFileApi.GetFileSizeEx(handleFile, out fileLogicalSize)) {
             throw new Win32Exception( StringTable.a(26700) );
         }
 
@@ -349,21 +349,21 @@ public static class LongPathFileSystem {
             return new FileInfo(parentPathStr).LastWriteTime;
         }
 
-        var handleFile = NativeFileApi.h( PrepareLongPath( parentPathStr ), GenericRead, FileShare.Read, IntPtr.Zero, FileMode.Open, FileAttributes.Normal, IntPtr.Zero );
+        var handleFile = NativeFileApi.CreateFile( PrepareLongPath( parentPathStr ), GenericRead, FileShare.Read, IntPtr.Zero, FileMode.Open, FileAttributes.Normal, IntPtr.Zero );
         if ( handleFile.IsInvalid ) {
             throw new Win32Exception( StringTable.a(26704) );
         }
 
         NativeFileApi.FileTime fileCreationTime = new NativeFileApi.FileTime();
         NativeFileApi.FileTime fileLastWriteTime = new NativeFileApi.FileTime();
-        if (!NativeFileApi.j(handleFile, ref fileCreationTime, IntPtr.Zero, ref fileLastWriteTime)) {
+        if (!NativeFileApi.GetFileTime(handleFile, ref fileCreationTime, IntPtr.Zero, ref fileLastWriteTime)) {
             throw new Win32Exception( StringTable.a(26725) );
         }
 
         // A file time is two 32-bit halves; the high part is shifted left 32 and combined with the
         // low part. The native branch returns local time, matching the short-path branch's
         // FileInfo result.
-        var dateTime = DateTime.FromFileTime(( ( long )fileLastWriteTime.b << 32 ) | fileLastWriteTime.a);
+        var dateTime = DateTime.FromFileTime(( ( long )fileLastWriteTime.High << 32 ) | fileLastWriteTime.Low);
         handleFile.Close();
         return dateTime;
     } // GetLastWriteTime
@@ -379,20 +379,20 @@ public static class LongPathFileSystem {
             return new FileInfo(parentPathStr).CreationTime;
         }
 
-        var handleFile = NativeFileApi.h( PrepareLongPath( parentPathStr ), GenericRead, FileShare.Read, IntPtr.Zero, FileMode.Open, FileAttributes.Normal, IntPtr.Zero );
+        var handleFile = NativeFileApi.CreateFile( PrepareLongPath( parentPathStr ), GenericRead, FileShare.Read, IntPtr.Zero, FileMode.Open, FileAttributes.Normal, IntPtr.Zero );
         if ( handleFile.IsInvalid ) {
             throw new Win32Exception( StringTable.a(26704) );
         }
 
         NativeFileApi.FileTime fileCreationTime = new NativeFileApi.FileTime();
         NativeFileApi.FileTime fileLastWriteTime = new NativeFileApi.FileTime();
-        if (!NativeFileApi.j(handleFile, ref fileCreationTime, IntPtr.Zero, ref fileLastWriteTime)) {
+        if (!NativeFileApi.GetFileTime(handleFile, ref fileCreationTime, IntPtr.Zero, ref fileLastWriteTime)) {
             throw new Win32Exception( StringTable.a(26725) );
         }
 
         // Same split file-time assembly as for the last write time, and likewise local time as for
         // short paths.
-        var dateTime = DateTime.FromFileTime(((long)fileCreationTime.b << 32) | fileCreationTime.a);
+        var dateTime = DateTime.FromFileTime(((long)fileCreationTime.High << 32) | fileCreationTime.Low);
         handleFile.Close();
         return dateTime;
     } // GetCreationTime
@@ -410,7 +410,7 @@ public static class LongPathFileSystem {
 
         // A missing item gives a negative native result, which is cast directly into the flags
         // enum rather than raised as an error.
-        return (FileAttributes) NativeFileApi.g( PrepareLongPath( parentPathStr ) );
+        return (FileAttributes) NativeFileApi.GetFileAttributes( PrepareLongPath( parentPathStr ) );
     } // GetFileAttributes
 
     /// <summary>
@@ -426,7 +426,7 @@ public static class LongPathFileSystem {
             return new FileStream( filePathStr, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Read );
         }
 
-        var hFile = NativeFileApi.h( PrepareLongPath( filePathStr ), GenericWrite, FileShare.Read, IntPtr.Zero, FileMode.OpenOrCreate, FileAttributes.Normal, IntPtr.Zero );
+        var hFile = NativeFileApi.CreateFile( PrepareLongPath( filePathStr ), GenericWrite, FileShare.Read, IntPtr.Zero, FileMode.OpenOrCreate, FileAttributes.Normal, IntPtr.Zero );
 
         if ( hFile.IsInvalid ) {
             throw new Win32Exception();
@@ -448,7 +448,7 @@ public static class LongPathFileSystem {
             return new FileStream( filePathStr, FileMode.Open, FileAccess.Read, FileShare.ReadWrite );
         }
 
-        var hFile = NativeFileApi.h( PrepareLongPath( filePathStr ), GenericRead, FileShare.ReadWrite, IntPtr.Zero, FileMode.Open, FileAttributes.Normal, IntPtr.Zero );
+        var hFile = NativeFileApi.CreateFile( PrepareLongPath( filePathStr ), GenericRead, FileShare.ReadWrite, IntPtr.Zero, FileMode.Open, FileAttributes.Normal, IntPtr.Zero );
 
         if ( hFile.IsInvalid ) {
             throw new Win32Exception();
@@ -489,7 +489,7 @@ public static class LongPathFileSystem {
 
         // FileMode and FileShare are passed straight to the native call, since their numeric
         // values line up with the native creation and sharing arguments.
-        var fileHandle = NativeFileApi.h( PrepareLongPath( parentStr ), desiredAccess, a_Share, IntPtr.Zero, a_Mode, FileAttributes.Normal, IntPtr.Zero );
+        var fileHandle = NativeFileApi.CreateFile( PrepareLongPath( parentStr ), desiredAccess, a_Share, IntPtr.Zero, a_Mode, FileAttributes.Normal, IntPtr.Zero );
         if ( fileHandle.IsInvalid ) {
             throw new Win32Exception();
         }
@@ -538,7 +538,7 @@ public static class LongPathFileSystem {
 
         // A failed long-path delete is raised as an IOException, like the managed delete; a file
         // that is already gone (error 2) is no error, as for File.Delete.
-        if ( !NativeFileApi.k(PrepareLongPath(parentPathStr)) ) {
+        if ( !NativeFileApi.DeleteFile(PrepareLongPath(parentPathStr)) ) {
             var error = new Win32Exception();
             if ( 2 != error.NativeErrorCode ) {
                 throw new IOException( error.Message, error );
@@ -577,7 +577,7 @@ public static class LongPathFileSystem {
             return;
         }
 
-        if ( !NativeFileApi.m( PrepareLongPath( originPathStr ), PrepareLongPath( destPathStr ) ) ) {
+        if ( !NativeFileApi.MoveFile( PrepareLongPath( originPathStr ), PrepareLongPath( destPathStr ) ) ) {
             var error = new Win32Exception();
             throw new IOException( error.Message, error );
         }
@@ -636,7 +636,7 @@ public static class LongPathFileSystem {
     static string PrepareLongPath( string a_PathStr ) {
         // Every long path receives a leading prefix; a path that already carries the extended
         // prefix gets a different one.
-        return ( (!HasExtendedPathPrefix(a_PathStr)) ? ( NativeFileApi.cia + a_PathStr ) : ( NativeFileApi.cib + a_PathStr ) );
+        return ( (!HasExtendedPathPrefix(a_PathStr)) ? ( NativeFileApi.LongPathPrefix + a_PathStr ) : ( NativeFileApi.UncPathPrefix + a_PathStr ) );
     } // PrepareLongPath
 
     /// <summary>

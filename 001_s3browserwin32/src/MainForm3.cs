@@ -259,7 +259,7 @@ public partial class MainForm3 : LayoutForm
       // and restored.
       base.Show();
 
-      NativeFileApi.u(this.Handle);
+      NativeFileApi.SetForegroundWindow(this.Handle);
 
       // Resetting to Normal restores a minimized window. A maximized window is also dropped back
       // to its normal size.

@@ -10,14 +10,14 @@ using Microsoft.Win32.SafeHandles;
 /// </summary>
 public static class NativeFileApi
 {
-    public const string cia = @"\\?\";
-    public const string cib = @"\\?\UNC\";
+    public const string LongPathPrefix = @"\\?\";
+    public const string UncPathPrefix = @"\\?\UNC\";
 
     [StructLayout(LayoutKind.Sequential)]
     public struct FileTime
     {
-        public uint a;
-        public uint b;
+        public uint Low;
+        public uint High;
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
@@ -40,55 +40,55 @@ public static class NativeFileApi
     [StructLayout(LayoutKind.Sequential)]
     public struct HeaderItem
     {
-        public int a;
+        public int mask;
         public int cxy;
         public IntPtr pszText;
         public IntPtr hbm;
         public int cchTextMax;
-        public int f;
+        public int fmt;
         public IntPtr lParam;
         public int iImage;
         public int iOrder;
     }
 
     [DllImport("kernel32.dll", EntryPoint = "CreateDirectoryW", CharSet = CharSet.Unicode, SetLastError = true)]
-    public static extern bool f(string path, IntPtr securityAttributes);
+    public static extern bool CreateDirectory(string path, IntPtr securityAttributes);
 
     [DllImport("kernel32.dll", EntryPoint = "GetFileAttributesW", CharSet = CharSet.Unicode, SetLastError = true)]
-    public static extern int g(string path);
+    public static extern int GetFileAttributes(string path);
 
     [DllImport("kernel32.dll", EntryPoint = "CreateFileW", CharSet = CharSet.Unicode, SetLastError = true)]
-    public static extern SafeFileHandle h(string path, uint access, System.IO.FileShare share, IntPtr securityAttributes, System.IO.FileMode mode, System.IO.FileAttributes flags, IntPtr template);
+    public static extern SafeFileHandle CreateFile(string path, uint access, System.IO.FileShare share, IntPtr securityAttributes, System.IO.FileMode mode, System.IO.FileAttributes flags, IntPtr template);
 
     [DllImport("kernel32.dll", EntryPoint = "GetFileSizeEx", SetLastError = true)]
-    public static extern bool i(SafeFileHandle file, out long size);
+    public static extern bool GetFileSizeEx(SafeFileHandle file, out long size);
 
     [DllImport("kernel32.dll", EntryPoint = "GetFileTime", SetLastError = true)]
-    public static extern bool j(SafeFileHandle file, ref FileTime creationTime, IntPtr lastAccessTime, ref FileTime lastWriteTime);
+    public static extern bool GetFileTime(SafeFileHandle file, ref FileTime creationTime, IntPtr lastAccessTime, ref FileTime lastWriteTime);
 
     [DllImport("kernel32.dll", EntryPoint = "DeleteFileW", CharSet = CharSet.Unicode, SetLastError = true)]
-    public static extern bool k(string path);
+    public static extern bool DeleteFile(string path);
 
     [DllImport("kernel32.dll", EntryPoint = "MoveFileW", CharSet = CharSet.Unicode, SetLastError = true)]
-    public static extern bool m(string from, string to);
+    public static extern bool MoveFile(string from, string to);
 
     [DllImport("kernel32.dll", EntryPoint = "FindFirstFileW", CharSet = CharSet.Unicode, SetLastError = true)]
-    public static extern SafeFindHandle n(string pattern, out FindData data);
+    public static extern SafeFindHandle FindFirstFile(string pattern, out FindData data);
 
     [DllImport("kernel32.dll", EntryPoint = "FindNextFileW", CharSet = CharSet.Unicode, SetLastError = true)]
-    public static extern bool o(SafeFindHandle handle, out FindData data);
+    public static extern bool FindNextFile(SafeFindHandle handle, out FindData data);
 
     [DllImport("kernel32.dll", SetLastError = true)]
     private static extern bool FindClose(IntPtr handle);
 
     [DllImport("user32.dll", EntryPoint = "SetForegroundWindow")]
-    public static extern bool u(IntPtr window);
+    public static extern bool SetForegroundWindow(IntPtr window);
 
     [DllImport("user32.dll", EntryPoint = "SendMessageW")]
-    public static extern IntPtr v(IntPtr window, uint message, IntPtr wParam, IntPtr lParam);
+    public static extern IntPtr SendMessage(IntPtr window, uint message, IntPtr wParam, IntPtr lParam);
 
     [DllImport("user32.dll", EntryPoint = "SendMessageW")]
-    public static extern IntPtr w(IntPtr window, uint message, IntPtr wParam, ref HeaderItem lParam);
+    public static extern IntPtr SendMessage(IntPtr window, uint message, IntPtr wParam, ref HeaderItem lParam);
 
     [DllImport("user32.dll")]
     private static extern IntPtr GetOpenClipboardWindow();
@@ -97,7 +97,7 @@ public static class NativeFileApi
     private static extern int GetWindowThreadProcessId(IntPtr window, out int processId);
 
     /// <summary>The process that holds the clipboard open, or null when none does.</summary>
-    public static Process ag()
+    public static Process GetClipboardOwnerProcess()
     {
         IntPtr window = GetOpenClipboardWindow();
         if (window == IntPtr.Zero) return null;
@@ -126,7 +126,7 @@ public static class NativeFileApi
     // SHGFI_ICON | SHGFI_SMALLICON | SHGFI_USEFILEATTRIBUTES, and SHGFI_TYPENAME | SHGFI_USEFILEATTRIBUTES;
     // 0x80 = FILE_ATTRIBUTE_NORMAL, so the file itself need not exist.
     /// <summary>The small shell icon of a file extension, or null (always null outside Windows, which has no shell32).</summary>
-    public static System.Drawing.Icon d(string extension)
+    public static System.Drawing.Icon GetExtensionIcon(string extension)
     {
         if (Environment.OSVersion.Platform != PlatformID.Win32NT) return null;
         ShellFileInfo info = new ShellFileInfo();
@@ -137,7 +137,7 @@ public static class NativeFileApi
     }
 
     /// <summary>The shell type name of a file extension.</summary>
-    public static string e(string extension)
+    public static string GetExtensionTypeName(string extension)
     {
         ShellFileInfo info = new ShellFileInfo();
         SHGetFileInfo(extension, 0x80, ref info, (uint)Marshal.SizeOf(info), 0x400 | 0x10);

@@ -7,7 +7,7 @@ public static class ClipboardHelper {
         try {
             System.Windows.Forms.Clipboard.SetText(text);
         } catch {
-            System.Diagnostics.Process owner = NativeFileApi.ag();
+            System.Diagnostics.Process owner = NativeFileApi.GetClipboardOwnerProcess();
             string ownerName = owner == null ? StringTable.a(35392) : owner.ProcessName;
             System.Windows.Forms.MessageBox.Show(StringTable.a(35408) + ownerName);
         }

@@ -43,7 +43,7 @@ public static class IconCache {
             if (indexCache.ContainsKey(extension)) {
                 return indexCache[extension];
             }
-            System.Drawing.Icon icon = NativeFileApi.d(extension);
+            System.Drawing.Icon icon = NativeFileApi.GetExtensionIcon(extension);
             if (icon == null) {
                 return index;
             }

@@ -20,7 +20,7 @@ public class TranslationCache {
             }
             // The native lookup runs outside the lock. Two threads can both miss for one
             // extension, and then the second Add throws; the catch turns that into DefaultName.
-            string typeName = NativeFileApi.e(extension);
+            string typeName = NativeFileApi.GetExtensionTypeName(extension);
             lock (Cache) {
                 Cache.Add(extension, typeName);
             }
