@@ -671,7 +671,7 @@ public partial class MainForm3 : LayoutForm
 
 	/// <summary>
 	/// Folder tree menu: the buckets menu again, with its own items and the handlers of the tree
-	/// block in MainForm3.5. Here the keys are real ShortcutKeys, which work while the tree has focus.
+	/// block in MainForm3.MenuHandlers. Here the keys are real ShortcutKeys, which work while the tree has focus.
 	/// </summary>
 	private ContextMenuStrip CreateTreeContextMenu()
 	{
@@ -883,7 +883,7 @@ public partial class MainForm3 : LayoutForm
 
 	/// <summary>
 	/// File list menu: the objects menu again, with its own items and the "Again" handlers of
-	/// MainForm3.5. Real keys are set only where the objects item shows the hint of a buckets item
+	/// MainForm3.MenuHandlers. Real keys are set only where the objects item shows the hint of a buckets item
 	/// whose key the tree menu gives.
 	/// </summary>
 	private ContextMenuStrip CreateContextMenu()
