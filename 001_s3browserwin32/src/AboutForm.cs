@@ -35,7 +35,7 @@ public class AboutForm : LayoutForm
 
     private void InitializeControls(string message)
     {
-        this.pictureBox.Image = (System.Drawing.Image)Properties.Resources.Image153;
+        this.pictureBox.Image = Properties.Resources.Image153;
         // The designer title "{0} - a new version is available!" becomes, for example, "<product>
         // - a new version is available!".
         this.Text = string.Format(this.Text, AppStrings.ProductName);
@@ -104,7 +104,7 @@ public class AboutForm : LayoutForm
         this.lblViewMore = new HoverLinkLabel();
         ((System.ComponentModel.ISupportInitialize)this.pictureBox).BeginInit();
         base.SuspendLayout();
-        this.pictureBox.Image = (System.Drawing.Image)Properties.Resources.Image153;
+        this.pictureBox.Image = Properties.Resources.Image153;
         this.pictureBox.Location = new System.Drawing.Point(16, 15);
         this.pictureBox.Margin = new System.Windows.Forms.Padding(4);
         this.pictureBox.Name = "pictureBox1";
@@ -121,7 +121,7 @@ public class AboutForm : LayoutForm
         this.lblNewVersionIsAvailable.TabIndex = 1;
         this.lblNewVersionIsAvailable.Text = "label1";
         this.btnDownload.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        this.btnDownload.Image = (System.Drawing.Image)Properties.Resources.Image138;
+        this.btnDownload.Image = Properties.Resources.Image138;
         this.btnDownload.Location = new System.Drawing.Point(471, 143);
         this.btnDownload.Margin = new System.Windows.Forms.Padding(4);
         this.btnDownload.Name = "btnDownload";

@@ -255,8 +255,7 @@ public sealed class ApiContext
             return value;
         }
         System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-        System.Text.UTF8Encoding utf8Encoding = new System.Text.UTF8Encoding();
-        byte[] array = utf8Encoding.GetBytes(value);
+        byte[] array = new System.Text.UTF8Encoding().GetBytes(value);
         for (int i = 0; i < array.Length; i++)
         {
             byte b = array[i];

@@ -204,8 +204,7 @@ public static class AppController
 			text = string.Format(StringTable.a(24714), items.Length);
 		}
 		string caption = items.Length == 1 ? StringTable.a(25345) : StringTable.a(24802);
-		DialogResult dialogResult = MessageBox.Show(text, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-		if (DialogResult.Yes == dialogResult)
+		if (DialogResult.Yes == MessageBox.Show(text, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
 		{
 			AppController.StartBatchTransfer(ApiContext.EndpointUrl, items);
 		}
@@ -313,7 +312,7 @@ public static class AppController
 		}
 		else
 		{
-			context.c = (object)items.Length;
+			context.c = items.Length;
 		}
 		foreach (FileItem item in items)
 		{
@@ -437,7 +436,7 @@ public static class AppController
 			}
 			XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.Name, null, 0, 0, null);
 			crawler.Context = context;
-			crawler.UserState = (object)enabled;
+			crawler.UserState = enabled;
 			crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.ToggleItemsOnPage);
 			((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
 			ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
@@ -451,7 +450,7 @@ public static class AppController
 		SecondaryStore.SecondaryInstance.UpdateEntry(bucket, enabled);
 		XmlPageCrawler crawler = new XmlPageCrawler(bucket, null, null, 0, 0, null);
 		crawler.Context = context;
-		crawler.UserState = (object)enabled;
+		crawler.UserState = enabled;
 		crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.ToggleItemsOnPage);
 		((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
 		ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
@@ -526,7 +525,7 @@ public static class AppController
 			}
 			XmlPageCrawler crawler = new XmlPageCrawler(bucket, item.Name, null, 0, 0, null);
 			crawler.Context = context;
-			crawler.UserState = (object)label;
+			crawler.UserState = label;
 			crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.LabelItemsOnPage);
 			((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
 			ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
@@ -540,7 +539,7 @@ public static class AppController
 		PrimaryStore.PrimaryInstance.UpdateEntry(bucket, 1 == label);
 		XmlPageCrawler crawler = new XmlPageCrawler(bucket, null, null, 0, 0, null);
 		crawler.Context = context;
-		crawler.UserState = (object)label;
+		crawler.UserState = label;
 		crawler.PageFetched += new XmlPageCrawler.PageFetchedHandler(AppController.LabelItemsOnPage);
 		((AsyncOperation)crawler).Completed += operation => Flusher.RefreshTasks();
 		ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
@@ -1118,7 +1117,7 @@ public static class AppController
 		}
 		else
 		{
-			settings.c = (object)items.Length;
+			settings.c = items.Length;
 		}
 		for (int i = 0; i < items.Length; i++)
 		{

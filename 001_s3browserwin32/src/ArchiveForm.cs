@@ -250,7 +250,7 @@ public class ArchiveForm : LayoutForm
     // Cancel_btn
     // 
     cancelButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
-    cancelButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image29;
+    cancelButton.Image = s3browser_win32.Properties.Resources.Image29;
     cancelButton.Location = new System.Drawing.Point(548, 558);
     cancelButton.Margin = new System.Windows.Forms.Padding(4);
     cancelButton.Name = "Cancel_btn";
@@ -263,7 +263,7 @@ public class ArchiveForm : LayoutForm
     // OK_btn
     // 
     okButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
-    okButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image138;
+    okButton.Image = s3browser_win32.Properties.Resources.Image138;
     okButton.Location = new System.Drawing.Point(392, 558);
     okButton.Margin = new System.Windows.Forms.Padding(4);
     okButton.Name = "OK_btn";
@@ -375,7 +375,7 @@ public class ArchiveForm : LayoutForm
     // Browse_btn
     // 
     browseButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
-    browseButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image18;
+    browseButton.Image = s3browser_win32.Properties.Resources.Image18;
     browseButton.Location = new System.Drawing.Point(611, 213);
     browseButton.Margin = new System.Windows.Forms.Padding(4);
     browseButton.Name = "Browse_btn";
@@ -528,7 +528,7 @@ public class ArchiveForm : LayoutForm
     // Dropdown_btn
     // 
     dropDownButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
-    dropDownButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image18;
+    dropDownButton.Image = s3browser_win32.Properties.Resources.Image18;
     dropDownButton.Location = new System.Drawing.Point(611, 121);
     dropDownButton.Margin = new System.Windows.Forms.Padding(4);
     dropDownButton.Name = "Dropdown_btn";

@@ -792,7 +792,7 @@ public class BookmarkEditorForm : BaseTaskForm
 		((System.ComponentModel.ISupportInitialize)picProgress).BeginInit();
 		statusStrip.SuspendLayout();
 		this.SuspendLayout();
-		picBucket.Image = (System.Drawing.Image) s3browser_win32.Properties.Resources.Image73;
+		picBucket.Image = s3browser_win32.Properties.Resources.Image73;
 		picBucket.Location = new System.Drawing.Point(16, 15);
 		picBucket.Margin = new System.Windows.Forms.Padding(4);
 		picBucket.Name = "pic_Bucket";
@@ -928,7 +928,7 @@ public class BookmarkEditorForm : BaseTaskForm
 		lblBucketNameNote.Text = "Bucket Name is case-sensitive and you should select or type existing bucket or su" +
 		"bfolder";
 		btnAddUrl.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
-		btnAddUrl.Image = (System.Drawing.Image) s3browser_win32.Properties.Resources.Image6;
+		btnAddUrl.Image = s3browser_win32.Properties.Resources.Image6;
 		btnAddUrl.Location = new System.Drawing.Point(557, 421);
 		btnAddUrl.Margin = new System.Windows.Forms.Padding(4);
 		btnAddUrl.Name = StringTable.a(58289);
@@ -957,7 +957,7 @@ public class BookmarkEditorForm : BaseTaskForm
 		imageListSmall.Images.SetKeyName(2, "text_html_cross.png");
 		imageListSmall.Images.SetKeyName(3, "pic_cross.png");
 		picProgress.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
-		picProgress.Image = (System.Drawing.Image) s3browser_win32.Properties.Resources.Image189;
+		picProgress.Image = s3browser_win32.Properties.Resources.Image189;
 		picProgress.Location = new System.Drawing.Point(346, 587);
 		picProgress.Name = StringTable.a(54564);
 		picProgress.Size = new System.Drawing.Size(25, 25);
@@ -976,7 +976,7 @@ public class BookmarkEditorForm : BaseTaskForm
 		lblStatus.Spring = true;
 		lblStatus.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 		btnUpload.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
-		btnUpload.Image = (System.Drawing.Image) s3browser_win32.Properties.Resources.Image138;
+		btnUpload.Image = s3browser_win32.Properties.Resources.Image138;
 		btnUpload.Location = new System.Drawing.Point(378, 581);
 		btnUpload.Margin = new System.Windows.Forms.Padding(4);
 		btnUpload.Name = "btn_Upload";
@@ -986,7 +986,7 @@ public class BookmarkEditorForm : BaseTaskForm
 		btnUpload.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
 		btnUpload.UseVisualStyleBackColor = true;
 		btnCancel.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
-		btnCancel.Image = (System.Drawing.Image) s3browser_win32.Properties.Resources.Image29;
+		btnCancel.Image = s3browser_win32.Properties.Resources.Image29;
 		btnCancel.Location = new System.Drawing.Point(486, 581);
 		btnCancel.Margin = new System.Windows.Forms.Padding(4);
 		btnCancel.Name = "btn_Cancel";
@@ -1164,9 +1164,7 @@ public class BookmarkEditorForm : BaseTaskForm
 	{
 		if(cbBucketName.SelectedIndex > 0)
 		{
-			var s = cbBucketName.Text;
-			
-			LoadTargetLocation(s);
+			LoadTargetLocation(cbBucketName.Text);
 		}
 		
 		// Changing the bucket clears the red warning colour set by btn_Upload_Click.
@@ -1235,17 +1233,17 @@ public class BookmarkEditorForm : BaseTaskForm
 		{
 			var c1 = new System.Windows.Forms.ToolStripMenuItem();
 			c1.Text = "Upload to&o ..";
-			c1.Image = (System.Drawing.Image) s3browser_win32.Properties.Resources.Image98;
+			c1.Image = s3browser_win32.Properties.Resources.Image98;
 			c1.Click += AddItem_Click;
 			
 			var c3 = new System.Windows.Forms.ToolStripMenuItem();
 			c3.Text = "&Modify &object ...";
-			c3.Image = (System.Drawing.Image) s3browser_win32.Properties.Resources.Image104;
+			c3.Image = s3browser_win32.Properties.Resources.Image104;
 			c3.Click += ModifyItem_Click;
 			
 			var c2 = new System.Windows.Forms.ToolStripMenuItem();
 			c2.Text = "&Delete from &list";
-			c2.Image = (System.Drawing.Image) s3browser_win32.Properties.Resources.Image103;
+			c2.Image = s3browser_win32.Properties.Resources.Image103;
 			c2.Click += DeleteItem_Click;
 				
 			var see1 = new System.Windows.Forms.ToolStripMenuItem();

@@ -86,16 +86,14 @@ public class BrowserForm : BaseTaskForm {
     treeView1.BeginUpdate();
 
     if (StatusCompleted == operation.State) {
-      RequestContext[] items = ((FeedDownloadTask)operation).Items;
-      foreach (RequestContext childItem in items) {
+      foreach (RequestContext childItem in ((FeedDownloadTask)operation).Items) {
         AddBucketNode(childItem.Name);
       }
     } else {
       ErrorReporter.ShowErrorReportWithStatus(operation, lblStatus);
     }
 
-    Credential[] items2 = AccountManager.SelectedAccount.Headers;
-    foreach (Credential bookmark in items2) {
+    foreach (Credential bookmark in AccountManager.SelectedAccount.Headers) {
       AddBookmarkNode(bookmark.UserName);
     }
 

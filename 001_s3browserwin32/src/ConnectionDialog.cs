@@ -48,8 +48,7 @@ public class ConnectionDialog : BaseTaskForm
         // BeginInvoke so controls are touched only on the form's thread.
         if (InvokeRequired)
         {
-            var updateCallback = new AsyncOperation.OperationHandler(SetStatusBarTextThreadSafe);
-            BeginInvoke(updateCallback, new object[] { operation });
+            BeginInvoke(new AsyncOperation.OperationHandler(SetStatusBarTextThreadSafe), new object[] { operation });
             return;
         }
 
@@ -70,8 +69,7 @@ public class ConnectionDialog : BaseTaskForm
     {
         if (InvokeRequired)
         {
-            var updateCallback = new AsyncOperation.OperationHandler(UpdateProxyStatusPlaceholder);
-            BeginInvoke(updateCallback, new object[] { operation });
+            BeginInvoke(new AsyncOperation.OperationHandler(UpdateProxyStatusPlaceholder), new object[] { operation });
             return;
         }
 
@@ -89,8 +87,7 @@ public class ConnectionDialog : BaseTaskForm
     {
         if (InvokeRequired)
         {
-            var updateCallback = new AsyncOperation.OperationHandler(SetStatusBarTextThreadSafe2);
-            BeginInvoke(updateCallback, new object[] { operation });
+            BeginInvoke(new AsyncOperation.OperationHandler(SetStatusBarTextThreadSafe2), new object[] { operation });
             return;
         }
 

@@ -72,7 +72,7 @@ public class ConnectionDialog2 : LayoutForm {
             label3.Text = StringTable.a(3293);
             oldTestersLabel1.Text = StringTable.a(3305);
             okButton.Text = StringTable.a(3885);
-            pictureBox1.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image118;
+            pictureBox1.Image = s3browser_win32.Properties.Resources.Image118;
             helpLabel.Click += ShowNewEntryHelp;
         }
         else {
@@ -81,7 +81,7 @@ public class ConnectionDialog2 : LayoutForm {
             label3.Text = StringTable.a(3922);
             oldTestersLabel1.Text = StringTable.a(3957);
             okButton.Text = StringTable.a(54330);
-            pictureBox1.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image119;
+            pictureBox1.Image = s3browser_win32.Properties.Resources.Image119;
             helpLabel.Click += ShowEditEntryHelp;
         }
         AttachEventHandlers();
@@ -140,7 +140,7 @@ public class ConnectionDialog2 : LayoutForm {
     }
 
     private void BrowseAccessKey() {
-        BrowserForm browser = new BrowserForm(new Credential(accessKeyTextBox.Text, (string)null), true);
+        BrowserForm browser = new BrowserForm(new Credential(accessKeyTextBox.Text, null), true);
         if (System.Windows.Forms.DialogResult.OK == browser.ShowDialog()) {
             Credential credential = new Credential(browser.SelectedPath);
             accessKeyTextBox.Text = credential.UserName;
@@ -193,7 +193,7 @@ public class ConnectionDialog2 : LayoutForm {
         // 
         // pictureBox1
         // 
-        this.pictureBox1.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image118;
+        this.pictureBox1.Image = s3browser_win32.Properties.Resources.Image118;
         this.pictureBox1.Location = new System.Drawing.Point(16, 15);
         this.pictureBox1.Margin = new System.Windows.Forms.Padding(4);
         this.pictureBox1.Name = StringTable.a(55111);
@@ -226,7 +226,7 @@ public class ConnectionDialog2 : LayoutForm {
         // cancelButton
         // 
         this.cancelButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-        this.cancelButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image29;
+        this.cancelButton.Image = s3browser_win32.Properties.Resources.Image29;
         this.cancelButton.Location = new System.Drawing.Point(566, 528);
         this.cancelButton.Margin = new System.Windows.Forms.Padding(4);
         this.cancelButton.Name = StringTable.a(54121);
@@ -239,7 +239,7 @@ public class ConnectionDialog2 : LayoutForm {
         // okButton
         // 
         this.okButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-        this.okButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image138;
+        this.okButton.Image = s3browser_win32.Properties.Resources.Image138;
         this.okButton.Location = new System.Drawing.Point(410, 528);
         this.okButton.Margin = new System.Windows.Forms.Padding(4);
         this.okButton.Name = StringTable.a(49564);
@@ -365,7 +365,7 @@ public class ConnectionDialog2 : LayoutForm {
         // openJsonKeyButton
         // 
         this.openJsonKeyButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-        this.openJsonKeyButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image18;
+        this.openJsonKeyButton.Image = s3browser_win32.Properties.Resources.Image18;
         this.openJsonKeyButton.Location = new System.Drawing.Point(634, 121);
         this.openJsonKeyButton.Margin = new System.Windows.Forms.Padding(4);
         this.openJsonKeyButton.Name = StringTable.a(357);
@@ -377,7 +377,7 @@ public class ConnectionDialog2 : LayoutForm {
         // openGoogleConsoleButton
         // 
         this.openGoogleConsoleButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-        this.openGoogleConsoleButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image18;
+        this.openGoogleConsoleButton.Image = s3browser_win32.Properties.Resources.Image18;
         this.openGoogleConsoleButton.Location = new System.Drawing.Point(634, 213);
         this.openGoogleConsoleButton.Margin = new System.Windows.Forms.Padding(4);
         this.openGoogleConsoleButton.Name = StringTable.a(62517);

@@ -139,7 +139,7 @@ public class CookieEditorForm : LayoutForm {
       this.titleLabel.Text = StringTable.a(62789);
       this.descriptionLabel.Text = StringTable.a(62724);
       this.okButton.Text = StringTable.a(62838);
-      this.S3BrowserForm.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image135;
+      this.S3BrowserForm.Image = s3browser_win32.Properties.Resources.Image135;
       this.helpLink.Click += Button2Click;
     } else {
       this.Cookie = initialFileOrderParameters;
@@ -147,7 +147,7 @@ public class CookieEditorForm : LayoutForm {
       this.titleLabel.Text = StringTable.a(62866);
       this.descriptionLabel.Text = StringTable.a(62862);
       this.okButton.Text = StringTable.a(54330);
-      this.S3BrowserForm.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image136;
+      this.S3BrowserForm.Image = s3browser_win32.Properties.Resources.Image136;
       this.helpLink.Click += Button3Click;
     }
     // Handlers are bound only after the entry is loaded, so loading fires none of them.
@@ -361,7 +361,7 @@ public class CookieEditorForm : LayoutForm {
     ((System.ComponentModel.ISupportInitialize)(this.offsetNumeric)).BeginInit();
     ((System.ComponentModel.ISupportInitialize)(this.checksumNumeric)).BeginInit();
     this.SuspendLayout();
-    this.S3BrowserForm.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image135;
+    this.S3BrowserForm.Image = s3browser_win32.Properties.Resources.Image135;
     this.S3BrowserForm.Location = new System.Drawing.Point(16, 15);
     this.S3BrowserForm.Margin = new System.Windows.Forms.Padding(4);
     this.S3BrowserForm.Name = StringTable.a(55111);
@@ -385,7 +385,7 @@ public class CookieEditorForm : LayoutForm {
     this.titleLabel.TabIndex = 14;
     this.titleLabel.Text = StringTable.a(59392);
     this.cancelButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
-    this.cancelButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image29;
+    this.cancelButton.Image = s3browser_win32.Properties.Resources.Image29;
     this.cancelButton.Location = new System.Drawing.Point(511, 610);
     this.cancelButton.Margin = new System.Windows.Forms.Padding(4);
     this.cancelButton.Name = StringTable.a(54121);
@@ -395,7 +395,7 @@ public class CookieEditorForm : LayoutForm {
     this.cancelButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
     this.cancelButton.UseVisualStyleBackColor = true;
     this.okButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
-    this.okButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image138;
+    this.okButton.Image = s3browser_win32.Properties.Resources.Image138;
     this.okButton.Location = new System.Drawing.Point(355, 610);
     this.okButton.Margin = new System.Windows.Forms.Padding(4);
     this.okButton.Name = StringTable.a(49564);
@@ -480,7 +480,7 @@ this.statusLabel} );
     this.enabledHintLabel.TabIndex = 66;
     this.enabledHintLabel.Text = StringTable.a(59523);
     this.browseButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
-    this.browseButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image18;
+    this.browseButton.Image = s3browser_win32.Properties.Resources.Image18;
     this.browseButton.Location = new System.Drawing.Point(576, 160);
     this.browseButton.Margin = new System.Windows.Forms.Padding(4);
     this.browseButton.Name = StringTable.a(62517);

@@ -115,7 +115,7 @@ public class CredentialsDialog : BaseTaskForm
             }
             return;
         }
-        settings = ((ObjectFetchTask)(object)operation).Result;
+        settings = ((ObjectFetchTask)operation).Result;
         // A null result means no hosting configuration exists, so "disabled" is selected.
         if (settings == null)
         {
@@ -161,7 +161,7 @@ public class CredentialsDialog : BaseTaskForm
             }
             // The public address is built from the operation's value, a fixed separator and an
             // encoded form of the returned path.
-            endpointTextBox.Text = operation.BucketName + StringTable.a(32880) + AccountManager.SelectedAccount.GetWebsiteEndpoint(((object)operation as PathMessage).a);
+            endpointTextBox.Text = operation.BucketName + StringTable.a(32880) + AccountManager.SelectedAccount.GetWebsiteEndpoint((operation as PathMessage).a);
         }
     }
 
@@ -310,8 +310,8 @@ public class CredentialsDialog : BaseTaskForm
         // Redirect settings carry only the host, hosting settings only the two document names; the
         // unused fields are null.
         ConnectionSettings newSettings = redirectRadioButton.Checked
-            ? new ConnectionSettings((string)null, (string)null, redirectHostTextBox.Text)
-            : new ConnectionSettings(indexDocumentTextBox.Text, errorDocumentTextBox.Text, (string)null);
+            ? new ConnectionSettings(null, null, redirectHostTextBox.Text)
+            : new ConnectionSettings(indexDocumentTextBox.Text, errorDocumentTextBox.Text, null);
         // Rules from the dialog are attached in both modes, including redirect.
         newSettings.d = routingRulesDialog.BodyText;
         SaveConfiguration(bucketName, newSettings);

@@ -230,10 +230,10 @@ public class CredentialsDialog2 : LayoutForm
         // 
         // RegDialog2
         // 
-        this.AutoScaleDimensions = new System.Drawing.SizeF((float)(8.0F), (float)(16.0F));
+        this.AutoScaleDimensions = new System.Drawing.SizeF(8.0F, 16.0F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(514, 232);
-        this.Controls.Add((System.Windows.Forms.Control)this.messageLabel);
+        this.Controls.Add(this.messageLabel);
         this.Controls.Add(trialLimitLabel);
         this.Controls.Add(getTrialLink);
         this.Controls.Add(registerButton);
@@ -245,7 +245,7 @@ public class CredentialsDialog2 : LayoutForm
         this.Controls.Add(titleLabel);
         this.Controls.Add(introLabel);
         this.Controls.Add(pictureBox);
-        this.Font = new System.Drawing.Font("Microsoft Sans Serif", ((float)(9.75F)));
+        this.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
         this.Margin = new System.Windows.Forms.Padding(4);
         this.Name = "RegDialog2";
         this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;

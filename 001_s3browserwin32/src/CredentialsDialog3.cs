@@ -40,7 +40,7 @@ public partial class CredentialsDialog3 : LayoutForm
 
     private void ApplyOriginalConnectionDetails()
     {
-        XmlRequest operation = new XmlRequest(new Credentials(this.m_key, this.m_name, (string) null));
+        XmlRequest operation = new XmlRequest(new Credentials(this.m_key, this.m_name, null));
         ((AsyncOperation) operation).Completed += new AsyncOperation.OperationHandler(this.ApplyOriginalConnectionDetailsCompleted);
         this.Workers.Enqueue(operation);
         this.ToggleControlLocks(true);

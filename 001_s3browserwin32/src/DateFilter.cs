@@ -29,10 +29,9 @@ public class DateFilter : IFilterControl
     {
         get
         {
-            DateTime dt = datePicker.Value;
             // ToBinary keeps the DateTimeKind along with the ticks, so FromBinary in the setter
             // restores both.
-            return dt.ToBinary().ToString();
+            return datePicker.Value.ToBinary().ToString();
         }
         set
         {
