@@ -73,10 +73,9 @@ public class EntryListForm : LayoutForm
 
     private void ListViewAccounts_SizeChanged(object sender, EventArgs e)
     {
-        Size clientSize = listViewAccounts.ClientSize;
         // Reserves 15 pixels of the client width, and the two columns share the rest equally; for
         // example a client width of 688 gives two columns of 336.
-        int width = clientSize.Width - 15;
+        int width = listViewAccounts.ClientSize.Width - 15;
         listViewAccounts.Columns[0].Width = (int)(width * 0.5);
         listViewAccounts.Columns[1].Width = (int)(width * 0.5);
     }
@@ -194,9 +193,7 @@ public class EntryListForm : LayoutForm
 
         // Editing stops silently when the stored access keys cannot be decrypted; the settings
         // dialog is never shown in that case.
-        bool proper = this.SelectedAccount.TryToDecryptAccessKeys();
-
-        if (!proper)
+        if (!this.SelectedAccount.TryToDecryptAccessKeys())
         {
             return;
         }

@@ -39,7 +39,7 @@ public class EntryStep : ExtendedNode
 
   protected override void AssignStatus()
   {
-    this.Status = (string) null;
+    this.Status = null;
   }
 
   public EntryStep(string name, FileItem item, BucketItem[] entries, bool recursive)
@@ -59,8 +59,7 @@ public class EntryStep : ExtendedNode
     this.AddHeaderIfAllowed(old, @new);
     if (this.isRecursive)
     {
-      BucketItem[] rArray = base.UpdateAverageSpeed();
-      foreach (BucketItem item in rArray)
+      foreach (BucketItem item in base.UpdateAverageSpeed())
         this.AddHeader(item);
     }
     // Recursive entries go in first, then the explicit ones, so duplicates appear twice.
@@ -93,7 +92,7 @@ public class EntryStep : ExtendedNode
   {
     XmlDocument xmlDocument = new XmlDocument();
     // A null resolver stops the document from loading external resources.
-    xmlDocument.XmlResolver = (XmlResolver) null;
+    xmlDocument.XmlResolver = null;
     xmlDocument.LoadXml(xml);
     List<BucketItem> objList = new List<BucketItem>();
     if (xmlDocument.DocumentElement != null && xmlDocument.DocumentElement.HasChildNodes)

@@ -186,9 +186,7 @@ public class FavoritesTab : TabPage
         // thread before touching any control.
         if (InvokeRequired)
         {
-            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(OnLoadFinished);
-            object[] args = new object[1] { operation };
-            BeginInvoke(handler, args);
+            BeginInvoke(new AsyncOperation.OperationHandler(OnLoadFinished), new object[1] { operation });
             return;
         }
 
@@ -633,9 +631,7 @@ public class FavoritesTab : TabPage
     {
         if (InvokeRequired)
         {
-            AppController.FilesHandler handler = new AppController.FilesHandler(OnFilesOpened);
-            object[] args = new object[1] { result };
-            BeginInvoke(handler, args);
+            BeginInvoke(new AppController.FilesHandler(OnFilesOpened), new object[1] { result });
             return;
         }
 
@@ -743,11 +739,9 @@ public class FavoritesTab : TabPage
             textBuilder.AppendFormat(StringTable.Get(33824), selectedItem.SubItems[0].Text, selectedItem.SubItems[1].Text);
         }
 
-        string text = textBuilder.ToString();
-
         // Each formatted pair may end with a line break, so trailing and leading CR/LF characters
         // are trimmed from the copied text.
-        ClipboardHelper.CopyToClipboard(text.Trim(new char[2]
+        ClipboardHelper.CopyToClipboard(textBuilder.ToString().Trim(new char[2]
         {
             '\r',
             '\n'

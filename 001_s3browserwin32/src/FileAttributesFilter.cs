@@ -58,8 +58,7 @@ public class FileAttributesFilter : IFilterControl
             if (compressed.Checked) attr |= FileAttributes.Compressed;
             if (encrypted.Checked) attr |= FileAttributes.Encrypted;
 
-            uint ui = (uint)attr;
-            return ui.ToString();
+            return ((uint)attr).ToString();
         }
         set
         {

@@ -467,11 +467,10 @@ public class FileBrowserTab : TabPage
     private void AddGrantee(string f)
     {
         Grant lvid = new Grant();
-        bool tmp = false;
 
         lvid.Grantee = new Grantee(f);
 
-        this.AddGrantRow(lvid, tmp);
+        this.AddGrantRow(lvid, false);
     }
 
     //reload list
@@ -792,11 +791,7 @@ public class FileBrowserTab : TabPage
         Grant[] fls = cb.ToSettings().Grants;
         for (int i = 0; i < fls.Length; i++)
         {
-            Grant current = fls[i];
-
-            bool is_new_ = true;
-
-            this.AddGrantRow(current, is_new_);
+            this.AddGrantRow(fls[i], true);
         }
     }
 
@@ -864,7 +859,7 @@ public class FileBrowserTab : TabPage
  
         ResultDownloadTask kk = new ResultDownloadTask(start_path, from);
 
-        ((AsyncOperation)kk).Completed += new AsyncOperation.OperationHandler(this.OnLoadFinished);
+        kk.Completed += new AsyncOperation.OperationHandler(this.OnLoadFinished);
         Workers.Enqueue(kk);
     }
 
@@ -878,23 +873,17 @@ public class FileBrowserTab : TabPage
 
         if (this.InvokeRequired)
         {
-            AsyncOperation.OperationHandler al = new AsyncOperation.OperationHandler(this.OnLoadFinished);
-            this.BeginInvoke(al, new object[] { er });
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnLoadFinished), new object[] { er });
             return;
         }
 
-        bool tmp_flag = true;
-        this.SetControlsEnabled(tmp_flag);
-
-        int tp = er.State;
+        this.SetControlsEnabled(true);
 
         // Only status 7 reads the downloaded policy. The manager is replaced and the list is
         // rebuilt from it.
-        if (7 == tp )
+        if (7 == er.State )
         {
-            AccessControlPolicy bu = ((ResultDownloadTask)er).Result;
-
-            manager = new ProxyManager(bu);
+            manager = new ProxyManager(((ResultDownloadTask)er).Result);
             this.ReloadGrants();
             this.ShowPolicy(manager);
             return;
@@ -1063,8 +1052,7 @@ public class FileBrowserTab : TabPage
     {
         if (this.InvokeRequired)
         {
-            AppController.FilesHandler al = new AppController.FilesHandler(this.OnFilesChosen);
-            this.BeginInvoke(al, new object[] { a });
+            this.BeginInvoke(new AppController.FilesHandler(this.OnFilesChosen), new object[] { a });
             return;
         }
 
@@ -1154,7 +1142,7 @@ public class FileBrowserTab : TabPage
 
     private static void OnSettingsClick(object sender, EventArgs e)
     {
-        ((LayoutForm)new MainForm()).ShowOrFocus();
+        new MainForm().ShowOrFocus();
     }
 
     private void OnReloadClick(object sender, EventArgs e)

@@ -154,12 +154,12 @@ internal sealed class FileListView : BufferedListView
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				this.linkClicked = (LinkClickHandler)System.Delegate.Combine(this.linkClicked, value);
+				this.linkClicked += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				this.linkClicked = (LinkClickHandler)System.Delegate.Remove(this.linkClicked, value);
+				this.linkClicked -= value;
 			}
 		}
 
@@ -247,12 +247,12 @@ internal sealed class FileListView : BufferedListView
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		add
 		{
-			scrolled = (NotifyHandler)System.Delegate.Combine(scrolled, value);
+			scrolled += value;
 		}
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		remove
 		{
-			scrolled = (NotifyHandler)System.Delegate.Remove(scrolled, value);
+			scrolled -= value;
 		}
 	}
 
@@ -261,12 +261,12 @@ internal sealed class FileListView : BufferedListView
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		add
 		{
-			itemsChanged = (DirectoryChangedHandler)System.Delegate.Combine(itemsChanged, value);
+			itemsChanged += value;
 		}
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		remove
 		{
-			itemsChanged = (DirectoryChangedHandler)System.Delegate.Remove(itemsChanged, value);
+			itemsChanged -= value;
 		}
 	}
 
@@ -275,12 +275,12 @@ internal sealed class FileListView : BufferedListView
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		add
 		{
-			selectionChanged = (NotifyHandler)System.Delegate.Combine(selectionChanged, value);
+			selectionChanged += value;
 		}
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		remove
 		{
-			selectionChanged = (NotifyHandler)System.Delegate.Remove(selectionChanged, value);
+			selectionChanged -= value;
 		}
 	}
 
@@ -296,8 +296,7 @@ internal sealed class FileListView : BufferedListView
 	{
 		// This is an estimate of page size times page count. With 1000 per page and 3 pages it
 		// shows 3000, even if the last page is shorter.
-		int num = crawler.PageSize * crawler.Pages.Length;
-		ShowItemCount(num);
+		ShowItemCount(crawler.PageSize * crawler.Pages.Length);
 		// The parent row is added only with the first page, so later pages appended to allItems do
 		// not repeat it.
 		if (crawler.Pages.Length == 1)

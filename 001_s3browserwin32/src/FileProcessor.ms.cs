@@ -38,12 +38,9 @@ ErrorCode=le.ErrorCode;
 return false;
 }
 
-ItemRecord[] pages=le.Pages;
-
-foreach(ItemRecord page in pages)
+foreach(ItemRecord page in le.Pages)
 {
-FileItem[] children=page.Children;
-foreach(FileItem item in children)
+foreach(FileItem item in page.Children)
 {
 Status= string.Format((StringTable.a(105637)) , BucketName, item.Name);
 

@@ -14,9 +14,8 @@ public class HashHelper
         // ASCII encoding turns non-ASCII characters into '?', so differing inputs can hash the
         // same.
         byte[] bytes = System.Text.Encoding.ASCII.GetBytes(input);
-        MD5 md5 = MD5.Create();
 
-        hash = md5.ComputeHash(bytes);
+        hash = MD5.Create().ComputeHash(bytes);
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
 
         for (int i = 0; i < hash.Length; i++)

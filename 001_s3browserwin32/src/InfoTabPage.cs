@@ -62,8 +62,7 @@ public class InfoTabPage : TabPage
 	/// </summary>
 	public void Deactivate()
 	{
-		Control parent = this.Parent;
-		if (parent != null)
+		if (this.Parent != null)
 		{
 			this.SelectedPath = null;
 			this.SelectedRecord = null;
@@ -78,8 +77,7 @@ public class InfoTabPage : TabPage
 	/// </summary>
 	public void RefreshView()
 	{
-		Control parent = this.Parent;
-		if (parent != null)
+		if (this.Parent != null)
 		{
 			if (this != (this.Parent as TabControl).SelectedTab)
 			{
@@ -117,8 +115,7 @@ public class InfoTabPage : TabPage
 	/// </summary>
 	public void Dismiss()
 	{
-		Control parent = this.Parent;
-		if (parent != null)
+		if (this.Parent != null)
 		{
 			this.SelectedPath = null;
 			this.SelectedRecord = null;
@@ -133,8 +130,7 @@ public class InfoTabPage : TabPage
 	/// </summary>
 	public void SyncView()
 	{
-		Control parent = this.Parent;
-		if (parent != null)
+		if (this.Parent != null)
 		{
 			if (this != (this.Parent as TabControl).SelectedTab)
 			{
@@ -187,8 +183,7 @@ public class InfoTabPage : TabPage
 	/// </summary>
 	public void ActivateWith(FileItem record, TabPage self)
 	{
-		Control parent = this.Parent;
-		if (parent != null)
+		if (this.Parent != null)
 		{
 			(this.Parent as TabControl).SelectedTab = this;
 			this.ClearLinks();
@@ -946,7 +941,7 @@ public class InfoTabPage : TabPage
 	{
 		BookmarkEditorForm form = new BookmarkEditorForm(this.SelectedPath);
 		form.FormClosed += new FormClosedEventHandler(this.OnValueSetDialogClosed);
-		((LayoutForm)form).ShowOrFocus();
+		form.ShowOrFocus();
 	}
 	/// <summary>
 	/// Flips whether this path has an entry in the store and shows the new state right away,

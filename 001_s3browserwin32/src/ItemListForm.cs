@@ -32,8 +32,7 @@ public class ItemListForm : LayoutForm {
     private void LoadProjects() {
         var arr = DriverCollector.Load();
         for (int i = 0; i < arr.Length; i++) {
-            var x = arr[i];
-            this.AddProjectItem(x);
+            this.AddProjectItem(arr[i]);
         }
     }
     private void AddProject() {
@@ -45,9 +44,8 @@ public class ItemListForm : LayoutForm {
     private void RemoveSelectedProjects() {
         if (!projectListView.HasSelected)
             return;
-        var items = projectListView.SelectedItems;
         // Removing only changes the list. Nothing is persisted until Export saves the whole list.
-        foreach (System.Windows.Forms.ListViewItem lvi in items) {
+        foreach (System.Windows.Forms.ListViewItem lvi in projectListView.SelectedItems) {
             lvi.Remove();
         }
     }
@@ -57,8 +55,7 @@ public class ItemListForm : LayoutForm {
         // Only the first selected row is edited. The Edit button is enabled only for a single
         // selection, but a double-click or F2 still reaches here when several rows are selected.
         var lvi = projectListView.SelectedItems[0];
-        var acc = lvi.Tag as ArchiveSettings;
-        var win = new ArchiveForm(acc);
+        var win = new ArchiveForm(lvi.Tag as ArchiveSettings);
         if (DialogResult.OK != win.ShowDialog())
             return;
         // The dialog's Options replace the Tag object rather than changing it in place, so the row
@@ -93,10 +90,9 @@ public class ItemListForm : LayoutForm {
     }
     private void RefreshItem(System.Windows.Forms.ListViewItem item) {
         var acc = item.Tag as ArchiveSettings;
-        var subItems = item.SubItems;
         // Each refresh rebuilds every subitem. In a ListViewItem, subitem 0 is the item's own
         // text, so the first value added here becomes the first column.
-        subItems.Clear();
+        item.SubItems.Clear();
         // An empty ProjectId or the "YOUR_DEFAULT_API_KEY" placeholder is shown as a fallback
         // label instead of the raw value.
         if (string.IsNullOrEmpty(acc.Pattern) || "YOUR_DEFAULT_API_KEY" == acc.Pattern)
@@ -141,7 +137,7 @@ public class ItemListForm : LayoutForm {
         ((System.ComponentModel.ISupportInitialize)iconPictureBox).BeginInit();
         ((System.ComponentModel.ISupportInitialize)waitPictureBox).BeginInit();
         this.SuspendLayout();
-        iconPictureBox.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image57;
+        iconPictureBox.Image = s3browser_win32.Properties.Resources.Image57;
         iconPictureBox.Location = new(16, 15);
         iconPictureBox.Margin = new(4);
         iconPictureBox.Name = ("pictureBox1");
@@ -195,7 +191,7 @@ public class ItemListForm : LayoutForm {
         keyDescriptionColumn.Width = 200;
         removeButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
         removeButton.Enabled = false;
-        removeButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image76;
+        removeButton.Image = s3browser_win32.Properties.Resources.Image76;
         removeButton.Location = new(229, 393);
         removeButton.Margin = new(4);
         removeButton.Name = ("remove_btn");
@@ -206,7 +202,7 @@ public class ItemListForm : LayoutForm {
         removeButton.UseVisualStyleBackColor = true;
         editButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
         editButton.Enabled = false;
-        editButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image85;
+        editButton.Image = s3browser_win32.Properties.Resources.Image85;
         editButton.Location = new(121, 393);
         editButton.Margin = new(4);
         editButton.Name = ("edit_btn");
@@ -216,7 +212,7 @@ public class ItemListForm : LayoutForm {
         editButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
         editButton.UseVisualStyleBackColor = true;
         addButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
-        addButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image6;
+        addButton.Image = s3browser_win32.Properties.Resources.Image6;
         addButton.Location = new(13, 393);
         addButton.Margin = new(4);
         addButton.Name = ("add_btn");
@@ -226,7 +222,7 @@ public class ItemListForm : LayoutForm {
         addButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
         addButton.UseVisualStyleBackColor = true;
         saveButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
-        saveButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image138;
+        saveButton.Image = s3browser_win32.Properties.Resources.Image138;
         saveButton.Location = new(404, 393);
         saveButton.Margin = new(4);
         saveButton.Name = ("saveas_btn");
@@ -236,7 +232,7 @@ public class ItemListForm : LayoutForm {
         saveButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
         saveButton.UseVisualStyleBackColor = true;
         closeButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
-        closeButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image29;
+        closeButton.Image = s3browser_win32.Properties.Resources.Image29;
         closeButton.Location = new(512, 393);
         closeButton.Margin = new(4);
         closeButton.Name = ("select_btn");
@@ -261,7 +257,7 @@ public class ItemListForm : LayoutForm {
         separator.TabIndex = 35;
         separator.TabStop = false;
         waitPictureBox.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
-        waitPictureBox.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image189;
+        waitPictureBox.Image = s3browser_win32.Properties.Resources.Image189;
         titleLabel.Location = new(79, 15);
         titleLabel.Margin = new(4, 0, 4, 0);
         titleLabel.Name = ("label3");
@@ -271,18 +267,18 @@ public class ItemListForm : LayoutForm {
         this.AutoScaleDimensions = new(8f, 16f);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new(624, 442);
-        this.Controls.Add((System.Windows.Forms.Control)helpLinkLabel);
-        this.Controls.Add((System.Windows.Forms.Control)removeButton);
-        this.Controls.Add((System.Windows.Forms.Control)editButton);
-        this.Controls.Add((System.Windows.Forms.Control)addButton);
-        this.Controls.Add((System.Windows.Forms.Control)saveButton);
-        this.Controls.Add((System.Windows.Forms.Control)closeButton);
-        this.Controls.Add((System.Windows.Forms.Control)projectListView);
-        this.Controls.Add((System.Windows.Forms.Control)waitPictureBox);
-        this.Controls.Add((System.Windows.Forms.Control)separator);
-        this.Controls.Add((System.Windows.Forms.Control)titleLabel);
-        this.Controls.Add((System.Windows.Forms.Control)descriptionLabel);
-        this.Controls.Add((System.Windows.Forms.Control)iconPictureBox);
+        this.Controls.Add(helpLinkLabel);
+        this.Controls.Add(removeButton);
+        this.Controls.Add(editButton);
+        this.Controls.Add(addButton);
+        this.Controls.Add(saveButton);
+        this.Controls.Add(closeButton);
+        this.Controls.Add(projectListView);
+        this.Controls.Add(waitPictureBox);
+        this.Controls.Add(separator);
+        this.Controls.Add(titleLabel);
+        this.Controls.Add(descriptionLabel);
+        this.Controls.Add(iconPictureBox);
         this.Font = new("Microsoft Sans Serif", 9.75f);
         this.Margin = new(4);
         this.Name = ("manage_google_projects");

@@ -54,8 +54,7 @@ public class ItemListForm2 : LayoutForm {
         AuthEntry[] entries = ItemStore.Load();
         int index = 0;
         while (index < entries.Length) {
-            AuthEntry entry = entries[index];
-            this.AddItem(entry);
+            this.AddItem(entries[index]);
             index++;
         }
     }
@@ -127,8 +126,7 @@ public class ItemListForm2 : LayoutForm {
         }
         // Only the first selected row is edited, even when several are selected.
         ListViewItem item = itemsListView.SelectedItems[0];
-        AuthEntry entry = item.Tag as AuthEntry;
-        ConnectionDialog2 dialog = new ConnectionDialog2(entry);
+        ConnectionDialog2 dialog = new ConnectionDialog2(item.Tag as AuthEntry);
         if (System.Windows.Forms.DialogResult.OK != dialog.ShowDialog()) {
             return;
         }

@@ -20,8 +20,7 @@ public static class ItemStore
 		builder.Append(StringTable.a(44603));
 		for (int i = 0; i < items.Length; i++)
 		{
-			AuthEntry item = items[i];
-			builder.Append(item.ToXml());
+			builder.Append(items[i].ToXml());
 		}
 
 		builder.Append(StringTable.a(44630));

@@ -25,7 +25,7 @@ public class LabelStep : ExtendedNode
 
   protected override void AssignStatus()
   {
-    this.Status = (string) null;
+    this.Status = null;
   }
 
   public LabelStep(string name, FileItem item, int code)

@@ -365,10 +365,9 @@ public class LayoutForm : System.Windows.Forms.Form
         // 3 resumes at index 4.
         while (true)
         {
-            int startIndexCurrent = startIndex;
             // A start index of 0 uses the overload without a start index.
             ListViewItem itemCurrent =
-                (0 == startIndexCurrent ? listView.FindItemWithText(text) : listView.FindItemWithText(text, false, startIndex));
+                (0 == startIndex ? listView.FindItemWithText(text) : listView.FindItemWithText(text, false, startIndex));
 
             if (null == itemCurrent)
                 return null;
