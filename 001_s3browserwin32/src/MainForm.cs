@@ -36,7 +36,7 @@ public class MainForm : BaseTaskForm {
         get {
             if (outputBox == null) {
                 outputBox = new OutputBox();
-                outputBox.Parent = (System.Windows.Forms.Control)this;
+                outputBox.Parent = this;
                 outputBox.Left = 13;
                 outputBox.Top = 97;
                 outputBox.Width = this.Width - 13 - 15;
@@ -71,8 +71,7 @@ public class MainForm : BaseTaskForm {
     /// </summary>
     private void OnBucketsLoaded(AsyncOperation op) {
         if (this.InvokeRequired) {
-            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnBucketsLoaded);
-            this.BeginInvoke(handler, op);
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnBucketsLoaded), op);
         } else {
             bucketComboBox.Items.Clear();
 
@@ -109,8 +108,7 @@ public class MainForm : BaseTaskForm {
 
     private void OnEntriesLoaded(AsyncOperation op) {
         if (this.InvokeRequired) {
-            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnEntriesLoaded);
-            this.BeginInvoke(handler, op);
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnEntriesLoaded), op);
         } else {
             if (7 == op.State) {
                 CacheItem[] entries = ((EntryListLoader)op).Entries;
@@ -149,8 +147,7 @@ public class MainForm : BaseTaskForm {
     /// </summary>
     private void OnCheckFinished(AsyncOperation op) {
         if (this.InvokeRequired) {
-            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnCheckFinished);
-            this.BeginInvoke(handler, op);
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnCheckFinished), op);
         } else {
             if (7 == op.State) {
                 bool enabled = ((ToggleTask)op).IsEnabled;
@@ -204,8 +201,7 @@ public class MainForm : BaseTaskForm {
     /// </summary>
     private void OnRecordLoaded(AsyncOperation op) {
         if (this.InvokeRequired) {
-            AsyncOperation.OperationHandler handler = new AsyncOperation.OperationHandler(this.OnRecordLoaded);
-            this.BeginInvoke(handler, op);
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnRecordLoaded), op);
         } else {
             if (7 == op.State) {
                 ResultBox.Visible = true;
@@ -215,7 +211,7 @@ public class MainForm : BaseTaskForm {
                 createButton.Visible = false;
                 this.resetButton.Visible = true;
                 closeButton.Text = StringTable.a(55129);
-                closeButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image138;
+                closeButton.Image = s3browser_win32.Properties.Resources.Image138;
             } else {
                 ErrorReporter.ShowErrorReportWithStatus(op, this.statusLabel);
             }
@@ -315,7 +311,7 @@ public class MainForm : BaseTaskForm {
         ((System.ComponentModel.ISupportInitialize)(this.progressPictureBox)).BeginInit();
         this.statusStrip.SuspendLayout();
         this.SuspendLayout();
-        this.logoPictureBox.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image27;
+        this.logoPictureBox.Image = s3browser_win32.Properties.Resources.Image27;
         this.logoPictureBox.Location = new System.Drawing.Point(16, 15);
         this.logoPictureBox.Margin = new System.Windows.Forms.Padding(4);
         this.logoPictureBox.Name = StringTable.a(54548);
@@ -348,7 +344,7 @@ public class MainForm : BaseTaskForm {
         this.createButton.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
         this.createButton.Enabled = false;
-        this.createButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image138;
+        this.createButton.Image = s3browser_win32.Properties.Resources.Image138;
         this.createButton.Location = new System.Drawing.Point(220, 421);
         this.createButton.Margin = new System.Windows.Forms.Padding(4);
         this.createButton.Name = StringTable.a(58869);
@@ -359,7 +355,7 @@ public class MainForm : BaseTaskForm {
         this.createButton.UseVisualStyleBackColor = true;
         this.closeButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
         this.closeButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-        this.closeButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image29;
+        this.closeButton.Image = s3browser_win32.Properties.Resources.Image29;
         this.closeButton.Location = new System.Drawing.Point(501, 421);
         this.closeButton.Margin = new System.Windows.Forms.Padding(4);
         this.closeButton.Name = StringTable.a(54121);
@@ -369,7 +365,7 @@ public class MainForm : BaseTaskForm {
         this.closeButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
         this.closeButton.UseVisualStyleBackColor = true;
         this.progressPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-        this.progressPictureBox.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image189;
+        this.progressPictureBox.Image = s3browser_win32.Properties.Resources.Image189;
         this.progressPictureBox.Location = new System.Drawing.Point(188, 427);
         this.progressPictureBox.Name = StringTable.a(54564);
         this.progressPictureBox.Size = new System.Drawing.Size(25, 25);
@@ -433,7 +429,7 @@ public class MainForm : BaseTaskForm {
         this.userNameTextBox.TabIndex = 1;
         this.browseButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
         this.browseButton.DialogResult = System.Windows.Forms.DialogResult.None;
-        this.browseButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image18;
+        this.browseButton.Image = s3browser_win32.Properties.Resources.Image18;
         this.browseButton.Location = new System.Drawing.Point(569, 123);
         this.browseButton.Margin = new System.Windows.Forms.Padding(4);
         this.browseButton.Name = StringTable.a(62517);
@@ -472,7 +468,7 @@ public class MainForm : BaseTaskForm {
         this.resetButton.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
         this.resetButton.Enabled = false;
-        this.resetButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image138;
+        this.resetButton.Image = s3browser_win32.Properties.Resources.Image138;
         this.resetButton.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
         this.resetButton.Location = new System.Drawing.Point(220, 421);
         this.resetButton.Margin = new System.Windows.Forms.Padding(4);
@@ -586,7 +582,7 @@ public class MainForm : BaseTaskForm {
         InitGuiControls();
         closeButton.Text = StringTable.a(54572);
         createButton.Visible = true;
-        closeButton.Image = (System.Drawing.Image)s3browser_win32.Properties.Resources.Image29;
+        closeButton.Image = s3browser_win32.Properties.Resources.Image29;
     }
 
     /// <summary>

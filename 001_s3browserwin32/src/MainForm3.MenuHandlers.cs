@@ -68,9 +68,9 @@ public partial class MainForm3 : LayoutForm
     private void SetSelectionEnabled(object a, EventArgs on) => SetEditItemsEnabled(ApiContext.SelectedServers.Length > 0);
     private void OnExitClickAgain2(object a, EventArgs on) => UpdateSyncMenus();
 
-    private static void RunFirstTool(object a, EventArgs on) => ((LayoutForm)new ItemListForm2()).ShowOrFocus();
-    private static void RunSecondTool(object a, EventArgs on) => ((LayoutForm)new MainForm2()).ShowOrFocus();
-    private static void RunThirdTool(object a, EventArgs on) => ((LayoutForm)new ItemListForm()).ShowOrFocus();
+    private static void RunFirstTool(object a, EventArgs on) => new ItemListForm2().ShowOrFocus();
+    private static void RunSecondTool(object a, EventArgs on) => new MainForm2().ShowOrFocus();
+    private static void RunThirdTool(object a, EventArgs on) => new ItemListForm().ShowOrFocus();
     /// <summary>
     /// Requires that stored credentials can be decrypted; otherwise it does nothing and gives no
     /// message. The window opens at 800 by 600.
@@ -78,10 +78,10 @@ public partial class MainForm3 : LayoutForm
     private static void RunSizedTool800(object a, EventArgs on)
     {
         if (AccountManager.CanDecryptCredentials())
-            ((LayoutForm)new ObjectBrowserForm2(new Size(800, 600))).ShowOrFocus();
+            new ObjectBrowserForm2(new Size(800, 600)).ShowOrFocus();
     }
 
-    private static void RunFourthTool(object a, EventArgs on) => ((LayoutForm)new MainForm()).ShowOrFocus();
+    private static void RunFourthTool(object a, EventArgs on) => new MainForm().ShowOrFocus();
 
     /// <summary>
     /// Opens a profile only when stored credentials can be decrypted. Otherwise the click is
@@ -99,7 +99,7 @@ public partial class MainForm3 : LayoutForm
     private static void RunSizedTool640(object a, EventArgs on)
     {
         if (AccountManager.CanDecryptCredentials())
-            ((LayoutForm)new ObjectBrowserForm(new Size(640, 480))).ShowOrFocus();
+            new ObjectBrowserForm(new Size(640, 480)).ShowOrFocus();
     }
 
     /// <summary>
@@ -108,10 +108,10 @@ public partial class MainForm3 : LayoutForm
     private static void RunSizedTool640Alt(object a, EventArgs on)
     {
         if (AccountManager.CanDecryptCredentials())
-            ((LayoutForm)new MainForm4(new Size(640, 480))).ShowOrFocus();
+            new MainForm4(new Size(640, 480)).ShowOrFocus();
     }
 
-    private static void RunFifthTool(object a, EventArgs on) => ((LayoutForm)new ConnectionDialog3()).ShowOrFocus();
+    private static void RunFifthTool(object a, EventArgs on) => new ConnectionDialog3().ShowOrFocus();
     /// <summary>
     /// The tray icon is resynced only when the settings dialog returns OK. A cancelled dialog
     /// leaves the icon as it was, even if the setting was changed in the dialog.
@@ -202,7 +202,7 @@ public partial class MainForm3 : LayoutForm
     private void DeactivateConnections(object a, EventArgs on) => connectionManager.DeactivateTab();
     private void OnFirstAction(object a, EventArgs on) => ChangeFolder();
     private void OnHelpAction(object a, EventArgs on) => ShowHelp();
-    private static void RunSixthTool(object a, EventArgs on) => ((LayoutForm)new MainForm()).ShowOrFocus();
+    private static void RunSixthTool(object a, EventArgs on) => new MainForm().ShowOrFocus();
     private static void OpenPageEditor(object a, EventArgs on) => new PageEditorForm(ApiContext.EndpointUrl).ShowOrFocus();
     private static void ShowFirstDialog(object a, EventArgs on) => new SelectionDialog(ApiContext.EndpointUrl).ShowDialog();
     private static void ShowSecondDialog(object a, EventArgs on) => new CredentialsDialog(ApiContext.EndpointUrl).ShowDialog();

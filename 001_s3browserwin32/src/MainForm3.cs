@@ -199,12 +199,12 @@ public partial class MainForm3 : LayoutForm
         trayIcon.Text = AppStrings.ProductName;
 
         ToolStripMenuItem openItem = new ToolStripMenuItem(StringTable.a(16198));
-        openItem.Image = (Image)s3browser_win32.Properties.Resources.Image115;
+        openItem.Image = s3browser_win32.Properties.Resources.Image115;
         openItem.Click += OnSyncClicked;
 
         ToolStripMenuItem exitItem = new ToolStripMenuItem();
         exitItem.Text = StringTable.a(16200);
-        exitItem.Image = (Image)s3browser_win32.Properties.Resources.Image87;
+        exitItem.Image = s3browser_win32.Properties.Resources.Image87;
         exitItem.Click += OnExitClicked;
 
         ContextMenuStrip trayMenu = new ContextMenuStrip();
@@ -328,27 +328,27 @@ public partial class MainForm3 : LayoutForm
     tabControl.SuspendLayout();
 
     generalTab = new TransferListTab();
-    tabControl.TabPages.Add((TabPage)generalTab);
+    tabControl.TabPages.Add(generalTab);
 
     connectionManager = new FileBrowserTab(tabControl);
-    tabControl.TabPages.Add((TabPage)connectionManager);
+    tabControl.TabPages.Add(connectionManager);
 
     editOps = new FavoritesTab(tabControl);
-    tabControl.TabPages.Add((TabPage)editOps);
+    tabControl.TabPages.Add(editOps);
 
     advancedTab = new InfoTabPage(tabControl);
-    tabControl.TabPages.Add((TabPage)advancedTab);
+    tabControl.TabPages.Add(advancedTab);
 
     historyTab = new PreviewTab(tabControl);
-    tabControl.TabPages.Add((TabPage)historyTab);
+    tabControl.TabPages.Add(historyTab);
 
     // The object list tab receives the info, browser, favorites and preview tabs, so those four
     // must be constructed before it.
     activityTracker = new ObjectListTab(tabControl, advancedTab, connectionManager, editOps, historyTab);
-    tabControl.TabPages.Add((TabPage)activityTracker);
+    tabControl.TabPages.Add(activityTracker);
 
     aboutTab = new ResultsTabPage();
-    tabControl.TabPages.Add((TabPage)aboutTab);
+    tabControl.TabPages.Add(aboutTab);
 
     tabControl.ResumeLayout();
 

@@ -65,7 +65,7 @@ public class ManifestFetcher : ZipJobBase
             }
             else
             {
-                ((AsyncOperation)this).RemoveParameter(StringTable.a(114446));
+                RemoveParameter(StringTable.a(114446));
             }
 
             HttpWebResponse hw = ProcessResponse(GetRequest(StringTable.a(37369)));

@@ -171,8 +171,7 @@ public class ObjectBrowserForm2 : LayoutForm
     {
         if (InvokeRequired)
         {
-            AsyncOperation.OperationHandler method = new AsyncOperation.OperationHandler(OnEntriesLoaded);
-            BeginInvoke(method, new object[1]
+            BeginInvoke(new AsyncOperation.OperationHandler(OnEntriesLoaded), new object[1]
             {
                 a
             });
@@ -242,8 +241,7 @@ public class ObjectBrowserForm2 : LayoutForm
     {
         if (InvokeRequired)
         {
-            AsyncOperation.OperationHandler method = new AsyncOperation.OperationHandler(OnEntryDeleted);
-            BeginInvoke(method, new object[1]
+            BeginInvoke(new AsyncOperation.OperationHandler(OnEntryDeleted), new object[1]
             {
                 a
             });
@@ -302,8 +300,7 @@ public class ObjectBrowserForm2 : LayoutForm
     {
         if (InvokeRequired)
         {
-            AsyncOperation.OperationHandler method = new AsyncOperation.OperationHandler(OnProfileClosed);
-            BeginInvoke(method, new object[1]
+            BeginInvoke(new AsyncOperation.OperationHandler(OnProfileClosed), new object[1]
             {
                 a
             });
@@ -333,8 +330,7 @@ public class ObjectBrowserForm2 : LayoutForm
     {
         if (InvokeRequired)
         {
-            AsyncOperation.OperationHandler method = new AsyncOperation.OperationHandler(OnProfileLoaded);
-            BeginInvoke(method, new object[1]
+            BeginInvoke(new AsyncOperation.OperationHandler(OnProfileLoaded), new object[1]
             {
                 a
             });
@@ -379,8 +375,7 @@ public class ObjectBrowserForm2 : LayoutForm
     {
         if (InvokeRequired)
         {
-            AsyncOperation.OperationHandler method = new AsyncOperation.OperationHandler(OnTagsListed);
-            BeginInvoke(method, new object[1]
+            BeginInvoke(new AsyncOperation.OperationHandler(OnTagsListed), new object[1]
             {
                 a
             });
@@ -421,8 +416,7 @@ public class ObjectBrowserForm2 : LayoutForm
     {
         if (InvokeRequired)
         {
-            AsyncOperation.OperationHandler method = new AsyncOperation.OperationHandler(OnTagLoaded);
-            BeginInvoke(method, new object[1]
+            BeginInvoke(new AsyncOperation.OperationHandler(OnTagLoaded), new object[1]
             {
                 a
             });
@@ -493,8 +487,7 @@ public class ObjectBrowserForm2 : LayoutForm
     {
         if (InvokeRequired)
         {
-            AsyncOperation.OperationHandler method = new AsyncOperation.OperationHandler(OnTagDeleted);
-            BeginInvoke(method, new object[1]
+            BeginInvoke(new AsyncOperation.OperationHandler(OnTagDeleted), new object[1]
             {
                 a
             });

@@ -148,7 +148,7 @@ public class ObjectListForm : LayoutForm
     private void LoadEntries()
     {
         RecordListLoader loader = new RecordListLoader(this.ownerName);
-        ((AsyncOperation)loader).Completed += new AsyncOperation.OperationHandler(this.OnEntriesLoaded);
+        loader.Completed += new AsyncOperation.OperationHandler(this.OnEntriesLoaded);
         Workers.Enqueue(loader);
         this.SetStatus(loader.Status);
         this.SetBusy(true);
@@ -160,8 +160,7 @@ public class ObjectListForm : LayoutForm
         // and returns, so every control update below runs on the UI thread.
         if (this.InvokeRequired)
         {
-            AsyncOperation.OperationHandler d = new AsyncOperation.OperationHandler(this.OnEntriesLoaded);
-            this.BeginInvoke(d, new object[]
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnEntriesLoaded), new object[]
 			{
 				operation
 			});
@@ -213,8 +212,7 @@ public class ObjectListForm : LayoutForm
     {
         if (this.InvokeRequired)
         {
-            AsyncOperation.OperationHandler d = new AsyncOperation.OperationHandler(this.OnToggled);
-            this.BeginInvoke(d, new object[]
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnToggled), new object[]
 			{
 				operation
 			});
@@ -247,8 +245,7 @@ public class ObjectListForm : LayoutForm
     {
         if (this.InvokeRequired)
         {
-            AsyncOperation.OperationHandler d = new AsyncOperation.OperationHandler(this.OnEntryAdded);
-            this.BeginInvoke(d, new object[]
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnEntryAdded), new object[]
 			{
 				operation
 			});
@@ -302,8 +299,7 @@ public class ObjectListForm : LayoutForm
     {
         if (this.InvokeRequired)
         {
-            AsyncOperation.OperationHandler d = new AsyncOperation.OperationHandler(this.OnEntryDeleted);
-            this.BeginInvoke(d, new object[]
+            this.BeginInvoke(new AsyncOperation.OperationHandler(this.OnEntryDeleted), new object[]
 			{
 				operation
 			});

@@ -197,7 +197,7 @@ internal sealed class ObjectListTab : TabPage
         this.ClearList();
         ListFetchTask task = new ListFetchTask(bucket, key, null);
         task.ResultReceived += new AsyncOperation.OperationHandler(this.OnVersionsReceived);
-        ((AsyncOperation)task).Completed += new AsyncOperation.OperationHandler(this.OnLoadFinished);
+        task.Completed += new AsyncOperation.OperationHandler(this.OnLoadFinished);
         this.Pool.Enqueue(task);
         this.SetBusy(task.Status);
     }
@@ -351,7 +351,7 @@ internal sealed class ObjectListTab : TabPage
             }
             ItemRecord2 version = item.Tag as ItemRecord2;
             string fileName;
-            if (((BaseRecord)version).IsLocked == false)
+            if (version.IsLocked == false)
             {
                 // The timestamp text goes between the base name and the extension, so the saved
                 // file keeps its original extension.
@@ -593,8 +593,8 @@ internal sealed class ObjectListTab : TabPage
     /// </summary>
     private void Reload()
     {
-        this.currentBucket = (string)null;
-        this.currentKey = (string)null;
+        this.currentBucket = null;
+        this.currentKey = null;
         this.LoadCurrentFolder();
     }
 
@@ -658,7 +658,7 @@ internal sealed class ObjectListTab : TabPage
             this.Pool.StopAll();
         }
         this.versionCount = 0;
-        this.summaryLabel.Text = (string)null;
+        this.summaryLabel.Text = null;
         this.deleteMarkerCount = 0;
         this.totalSize = 0L;
     }
@@ -747,7 +747,7 @@ internal sealed class ObjectListTab : TabPage
         this.downloadButton.Padding = new System.Windows.Forms.Padding(4);
         this.downloadButton.Margin = new System.Windows.Forms.Padding(1, 1, 3, 1);
         this.downloadButton.Click += new System.EventHandler(this.OnDownloadButtonClick);
-        this.toolStrip.Items.Add((System.Windows.Forms.ToolStripItem)this.downloadButton);
+        this.toolStrip.Items.Add(this.downloadButton);
         this.restoreButton.Text = StringTable.a(15849);
         this.restoreButton.ToolTipText = StringTable.a(31646);
         this.restoreButton.Enabled = false;
@@ -756,7 +756,7 @@ internal sealed class ObjectListTab : TabPage
         this.restoreButton.Padding = new System.Windows.Forms.Padding(4);
         this.restoreButton.Margin = new System.Windows.Forms.Padding(1, 1, 3, 1);
         this.restoreButton.Click += new System.EventHandler(this.OnRestoreButtonClick);
-        this.toolStrip.Items.Add((System.Windows.Forms.ToolStripItem)this.restoreButton);
+        this.toolStrip.Items.Add(this.restoreButton);
         this.deleteButton.Text = StringTable.a(62371);
         this.deleteButton.ToolTipText = StringTable.a(31654);
         this.deleteButton.Enabled = false;
@@ -765,8 +765,8 @@ internal sealed class ObjectListTab : TabPage
         this.deleteButton.Padding = new System.Windows.Forms.Padding(4);
         this.deleteButton.Margin = new System.Windows.Forms.Padding(1, 1, 3, 1);
         this.deleteButton.Click += new System.EventHandler(this.OnDeleteButtonClick);
-        this.toolStrip.Items.Add((System.Windows.Forms.ToolStripItem)this.deleteButton);
-        this.toolStrip.Items.Add((System.Windows.Forms.ToolStripItem)new System.Windows.Forms.ToolStripSeparator());
+        this.toolStrip.Items.Add(this.deleteButton);
+        this.toolStrip.Items.Add(new System.Windows.Forms.ToolStripSeparator());
         this.refreshButton.Text = StringTable.a(51911);
         this.refreshButton.ToolTipText = StringTable.a(31609);
         this.refreshButton.Enabled = true;
@@ -775,7 +775,7 @@ internal sealed class ObjectListTab : TabPage
         this.refreshButton.Padding = new System.Windows.Forms.Padding(4);
         this.refreshButton.Margin = new System.Windows.Forms.Padding(1, 1, 3, 1);
         this.refreshButton.Click += new System.EventHandler(this.OnRefreshButtonClick);
-        this.toolStrip.Items.Add((System.Windows.Forms.ToolStripItem)this.refreshButton);
+        this.toolStrip.Items.Add(this.refreshButton);
         this.deletedOnlyButton.Text = StringTable.a(31498);
         this.deletedOnlyButton.ToolTipText = StringTable.a(30958);
         this.deletedOnlyButton.Checked = false;
@@ -786,12 +786,12 @@ internal sealed class ObjectListTab : TabPage
         this.deletedOnlyButton.Padding = new System.Windows.Forms.Padding(4);
         this.deletedOnlyButton.Margin = new System.Windows.Forms.Padding(1, 1, 3, 1);
         this.deletedOnlyButton.Click += new System.EventHandler(this.OnDeletedOnlyButtonClick);
-        this.toolStrip.Items.Add((System.Windows.Forms.ToolStripItem)this.deletedOnlyButton);
-        this.toolStrip.Items.Add((System.Windows.Forms.ToolStripItem)new System.Windows.Forms.ToolStripSeparator());
+        this.toolStrip.Items.Add(this.deletedOnlyButton);
+        this.toolStrip.Items.Add(new System.Windows.Forms.ToolStripSeparator());
         this.summaryLabel.Text = "";
         this.summaryLabel.Font = new System.Drawing.Font(StringTable.a(52722), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)204);
         this.summaryLabel.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
-        this.toolStrip.Items.Add((System.Windows.Forms.ToolStripItem)this.summaryLabel);
+        this.toolStrip.Items.Add(this.summaryLabel);
     }
 
     private void InitializeContextMenu()

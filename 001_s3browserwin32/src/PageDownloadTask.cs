@@ -127,7 +127,7 @@ public class PageDownloadTask : DownloadTransferTask {
                 // Parts restored as completed are skipped, so their data on disk is reused and not
                 // downloaded again.
                 if (!HasCompletedRange(tfer.Offset, tfer.TimeoutTicks)) {
-                    ((AsyncOperation)tfer).Completed += new AsyncOperation.OperationHandler(OnTferCompleted);
+                    tfer.Completed += new AsyncOperation.OperationHandler(OnTferCompleted);
                     ConnectionManager.TransferHubStore.Remote.Enqueue(tfer);
                 }
             }

@@ -30,7 +30,7 @@ public class PlainWindow : LayoutForm
 
         // The Escape key presses the button of this name (LayoutForm.OnKeyDown).
         closeButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        closeButton.Image = (Image)s3browser_win32.Properties.Resources.Image138;
+        closeButton.Image = s3browser_win32.Properties.Resources.Image138;
         closeButton.Location = new Point(ClientSize.Width - 113, ClientSize.Height - 49);
         closeButton.Margin = new Padding(4);
         closeButton.Name = StringTable.Get(54150);

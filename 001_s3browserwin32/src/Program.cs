@@ -111,8 +111,7 @@ internal sealed class Program
         {
             CompletionWatcher watcher = new CompletionWatcher();
             watcher.Collector = failures;
-            AppController.TaskHandler failureHandler = new AppController.TaskHandler(failures.AddEntry);
-            AppController.TaskStarted += failureHandler;
+            AppController.TaskStarted += new AppController.TaskHandler(failures.AddEntry);
             watcher.Done = false;
             AppController.MessageRaised += new AppController.MessageHandler(watcher.MarkDone);
             AppController.StartCopyItems(target.UserName, target.Password, files);

@@ -74,9 +74,7 @@ public class ProxyManager
         // A lone grant matches only when it belongs to the owner with permission 4.
         if (grants.Length == 1)
         {
-            bool flag = this.IsDefaultAddress(grants[0].Grantee);
-
-            if (flag && 4 == grants[0].Permission)
+            if (this.IsDefaultAddress(grants[0].Grantee) && 4 == grants[0].Permission)
                 return new BucketItem(StringTable.Decode(37462), StringTable.Decode(37464));
         }
 

@@ -83,7 +83,7 @@ public class ResultDetailsView : WizardPage {
     }
     private void Submit(ConfigRecord record) {
         XmlSubmitCommand command = new XmlSubmitCommand(record);
-        ((AsyncOperation)command).Completed += new AsyncOperation.OperationHandler(this.OnOperationChanged);
+        command.Completed += new AsyncOperation.OperationHandler(this.OnOperationChanged);
         this.Pool.Enqueue(command);
         // The page is disabled for the whole run and re-enabled in OnOperationChanged; the initial
         // status is shown until the first event arrives.

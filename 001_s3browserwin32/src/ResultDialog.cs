@@ -65,7 +65,7 @@ public class ResultDialog : LayoutForm
         outputBox.TabIndex = 0;
 
         button1.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        button1.Image = (Image)s3browser_win32.Properties.Resources.Image138;
+        button1.Image = s3browser_win32.Properties.Resources.Image138;
         button1.Location = new Point(486, 161);
         button1.Margin = new Padding(4);
         button1.Name = StringTable.Get(54150);
