@@ -240,8 +240,7 @@ public class RangedTransferTask : ZipJobBase
 					ManifestFile[] array = FetchUploadedParts();
 					for (int i = 0; i < array.Length; i++)
 					{
-						ManifestFile item = array[i];
-						options.AddChunk(item);
+						options.AddChunk(array[i]);
 					}
 				}
 				options.IsAborted = true;
@@ -606,8 +605,7 @@ public class ListFetchTask : AsyncOperation
 		}
 		while (Result.IsPublished && !isCancelled);
 		string text = StringTable.a(110767);
-		object[] args = new object[4] { BucketName, prefix, records.Count, tags.Count };
-		SetStatusAndLogInfo(string.Format(text, args));
+		SetStatusAndLogInfo(string.Format(text, new object[4] { BucketName, prefix, records.Count, tags.Count }));
 		return true;
 	}
 }

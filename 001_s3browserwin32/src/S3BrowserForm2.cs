@@ -593,7 +593,7 @@ public class S3BrowserForm2 : LayoutForm
             var sized = detail.f.Body as SizedSetting;
             string mode = StringTable.a(52088);
             // Enabled values other than 0 and 1 keep the default text and log a warning.
-            switch ((int)sized.Enabled)
+            switch (sized.Enabled)
             {
                 case 0:
                     mode = StringTable.a(55358);

@@ -39,7 +39,7 @@ public class SequenceStep : ExtendedNode
     BucketItem[] items = this.UpdateAverageSpeed();
     foreach (BucketItem item in items)
       this.AddHeader(item);
-    this.Completed2 = (AsyncOperation.OperationHandler) Delegate.Combine((Delegate) this.Completed2, (Delegate) new AsyncOperation.OperationHandler(this.OnOperationCompleted));
+    this.Completed2 += new AsyncOperation.OperationHandler(this.OnOperationCompleted);
     if (!base.Do())
       return false;
     if (this.Split)

@@ -205,8 +205,7 @@ abstract public class StorageProvider
         Credential[] current = Headers;
         for (int index = 0; index < current.Length; index++)
         {
-            Credential header = current[index];
-            if (name == header.UserName)
+            if (name == current[index].UserName)
             {
                 return true;
             }

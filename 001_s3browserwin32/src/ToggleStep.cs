@@ -17,8 +17,7 @@ public class ToggleStep : ExtendedNode
   {
     get
     {
-      string status = base.Status;
-      if (status != null)
+      if (base.Status != null)
         return base.Status;
       if (!this.enabled)
         return string.Format(StringTable.a(112623), (object) this.BucketName, (object) this.ObjectKey);

@@ -16,7 +16,7 @@ public abstract class TransferJob : ZipJobBase
 
         long lres = TimeoutTicks;
         // 5368709120 bytes is 5 * 1024^3, so a file of exactly 5 GiB is already refused.
-        long lmax = (long)5368709120;
+        long lmax = 5368709120;
         if (lres >= lmax)
         {
             ErrorCode = StringTable.Get(99165);

@@ -155,8 +155,7 @@ public class UploadRequest : AsyncOperation
 		download.ClientConfig = this.ClientConfig;
 		if (!WorkerPool.ProcessWithRetry(download))
 		{
-			string error = download.ErrorCode;
-			this.ErrorCode = error;
+			this.ErrorCode = download.ErrorCode;
 			this.ErrorMessage = download.ErrorMessage;
 			return false;
 		}

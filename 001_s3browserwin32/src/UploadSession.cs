@@ -74,8 +74,7 @@ public class UploadSession
             {
                 for (int i = 0; i < parts.Length; i++)
                 {
-                    AsyncOperation u = parts[i];
-                    u.Cancel();
+                    parts[i].Cancel();
                 }
                 // Cleared so that later calls find no parts to cancel or update.
                 parts = null;
@@ -117,8 +116,7 @@ public class UploadSession
             {
                 for (int i = 0; i < parts.Length; i++)
                 {
-                    AsyncOperation w = parts[i];
-                    w.parentAcl = a;
+                    parts[i].parentAcl = a;
                 }
             }
         }
@@ -131,8 +129,7 @@ public class UploadSession
             {
                 for (int i = 0; i < parts.Length; i++)
                 {
-                    AsyncOperation x = parts[i];
-                    x.aclInherited = a;
+                    parts[i].aclInherited = a;
                 }
             }
         }
