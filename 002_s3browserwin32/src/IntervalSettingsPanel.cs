@@ -80,8 +80,7 @@ public class DurationPanel : WizardPage
 
         // The interval is stored in seconds as decimal text: 2 minutes becomes "120", 3 days
         // becomes "259200".
-        int index = cmbSizeMetric.SelectedIndex;
-        switch (index)
+        switch (cmbSizeMetric.SelectedIndex)
         {
             case 0:
                 browser.Note = nudSize.Value.ToString();

@@ -23,7 +23,7 @@ public partial class MainForm4 : BaseTaskForm
     {
         itemsListView.Items.Clear();
         var notification = new FeedDownloadTask();
-        ((AsyncOperation) notification).Completed += OnChangeNotificationFinished;
+        notification.Completed += OnChangeNotificationFinished;
         TaskProcessor.Enqueue(notification);
     }
 
@@ -37,8 +37,7 @@ public partial class MainForm4 : BaseTaskForm
         }
         else
         {
-            int state = task.State;
-            switch (state)
+            switch (task.State)
             {
                 case 7:
                     var notification = task as FeedDownloadTask;
@@ -48,9 +47,8 @@ public partial class MainForm4 : BaseTaskForm
 
                         for (var i = 0; i < values.Length; i++)
                         {
-                            var value = values[i];
-                            fetch = new ResultDownloadTask(value.Name, null);
-                            ((AsyncOperation) fetch).Completed += OnFetchFinished;
+                            fetch = new ResultDownloadTask(values[i].Name, null);
+                            fetch.Completed += OnFetchFinished;
 
                             TaskProcessor.Enqueue(fetch);
                         }
@@ -60,7 +58,7 @@ public partial class MainForm4 : BaseTaskForm
                         // If there are no values, fetch stays null and no message is shown.
                         if (fetch != null)
                         {
-                            ((AsyncOperation) fetch).Completed += OnLastFetchFinished;
+                            fetch.Completed += OnLastFetchFinished;
                         }
 
                         break;
@@ -78,8 +76,7 @@ public partial class MainForm4 : BaseTaskForm
             BeginInvoke(new AsyncOperation.OperationHandler(OnFetchFinished), new object[]{task});
         else
         {
-            int state = task.State;
-            switch (state)
+            switch (task.State)
             {
                 case 7:
                     var rules = new ProxyManager(((ResultDownloadTask) task).Result);
@@ -129,7 +126,7 @@ public partial class MainForm4 : BaseTaskForm
 
             ResultUploadTask upload = new ResultUploadTask(lvi.Text, null, rules.ToSettings());
 
-            ((AsyncOperation) upload).Completed += OnUploadFinished;
+            upload.Completed += OnUploadFinished;
 
             TaskProcessor.Enqueue(upload);
         }
@@ -141,9 +138,7 @@ public partial class MainForm4 : BaseTaskForm
             BeginInvoke(new AsyncOperation.OperationHandler(OnUploadFinished), new object[]{task});
         else
         {
-            int state = task.State;
-
-            switch (state)
+            switch (task.State)
             {
                 case 7:
                     // The bucket name is looked up in the first column. The row can be missing,

@@ -30,6 +30,6 @@ public class Credentials {
         return link;
     }
     public override string ToString() {
-        return string.Format(StringTable.a(107513), (object)Id, (object)Title, (object)Path);
+        return string.Format(StringTable.a(107513), Id, Title, Path);
     }
 }

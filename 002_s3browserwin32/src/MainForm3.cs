@@ -100,7 +100,7 @@ public class ApplyExtendedMode : BaseTaskForm
     private void ListFolder(string prefix)
     {
         XmlPageCrawler task = new XmlPageCrawler(bucketName, prefix, null, 0, 0, null);
-        ((AsyncOperation)task).Completed += new AsyncOperation.OperationHandler(OnFolderListed);
+        task.Completed += new AsyncOperation.OperationHandler(OnFolderListed);
         TaskProcessor.Enqueue(task);
     }
 
@@ -154,7 +154,7 @@ public class ApplyExtendedMode : BaseTaskForm
             return;
         }
         SearchTask request = new SearchTask();
-        ((AsyncOperation)request).Completed += new AsyncOperation.OperationHandler(OnDistributionsLoaded);
+        request.Completed += new AsyncOperation.OperationHandler(OnDistributionsLoaded);
         TaskProcessor.Enqueue(request);
     }
 
@@ -214,7 +214,7 @@ public class ApplyExtendedMode : BaseTaskForm
         for (int i = 0; i < linkCount; i++)
         {
             LineItem item = new LineItem(linksTextBox.Lines[i]);
-            ((AsyncOperation)item).Completed += new AsyncOperation.OperationHandler(OnLinkConverted);
+            item.Completed += new AsyncOperation.OperationHandler(OnLinkConverted);
             TaskProcessor.Enqueue(item);
         }
         // The box is cleared before results arrive; each completion appends one line, so the line
@@ -486,7 +486,7 @@ public class ApplyExtendedMode : BaseTaskForm
         ((ISupportInitialize)busyPictureBox).BeginInit();
         statusStrip.SuspendLayout();
         SuspendLayout();
-        iconPictureBox.Image = (Image)Resources.ip;
+        iconPictureBox.Image = Resources.ip;
         iconPictureBox.Location = new Point(16, 15);
         iconPictureBox.Margin = new Padding(4);
         iconPictureBox.Name = StringTable.a(55516);
@@ -510,7 +510,7 @@ public class ApplyExtendedMode : BaseTaskForm
         titleLabel.TabIndex = 14;
         titleLabel.Text = StringTable.a(23084);
         closeButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        closeButton.Image = (Image)Resources.Image138;
+        closeButton.Image = Resources.Image138;
         closeButton.Location = new Point(602, 636);
         closeButton.Margin = new Padding(4);
         closeButton.Name = StringTable.a(55739);
@@ -601,7 +601,7 @@ public class ApplyExtendedMode : BaseTaskForm
         hostLabel.Text = StringTable.a(23108);
         copyButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
         copyButton.Enabled = false;
-        copyButton.Image = (Image)Resources.Image64;
+        copyButton.Image = Resources.Image64;
         copyButton.Location = new Point(423, 636);
         copyButton.Margin = new Padding(4);
         copyButton.Name = StringTable.a(23146);
@@ -611,7 +611,7 @@ public class ApplyExtendedMode : BaseTaskForm
         copyButton.TextImageRelation = TextImageRelation.ImageBeforeText;
         copyButton.UseVisualStyleBackColor = true;
         busyPictureBox.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        busyPictureBox.Image = (Image)Resources.Image189;
+        busyPictureBox.Image = Resources.Image189;
         busyPictureBox.Location = new Point(388, 641);
         busyPictureBox.Name = StringTable.a(22963);
         busyPictureBox.Size = new Size(25, 25);
@@ -652,7 +652,7 @@ public class ApplyExtendedMode : BaseTaskForm
         linksTextBox.WordWrap = false;
         convertButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
         convertButton.Enabled = false;
-        convertButton.Image = (Image)Resources.hs;
+        convertButton.Image = Resources.hs;
         convertButton.Location = new Point(13, 636);
         convertButton.Margin = new Padding(4);
         convertButton.Name = StringTable.a(23229);

@@ -38,13 +38,11 @@ public class HeartbeatTask : AsyncOperation
 
 	{
 
-		bool flag = base.Do();
-
 		bool result;
 
 		// A false result from the base step ends the task here; a cancelled task still returns
 		// true without sending anything.
-		if (!flag)
+		if (!base.Do())
 
 		{
 

@@ -28,7 +28,6 @@ public class CacheItem2 : BaseEntry
 	/// </summary>
 	public static CacheItem2 FromStream(Stream input)
 	{
-		CacheItem2 resource = new CacheItem2();
-		return resource;
+		return new CacheItem2();
 	}
 }

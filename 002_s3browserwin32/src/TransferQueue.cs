@@ -165,7 +165,7 @@ static public class Flusher
 
 		ManifestLoader loader = new ManifestLoader();
 		loader.ItemQueued += new AsyncOperation.OperationHandler(OnTaskUpdated);
-		((AsyncOperation)loader).Completed += new AsyncOperation.OperationHandler(OnManifestLoaded);
+		loader.Completed += new AsyncOperation.OperationHandler(OnManifestLoaded);
 
 		Controller.Enqueue(loader);
 	}
@@ -370,8 +370,7 @@ static public class Flusher
 
 		for (int index = 0; index < snapshot.Length; ++index)
 		{
-			AsyncOperation task = snapshot[index];
-			StartTask(task);
+			StartTask(snapshot[index]);
 		}
 
 		ClearList(true);
@@ -384,8 +383,7 @@ static public class Flusher
 
 		for (int index = 0; index < snapshot.Length; ++index)
 		{
-			AsyncOperation task = snapshot[index];
-			StopTask(task);
+			StopTask(snapshot[index]);
 		}
 
 		ClearList(true);
@@ -485,8 +483,7 @@ static public class Flusher
 		AsyncOperation[] pending = snapshot;
 		for (int index = 0; index < pending.Length; ++index)
 		{
-			AsyncOperation task = pending[index];
-			StartTask(task);
+			StartTask(pending[index]);
 		}
 	}
 	public static void SuspendAllTasks()
@@ -654,7 +651,7 @@ static public class Flusher
 				listView.BeginUpdate();
 				// New rows are added in one batch inside BeginUpdate/EndUpdate so the view
 				// repaints once.
-				listView.Items.AddRange((ListViewItem[])newItems.ToArray());
+				listView.Items.AddRange(newItems.ToArray());
 				listView.EndUpdate();
 			}
 
@@ -775,9 +772,7 @@ static public class Flusher
 	{
 		TotalCount++;
 
-		int state = task.State;
-
-		switch (state)
+		switch (task.State)
 		{
 			case 1: QueuedCount++; return;
 			// State 2 is counted as completed here, although AllSelectedRunning and

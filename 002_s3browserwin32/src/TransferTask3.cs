@@ -187,10 +187,9 @@ public abstract class ExtendedNode : ZipJobBase
             list.Add(job);
         }
 
-        RangedTransferTask[] array = list.ToArray();
         // All parts share one UploadSession so they carry a common SessionId. It must be assigned
         // to every part before any part is queued.
-        UploadSession session = new UploadSession(array, TimeoutTicks);
+        UploadSession session = new UploadSession(list.ToArray(), TimeoutTicks);
         session.UploadUrl = base.Options.UploadUrl;
 
         foreach (RangedTransferTask item in list)

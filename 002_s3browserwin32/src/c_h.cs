@@ -440,11 +440,11 @@ public class AuthEntry
 	{
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.Append(StringTable.a(42463));
-		stringBuilder.AppendFormat(StringTable.a(42261), (object)Enabled);
-		stringBuilder.AppendFormat(StringTable.a(42382), (object)SecurityElement.Escape(Name));
-		stringBuilder.AppendFormat(StringTable.a(42467), (object)SecurityElement.Escape(Label));
-		stringBuilder.AppendFormat(StringTable.a(42409), (object)SecurityElement.Escape(Host));
-		stringBuilder.AppendFormat(StringTable.a(42484), (object)SecurityElement.Escape(Port));
+		stringBuilder.AppendFormat(StringTable.a(42261), Enabled);
+		stringBuilder.AppendFormat(StringTable.a(42382), SecurityElement.Escape(Name));
+		stringBuilder.AppendFormat(StringTable.a(42467), SecurityElement.Escape(Label));
+		stringBuilder.AppendFormat(StringTable.a(42409), SecurityElement.Escape(Host));
+		stringBuilder.AppendFormat(StringTable.a(42484), SecurityElement.Escape(Port));
 		stringBuilder.Append(StringTable.a(42420));
 		return stringBuilder.ToString();
 	}
