@@ -308,11 +308,11 @@ public static class AppController
 		// The summary value is the single item's name, or the item count when several are chosen.
 		if (1 == items.Length)
 		{
-			context.c = items[0].Name;
+			context.Result = items[0].Name;
 		}
 		else
 		{
-			context.c = items.Length;
+			context.Result = items.Length;
 		}
 		foreach (FileItem item in items)
 		{
@@ -364,9 +364,9 @@ public static class AppController
 		task.Context = context;
 		if (task.Context != null)
 		{
-			lock (task.Context.b)
+			lock (task.Context.SyncRoot)
 			{
-				task.Context.a++;
+				task.Context.PendingCount++;
 			}
 			((AsyncOperation)task).Completed += new AsyncOperation.OperationHandler(AppController.OnQueueItemFinished);
 		}
@@ -380,28 +380,28 @@ public static class AppController
 	/// </summary>
 	public static void OnQueueItemFinished(AsyncOperation operation)
 	{
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
 			// A state-6 result clears the summary value, so the final event gets null instead of
 			// the item name or count.
 			if (6 == operation.State)
 			{
-				operation.Context.c = null;
+				operation.Context.Result = null;
 			}
 			// Guards against extra callbacks driving the counter below zero.
-			if (operation.Context.a <= 0L)
+			if (operation.Context.PendingCount <= 0L)
 			{
 				return;
 			}
-			operation.Context.a--;
-			if (operation.Context.a > 0L)
+			operation.Context.PendingCount--;
+			if (operation.Context.PendingCount > 0L)
 			{
 				return;
 			}
 			Flusher.RefreshTasks();
 			if (AppController.FilesChosen != null)
 			{
-				AppController.FilesChosen(operation.Context.c);
+				AppController.FilesChosen(operation.Context.Result);
 			}
 		}
 	}
@@ -472,9 +472,9 @@ public static class AppController
 		step.Context = context;
 		if (step.Context != null)
 		{
-			lock (step.Context.b)
+			lock (step.Context.SyncRoot)
 			{
-				step.Context.a++;
+				step.Context.PendingCount++;
 			}
 			((AsyncOperation)step).Completed += new AsyncOperation.OperationHandler(AppController.OnCopyItemFinished);
 		}
@@ -483,14 +483,14 @@ public static class AppController
 
 	public static void OnCopyItemFinished(AsyncOperation operation)
 	{
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
-			if (operation.Context.a <= 0L)
+			if (operation.Context.PendingCount <= 0L)
 			{
 				return;
 			}
-			operation.Context.a--;
-			if (operation.Context.a > 0L)
+			operation.Context.PendingCount--;
+			if (operation.Context.PendingCount > 0L)
 			{
 				return;
 			}
@@ -567,9 +567,9 @@ public static class AppController
 		step.Context = context;
 		if (step.Context != null)
 		{
-			lock (step.Context.b)
+			lock (step.Context.SyncRoot)
 			{
-				step.Context.a++;
+				step.Context.PendingCount++;
 			}
 			((AsyncOperation)step).Completed += new AsyncOperation.OperationHandler(AppController.OnMoveItemFinished);
 		}
@@ -578,14 +578,14 @@ public static class AppController
 
 	public static void OnMoveItemFinished(AsyncOperation operation)
 	{
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
-			if (operation.Context.a <= 0L)
+			if (operation.Context.PendingCount <= 0L)
 			{
 				return;
 			}
-			operation.Context.a--;
-			if (operation.Context.a > 0L)
+			operation.Context.PendingCount--;
+			if (operation.Context.PendingCount > 0L)
 			{
 				return;
 			}
@@ -610,7 +610,7 @@ public static class AppController
 	{
 		bool noFolders = true;
 		FilterContext context = new FilterContext();
-		context.c = new ChunkedItemSet(bucket, target);
+		context.Result = new ChunkedItemSet(bucket, target);
 		foreach (FileItem item in items)
 		{
 			if (item.HasSuffix)
@@ -622,41 +622,41 @@ public static class AppController
 				((AsyncOperation)crawler).Completed += new AsyncOperation.OperationHandler(AppController.OnBatchCrawlFinished);
 				// The counter rises before the crawler is queued so its completion cannot reach
 				// zero early.
-				lock (crawler.Context.b)
+				lock (crawler.Context.SyncRoot)
 				{
-					crawler.Context.a++;
+					crawler.Context.PendingCount++;
 				}
 				ConnectionManager.TransferHubStore.Backup.Enqueue(crawler);
 			}
 			else
 			{
-				(context.c as ChunkedItemSet).Add(item);
+				(context.Result as ChunkedItemSet).Add(item);
 			}
 		}
 		// With no folders nothing will call the crawl-finished handler, so batches are sent here
 		// directly.
 		if (noFolders)
 		{
-			AppController.SubmitBatches(context.c as ChunkedItemSet, null);
+			AppController.SubmitBatches(context.Result as ChunkedItemSet, null);
 		}
 	}
 
 	private static void OnBatchCrawlFinished(AsyncOperation operation)
 	{
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
-			if (operation.Context.a <= 0L)
+			if (operation.Context.PendingCount <= 0L)
 			{
 				return;
 			}
-			operation.Context.a--;
-			if (operation.Context.a > 0L)
+			operation.Context.PendingCount--;
+			if (operation.Context.PendingCount > 0L)
 			{
 				return;
 			}
 			// Batches go out only after the last folder crawl finishes, so the set holds all
 			// collected items.
-			AppController.SubmitBatches(operation.Context.c as ChunkedItemSet, operation.ClientConfig);
+			AppController.SubmitBatches(operation.Context.Result as ChunkedItemSet, operation.ClientConfig);
 		}
 	}
 
@@ -776,23 +776,23 @@ public static class AppController
 		node.Context = context;
 		// StartTransfer raises the counter itself, unlike the optional-context helpers, so the
 		// context must not be null.
-		lock (node.Context.b)
+		lock (node.Context.SyncRoot)
 		{
-			node.Context.a++;
+			node.Context.PendingCount++;
 		}
 		ConnectionManager.TransferHubStore.Backup.Enqueue(node);
 	}
 
 	public static void OnTransferFinished(AsyncOperation operation)
 	{
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
-			if (operation.Context.a <= 0L)
+			if (operation.Context.PendingCount <= 0L)
 			{
 				return;
 			}
-			operation.Context.a--;
-			if (operation.Context.a > 0L)
+			operation.Context.PendingCount--;
+			if (operation.Context.PendingCount > 0L)
 			{
 				return;
 			}
@@ -854,9 +854,9 @@ public static class AppController
 	private static void AttachToContext(AsyncOperation operation, FilterContext context)
 	{
 		operation.Context = context;
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
-			operation.Context.a++;
+			operation.Context.PendingCount++;
 		}
 		operation.Completed += new AsyncOperation.OperationHandler(AppController.OnAttachFinished);
 		ConnectionManager.TransferHubStore.Backup.Enqueue(operation);
@@ -864,14 +864,14 @@ public static class AppController
 
 	public static void OnAttachFinished(AsyncOperation operation)
 	{
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
-			if (operation.Context.a <= 0L)
+			if (operation.Context.PendingCount <= 0L)
 			{
 				return;
 			}
-			operation.Context.a--;
-			if (operation.Context.a > 0L)
+			operation.Context.PendingCount--;
+			if (operation.Context.PendingCount > 0L)
 			{
 				return;
 			}
@@ -1068,9 +1068,9 @@ public static class AppController
 
 	private static void QueueDownload(AsyncOperation operation)
 	{
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
-			operation.Context.a++;
+			operation.Context.PendingCount++;
 		}
 		PageDownloadTask download = operation as PageDownloadTask;
 		if (download != null)
@@ -1092,14 +1092,14 @@ public static class AppController
 		{
 			AppController.TaskStarted(operation);
 		}
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
-			if (operation.Context.a <= 0L)
+			if (operation.Context.PendingCount <= 0L)
 			{
 				return;
 			}
-			operation.Context.a--;
-			if (operation.Context.a > 0L)
+			operation.Context.PendingCount--;
+			if (operation.Context.PendingCount > 0L)
 			{
 				return;
 			}
@@ -1113,11 +1113,11 @@ public static class AppController
 		settings.ResultCode = 3;
 		if (1 == items.Length)
 		{
-			settings.c = items[0].Name;
+			settings.Result = items[0].Name;
 		}
 		else
 		{
-			settings.c = items.Length;
+			settings.Result = items.Length;
 		}
 		for (int i = 0; i < items.Length; i++)
 		{
@@ -1151,9 +1151,9 @@ public static class AppController
 		step.Context = context;
 		if (step.Context != null)
 		{
-			lock (step.Context.b)
+			lock (step.Context.SyncRoot)
 			{
-				step.Context.a++;
+				step.Context.PendingCount++;
 			}
 			((AsyncOperation)step).Completed += new AsyncOperation.OperationHandler(AppController.OnUploadFinished);
 		}
@@ -1162,25 +1162,25 @@ public static class AppController
 
 	public static void OnUploadFinished(AsyncOperation operation)
 	{
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
 			if (6 == operation.State)
 			{
-				operation.Context.c = null;
+				operation.Context.Result = null;
 			}
-			if (operation.Context.a <= 0L)
+			if (operation.Context.PendingCount <= 0L)
 			{
 				return;
 			}
-			operation.Context.a--;
-			if (operation.Context.a > 0L)
+			operation.Context.PendingCount--;
+			if (operation.Context.PendingCount > 0L)
 			{
 				return;
 			}
 			Flusher.RefreshTasks();
 			if (AppController.FilesOpened != null)
 			{
-				AppController.FilesOpened(operation.Context.c);
+				AppController.FilesOpened(operation.Context.Result);
 			}
 		}
 	}
@@ -1217,9 +1217,9 @@ public static class AppController
 		task.parentAcl = operation.parentAcl;
 		task.ClientConfig = operation.ClientConfig;
 		task.Context = operation.Context;
-		lock (task.Context.b)
+		lock (task.Context.SyncRoot)
 		{
-			task.Context.a++;
+			task.Context.PendingCount++;
 		}
 		task.Completed += new AsyncOperation.OperationHandler(AppController.OnChunkFinished);
 		ConnectionManager.TransferHubStore.Primary.Enqueue(task);
@@ -1236,9 +1236,9 @@ public static class AppController
 			}
 			// The counter is raised before any job is created so the context cannot reach zero
 			// while this file's job is still being set up.
-			lock (((FilterContext)context).b)
+			lock (((FilterContext)context).SyncRoot)
 			{
-				((FilterContext)context).a++;
+				((FilterContext)context).PendingCount++;
 			}
 			// Multipart is used only when the option is on and the file is larger than the
 			// configured part size; a file exactly that size goes as a single job.
@@ -1406,14 +1406,14 @@ public static class AppController
 		{
 			AppController.TaskStarted(operation);
 		}
-		lock (operation.Context.b)
+		lock (operation.Context.SyncRoot)
 		{
-			if (operation.Context.a <= 0L)
+			if (operation.Context.PendingCount <= 0L)
 			{
 				return;
 			}
-			operation.Context.a--;
-			if (operation.Context.a > 0L)
+			operation.Context.PendingCount--;
+			if (operation.Context.PendingCount > 0L)
 			{
 				return;
 			}
@@ -1431,7 +1431,7 @@ public static class AppController
 
 	private static void CollectPageItems(XmlPageCrawler crawler, ItemRecord record)
 	{
-		(crawler.Context.c as ChunkedItemSet).AddRange(record.Children);
+		(crawler.Context.Result as ChunkedItemSet).AddRange(record.Children);
 	}
 
 	private static void TransferPageItems(XmlPageCrawler crawler, ItemRecord record)

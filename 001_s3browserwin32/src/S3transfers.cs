@@ -35,7 +35,7 @@ public class FileFilter2 : FilterContext
         int signal = 0;
         // The lock lets only one thread ask the user at a time, and makes a decision stored by
         // another thread visible here.
-        lock (base.b)
+        lock (base.SyncRoot)
         {
             // Checked again under the lock because another thread may have stored "skip all" while
             // this one waited.

@@ -143,9 +143,9 @@ private void EnqueueBulkUpload(BulkUploadTask upload)
 upload.ClientConfig=ClientConfig;
 // Context.b guards Context.a, which both enqueueing and completion callbacks change on different
 // threads.
-lock(Context.b)
+lock(Context.SyncRoot)
 {
-Context.a++;
+Context.PendingCount++;
 }
 ((AsyncOperation)upload).Completed+=new OperationHandler(this.OnBulkUploadFinished);
 ConnectionManager.TransferHubStore.Backup.Enqueue(upload);
@@ -153,14 +153,14 @@ ConnectionManager.TransferHubStore.Backup.Enqueue(upload);
 private void CompleteOne()
 {
 
-lock(Context.b)
+lock(Context.SyncRoot)
 {
 // Every decrement is paired with an increment made before the work was queued, so the counter
 // cannot reach zero while an upload is still pending.
-Context.a--;
+Context.PendingCount--;
 if (listingDone == false)
 return;
-if (Context.a > 0)
+if (Context.PendingCount > 0)
 return;
 HeadRequestTask le=new HeadRequestTask(BucketName, null);
 le.ClientConfig=ClientConfig;
@@ -195,9 +195,9 @@ owner.listingDone = true;
 // lets the wait loop end.
 if(work.Items.Length == 0 && work.Entries.Length == 0)
 {
-lock(owner.Context.b)
+lock(owner.Context.SyncRoot)
 {
-owner.Context.a++;
+owner.Context.PendingCount++;
 }
 owner.CompleteOne();
 }

@@ -26,7 +26,7 @@ public class ManifestLoader : LoaderBase
 			{
 				// One cache item exists per type name and is shared by every job of that type;
 				// each lookup raises UseCount, so the count tracks how many jobs hold it.
-				cacheItems[type].a++;
+				cacheItems[type].PendingCount++;
 				return cacheItems[type];
 			}
 			switch (type)
@@ -52,7 +52,7 @@ public class ManifestLoader : LoaderBase
 					item = new FilterContext();
 					break;
 			}
-			item.a++;
+			item.PendingCount++;
 			cacheItems.Add(type, item);
 		}
 		finally
@@ -307,10 +307,10 @@ public class ManifestLoader : LoaderBase
 						Object syncRoot;
 						// Single-request uploads raise UseCount a second time, under the item's
 						// own SyncRoot. The multipart path returns before this point.
-						Monitor.Enter(syncRoot = cacheItem.b);
+						Monitor.Enter(syncRoot = cacheItem.SyncRoot);
 						try
 						{
-							cacheItem.a++;
+							cacheItem.PendingCount++;
 						}
 						finally
 						{
