@@ -33,11 +33,11 @@ public class ReadBackTests
     public void WebsiteSettingsReadBackTheDocumentsOrTheRedirectTheyWrite()
     {
         ConnectionSettings documents = new ConnectionSettings("index.html", "errors/404 & more.html", null);
-        documents.d = "<RoutingRules><RoutingRule><Condition><KeyPrefixEquals>docs/</KeyPrefixEquals></Condition><Redirect><ReplaceKeyPrefixWith>documents/</ReplaceKeyPrefixWith></Redirect></RoutingRule></RoutingRules>";
+        documents.RoutingRules = "<RoutingRules><RoutingRule><Condition><KeyPrefixEquals>docs/</KeyPrefixEquals></Condition><Redirect><ReplaceKeyPrefixWith>documents/</ReplaceKeyPrefixWith></Redirect></RoutingRule></RoutingRules>";
         foreach (ConnectionSettings written in new[] { documents, new ConnectionSettings(null, null, "www.example.com") })
         {
-            ConnectionSettings read = ConnectionSettings.b(new MemoryStream(Encoding.UTF8.GetBytes(written.a())));
-            Assert.Equal(new object[] { written.cbp, written.cbq, written.c, written.hh_, written.d }, new object[] { read.cbp, read.cbq, read.c, read.hh_, read.d });
+            ConnectionSettings read = ConnectionSettings.FromXml(new MemoryStream(Encoding.UTF8.GetBytes(written.ToXml())));
+            Assert.Equal(new object[] { written.IndexDocument, written.ErrorDocument, written.RedirectHost, written.IsRedirect, written.RoutingRules }, new object[] { read.IndexDocument, read.ErrorDocument, read.RedirectHost, read.IsRedirect, read.RoutingRules });
         }
     }
 

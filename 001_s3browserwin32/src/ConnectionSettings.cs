@@ -5,55 +5,55 @@ using System.Text;
 using System.Xml;
 
 /// <summary>
-/// Website settings of a bucket: index and error documents, or a redirect host (hh_ set), plus
-/// routing rules in d. a writes them in the service's website configuration document and b reads
-/// that document back.
+/// Website settings of a bucket: index and error documents, or a redirect host, plus routing
+/// rules. ToXml writes them in the service's website configuration document and FromXml reads that
+/// document back.
 /// </summary>
 public class ConnectionSettings
 {
-	public String cbp;
+	public String IndexDocument;
 
-	public String cbq;
+	public String ErrorDocument;
 
-	public String c;
+	public String RedirectHost;
 
-	public bool hh_;
+	public bool IsRedirect;
 
-	public String d;
+	public String RoutingRules;
 
 	public ConnectionSettings(String indexDocument, String errorDocument, String redirectHost)
 	{
-		cbp = indexDocument;
-		cbq = errorDocument;
-		c = redirectHost;
-		hh_ = !String.IsNullOrEmpty(redirectHost);
+		IndexDocument = indexDocument;
+		ErrorDocument = errorDocument;
+		RedirectHost = redirectHost;
+		IsRedirect = !String.IsNullOrEmpty(redirectHost);
 	}
 
 	/// <summary>
 	/// A redirect sends every request to the host and takes nothing else. The routing rules are the
 	/// RoutingRules element as the user edits it, written as it is.
 	/// </summary>
-	public String a()
+	public String ToXml()
 	{
 		StringBuilder builder = new StringBuilder();
 		builder.Append("<WebsiteConfiguration>");
-		if (hh_)
+		if (IsRedirect)
 		{
-			builder.AppendFormat("<RedirectAllRequestsTo><HostName>{0}</HostName></RedirectAllRequestsTo>", SecurityElement.Escape(c));
+			builder.AppendFormat("<RedirectAllRequestsTo><HostName>{0}</HostName></RedirectAllRequestsTo>", SecurityElement.Escape(RedirectHost));
 		}
 		else
 		{
-			builder.AppendFormat("<IndexDocument><Suffix>{0}</Suffix></IndexDocument>", SecurityElement.Escape(cbp));
+			builder.AppendFormat("<IndexDocument><Suffix>{0}</Suffix></IndexDocument>", SecurityElement.Escape(IndexDocument));
 			// The error document is optional, and the service refuses an empty key.
-			if (!String.IsNullOrEmpty(cbq))
-				builder.AppendFormat("<ErrorDocument><Key>{0}</Key></ErrorDocument>", SecurityElement.Escape(cbq));
-			builder.Append(d);
+			if (!String.IsNullOrEmpty(ErrorDocument))
+				builder.AppendFormat("<ErrorDocument><Key>{0}</Key></ErrorDocument>", SecurityElement.Escape(ErrorDocument));
+			builder.Append(RoutingRules);
 		}
 		builder.Append("</WebsiteConfiguration>");
 		return builder.ToString();
 	}
 
-	public static ConnectionSettings b(Stream input)
+	public static ConnectionSettings FromXml(Stream input)
 	{
 		XmlDocument doc = new XmlDocument();
 		// A null resolver keeps the parser from fetching external entities or DTDs named in the reply.
@@ -69,10 +69,10 @@ public class ConnectionSettings
 		{
 			settings = new ConnectionSettings(node["IndexDocument"]["Suffix"].InnerText, null, null);
 			if (node["ErrorDocument"] != null)
-				settings.cbq = node["ErrorDocument"]["Key"].InnerText;
+				settings.ErrorDocument = node["ErrorDocument"]["Key"].InnerText;
 		}
 		if (node["RoutingRules"] != null)
-			settings.d = node["RoutingRules"].OuterXml;
+			settings.RoutingRules = node["RoutingRules"].OuterXml;
 		return settings;
 	}
 }

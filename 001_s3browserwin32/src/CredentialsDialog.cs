@@ -121,19 +121,19 @@ public class CredentialsDialog : BaseTaskForm
         {
             disabledRadioButton.Checked = true;
         }
-        else if (settings.hh_)
+        else if (settings.IsRedirect)
         {
             redirectRadioButton.Checked = true;
-            redirectHostTextBox.Text = settings.c;
+            redirectHostTextBox.Text = settings.RedirectHost;
         }
         else
         {
             enabledRadioButton.Checked = true;
-            indexDocumentTextBox.Text = settings.cbp;
-            errorDocumentTextBox.Text = settings.cbq;
+            indexDocumentTextBox.Text = settings.IndexDocument;
+            errorDocumentTextBox.Text = settings.ErrorDocument;
             // Routing rules are held in the rules dialog, not in a text box here, so OnOkClick
             // reads them back from it.
-            routingRulesDialog.BodyText = settings.d;
+            routingRulesDialog.BodyText = settings.RoutingRules;
         }
         // Needed because setting Checked on an already-checked button raises no CheckedChanged.
         UpdateControls();
@@ -313,7 +313,7 @@ public class CredentialsDialog : BaseTaskForm
             ? new ConnectionSettings(null, null, redirectHostTextBox.Text)
             : new ConnectionSettings(indexDocumentTextBox.Text, errorDocumentTextBox.Text, null);
         // Rules from the dialog are attached in both modes, including redirect.
-        newSettings.d = routingRulesDialog.BodyText;
+        newSettings.RoutingRules = routingRulesDialog.BodyText;
         SaveConfiguration(bucketName, newSettings);
     }
 

@@ -38,7 +38,7 @@ public class ObjectFetchTask : AsyncOperation
                     {
                         // Parsed straight from the open stream, so the stream must stay open until
                         // b returns.
-                        this.Result = ConnectionSettings.b(responseStream);
+                        this.Result = ConnectionSettings.FromXml(responseStream);
                         responseStream.Close();
                         responseStream.Dispose();
                     }

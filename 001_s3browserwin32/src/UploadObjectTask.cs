@@ -27,7 +27,7 @@ public class UploadObjectTask : AsyncOperation
             this.LogStatus();
             // Serialised here rather than in the constructor, so changes made to the settings
             // after construction are uploaded.
-            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(this.settings.a());
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(this.settings.ToXml());
             // The hash covers the same byte array written below; re-encoding between the two would
             // break the match.
             System.Net.HttpWebRequest request = this.GetRequest(StringTable.a(105929), SignatureHelper.HexSha256Bytes(bytes));
