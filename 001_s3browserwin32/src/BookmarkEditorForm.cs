@@ -101,7 +101,7 @@ public class BookmarkEditorForm : BaseTaskForm
 		
 		// sourceLocation is still null until this runs. btn_Upload_Click treats two null locations
 		// as equal and refuses to upload.
-		sourceLocation = (operation as PathMessage).a;
+		sourceLocation = (operation as PathMessage).Location;
 		
 		tbProviderUrl.Text = String.Format(StringTable.a(60555), AccountManager.SelectedAccount.GetRegionName(sourceLocation), sourceLocation);
 	}
@@ -127,7 +127,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		targetLocation = (operation as PathMessage).a;
+		targetLocation = (operation as PathMessage).Location;
 		
 		tbTargetFolder.Text = String.Format(StringTable.a(60555), AccountManager.SelectedAccount.GetRegionName(targetLocation), targetLocation);
 	}

@@ -161,7 +161,7 @@ public class CredentialsDialog : BaseTaskForm
             }
             // The public address is built from the operation's value, a fixed separator and an
             // encoded form of the returned path.
-            endpointTextBox.Text = operation.BucketName + StringTable.a(32880) + AccountManager.SelectedAccount.GetWebsiteEndpoint((operation as PathMessage).a);
+            endpointTextBox.Text = operation.BucketName + StringTable.a(32880) + AccountManager.SelectedAccount.GetWebsiteEndpoint((operation as PathMessage).Location);
         }
     }
 

@@ -1,11 +1,11 @@
 /// <summary>
 /// One line of the link generator's Convert step (ApplyExtendedMode.ConvertLinks): the link is
-/// kept in ObjectKey and the converted text goes to a. The request that converts a link is in
+/// kept in ObjectKey and the converted text goes to ConvertedText. The request that converts a link is in
 /// neither part, so the task ends in its error path and the dialog keeps the line as it was.
 /// </summary>
 public class LineItem : AsyncOperation
 {
-    public string a;
+    public string ConvertedText;
 
     public LineItem(string line)
     {

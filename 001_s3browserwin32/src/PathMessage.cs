@@ -2,13 +2,11 @@ using System.Net;
 using System.Xml;
 
 /// <summary>
-/// Reads the region a bucket lives in (its location); a holds the region code the server names.
+/// Reads the region a bucket lives in (its location): the region code the server names.
 /// </summary>
 public class PathMessage : AsyncOperation
 {
-    public string a;
-
-    public string Location => a;
+    public string Location;
 
     public PathMessage(string bucket)
     {
@@ -32,7 +30,7 @@ public class PathMessage : AsyncOperation
         {
             doc.Load(response.GetResponseStream());
         }
-        a = doc.DocumentElement.InnerText;
+        Location = doc.DocumentElement.InnerText;
         return true;
     }
 }

@@ -35,7 +35,7 @@ public class UploadRequest : AsyncOperation
 				PathMessage message = new PathMessage(this.BucketName);
 				message.ClientConfig = this.ClientConfig;
 				WorkerPool.ProcessWithRetry(message);
-				this.sourceLocation = message.a;
+				this.sourceLocation = message.Location;
 			}
 			return this.sourceLocation;
 		}
@@ -50,7 +50,7 @@ public class UploadRequest : AsyncOperation
 				PathMessage message = new PathMessage(this.settings.Label);
 				message.ClientConfig = this.ClientConfig;
 				WorkerPool.ProcessWithRetry(message);
-				this.targetLocation = message.a;
+				this.targetLocation = message.Location;
 			}
 			return this.targetLocation;
 		}

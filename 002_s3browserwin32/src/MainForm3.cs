@@ -232,7 +232,7 @@ public class ApplyExtendedMode : BaseTaskForm
         }
         // A failed conversion keeps the task's object key on that line so the line count still
         // reaches linkCount.
-        string line = task.State == SucceededState ? ((LineItem)task).a : task.ObjectKey;
+        string line = task.State == SucceededState ? ((LineItem)task).ConvertedText : task.ObjectKey;
         linksTextBox.Text = linksTextBox.Text + line + StringTable.a(34746);
         try
         {

@@ -520,8 +520,8 @@ public abstract class AsyncOperation
 
                     if (WorkerPool.ProcessWithRetry(_aclRequest))
                     {
-                        _region = _aclRequest.a;
-                        StringMap.Set(BucketName, _aclRequest.a);
+                        _region = _aclRequest.Location;
+                        StringMap.Set(BucketName, _aclRequest.Location);
                     }
                     else
                     {
