@@ -44,7 +44,7 @@ public class ReadBackTests
     [Fact]
     public void DistributionDetailReadsBackTheConfigurationRenderWrites()
     {
-        SizedSetting origin = new SizedSetting(new XmlDocument().CreateElement("origin")) { a = "origin.example.com", Size = 8080, Offset = 8443, Enabled = 1 };
+        SizedSetting origin = new SizedSetting(new XmlDocument().CreateElement("origin")) { Value = "origin.example.com", Size = 8080, Offset = 8443, Enabled = 1 };
         ConfigRecord written = new ConfigRecord(0)
         {
             Body = origin, Lines = new[] { "cdn.example.com", "static.example.com" }, Title = "site <main>", Visible = true, Locked = true,
@@ -55,7 +55,7 @@ public class ReadBackTests
         ConfigRecord read = new ItemDetail(0, reply).f;
 
         SizedSetting readOrigin = Assert.IsType<SizedSetting>(read.Body);
-        Assert.Equal(new object[] { origin.a, origin.Size, origin.Offset, origin.Enabled }, new object[] { readOrigin.a, readOrigin.Size, readOrigin.Offset, readOrigin.Enabled });
+        Assert.Equal(new object[] { origin.Value, origin.Size, origin.Offset, origin.Enabled }, new object[] { readOrigin.Value, readOrigin.Size, readOrigin.Offset, readOrigin.Enabled });
         Assert.Equal(written.Lines, read.Lines);
         Assert.Equal(new object[] { written.Title, written.Visible, written.Locked, written.Caption, written.Details.cgi, written.Details.b },
             new object[] { read.Title, read.Visible, read.Locked, read.Caption, read.Details.cgi, read.Details.b });

@@ -163,7 +163,7 @@ public static class AppController
 		BulkEditDialog dialog = new BulkEditDialog(ApiContext.EndpointUrl, items);
 		if (DialogResult.OK == dialog.ShowDialog() && AppController.ProgressChanged != null)
 		{
-			AppController.ProgressChanged(dialog.cw_.Length, dialog.cx_);
+			AppController.ProgressChanged(dialog.AcceptedFiles.Length, dialog.TotalSize);
 		}
 	}
 

@@ -488,7 +488,7 @@ public class BookmarkEditorForm : BaseTaskForm
 		
 		// Each returned name is handed to WorkerPool.ProcessWithRetry in turn. Commit is queued
 		// only after the loop finishes.
-		foreach(String name in (operation as ItemBatch).b)
+		foreach(String name in (operation as ItemBatch).PolicyNames)
 		{
 			var info = new RenameInfo(selection.LocationName, name, null);
 			

@@ -4,14 +4,14 @@ using System.Windows.Forms;
 
 /// <summary>
 /// Lists the files chosen for a batch action on one bucket and asks to go ahead. Its callers read
-/// back the accepted files (cw_) and their total size in bytes (cx_) after OK. The window itself
+/// back the accepted files and their total size in bytes after OK. The window itself
 /// is in neither part, so this is the plainest form of it: it confirms the list and does no work
 /// of its own.
 /// </summary>
 public class BulkEditDialog : LayoutForm
 {
-    public FileItem[] cw_ = new FileItem[0];
-    public long cx_;
+    public FileItem[] AcceptedFiles = new FileItem[0];
+    public long TotalSize;
 
     private readonly FileItem[] items;
     private readonly ListView itemsListView = new ListView();
@@ -66,11 +66,11 @@ public class BulkEditDialog : LayoutForm
 
     private void OnOkClick(object sender, EventArgs e)
     {
-        cw_ = items;
-        cx_ = 0;
+        AcceptedFiles = items;
+        TotalSize = 0;
         foreach (FileItem item in items)
         {
-            cx_ += item.Size;
+            TotalSize += item.Size;
         }
         DialogResult = DialogResult.OK;
         Close();

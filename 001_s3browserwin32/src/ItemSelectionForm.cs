@@ -123,7 +123,7 @@ public class ItemSelectionForm : LayoutForm
         lvi.SubItems.Add(f.Label);
         lvi.SubItems.Add(f.Title);
         lvi.SubItems.Add(f.Description);
-        lvi.SubItems.Add(f.Content.a);
+        lvi.SubItems.Add(f.Content.Value);
         lvi.SubItems.Add(f.cgp);
         lvi.SubItems.Add(f.IsEnabled ? "Public" : "Private");
         lvi.SubItems.Add(f.Id);

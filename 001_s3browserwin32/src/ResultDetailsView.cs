@@ -46,7 +46,7 @@ public class ResultDetailsView : WizardPage {
             bool isDefault = 0 == record.Mode;
             resultsListView.Items.Clear();
             this.AddRow(StringTable.a(53570), isDefault ? record.Active ? StringTable.a(42811) : StringTable.a(42986) : StringTable.a(42507));
-            this.AddRow(StringTable.a(53618), record.Body is TextSetting ? StringTable.a(53627) + (record.Body as TextSetting).Text + StringTable.a(53602) : record.Body.a);
+            this.AddRow(StringTable.a(53618), record.Body is TextSetting ? StringTable.a(53627) + (record.Body as TextSetting).Text + StringTable.a(53602) : record.Body.Value);
             // Only a SizedSetting body adds its enabled, size and offset rows.
             if (record.Body is SizedSetting) {
                 SizedSetting sized = record.Body as SizedSetting;

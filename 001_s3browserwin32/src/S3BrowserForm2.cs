@@ -587,7 +587,7 @@ public class S3BrowserForm2 : LayoutForm
         }
         Browser.SetElementVisible(StringTable.a(52033), !string.IsNullOrEmpty(detail.f.Note));
 
-        Browser.SetElementText(StringTable.a(52083), detail.f.Body.a);
+        Browser.SetElementText(StringTable.a(52083), detail.f.Body.Value);
         if (detail.f.Body is SizedSetting)
         {
             var sized = detail.f.Body as SizedSetting;
@@ -619,7 +619,7 @@ public class S3BrowserForm2 : LayoutForm
             row.SubItems[1].Text = detail.a;
             row.SubItems[2].Text = detail.d;
             row.SubItems[3].Text = detail.f.Title;
-            row.SubItems[4].Text = detail.f.Body.a;
+            row.SubItems[4].Text = detail.f.Body.Value;
             row.SubItems[5].Text = detail.cgp;
             row.SubItems[6].Text = detail.f.Visible ? StringTable.a(34607) : StringTable.a(34596);
             row.SubItems[7].Text = DateTime.Parse(detail.b).ToString();
@@ -646,7 +646,7 @@ public class S3BrowserForm2 : LayoutForm
         row.SubItems.Add(entry.Label);
         row.SubItems.Add(entry.Title);
         row.SubItems.Add(entry.Description);
-        row.SubItems.Add(entry.Content.a);
+        row.SubItems.Add(entry.Content.Value);
         row.SubItems.Add(entry.cgp);
         row.SubItems.Add(entry.IsEnabled ? StringTable.a(34607) : StringTable.a(34596));
         row.SubItems.Add(DateTime.Parse(entry.Id).ToString());

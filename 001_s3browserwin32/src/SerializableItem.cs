@@ -2,14 +2,14 @@ using System;
 
 /// <summary>
 /// Base of the setting values held by CacheItem2.f and ConfigRecord.Body (TextSetting,
-/// SizedSetting); a holds the raw value.
+/// SizedSetting), holding the raw value.
 /// </summary>
 public class SerializableItem
 {
-	public String a;
+	public String Value;
 
 	public virtual String Serialize()
 	{
-		return a;
+		return Value;
 	}
 }

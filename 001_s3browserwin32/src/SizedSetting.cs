@@ -20,7 +20,7 @@ public class SizedSetting : SerializableItem
 		{
 			if (StringTable.a(109896) == child.Name)
 			{
-				base.a = child.InnerText;
+				base.Value = child.InnerText;
 			}
 			else if ("HTTPPort" == child.Name)
 			{
@@ -44,7 +44,7 @@ public class SizedSetting : SerializableItem
 	public override String Serialize()
 	{
 		StringBuilder builder = new StringBuilder();
-		builder.AppendFormat("<{0}><{1}>{2}</{1}>", StringTable.a(121309), StringTable.a(109896), base.a);
+		builder.AppendFormat("<{0}><{1}>{2}</{1}>", StringTable.a(121309), StringTable.a(109896), base.Value);
 		builder.AppendFormat("<HTTPPort>{0}</HTTPPort><HTTPSPort>{1}</HTTPSPort>", Size, Offset);
 		builder.AppendFormat("<OriginProtocolPolicy>{0}</OriginProtocolPolicy></{1}>", 0 == Enabled ? "http-only" : "match-viewer", StringTable.a(121309));
 		return builder.ToString();

@@ -12,7 +12,7 @@ public class XmlSubmitCommand : SignedRequestTask {
   public ItemDetail Result;
 
   protected override void AssignStatus () {
-    Status = StringTable.a(122872) + Context.Body.a;
+    Status = StringTable.a(122872) + Context.Body.Value;
   }
 
   public XmlSubmitCommand (ConfigRecord context) : base (context.Mode) {

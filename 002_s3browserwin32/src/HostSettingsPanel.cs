@@ -47,7 +47,7 @@ public class ExpiryPanel : WizardPage
         {
             // Each time the panel is shown the value box is refilled from the payload, discarding
             // text edited on an earlier visit.
-            txtDelValue.Text = ((app.Body is TextSetting) ? (app.Body as TextSetting).Text : app.Body.a) + StringTable.a(53527);
+            txtDelValue.Text = ((app.Body is TextSetting) ? (app.Body as TextSetting).Text : app.Body.Value) + StringTable.a(53527);
             return;
         }
         // Leaving the panel stores the rule, or null when the checkbox is clear, so clearing it

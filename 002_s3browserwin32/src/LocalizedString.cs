@@ -14,7 +14,7 @@ public class TextSetting : SerializableItem
 	{
 		get
 		{
-			return base.a.Replace(StringTable.a(57250), "");
+			return base.Value.Replace(StringTable.a(57250), "");
 		}
 	}
 
@@ -24,7 +24,7 @@ public class TextSetting : SerializableItem
 
 	public TextSetting(String text)
 	{
-		base.a = text + StringTable.a(57250);
+		base.Value = text + StringTable.a(57250);
 	}
 
 	public TextSetting(XmlNode node)
@@ -33,7 +33,7 @@ public class TextSetting : SerializableItem
 		{
 			if (StringTable.a(109896) == child.Name)
 			{
-				base.a = child.InnerText;
+				base.Value = child.InnerText;
 			}
 			else if (StringTable.a(109661) == child.Name)
 			{
@@ -50,7 +50,7 @@ public class TextSetting : SerializableItem
 	{
 		StringBuilder builder = new StringBuilder();
 		builder.Append(StringTable.a(109664));
-		builder.AppendFormat(StringTable.a(109761), base.a);
+		builder.AppendFormat(StringTable.a(109761), base.Value);
 		if (Language != null)
 		{
 			builder.AppendFormat(StringTable.a(109693), Language);
