@@ -48,7 +48,7 @@ public class ReadBackTests
         ConfigRecord written = new ConfigRecord(0)
         {
             Body = origin, Lines = new[] { "cdn.example.com", "static.example.com" }, Title = "site <main>", Visible = true, Locked = true,
-            Caption = "index.html", Details = new ConfigRecord.DetailsInfo { cgi = "logs", b = "cdn/" },
+            Caption = "index.html", Details = new ConfigRecord.DetailsInfo { Bucket = "logs", Prefix = "cdn/" },
         };
         XmlDocument reply = new XmlDocument();
         reply.LoadXml("<Distribution>" + written.Render() + "</Distribution>");
@@ -57,7 +57,7 @@ public class ReadBackTests
         SizedSetting readOrigin = Assert.IsType<SizedSetting>(read.Body);
         Assert.Equal(new object[] { origin.Value, origin.Size, origin.Offset, origin.Enabled }, new object[] { readOrigin.Value, readOrigin.Size, readOrigin.Offset, readOrigin.Enabled });
         Assert.Equal(written.Lines, read.Lines);
-        Assert.Equal(new object[] { written.Title, written.Visible, written.Locked, written.Caption, written.Details.cgi, written.Details.b },
-            new object[] { read.Title, read.Visible, read.Locked, read.Caption, read.Details.cgi, read.Details.b });
+        Assert.Equal(new object[] { written.Title, written.Visible, written.Locked, written.Caption, written.Details.Bucket, written.Details.Prefix },
+            new object[] { read.Title, read.Visible, read.Locked, read.Caption, read.Details.Bucket, read.Details.Prefix });
     }
 }

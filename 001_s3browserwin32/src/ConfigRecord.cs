@@ -6,9 +6,9 @@ public class ConfigRecord
 {
 	public class DetailsInfo
 	{
-		public String cgi;
+		public String Bucket;
 
-		public String b;
+		public String Prefix;
 	}
 
 	public int Mode;
@@ -69,8 +69,8 @@ public class ConfigRecord
 			if (Details != null)
 			{
 				writer.WriteStartElement("Logging");
-				writer.WriteElementString("Bucket", Details.cgi);
-				writer.WriteElementString("Prefix", Details.b);
+				writer.WriteElementString("Bucket", Details.Bucket);
+				writer.WriteElementString("Prefix", Details.Prefix);
 				writer.WriteEndElement();
 			}
 			if (0 == Mode && Locked)

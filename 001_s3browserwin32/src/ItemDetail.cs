@@ -65,7 +65,7 @@ public class ItemDetail : BaseEntry
 		f.Lines = lines.ToArray();
 		if (config["Logging"] != null)
 		{
-			f.Details = new ConfigRecord.DetailsInfo { cgi = config["Logging"]["Bucket"].InnerText, b = config["Logging"]["Prefix"].InnerText };
+			f.Details = new ConfigRecord.DetailsInfo { Bucket = config["Logging"]["Bucket"].InnerText, Prefix = config["Logging"]["Prefix"].InnerText };
 		}
 		if (config[StringTable.a(53282)] != null)
 		{

@@ -67,7 +67,7 @@ public class ResultDetailsView : WizardPage {
                 tooltipMessage = StringTable.a(33476);
             }
             this.AddRow(StringTable.a(53736), tooltipMessage);
-            this.AddRow(StringTable.a(56240), record.Details != null ? StringTable.a(53265) + record.Details.cgi + StringTable.a(53262) + record.Details.b + StringTable.a(53256) : StringTable.a(33476));
+            this.AddRow(StringTable.a(56240), record.Details != null ? StringTable.a(53265) + record.Details.Bucket + StringTable.a(53262) + record.Details.Prefix + StringTable.a(53256) : StringTable.a(33476));
             this.AddRow(StringTable.a(53258), StringTable.a(53286));
             this.AddRow(StringTable.a(53282), string.IsNullOrEmpty(record.Title) ? StringTable.a(33476) : record.Title);
             if (isDefault) {

@@ -545,8 +545,8 @@ public class S3BrowserForm2 : LayoutForm
         Browser.SetElementText(StringTable.a(51422), string.IsNullOrEmpty(detail.f.Caption) ? StringTable.a(33476) : detail.f.Caption);
         if (detail.f.Details != null)
         {
-            Browser.SetElementText(StringTable.a(51402), detail.f.Details.cgi);
-            Browser.SetElementText(StringTable.a(51455), detail.f.Details.b);
+            Browser.SetElementText(StringTable.a(51402), detail.f.Details.Bucket);
+            Browser.SetElementText(StringTable.a(51455), detail.f.Details.Prefix);
         }
         Browser.SetElementText(StringTable.a(51424), detail.f.Details != null ? StringTable.a(34607) : StringTable.a(34596));
         Browser.SetElementVisible(StringTable.a(51432), null != detail.f.Details);

@@ -52,7 +52,7 @@ public class ExpiryPanel : WizardPage
         }
         // Leaving the panel stores the rule, or null when the checkbox is clear, so clearing it
         // drops any rule an earlier visit saved.
-        app.Details = (chkDelDirs.Checked ? new ConfigRecord.DetailsInfo { cgi = cmbDelParam.Text, b = txtDelValue.Text } : null);
+        app.Details = (chkDelDirs.Checked ? new ConfigRecord.DetailsInfo { Bucket = cmbDelParam.Text, Prefix = txtDelValue.Text } : null);
     }
 
     protected override void Dispose(bool disposing)
