@@ -5,8 +5,4 @@ internal static class BootstrapHelper
     public static void Initialize()
     {
     }
-
-    public static void a()
-    {
-    }
 }

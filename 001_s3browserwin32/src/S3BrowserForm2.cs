@@ -54,7 +54,7 @@ public class S3BrowserForm2 : LayoutForm
 
     static S3BrowserForm2()
     {
-        BootstrapHelper.a();
+        BootstrapHelper.Initialize();
     }
 
     public S3BrowserForm2(string initialId) : base(new Size(900, 700))

@@ -17,7 +17,7 @@ namespace s3browser_win32.Properties
 		
 		static Resources()
 		{
-			BootstrapHelper.a();
+			BootstrapHelper.Initialize();
 		}
 		
 		[global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
