@@ -33,31 +33,31 @@ public class ReadBackTests
     public void WebsiteSettingsReadBackTheDocumentsOrTheRedirectTheyWrite()
     {
         ConnectionSettings documents = new ConnectionSettings("index.html", "errors/404 & more.html", null);
-        documents.d = "<RoutingRules><RoutingRule><Condition><KeyPrefixEquals>docs/</KeyPrefixEquals></Condition><Redirect><ReplaceKeyPrefixWith>documents/</ReplaceKeyPrefixWith></Redirect></RoutingRule></RoutingRules>";
+        documents.RoutingRules = "<RoutingRules><RoutingRule><Condition><KeyPrefixEquals>docs/</KeyPrefixEquals></Condition><Redirect><ReplaceKeyPrefixWith>documents/</ReplaceKeyPrefixWith></Redirect></RoutingRule></RoutingRules>";
         foreach (ConnectionSettings written in new[] { documents, new ConnectionSettings(null, null, "www.example.com") })
         {
-            ConnectionSettings read = ConnectionSettings.b(new MemoryStream(Encoding.UTF8.GetBytes(written.a())));
-            Assert.Equal(new object[] { written.cbp, written.cbq, written.c, written.hh_, written.d }, new object[] { read.cbp, read.cbq, read.c, read.hh_, read.d });
+            ConnectionSettings read = ConnectionSettings.FromXml(new MemoryStream(Encoding.UTF8.GetBytes(written.ToXml())));
+            Assert.Equal(new object[] { written.IndexDocument, written.ErrorDocument, written.RedirectHost, written.IsRedirect, written.RoutingRules }, new object[] { read.IndexDocument, read.ErrorDocument, read.RedirectHost, read.IsRedirect, read.RoutingRules });
         }
     }
 
     [Fact]
     public void DistributionDetailReadsBackTheConfigurationRenderWrites()
     {
-        SizedSetting origin = new SizedSetting(new XmlDocument().CreateElement("origin")) { a = "origin.example.com", Size = 8080, Offset = 8443, Enabled = 1 };
+        SizedSetting origin = new SizedSetting(new XmlDocument().CreateElement("origin")) { Value = "origin.example.com", Size = 8080, Offset = 8443, Enabled = 1 };
         ConfigRecord written = new ConfigRecord(0)
         {
             Body = origin, Lines = new[] { "cdn.example.com", "static.example.com" }, Title = "site <main>", Visible = true, Locked = true,
-            Caption = "index.html", Details = new ConfigRecord.DetailsInfo { cgi = "logs", b = "cdn/" },
+            Caption = "index.html", Details = new ConfigRecord.DetailsInfo { Bucket = "logs", Prefix = "cdn/" },
         };
         XmlDocument reply = new XmlDocument();
         reply.LoadXml("<Distribution>" + written.Render() + "</Distribution>");
         ConfigRecord read = new ItemDetail(0, reply).f;
 
         SizedSetting readOrigin = Assert.IsType<SizedSetting>(read.Body);
-        Assert.Equal(new object[] { origin.a, origin.Size, origin.Offset, origin.Enabled }, new object[] { readOrigin.a, readOrigin.Size, readOrigin.Offset, readOrigin.Enabled });
+        Assert.Equal(new object[] { origin.Value, origin.Size, origin.Offset, origin.Enabled }, new object[] { readOrigin.Value, readOrigin.Size, readOrigin.Offset, readOrigin.Enabled });
         Assert.Equal(written.Lines, read.Lines);
-        Assert.Equal(new object[] { written.Title, written.Visible, written.Locked, written.Caption, written.Details.cgi, written.Details.b },
-            new object[] { read.Title, read.Visible, read.Locked, read.Caption, read.Details.cgi, read.Details.b });
+        Assert.Equal(new object[] { written.Title, written.Visible, written.Locked, written.Caption, written.Details.Bucket, written.Details.Prefix },
+            new object[] { read.Title, read.Visible, read.Locked, read.Caption, read.Details.Bucket, read.Details.Prefix });
     }
 }

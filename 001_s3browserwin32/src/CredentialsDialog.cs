@@ -115,25 +115,25 @@ public class CredentialsDialog : BaseTaskForm
             }
             return;
         }
-        settings = ((ObjectFetchTask)(object)operation).Result;
+        settings = ((ObjectFetchTask)operation).Result;
         // A null result means no hosting configuration exists, so "disabled" is selected.
         if (settings == null)
         {
             disabledRadioButton.Checked = true;
         }
-        else if (settings.hh_)
+        else if (settings.IsRedirect)
         {
             redirectRadioButton.Checked = true;
-            redirectHostTextBox.Text = settings.c;
+            redirectHostTextBox.Text = settings.RedirectHost;
         }
         else
         {
             enabledRadioButton.Checked = true;
-            indexDocumentTextBox.Text = settings.cbp;
-            errorDocumentTextBox.Text = settings.cbq;
+            indexDocumentTextBox.Text = settings.IndexDocument;
+            errorDocumentTextBox.Text = settings.ErrorDocument;
             // Routing rules are held in the rules dialog, not in a text box here, so OnOkClick
             // reads them back from it.
-            routingRulesDialog.BodyText = settings.d;
+            routingRulesDialog.BodyText = settings.RoutingRules;
         }
         // Needed because setting Checked on an already-checked button raises no CheckedChanged.
         UpdateControls();
@@ -161,7 +161,7 @@ public class CredentialsDialog : BaseTaskForm
             }
             // The public address is built from the operation's value, a fixed separator and an
             // encoded form of the returned path.
-            endpointTextBox.Text = operation.BucketName + StringTable.a(32880) + AccountManager.SelectedAccount.GetWebsiteEndpoint(((object)operation as PathMessage).a);
+            endpointTextBox.Text = operation.BucketName + StringTable.a(32880) + AccountManager.SelectedAccount.GetWebsiteEndpoint((operation as PathMessage).Location);
         }
     }
 
@@ -310,10 +310,10 @@ public class CredentialsDialog : BaseTaskForm
         // Redirect settings carry only the host, hosting settings only the two document names; the
         // unused fields are null.
         ConnectionSettings newSettings = redirectRadioButton.Checked
-            ? new ConnectionSettings((string)null, (string)null, redirectHostTextBox.Text)
-            : new ConnectionSettings(indexDocumentTextBox.Text, errorDocumentTextBox.Text, (string)null);
+            ? new ConnectionSettings(null, null, redirectHostTextBox.Text)
+            : new ConnectionSettings(indexDocumentTextBox.Text, errorDocumentTextBox.Text, null);
         // Rules from the dialog are attached in both modes, including redirect.
-        newSettings.d = routingRulesDialog.BodyText;
+        newSettings.RoutingRules = routingRulesDialog.BodyText;
         SaveConfiguration(bucketName, newSettings);
     }
 

@@ -46,7 +46,7 @@ public class ResultDetailsView : WizardPage {
             bool isDefault = 0 == record.Mode;
             resultsListView.Items.Clear();
             this.AddRow(StringTable.a(53570), isDefault ? record.Active ? StringTable.a(42811) : StringTable.a(42986) : StringTable.a(42507));
-            this.AddRow(StringTable.a(53618), record.Body is TextSetting ? StringTable.a(53627) + (record.Body as TextSetting).Text + StringTable.a(53602) : record.Body.a);
+            this.AddRow(StringTable.a(53618), record.Body is TextSetting ? StringTable.a(53627) + (record.Body as TextSetting).Text + StringTable.a(53602) : record.Body.Value);
             // Only a SizedSetting body adds its enabled, size and offset rows.
             if (record.Body is SizedSetting) {
                 SizedSetting sized = record.Body as SizedSetting;
@@ -67,7 +67,7 @@ public class ResultDetailsView : WizardPage {
                 tooltipMessage = StringTable.a(33476);
             }
             this.AddRow(StringTable.a(53736), tooltipMessage);
-            this.AddRow(StringTable.a(56240), record.Details != null ? StringTable.a(53265) + record.Details.cgi + StringTable.a(53262) + record.Details.b + StringTable.a(53256) : StringTable.a(33476));
+            this.AddRow(StringTable.a(56240), record.Details != null ? StringTable.a(53265) + record.Details.Bucket + StringTable.a(53262) + record.Details.Prefix + StringTable.a(53256) : StringTable.a(33476));
             this.AddRow(StringTable.a(53258), StringTable.a(53286));
             this.AddRow(StringTable.a(53282), string.IsNullOrEmpty(record.Title) ? StringTable.a(33476) : record.Title);
             if (isDefault) {
@@ -83,7 +83,7 @@ public class ResultDetailsView : WizardPage {
     }
     private void Submit(ConfigRecord record) {
         XmlSubmitCommand command = new XmlSubmitCommand(record);
-        ((AsyncOperation)command).Completed += new AsyncOperation.OperationHandler(this.OnOperationChanged);
+        command.Completed += new AsyncOperation.OperationHandler(this.OnOperationChanged);
         this.Pool.Enqueue(command);
         // The page is disabled for the whole run and re-enabled in OnOperationChanged; the initial
         // status is shown until the first event arrives.

@@ -54,7 +54,7 @@ public class S3BrowserForm2 : LayoutForm
 
     static S3BrowserForm2()
     {
-        BootstrapHelper.a();
+        BootstrapHelper.Initialize();
     }
 
     public S3BrowserForm2(string initialId) : base(new Size(900, 700))
@@ -545,8 +545,8 @@ public class S3BrowserForm2 : LayoutForm
         Browser.SetElementText(StringTable.a(51422), string.IsNullOrEmpty(detail.f.Caption) ? StringTable.a(33476) : detail.f.Caption);
         if (detail.f.Details != null)
         {
-            Browser.SetElementText(StringTable.a(51402), detail.f.Details.cgi);
-            Browser.SetElementText(StringTable.a(51455), detail.f.Details.b);
+            Browser.SetElementText(StringTable.a(51402), detail.f.Details.Bucket);
+            Browser.SetElementText(StringTable.a(51455), detail.f.Details.Prefix);
         }
         Browser.SetElementText(StringTable.a(51424), detail.f.Details != null ? StringTable.a(34607) : StringTable.a(34596));
         Browser.SetElementVisible(StringTable.a(51432), null != detail.f.Details);
@@ -587,13 +587,13 @@ public class S3BrowserForm2 : LayoutForm
         }
         Browser.SetElementVisible(StringTable.a(52033), !string.IsNullOrEmpty(detail.f.Note));
 
-        Browser.SetElementText(StringTable.a(52083), detail.f.Body.a);
+        Browser.SetElementText(StringTable.a(52083), detail.f.Body.Value);
         if (detail.f.Body is SizedSetting)
         {
             var sized = detail.f.Body as SizedSetting;
             string mode = StringTable.a(52088);
             // Enabled values other than 0 and 1 keep the default text and log a warning.
-            switch ((int)sized.Enabled)
+            switch (sized.Enabled)
             {
                 case 0:
                     mode = StringTable.a(55358);
@@ -619,7 +619,7 @@ public class S3BrowserForm2 : LayoutForm
             row.SubItems[1].Text = detail.a;
             row.SubItems[2].Text = detail.d;
             row.SubItems[3].Text = detail.f.Title;
-            row.SubItems[4].Text = detail.f.Body.a;
+            row.SubItems[4].Text = detail.f.Body.Value;
             row.SubItems[5].Text = detail.cgp;
             row.SubItems[6].Text = detail.f.Visible ? StringTable.a(34607) : StringTable.a(34596);
             row.SubItems[7].Text = DateTime.Parse(detail.b).ToString();
@@ -646,7 +646,7 @@ public class S3BrowserForm2 : LayoutForm
         row.SubItems.Add(entry.Label);
         row.SubItems.Add(entry.Title);
         row.SubItems.Add(entry.Description);
-        row.SubItems.Add(entry.Content.a);
+        row.SubItems.Add(entry.Content.Value);
         row.SubItems.Add(entry.cgp);
         row.SubItems.Add(entry.IsEnabled ? StringTable.a(34607) : StringTable.a(34596));
         row.SubItems.Add(DateTime.Parse(entry.Id).ToString());

@@ -47,12 +47,12 @@ public class ExpiryPanel : WizardPage
         {
             // Each time the panel is shown the value box is refilled from the payload, discarding
             // text edited on an earlier visit.
-            txtDelValue.Text = ((app.Body is TextSetting) ? (app.Body as TextSetting).Text : app.Body.a) + StringTable.a(53527);
+            txtDelValue.Text = ((app.Body is TextSetting) ? (app.Body as TextSetting).Text : app.Body.Value) + StringTable.a(53527);
             return;
         }
         // Leaving the panel stores the rule, or null when the checkbox is clear, so clearing it
         // drops any rule an earlier visit saved.
-        app.Details = (chkDelDirs.Checked ? new ConfigRecord.DetailsInfo { cgi = cmbDelParam.Text, b = txtDelValue.Text } : null);
+        app.Details = (chkDelDirs.Checked ? new ConfigRecord.DetailsInfo { Bucket = cmbDelParam.Text, Prefix = txtDelValue.Text } : null);
     }
 
     protected override void Dispose(bool disposing)

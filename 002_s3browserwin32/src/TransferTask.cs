@@ -498,7 +498,7 @@ public abstract class AsyncOperation
         }
         else if (1 == ClientConfig.SupportedSignatureVersion)
         {
-            var _region = ClientConfig.DefaultRegionName;
+            var _region = ClientConfig.DefaultRegionCode;
 
             // For AclRequest, UploadJob, and buckets whose names contain uppercase letters, the
             // bucket is moved into the key and the bucket is set to null. For other buckets, the
@@ -520,12 +520,12 @@ public abstract class AsyncOperation
 
                     if (WorkerPool.ProcessWithRetry(_aclRequest))
                     {
-                        _region = _aclRequest.a;
-                        StringMap.Set(BucketName, _aclRequest.a);
+                        _region = _aclRequest.Location;
+                        StringMap.Set(BucketName, _aclRequest.Location);
                     }
                     else
                     {
-                        _region = ClientConfig.DefaultRegionName;
+                        _region = ClientConfig.DefaultRegionCode;
                         LogError(StringTable.a(31419));
                     }
                 }
