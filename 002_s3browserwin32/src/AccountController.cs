@@ -18,7 +18,7 @@ public partial class AccountController
 
     public event AccountController.JobUpdateHandler TaskStarted;
 
-    public event AccountController.JobUpdateHandler TaskCompleted;
+    public event AccountController.JobUpdateHandler TaskQueued;
 
     private static void RaiseTaskEvent(AccountController.JobUpdateHandler handler, AsyncOperation task)
     {
@@ -279,7 +279,7 @@ public partial class AccountController
             task.State = 1;
             task.taskQueue = this;
             // Handlers run while the queue lock is held.
-            AccountController.RaiseTaskEvent(this.TaskCompleted, task);
+            AccountController.RaiseTaskEvent(this.TaskQueued, task);
         }
         // Called after the queue lock is released, so the two locks are never nested here.
         this.StartWorkers();
