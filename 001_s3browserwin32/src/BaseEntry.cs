@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// Common base of CacheItem2 and ItemDetail. cgo is the kind (0 or 1) that picks the request scope.
+/// Common base of CacheItem2 and ItemDetail. Kind (0 or 1) picks the request scope.
 /// </summary>
 public class BaseEntry
 {
@@ -9,7 +9,7 @@ public class BaseEntry
 
 	public bool b;
 
-	public int cgo;
+	public int Kind;
 
 	public String cgp;
 }

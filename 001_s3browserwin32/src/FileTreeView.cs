@@ -86,7 +86,7 @@ public class FileTreeView : TreeView
 			// selected account nothing is marked.
 			bool marked = AccountManager.HasSelectedAccount && AccountManager.SelectedAccount.ContainsHeader(node.Text);
 			
-			switch (items[0].cgo)
+			switch (items[0].Kind)
 			{
 			case 0:
 				node.ImageIndex = (marked) ? 4 : 2;

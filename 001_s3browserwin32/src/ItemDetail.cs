@@ -21,7 +21,7 @@ public class ItemDetail : BaseEntry
 	/// </summary>
 	public ItemDetail(int kind, XmlDocument document)
 	{
-		cgo = kind;
+		Kind = kind;
 		f = new ConfigRecord(kind);
 		XmlElement root = document.DocumentElement;
 		if (root[StringTable.a(121487)] != null)

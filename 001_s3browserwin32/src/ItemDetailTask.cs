@@ -17,7 +17,7 @@ public class ItemDetailTask : SignedRequestTask
 	/// The item's kind picks the scope, so items from either list can be fetched.
 	/// </summary>
 	public ItemDetailTask(CacheItem2 item)
-		: base(item.cgo)
+		: base(item.Kind)
 	{
 		Item = item;
 		AssignStatus();
@@ -41,7 +41,7 @@ public class ItemDetailTask : SignedRequestTask
 				XmlDocument xmlDocument = new XmlDocument();
 				xmlDocument.XmlResolver = null;
 				xmlDocument.Load(stream);
-				Detail = new ItemDetail(Item.cgo, xmlDocument);
+				Detail = new ItemDetail(Item.Kind, xmlDocument);
 				// The version tag comes from a response header, not the body, so it is copied
 				// separately after parsing.
 				Detail.f.Label = httpWebResponse.Headers[StringTable.a(36022)];

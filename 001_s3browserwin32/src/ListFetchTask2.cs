@@ -137,7 +137,7 @@ public class ListFetchTask2 : SignedRequestTask
 									item.Description = childNode[StringTable.a(53282)].InnerText;
 								}
 								// The kind is stored so detail requests later use the same scope.
-								item.cgo = kind;
+								item.Kind = kind;
 								itemList.Add(item);
 							}
 						}

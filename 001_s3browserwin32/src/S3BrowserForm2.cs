@@ -507,11 +507,11 @@ public class S3BrowserForm2 : LayoutForm
         Browser.SetElementText(StringTable.a(51232), ((BaseEntry)detail).a);
         // Only kinds 0 and 1 have an icon; for any other kind the icon element keeps the
         // template's value.
-        if (detail.cgo == 0)
+        if (detail.Kind == 0)
         {
             Browser.SetElementValue(StringTable.a(51280), KindZeroIconData);
         }
-        else if (1 == detail.cgo)
+        else if (1 == detail.Kind)
         {
             Browser.SetElementValue(StringTable.a(51280), KindOneIconData);
         }
@@ -520,8 +520,8 @@ public class S3BrowserForm2 : LayoutForm
         // Parses with the current culture, so the stored timestamp must be in a format
         // DateTime.Parse accepts, or an exception is thrown.
         Browser.SetElementText(StringTable.a(51326), DateTime.Parse(detail.b).ToString());
-        Browser.SetElementVisible(StringTable.a(51308), 0 == detail.cgo);
-        if (detail.cgo == 0)
+        Browser.SetElementVisible(StringTable.a(51308), 0 == detail.Kind);
+        if (detail.Kind == 0)
         {
             Browser.SetElementText(StringTable.a(51341), detail.c.ToString());
         }
@@ -654,7 +654,7 @@ public class S3BrowserForm2 : LayoutForm
         // Restores the previous selection across refreshes; the matching row is selected as it is
         // added.
         row.Selected = selectedId == entry.Label;
-        row.ImageIndex = entry.cgo != 0 ? 1 : 0;
+        row.ImageIndex = entry.Kind != 0 ? 1 : 0;
         entryList.Items.Add(row);
     }
 
@@ -748,7 +748,7 @@ public class S3BrowserForm2 : LayoutForm
         {
             foreach (var item in SelectedEntries)
             {
-                if (1 == item.cgo)
+                if (1 == item.Kind)
                 {
                     return false;
                 }
@@ -1247,7 +1247,7 @@ public class S3BrowserForm2 : LayoutForm
         editMenuItem.Enabled = HasSingleSelection;
         // Evaluated only when HasSingleSelection is true, so SelectedEntry is not null at that
         // point.
-        invalidationsMenuItem.Enabled = HasSingleSelection && 0 == SelectedEntry.cgo;
+        invalidationsMenuItem.Enabled = HasSingleSelection && 0 == SelectedEntry.Kind;
         invalidateMenuItem.Enabled = HasSelection && NoSelectedOfKindOne;
         deleteButton.Enabled = HasSelection;
         deleteMenuItem.Enabled = HasSelection;

@@ -102,7 +102,7 @@ public class ProfileUpdateCommand : SignedRequestTask {
           
           // The detail is rebuilt from the reply, replacing the one passed to the constructor, so
           // Data afterwards reflects the service's view rather than the local copy.
-          data = new ItemDetail(data.cgo, doc);
+          data = new ItemDetail(data.Kind, doc);
         }
     
         httpResp.Close();
@@ -126,7 +126,7 @@ public class ResourceFetchCommand : SignedRequestTask {
     Status = StringTable.a(122521) + Scope + context.Label;
   }
 
-  public ResourceFetchCommand (CacheItem2 item) : base (item.cgo) {
+  public ResourceFetchCommand (CacheItem2 item) : base (item.Kind) {
     context = item;
 
     AssignStatus();

@@ -14,7 +14,7 @@ public class DetailRequest : SignedApiRequest2 {
 	/// The source type comes from the entry, so the request URL uses the same prefix it was listed
 	/// under.
 	/// </summary>
-	public DetailRequest(Resource bucketPermission) : base(bucketPermission.cgo) {
+	public DetailRequest(Resource bucketPermission) : base(bucketPermission.Kind) {
 		this.Item = bucketPermission;
 		this.AssignStatus();
 	}
@@ -35,8 +35,8 @@ public class DetailRequest : SignedApiRequest2 {
 				XmlDocument xmlDocument = new XmlDocument();
 				xmlDocument.XmlResolver = null;
 				xmlDocument.Load(responseStream);
-				this.Detail = new DetailPayload(this.Item.cgo, xmlDocument.DocumentElement);
-				this.Detail.cgr = this.Item.cgo;
+				this.Detail = new DetailPayload(this.Item.Kind, xmlDocument.DocumentElement);
+				this.Detail.cgr = this.Item.Kind;
 				// Keeps the server's x-amz-id-2 header with the policy; it is null when the header
 				// is missing.
 				this.Detail.cgs = httpWebResponse.Headers["x-amz-id-2"];

@@ -69,12 +69,12 @@ public class FolderTreeView : TreeView
             var flag = ((AccountStore.HasSelectedProvider == false) ? false : AccountStore.SelectedProvider.a(text.Text));
             // Kind 0 takes image 2, or 4 when the selected account matches this name; kind 1 takes
             // 3 or 5; any other kind is logged and keeps its current image.
-            if (strs[0].cgo == 0)
+            if (strs[0].Kind == 0)
             {
                 text.ImageIndex = (flag == false) ? 2 : 4;
                 text.SelectedImageIndex = (flag == false) ? 2 : 4;
             }
-            else if (1 != strs[0].cgo)
+            else if (1 != strs[0].Kind)
             {
                 Logger.Instance.Error(StringTable.a(28721));
             }

@@ -130,7 +130,7 @@ public class ItemListRequest : SignedApiRequest2 {
 
 								// Records the source type so later detail and write requests pick
 								// the same Label.
-								resource.cgo = this.c;
+								resource.Kind = this.c;
 								this.d.Add(resource);
 							}
 						}

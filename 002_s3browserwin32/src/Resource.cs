@@ -15,11 +15,11 @@ public class CacheItem2 : BaseEntry
 	}
 
 	/// <summary>
-	/// The code is stored in the inherited cgo field.
+	/// The code is stored in the inherited Kind field.
 	/// </summary>
 	public CacheItem2(int code, String label)
 	{
-		cgo = code;
+		Kind = code;
 		Label = label;
 	}
 
