@@ -350,7 +350,7 @@ public class BookmarkEditorForm : BaseTaskForm
 			return;
 		}
 		
-		RenameFeedItem((operation as PromptMessage).a);
+		RenameFeedItem((operation as PromptMessage).Role);
 	}
 	
 	private void RenameFeedItem(FeedItem item)

@@ -13,14 +13,14 @@ using System.Net;
 /// </summary>
 public class PromptMessage : SignedApiRequest
 {
-	public readonly FeedItem a;
+	public readonly FeedItem Role;
 	protected override void AssignStatus()
 	{
-		Status = string.Format(StringTable.Get(109308), a.title);
+		Status = string.Format(StringTable.Get(109308), Role.title);
 	}
 	public PromptMessage(FeedItem item) : base(StringTable.Get(109312))
 	{
-		this.a = item;
+		this.Role = item;
 		AssignStatus();
 	}
 	public override bool Do()
@@ -30,7 +30,7 @@ public class PromptMessage : SignedApiRequest
 		if (isCancelled)
 			return true;
 		LogStatus();
-		string q = StringTable.Get(109260) + a.title + StringTable.Get(109316) + a.path + StringTable.Get(109320) + a.document;
+		string q = StringTable.Get(109260) + Role.title + StringTable.Get(109316) + Role.path + StringTable.Get(109320) + Role.document;
 		using (HttpWebResponse resp = ProcessResponse(GetRequest(StringTable.Get(37369), q)))
 		{
 			using (Stream s = resp.GetResponseStream())
@@ -41,8 +41,8 @@ public class PromptMessage : SignedApiRequest
 				XmlNode node = xmlDoc.DocumentElement[StringTable.Get(109324)];
 				if (node != null && node[StringTable.Get(109328)] != null && node[StringTable.Get(109328)][StringTable.Get(109332)] != null)
 				{
-					a.kind = node[StringTable.Get(109328)][StringTable.Get(109332)].InnerText;
-					SetStatusAndLogInfo(String.Format(StringTable.Get(109336), a.title));
+					Role.kind = node[StringTable.Get(109328)][StringTable.Get(109332)].InnerText;
+					SetStatusAndLogInfo(String.Format(StringTable.Get(109336), Role.title));
 					return true;
 				}
 				s.Close();
