@@ -201,7 +201,7 @@ public class ObjectListForm : LayoutForm
     {
         // The new state is the inverse of the selected row's state, so the toggle is decided by
         // what the list shows, not by a fresh read.
-        kt toggleTask = new kt(new ArticleEntry(this.ownerName, this.SelectedName, !this.IsSelectedActive));
+        AccessKeyStateRequest toggleTask = new AccessKeyStateRequest(new ArticleEntry(this.ownerName, this.SelectedName, !this.IsSelectedActive));
         toggleTask.Completed += new AsyncOperation.OperationHandler(this.OnToggled);
         Workers.Enqueue(toggleTask);
         this.SetStatus(toggleTask.Status);
@@ -288,7 +288,7 @@ public class ObjectListForm : LayoutForm
 
     private void DeleteEntry(string name)
     {
-        ku deleteTask = new ku(new ArticleEntry(this.ownerName, name, true));
+        AccessKeyDeleteRequest deleteTask = new AccessKeyDeleteRequest(new ArticleEntry(this.ownerName, name, true));
         deleteTask.Completed += new AsyncOperation.OperationHandler(this.OnEntryDeleted);
         Workers.Enqueue(deleteTask);
         this.SetStatus(deleteTask.Status);
@@ -315,7 +315,7 @@ public class ObjectListForm : LayoutForm
             return;
         }
         // The row is found by the name in column 0; if it is already gone, nothing is removed.
-        System.Windows.Forms.ListViewItem listViewItem = LayoutForm.FindListViewItem((operation as ku).a.Value, this.entriesListView, 0);
+        System.Windows.Forms.ListViewItem listViewItem = LayoutForm.FindListViewItem((operation as AccessKeyDeleteRequest).Entry.Value, this.entriesListView, 0);
         if (listViewItem == null)
         {
             return;

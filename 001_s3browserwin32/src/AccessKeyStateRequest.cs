@@ -7,14 +7,14 @@ using System;
 /// TagListLoader). The ids of its own strings (action, parameters, status texts) appear in no
 /// copy; they are ids that no other code uses.
 /// </summary>
-public class kt : SignedApiRequest
+public class AccessKeyStateRequest : SignedApiRequest
 {
 	private readonly ArticleEntry entry;
 	protected override void AssignStatus()
 	{
 		Status = string.Format(StringTable.Get(109104), entry.Value, entry.Category);
 	}
-	public kt(ArticleEntry entry) : base(StringTable.Get(109108))
+	public AccessKeyStateRequest(ArticleEntry entry) : base(StringTable.Get(109108))
 	{
 		this.entry = entry;
 		AssignStatus();
