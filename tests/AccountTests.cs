@@ -85,17 +85,6 @@ public class AccountTests
     }
 
     [Fact]
-    public void ADamagedEntryOfTheAccountFileKeepsTheAccountsAfterIt()
-    {
-        // The account file as a later start reads it, its element names being the hidden strings; the middle entry has no name.
-        string Element(int id, string text) => "<" + StringTable.a(id) + ">" + text + "</" + StringTable.a(id) + ">";
-        string Entry(string name) => "<account>" + (name == null ? "" : Element(39482, name)) + Element(39463, "") + Element(39465, "") + Element(39502, name ?? "damaged") + Element(39493, "") + "</account>";
-        System.IO.File.WriteAllText(System.IO.Path.Combine(XmlSettingsBase.SettingsFolder, "accounts.xml"), "<accounts>" + Entry("first") + Entry(null) + Entry("third") + "</accounts>");
-        typeof(AccountManager).GetField("accounts", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Assert.Equal(new[] { "first", "third" }, AccountManager.Accounts.Select(a => a.Name));
-    }
-
-    [Fact]
     public void TheAccountAddedAtFirstStartIsInTheAccountsMenuAndTheTitle()
     {
         AccountManager.SaveAccounts(new StorageProvider[0]);
@@ -103,12 +92,23 @@ public class AccountTests
         BootstrapHelper.Initialize();
         using (MainForm3 window = new MainForm3())
         {
+            // Shown, the window has its handle: the end of its bucket listing is handled on this thread.
+            IntPtr handle = window.Handle;
+            AsyncOperation listing = null;
+            ConnectionManager.TransferHubStore.Instance.ItemQueued += t => listing = listing ?? t as FeedDownloadTask;
             // The window's Shown handler: with no account, the add-account dialog opens on this thread.
             WithDialog(() => typeof(MainForm3).GetMethod("OnRefreshAll", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, EventArgs.Empty }),
                 d => Fill(d, StorageType.S3Compatible, "first", "127.0.0.1:9"));
             ToolStripMenuItem accounts = (ToolStripMenuItem)window.MainMenuStrip.Items[0];
             Assert.Equal("first", accounts.DropDownItems[0].Text);
             Assert.EndsWith("first", window.Text);
+            // The new account's bucket listing ends in its error path before the window goes; its report is closed.
+            WithDialog(() =>
+            {
+                DateTime deadline = DateTime.Now.AddSeconds(30);
+                while ((listing == null || listing.State < 6) && DateTime.Now < deadline) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                for (int i = 0; i < 50; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+            }, d => { });
             MainWindowTests.Unsubscribe(window);
         }
     }

@@ -30,6 +30,17 @@ public class ReadBackTests
     }
 
     [Fact]
+    public void ADamagedEntryOfTheAccountFileKeepsTheAccountsAfterIt()
+    {
+        // The account file as a later start reads it, its element names being the hidden strings; the middle entry has no name.
+        string Element(int id, string text) => "<" + StringTable.a(id) + ">" + text + "</" + StringTable.a(id) + ">";
+        string Entry(string name) => "<account>" + (name == null ? "" : Element(39482, name)) + Element(39463, "") + Element(39465, "") + Element(39502, name ?? "damaged") + Element(39493, "") + "</account>";
+        File.WriteAllText(Path.Combine(XmlSettingsBase.SettingsFolder, "accounts.xml"), "<accounts>" + Entry("first") + Entry(null) + Entry("third") + "</accounts>");
+        typeof(AccountManager).GetField("accounts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        Assert.Equal(new[] { "first", "third" }, AccountManager.Accounts.Select(a => a.Name));
+    }
+
+    [Fact]
     public void WebsiteSettingsReadBackTheDocumentsOrTheRedirectTheyWrite()
     {
         ConnectionSettings documents = new ConnectionSettings("index.html", "errors/404 & more.html", null);
