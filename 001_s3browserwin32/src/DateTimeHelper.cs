@@ -6,7 +6,6 @@ public static class DateTimeHelper
     private static string DisplayFormat = StringTable.Get(33948);
     private static string UtcFormat = StringTable.Get(33969);
     private static bool HasOffset = false;
-    private static DateTime ServerTime = new DateTime();
     private static int HourOffset = 0;
     private static int MinuteOffset = 0;
 
@@ -21,7 +20,6 @@ public static class DateTimeHelper
             DateTime now = DateTime.Parse(serverTime);
             DateTime ct = DateTime.Now;
             HasOffset = true;
-            ServerTime = now;
             // Hours (a day apart counting as 24) and minutes are subtracted separately. Example:
             // server 10:05 and local 09:55 give +1 hour and -50 minutes.
             HourOffset = (int)(now.Date - ct.Date).TotalHours + now.Hour - ct.Hour;
@@ -41,28 +39,9 @@ public static class DateTimeHelper
         if (!HasOffset)
             return time;
 
-        DateTime now = new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, 0).AddHours(HourOffset).AddMinutes(MinuteOffset);
-
-        int hour = now.Hour;
-        int minute = now.Minute;
-
-        // The offset is applied with carry across minutes, hours and days, so the shifted hour
-        // and minute stay within 0..23 and 0..59.
-        if (hour < 0 || hour > 23)
-        {
-            hour = time.Hour;
-            HourOffset = 0;
-        }
-
-        if (minute < 0 || minute > 59)
-        {
-            minute = time.Minute;
-            MinuteOffset = 0;
-        }
-
-        // The date comes from the shifted input time, and seconds are always
-        // zero.
-        return new DateTime(now.Year, now.Month, now.Day, hour, minute, 0);
+        // The offset is applied with carry across minutes, hours and days, to the input time with
+        // its seconds set to zero.
+        return new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, 0).AddHours(HourOffset).AddMinutes(MinuteOffset);
     }
 
     public static string FormatAsUtc(DateTime time)
