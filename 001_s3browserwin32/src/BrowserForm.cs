@@ -98,7 +98,7 @@ public class BrowserForm : BaseTaskForm {
     }
 
     // OK and Create Folder stay enabled only while a node is selected.
-    bool flag = treeView1.Nodes.Count > 0 && treeView1.SelectedNode != null;
+    bool flag = treeView1.SelectedNode != null;
     btnOk.Enabled = flag;
     btnCreateFolder.Enabled = flag;
     if (treeView1.SelectedNode != null) {
