@@ -59,7 +59,8 @@ public class Credential
     public string FormatForDisplay()
     {
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
-        builder.AppendFormat(StringTable.a(26950), ToString());
+        // The account file's element for this pair: the text is XML-escaped, as FromXmlNode reads it back.
+        builder.AppendFormat(StringTable.a(26950), System.Security.SecurityElement.Escape(ToString()));
         return builder.ToString();
     }
     public static Credential FromXmlNode(System.Xml.XmlNode node)

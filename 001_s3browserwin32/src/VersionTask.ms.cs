@@ -24,6 +24,8 @@ protected override void AssignStatus() {Status = string.Format((StringTable.a(10
 public VersionTask (string fileName) 
 {
 BucketName = fileName;
+// The count of queued uploads is this task's own; neither of its callers gives it a context.
+Context = new FilterContext();
 AssignStatus();
 }
 public override bool Do()
@@ -64,9 +66,8 @@ private bool ReadCurrentMode(ref bool flag)
 {
 DownloadTask le=new DownloadTask(BucketName);
 le.ClientConfig=ClientConfig;
-// A failed read only throws when the account lacks versioning support; otherwise the result from
-// le is still used.
-if (WorkerPool.ProcessWithRetry(le) == false && global::AccountManager.SelectedAccount.VersioningSupported == false)
+// A failed read throws with its error, since le has no result to use.
+if (WorkerPool.ProcessWithRetry(le) == false)
 {
 ErrorCode=le.ErrorCode;
 ErrorMessage=le.ErrorMessage;
@@ -164,13 +165,11 @@ if (Context.PendingCount > 0)
 return;
 HeadRequestTask le=new HeadRequestTask(BucketName, null);
 le.ClientConfig=ClientConfig;
-if (WorkerPool.ProcessWithRetry(le) == false)
+succeeded = WorkerPool.ProcessWithRetry(le);
+if (succeeded == false)
 {
 ErrorMessage=le.ErrorMessage;
 ErrorCode=le.ErrorCode;
-// Nothing in this class ever sets succeeded to true, so Do returns false even when this request
-// works.
-succeeded = false;
 }
 Flusher.RefreshTasks();
 finished = true;
@@ -190,17 +189,15 @@ owner.QueueBulkUploads(work);
 }
 public void FinishWork(AsyncOperation sender)
 {
-owner.listingDone = true;
-// With nothing listed no upload will ever call back, so a synthetic increment plus CompleteOne
-// lets the wait loop end.
-if(work.Items.Length == 0 && work.Entries.Length == 0)
-{
+// The listing's own increment, made with listingDone under the lock, keeps uploads that finish
+// first from ending the task too early; its CompleteOne ends the wait once every upload is done,
+// or at once when nothing was listed.
 lock(owner.Context.SyncRoot)
 {
+owner.listingDone = true;
 owner.Context.PendingCount++;
 }
 owner.CompleteOne();
-}
 }
 }
 }

@@ -134,9 +134,9 @@ public partial class WorkerPool {
 					}
 				}
 
-				// A retryable error is reported to the user only when this was the next-to-last
-				// attempt; other failures are just logged.
-				if (IsRetryableError(operation.ErrorCode) && (operation.RetryCount + 1 == operation.MaxRetryCount))
+				// A retryable error is reported to the user only when this was the last attempt;
+				// other failures are just logged.
+				if (IsRetryableError(operation.ErrorCode) && (operation.RetryCount == operation.MaxRetryCount))
 				{
 					Logger.Instance.LogWarning(operation.ErrorCode + StringTable.Get(54876) + operation.ErrorMessage + StringTable.Get(29350) + operation.TaskId);
 					operation.SetStatusAndLogFatal(operation.ErrorCode);

@@ -137,9 +137,9 @@ public partial class AccountController
                     task.parentAclLoaded = false;
                     continue;
                 }
-                // Error level and the fatal status apply only when RetryCount is MaxRetryCount - 1
-                // (2 for a maximum of 3). Other failures log at Info.
-                if (AccountController.IsRetryableError(task.ErrorCode) && task.RetryCount + 1U == task.MaxRetryCount)
+                // Error level and the fatal status apply only to the last attempt, when RetryCount is
+                // MaxRetryCount. Other failures log at Info.
+                if (AccountController.IsRetryableError(task.ErrorCode) && task.RetryCount == task.MaxRetryCount)
                 {
                     Logger.Instance.Error(string.Concat(new object[]
                     {

@@ -6,7 +6,7 @@ using s3browser_win32;
 /// Provider for one fixed region, laid out like the other fixed-region provider but with its own
 /// string-table keys.
 /// </summary>
-public class AmazonGovCloudProvider : ClientConfig
+public class AmazonGovCloudProvider : StorageProvider
 {
 	public const string AmazonGovCloudHost = "s3-us-gov-west-1.amazonaws.com";
 

@@ -5,7 +5,7 @@ using s3browser_win32;
 /// Provider for a generic compatible service whose endpoint is set by the user; every optional
 /// feature reports unsupported and signature version is 0.
 /// </summary>
-public class S3CompatibleProvider : ClientConfig
+public class S3CompatibleProvider : StorageProvider
 {
 	private string apiEndpoint;
 
