@@ -3,15 +3,6 @@ using Xunit;
 
 public class TaskTests
 {
-    private static StorageProvider ClosedEndpointAccount()
-    {
-        StorageProvider account = StorageProvider.Create(StorageType.S3Compatible);
-        account.AccessKey = "AKIDEXAMPLE";
-        account.SecretKey = "secret-key";
-        account.ApiEndpoint = "127.0.0.1:" + TestAccounts.ClosedPort();
-        return account;
-    }
-
     /// <summary>The bucket tags dialog (ItemListDialog) saves the list through this task; it fails (its URL comes from hidden
     /// strings, the endpoint refuses) and ends in state 6 with an error, without recursing.</summary>
     [Fact]
@@ -20,7 +11,7 @@ public class TaskTests
         PairList pairs = new PairList();
         pairs.AddPair(new Pair("name", "value"));
         AsyncOperation task = new PairListUploadTask("bucket", pairs);
-        task.ClientConfig = ClosedEndpointAccount();
+        task.ClientConfig = TestAccounts.WithClosedEndpoint();
         Assert.False(WorkerPool.ProcessWithRetry(task));
         Assert.Equal(6, task.State);
         Assert.False(string.IsNullOrEmpty(task.ErrorMessage));
@@ -33,7 +24,7 @@ public class TaskTests
     {
         AccountManager.SelectedAccount = StorageProvider.Create(StorageType.AmazonS3);
         AsyncOperation task = new VersionTask("bucket");
-        task.ClientConfig = ClosedEndpointAccount();
+        task.ClientConfig = TestAccounts.WithClosedEndpoint();
         Assert.False(WorkerPool.ProcessWithRetry(task));
         Assert.Equal(6, task.State);
         Assert.Equal(typeof(System.Exception).ToString(), task.ErrorCode);
@@ -50,7 +41,7 @@ public class TaskTests
     [Fact]
     public void ARetryableFailureIsMarkedInTheStatusByTheLastAttempt()
     {
-        AsyncOperation task = new RefusedRequest { MaxRetryCount = 1, ClientConfig = ClosedEndpointAccount() };
+        AsyncOperation task = new RefusedRequest { MaxRetryCount = 1, ClientConfig = TestAccounts.WithClosedEndpoint() };
         Assert.False(WorkerPool.ProcessWithRetry(task));
         Assert.Equal("[refused request] " + typeof(System.Net.WebException), task.Status);
     }
